@@ -1,0 +1,4 @@
+public interface IBetAction
+{
+    void BetCoins(ChipModel chipModel);
+}

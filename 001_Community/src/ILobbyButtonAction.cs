@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface ILobbyButtonAction
+{
+    void ClickAction();
+}
