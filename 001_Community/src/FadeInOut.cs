@@ -1,10 +1,5 @@
 using UnityEngine;
 
-enum eFadeInOut
-{
-	FadeIn_ing = 0,
-	FadeOut_ing,
-}
 public class FadeInOut : MonoBehaviour
 {
 	public Texture2D mFadeInTexture = null;

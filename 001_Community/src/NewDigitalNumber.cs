@@ -1199,7 +1199,7 @@ public class NewDigitalNumber : MonoBehaviour
 
 		// Band limits scale with size, so larger nCutPos keeps more full digits before switching
 		// to K, M or B.
-		if(nNumber >= (1000000 * size))
+		if(nNumber >= (1000000000 * size))
 		{
 			nTemp = nNumber * 0.000000001;
 			// The cast truncates toward zero, so 1,999 with nCutPos 0 shows "1K", not "2K".
@@ -1213,7 +1213,7 @@ public class NewDigitalNumber : MonoBehaviour
 				fileAddName = add.ToString() + "B";
 			}
 		}
-		else if((1000000 * size) > nNumber && nNumber >= (1000 * size))
+		else if((1000000000 * size) > nNumber && nNumber >= (1000000 * size))
 		{
 			nTemp = nNumber * 0.000001;
 			long add = (long)nTemp;
@@ -1226,7 +1226,7 @@ public class NewDigitalNumber : MonoBehaviour
 				fileAddName = add.ToString() + "M";
 			}
 		}
-		else if((1000 * size) > nNumber && nNumber >= (size))
+		else if((1000000 * size) > nNumber && nNumber >= (1000 * size))
 		{
 			nTemp = nNumber * 0.001;
 			long add = (long)nTemp;

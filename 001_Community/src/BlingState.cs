@@ -1,0 +1,5 @@
+public enum BlingState
+{
+	None = 0,
+	Play = 1,
+}

@@ -1,0 +1,110 @@
+// Stand-in for the Unity engine's animation, audio, particle, physics, texture and Android types.
+// They keep state only (playing or not, clip, time): the renderer, the audio device and the
+// Android runtime are not rebuilt.
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+
+	public class AnimationClip : Object
+	{
+		public float length = 1f;
+	}
+
+	public class AnimationState
+	{
+		public string name;
+		public AnimationClip clip;
+		public bool enabled;
+		public float time;
+		public float speed = 1f;
+		public float length { get { return clip != null ? clip.length : 0f; } }
+		public float normalizedTime { get { return length > 0 ? time / length : 0f; } set { time = value * length; } }
+	}
+
+	public class Animation : Behaviour, IEnumerable
+	{
+		readonly List<AnimationState> states = new List<AnimationState>();
+		public AnimationClip clip;
+
+		public AnimationState this[string name] { get { return states.FirstOrDefault(s => s.name == name); } }
+
+		public bool isPlaying { get { return states.Exists(s => s.enabled); } }
+
+		public bool IsPlaying(string name) { return this[name] != null && this[name].enabled; }
+
+		public void AddClip(AnimationClip clip, string newName)
+		{
+			states.RemoveAll(s => s.name == newName);
+			states.Add(new AnimationState { name = newName, clip = clip });
+			if (this.clip == null) this.clip = clip;
+		}
+
+		public bool Play() { return clip != null && Play(states.First(s => s.clip == clip).name); }
+
+		public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
+
+		public bool Play(string animation, PlayMode mode)
+		{
+			AnimationState state = this[animation];
+			if (state == null) return false;
+			foreach (AnimationState s in states) s.enabled = false;
+			state.enabled = true;
+			return true;
+		}
+
+		public void Stop() { foreach (AnimationState s in states) s.enabled = false; }
+
+		public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
+	}
+
+	public class AudioClip : Object { }
+
+	public class AudioSource : Behaviour { }
+
+	public class ParticleSystem : Component
+	{
+		public int particleCount;
+
+		public void Clear() { particleCount = 0; }
+	}
+
+	public class Rigidbody2D : Component
+	{
+		public float angularVelocity;
+		public float inertia = 1f;
+
+		public void AddTorque(float torque) { angularVelocity += torque / inertia; }
+	}
+
+	public class Texture : Object
+	{
+		public int width, height;
+	}
+
+	public class Texture2D : Texture
+	{
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+	}
+
+	public static class GUI
+	{
+		public static Color color = Color.white;
+		public static int depth;
+	}
+
+	public class AndroidJavaObject
+	{
+		public void Call(string methodName, params object[] args) { }
+	}
+
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass(string className) { }
+
+		public T GetStatic<T>(string fieldName) { return default(T); }
+	}
+}
