@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PrefabManager : GameObjectSingleton<PrefabManager>
+{
+	public TextAsset btdtabletext;
+}
