@@ -20,6 +20,18 @@ public abstract class EngineTest
 		return go.AddComponent<T>();
 	}
 
+	/// Runs frames until the condition holds, giving the HTTP calls real time to answer.
+	protected static void RunUntil(System.Func<bool> done, double seconds = 10)
+	{
+		var clock = System.Diagnostics.Stopwatch.StartNew();
+		while (!done())
+		{
+			Assert.True(clock.Elapsed.TotalSeconds < seconds, "timed out");
+			EngineLoop.Frame();
+			System.Threading.Thread.Sleep(1);
+		}
+	}
+
 	protected static Animation MakeAnimation(GameObject go, params string[] clips)
 	{
 		Animation ani = go.AddComponent<Animation>();

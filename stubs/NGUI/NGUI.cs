@@ -60,7 +60,6 @@ public static class NGUITools
 		go.name = prefab.name;
 		go.transform.SetParent(parent.transform, false);
 		go.transform.localPosition = Vector3.zero;
-		go.transform.localRotation = Quaternion.identity;
 		go.transform.localScale = Vector3.one;
 		go.layer = parent.layer;
 		return go;

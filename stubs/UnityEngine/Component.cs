@@ -13,7 +13,6 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
 
 		internal void Attach(GameObject owner)
@@ -30,12 +29,10 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
-		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
-		public bool CompareTag(string value) { return go.tag == value; }
+		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
 	}
 
@@ -53,8 +50,6 @@ namespace UnityEngine
 				if (awoken && gameObject.activeInHierarchy) EngineLoop.Call(this, value ? "OnEnable" : "OnDisable");
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return enabledField && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -63,25 +58,8 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine); }
 
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			return StartCoroutine((IEnumerator)EngineLoop.Method(GetType(), methodName, value != null).Invoke(this, value != null ? new[] { value } : null));
-		}
-
-		public void StopCoroutine(IEnumerator routine) { EngineLoop.StopCoroutine(this, c => c.Runs(routine)); }
-		public void StopCoroutine(Coroutine routine) { EngineLoop.StopCoroutine(this, c => c == routine); }
-		public void StopCoroutine(string methodName) { EngineLoop.StopCoroutine(this, c => c.method == methodName); }
-		public void StopAllCoroutines() { EngineLoop.StopCoroutines(this); }
-
-		public void Invoke(string methodName, float time) { EngineLoop.Invoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.Invoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { EngineLoop.CancelInvoke(this, null); }
+		public void Invoke(string methodName, float time) { EngineLoop.Invoke(this, methodName, time); }
 		public void CancelInvoke(string methodName) { EngineLoop.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -91,7 +69,6 @@ namespace UnityEngine
 
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
-		public Quaternion localRotation = Quaternion.identity;
 
 		public Transform parent { get { return mParent; } set { SetParent(value); } }
 
@@ -104,8 +81,6 @@ namespace UnityEngine
 			get { return mParent == null ? localPosition : mParent.position + localPosition; }
 			set { localPosition = mParent == null ? value : value - mParent.position; }
 		}
-
-		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
 
 		public void SetParent(Transform newParent) { SetParent(newParent, true); }
 
@@ -134,11 +109,6 @@ namespace UnityEngine
 		}
 
 		public Transform FindChild(string name) { return Find(name); }
-
-		public void DetachChildren()
-		{
-			foreach (Transform child in children.ToArray()) child.SetParent(null);
-		}
 
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 	}

@@ -16,10 +16,6 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public class WaitForEndOfFrame : YieldInstruction { }
-
-	public class WaitForFixedUpdate : YieldInstruction { }
-
 	public abstract class CustomYieldInstruction : IEnumerator
 	{
 		public abstract bool keepWaiting { get; }
@@ -28,31 +24,19 @@ namespace UnityEngine
 		public void Reset() { }
 	}
 
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone;
-		public float progress;
-		public bool allowSceneActivation = true;
-	}
-
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal string method;
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done;
 		internal object wait;
 		internal int waitFrame;
 		internal float waitUntil;
 
-		internal bool Runs(IEnumerator routine) { return stack.Contains(routine); }
-
 		internal bool Ready()
 		{
-			if (wait == null || wait is WaitForEndOfFrame || wait is WaitForFixedUpdate) return Time.frameCount > waitFrame;
 			if (wait is WaitForSeconds) return Time.time >= waitUntil;
 			if (wait is Coroutine c) return c.done;
-			if (wait is AsyncOperation op) return op.isDone;
 			return Time.frameCount > waitFrame;
 		}
 
@@ -88,7 +72,6 @@ namespace UnityEngine
 			public MonoBehaviour target;
 			public string method;
 			public float due;
-			public float repeat;
 		}
 
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
@@ -102,7 +85,6 @@ namespace UnityEngine
 			Time.frameCount++;
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
-			Time.realtimeSinceStartup = Time.time;
 			foreach (MonoBehaviour b in Behaviours())
 				if (!b.started)
 				{
@@ -119,8 +101,7 @@ namespace UnityEngine
 			foreach (Invocation i in invokes.ToArray())
 			{
 				if (i.due > Time.time || !invokes.Contains(i)) continue;
-				if (i.repeat < 0) invokes.Remove(i);
-				else i.due += Math.Max(i.repeat, 0.0001f);
+				invokes.Remove(i);
 				if (i.target != null) Call(i.target, i.method);
 			}
 			foreach (Coroutine c in coroutines.ToArray())
@@ -129,6 +110,17 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Behaviours()) if (b.started) Call(b, "LateUpdate");
 			foreach (var pair in destroys.ToArray())
 				if (pair.Value <= Time.time && destroys.Remove(pair.Key)) DestroyNow(pair.Key);
+			Input.keysDown.Clear();
+			Input.keysUp.Clear();
+			if (Application.pendingLevel != null) LoadLevel();
+		}
+
+		static void LoadLevel()
+		{
+			Application.loadedLevelName = Application.pendingLevel;
+			Application.pendingLevel = null;
+			foreach (GameObject go in GameObject.all.ToArray())
+				if (go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);
 		}
 
 		public static void Run(float seconds, float deltaTime = 1f / 60f)
@@ -144,8 +136,10 @@ namespace UnityEngine
 			coroutines.Clear();
 			invokes.Clear();
 			destroys.Clear();
-			Time.time = Time.deltaTime = Time.realtimeSinceStartup = fixedTime = 0f;
+			Time.time = Time.deltaTime = fixedTime = 0f;
 			Time.frameCount = 0;
+			Application.loadedLevelName = "";
+			Application.pendingLevel = null;
 		}
 
 		static IEnumerable<MonoBehaviour> Behaviours()
@@ -192,20 +186,11 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			var c = new Coroutine { owner = owner, method = routine.GetType().Name.Split('>')[0].TrimStart('<') };
+			var c = new Coroutine { owner = owner };
 			c.stack.Push(routine);
 			coroutines.Add(c);
 			c.Step();
 			return c;
-		}
-
-		internal static void StopCoroutine(MonoBehaviour owner, Func<Coroutine, bool> match)
-		{
-			foreach (Coroutine c in coroutines.Where(c => c.owner == owner && match(c)).ToArray())
-			{
-				c.done = true;
-				coroutines.Remove(c);
-			}
 		}
 
 		internal static void StopCoroutines(Component owner)
@@ -217,19 +202,14 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Invoke(MonoBehaviour target, string method, float time, float repeat)
+		internal static void Invoke(MonoBehaviour target, string method, float time)
 		{
-			invokes.Add(new Invocation { target = target, method = method, due = Time.time + time, repeat = repeat });
+			invokes.Add(new Invocation { target = target, method = method, due = Time.time + time });
 		}
 
 		internal static void CancelInvoke(MonoBehaviour target, string method)
 		{
-			invokes.RemoveAll(i => ReferenceEquals(i.target, target) && (method == null || i.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour target, string method)
-		{
-			return invokes.Exists(i => ReferenceEquals(i.target, target) && i.method == method);
+			invokes.RemoveAll(i => ReferenceEquals(i.target, target) && i.method == method);
 		}
 
 		internal static void ScheduleDestroy(Object obj, float delay)

@@ -20,7 +20,6 @@ namespace UnityEngine
 		public AnimationClip clip;
 		public bool enabled;
 		public float time;
-		public float speed = 1f;
 		public float length { get { return clip != null ? clip.length : 0f; } }
 		public float normalizedTime { get { return length > 0 ? time / length : 0f; } set { time = value * length; } }
 	}
@@ -63,21 +62,25 @@ namespace UnityEngine
 
 	public class AudioClip : Object { }
 
-	public class AudioSource : Behaviour { }
+	public class AudioSource : Behaviour
+	{
+		public float volume = 1f;
+		public bool isPlaying;
+
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
+	}
 
 	public class ParticleSystem : Component
 	{
-		public int particleCount;
-
-		public void Clear() { particleCount = 0; }
+		public void Clear() { }
 	}
 
 	public class Rigidbody2D : Component
 	{
 		public float angularVelocity;
-		public float inertia = 1f;
 
-		public void AddTorque(float torque) { angularVelocity += torque / inertia; }
+		public void AddTorque(float torque) { angularVelocity += torque; }
 	}
 
 	public class Texture : Object

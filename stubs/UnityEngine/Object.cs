@@ -39,8 +39,6 @@ namespace UnityEngine
 			if (obj != null) EngineLoop.ScheduleDestroy(obj, t);
 		}
 
-		public static void DestroyImmediate(Object obj) { if (obj != null) EngineLoop.DestroyNow(obj); }
-
 		public static void DontDestroyOnLoad(Object obj)
 		{
 			GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -68,15 +66,6 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object copy = Instantiate(original);
-			Transform t = copy is GameObject g ? g.transform : ((Component)copy).transform;
-			t.position = position;
-			t.rotation = rotation;
-			return copy;
-		}
-
 		public static Object Instantiate(Object original)
 		{
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
@@ -88,7 +77,6 @@ namespace UnityEngine
 			copy.name = source.name + "(Clone)";
 			copy.transform.localPosition = source.transform.localPosition;
 			copy.transform.localScale = source.transform.localScale;
-			copy.transform.localRotation = source.transform.localRotation;
 			copy.Activate();
 			return original is GameObject ? copy : map[original];
 		}
@@ -115,7 +103,6 @@ namespace UnityEngine
 				cc.transform.SetParent(copy.transform);
 				cc.transform.localPosition = child.localPosition;
 				cc.transform.localScale = child.localScale;
-				cc.transform.localRotation = child.localRotation;
 			}
 			return copy;
 		}

@@ -1,0 +1,7 @@
+public enum FBFeed
+{
+	common_levelup,
+	slots_bonusgame,
+	slots_freespin,
+	slots_ultimatewin,
+}

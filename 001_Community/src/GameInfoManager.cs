@@ -1,0 +1,4 @@
+public class GameInfoManager : GameObjectSingleton<GameInfoManager>
+{
+	public PririlinUserInfo UserInfo = new PririlinUserInfo();
+}

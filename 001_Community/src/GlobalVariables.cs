@@ -1,0 +1,9 @@
+public static class GlobalVariables
+{
+	public static string SID = "";
+	public static bool IsLogin = false;
+	public static string userLoginID = "";
+	public static string userLoginPassword = "";
+	public static LoginPacket loginPacket = new LoginPacket();
+	public static int pushIndex = 0;
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class TutorialPacket : DataBase
+{
+	public int point;
+	public double milege;
+}
