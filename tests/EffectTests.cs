@@ -254,6 +254,7 @@ public class EventBusTests : EngineTest
 		EventManager.EventDelegate second = (type, pars) => got.Add("second " + pars[0]);
 		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotGameResult, first);
 		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotGameResult, second);
+		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotGameResult, second);
 		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotGameResult, 500);
 		Assert.Equal(new[] { "first SlotGameResult 500", "second 500" }, got);
 

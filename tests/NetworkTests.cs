@@ -39,9 +39,23 @@ public class NetworkTests : EngineTest, IDisposable
 		lock (server.Requests) return server.Requests.FindLast(r => r.uri == uri);
 	}
 
+	/// Waits until the server has the request and the client has had time to take its answer.
+	void Answered(string uri)
+	{
+		RunUntil(() => Last(uri) != null);
+		EngineLoop.Run(0.2f);
+		System.Threading.Thread.Sleep(100);
+		EngineLoop.Run(0.2f);
+	}
+
 	[Fact]
 	public void LoginByDeviceIdStoresTheSessionCookieAndSendsItBack()
 	{
+		bool answered = false;
+		DBManager.Instance.Status(info => answered = true);
+		Answered("/account/status");
+		Assert.False(answered);
+
 		Login();
 		Assert.Equal(SystemInfo.deviceUniqueIdentifier, Last("/account/login").fields["userid"]);
 		Assert.StartsWith("session=", GlobalVariables.SID);
@@ -60,10 +74,7 @@ public class NetworkTests : EngineTest, IDisposable
 		GlobalVariables.userLoginID = "tester";
 		GlobalVariables.userLoginPassword = "wrong";
 		network.registered_login();
-		RunUntil(() => Last("/account/registered_login") != null);
-		EngineLoop.Run(0.2f);
-		System.Threading.Thread.Sleep(100);
-		EngineLoop.Run(0.2f);
+		Answered("/account/registered_login");
 		Assert.False(UserInfo.mGameLogin);
 		Assert.Equal("", GlobalVariables.SID);
 
