@@ -1,4 +1,4 @@
-// Stand-in for the NGUI kit: widgets keep their state (text, sprite name, colour, alpha, size),
+// Stand-in for the NGUI kit: widgets keep their state (text, sprite name, colour, alpha, width),
 // tweens run over frames, NGUITools adds children and BetterList is NGUI's list. Nothing is drawn.
 using System.Collections.Generic;
 using UnityEngine;
@@ -7,8 +7,6 @@ public class UIWidget : MonoBehaviour
 {
 	public Color color = Color.white;
 	public int width = 100;
-	public int height = 100;
-	public int depth;
 
 	public float alpha { get { return color.a; } set { color.a = value; } }
 
