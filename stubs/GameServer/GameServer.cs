@@ -12,9 +12,9 @@ using System.Text;
 using System.Text.Json;
 using System.Threading.Tasks;
 
-public class GameServer : IDisposable
+public partial class GameServer : IDisposable
 {
-	public class Account
+	public partial class Account
 	{
 		public string userid;
 		public string useruid;
@@ -194,7 +194,7 @@ public class GameServer : IDisposable
 			case "/android/settings/get":
 				return new Dictionary<string, object> { { "result_code", 0 }, { "notification_enabled", account.notificationEnabled } };
 		}
-		return null;
+		return AnswerLobby(request, account) ?? AnswerSlot(request, account) ?? AnswerBlackjack(request, account) ?? AnswerBaccarat(request, account);
 	}
 
 	object Login(string userid, HttpListenerResponse response)

@@ -55,6 +55,12 @@ namespace UnityEngine
 		internal bool started;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine); }
+		public Coroutine StartCoroutine(string methodName) { return EngineLoop.StartCoroutine(this, methodName, null); }
+		public Coroutine StartCoroutine(string methodName, object value) { return EngineLoop.StartCoroutine(this, methodName, value); }
+		public void StopCoroutine(string methodName) { EngineLoop.StopCoroutine(this, c => c.name == methodName); }
+		public void StopCoroutine(IEnumerator routine) { EngineLoop.StopCoroutine(this, c => c.routine == routine); }
+		public void StopCoroutine(Coroutine routine) { EngineLoop.StopCoroutine(this, c => c == routine); }
+		public void StopAllCoroutines() { EngineLoop.StopCoroutines(this); }
 
 		public void Invoke(string methodName, float time) { EngineLoop.Invoke(this, methodName, time); }
 		public void CancelInvoke(string methodName) { EngineLoop.CancelInvoke(this, methodName); }
@@ -67,6 +73,7 @@ namespace UnityEngine
 
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
+		public Quaternion rotation = Quaternion.identity;
 
 		public Transform parent { get { return mParent; } set { SetParent(value); } }
 
@@ -94,6 +101,8 @@ namespace UnityEngine
 		}
 
 		public Transform GetChild(int index) { return children[index]; }
+
+		public void DetachChildren() { foreach (Transform child in children.ToArray()) child.SetParent(null); }
 
 		public Transform Find(string name)
 		{

@@ -24,9 +24,21 @@ namespace UnityEngine
 		public void Reset() { }
 	}
 
+	public class WaitForFixedUpdate : YieldInstruction { }
+
+	public class AsyncOperation : YieldInstruction
+	{
+		internal string level;
+		internal bool additive;
+		public bool isDone;
+		public float progress;
+	}
+
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
+		internal string name;
+		internal IEnumerator routine;
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done;
 		internal object wait;
@@ -37,6 +49,7 @@ namespace UnityEngine
 		{
 			if (wait is WaitForSeconds) return Time.time >= waitUntil;
 			if (wait is Coroutine c) return c.done;
+			if (wait is AsyncOperation a) return a.isDone;
 			return Time.frameCount > waitFrame;
 		}
 
@@ -112,7 +125,10 @@ namespace UnityEngine
 				if (pair.Value <= Time.time && destroys.Remove(pair.Key)) DestroyNow(pair.Key);
 			Input.keysDown.Clear();
 			Input.keysUp.Clear();
+			Input.mouseButtonsDown.Clear();
+			Input.mouseButtonsUp.Clear();
 			if (Application.pendingLevel != null) LoadLevel();
+			foreach (AsyncOperation a in Application.loading.ToArray()) LoadLevel(a);
 		}
 
 		static void LoadLevel()
@@ -121,6 +137,18 @@ namespace UnityEngine
 			Application.pendingLevel = null;
 			foreach (GameObject go in GameObject.all.ToArray())
 				if (go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);
+		}
+
+		static void LoadLevel(AsyncOperation a)
+		{
+			Application.loading.Remove(a);
+			if (!a.additive)
+			{
+				Application.pendingLevel = a.level;
+				LoadLevel();
+			}
+			a.progress = 1f;
+			a.isDone = true;
 		}
 
 		public static void Run(float seconds, float deltaTime = 1f / 60f)
@@ -140,6 +168,8 @@ namespace UnityEngine
 			Time.frameCount = 0;
 			Application.loadedLevelName = "";
 			Application.pendingLevel = null;
+			Application.loading.Clear();
+			PlayerPrefs.DeleteAll();
 		}
 
 		static IEnumerable<MonoBehaviour> Behaviours()
@@ -179,6 +209,23 @@ namespace UnityEngine
 			}
 		}
 
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, string name, object value)
+		{
+			MethodInfo m = Method(owner.GetType(), name, value != null) ?? Method(owner.GetType(), name, !(value != null));
+			Coroutine c = StartCoroutine(owner, (IEnumerator)Run(m, owner, m.GetParameters().Length == 1 ? new[] { value } : null));
+			if (c != null) c.name = name;
+			return c;
+		}
+
+		internal static void StopCoroutine(MonoBehaviour owner, Func<Coroutine, bool> match)
+		{
+			foreach (Coroutine c in coroutines.Where(c => ReferenceEquals(c.owner, owner) && match(c)).ToArray())
+			{
+				c.done = true;
+				coroutines.Remove(c);
+			}
+		}
+
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (!owner.gameObject.activeInHierarchy)
@@ -186,7 +233,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			var c = new Coroutine { owner = owner };
+			var c = new Coroutine { owner = owner, routine = routine };
 			c.stack.Push(routine);
 			coroutines.Add(c);
 			c.Step();

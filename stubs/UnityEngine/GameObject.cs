@@ -32,6 +32,7 @@ namespace UnityEngine
 		public Transform transform { get { return mTransform; } }
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return activeSelfField; } }
+		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		public bool activeInHierarchy
 		{
 			get { return !destroyed && activeSelfField && (mTransform.parent == null || mTransform.parent.gameObject.activeInHierarchy); }

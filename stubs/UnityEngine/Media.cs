@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's animation, audio, particle, physics, texture and Android types.
+// Stand-in for the Unity engine's animation, audio, particle, sprite, collider, texture, GUI and Android types.
 // They keep state only (playing or not, clip, time): the renderer, the audio device and the
 // Android runtime are not rebuilt.
 using System.Collections;
@@ -57,6 +57,8 @@ namespace UnityEngine
 
 		public void Stop() { foreach (AnimationState s in states) s.enabled = false; }
 
+		public int GetClipCount() { return states.Count; }
+
 		public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
 	}
 
@@ -64,7 +66,9 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
+		public AudioClip clip;
 		public float volume = 1f;
+		public bool mute;
 		public bool isPlaying;
 
 		public void Play() { isPlaying = true; }
@@ -73,6 +77,9 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
+		public bool isPlaying;
+
+		public void Play() { isPlaying = true; }
 		public void Clear() { }
 	}
 
@@ -93,10 +100,39 @@ namespace UnityEngine
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 	}
 
+	public class Animator : Behaviour
+	{
+		readonly Dictionary<string, int> integers = new Dictionary<string, int>();
+
+		public int GetInteger(string name) { return integers.TryGetValue(name, out int value) ? value : 0; }
+		public void SetInteger(string name, int value) { integers[name] = value; }
+	}
+
+	public class Sprite : Object { }
+
+	public class SpriteRenderer : Component
+	{
+		public Sprite sprite;
+	}
+
+	public class Collider : Component
+	{
+		public bool enabled = true;
+	}
+
+	public class BoxCollider : Collider { }
+
+	public class AddComponentMenu : System.Attribute
+	{
+		public AddComponentMenu(string menuName) { }
+	}
+
 	public static class GUI
 	{
 		public static Color color = Color.white;
 		public static int depth;
+
+		public static bool Button(Rect position, string text) { return false; }
 	}
 
 	public class AndroidJavaObject

@@ -26,6 +26,18 @@ namespace UnityEngine
 		}
 	}
 
+	public static class Caching
+	{
+		public static bool ready = true;
+	}
+
+	public class AssetBundle : Object
+	{
+		internal byte[] bytes;
+
+		public Object[] LoadAllAssets() { return new Object[0]; }
+	}
+
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
 		static readonly HttpClient client = new HttpClient(new HttpClientHandler { UseCookies = false });
@@ -70,7 +82,13 @@ namespace UnityEngine
 			}
 		}
 
+		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
+
 		public bool isDone { get { return task.IsCompleted; } }
+
+		public float progress { get { return isDone ? 1f : 0f; } }
+
+		public AssetBundle assetBundle { get { return error == null ? new AssetBundle { bytes = bytes } : null; } }
 
 		public override bool keepWaiting { get { return !isDone; } }
 

@@ -1,0 +1,8 @@
+public class ConnectPopupManager
+{
+	public enum ConnectMsgType
+	{
+		Error,
+		Result,
+	}
+}

@@ -1,0 +1,4 @@
+public static class SlotGameController
+{
+	public static double userMoney;
+}

@@ -1,0 +1,10 @@
+// Part of the game-server stand-in (GameServer.cs): the URIs of the slot machine and its bonus and mini games.
+using System.Collections.Generic;
+
+public partial class GameServer
+{
+	object AnswerSlot(Request request, Account account)
+	{
+		return null;
+	}
+}
