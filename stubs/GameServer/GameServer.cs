@@ -194,7 +194,7 @@ public partial class GameServer : IDisposable
 			case "/android/settings/get":
 				return new Dictionary<string, object> { { "result_code", 0 }, { "notification_enabled", account.notificationEnabled } };
 		}
-		return AnswerLobby(request, account) ?? AnswerSlot(request, account) ?? AnswerBlackjack(request, account) ?? AnswerBaccarat(request, account);
+		return AnswerLobby(request, account) ?? AnswerSlot(request, account) ?? AnswerBonus(request, account) ?? AnswerBlackjack(request, account) ?? AnswerBaccarat(request, account);
 	}
 
 	object Login(string userid, HttpListenerResponse response)

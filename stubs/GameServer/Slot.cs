@@ -1,4 +1,4 @@
-// Part of the game-server stand-in (GameServer.cs): the URIs of the slot machine and its bonus and mini games.
+// Part of the game-server stand-in (GameServer.cs): the URIs of the slot machine (stage start, spin).
 using System.Collections.Generic;
 
 public partial class GameServer
