@@ -45,6 +45,7 @@ public class BriredorCommonAssetDownloader : MonoBehaviour {
                 {
                     LoadingUIController.Instance.LoadingUIRoot.GetComponent<LobbyLoading>().ProgressBar.value = www.progress;    
                 }
+                EventManager.InvokeEvent(EventManager.EVENTTYPE.AssetBundleDownloadGauge, www.progress);
 
                 yield return null;
 			}
@@ -61,6 +62,7 @@ public class BriredorCommonAssetDownloader : MonoBehaviour {
 			AssetBundle bundle = www.assetBundle;
 
 			bundle.LoadAllAssets ();
+			EventManager.InvokeEvent(EventManager.EVENTTYPE.AssetBundleDownloadComplete);
 
 			// Only the names baccarat and blackjack load a scene; other bundles are loaded with no
 			// scene change.

@@ -211,15 +211,15 @@ public class CommonPopupView : MonoBehaviour {
 			dailyBonus.GetComponent<DailyStamp> ().rewardDailyStampBalance = 0;
 		}
 		if (dailyBonus.GetComponent<DailyStamp> ().myPointByDailyStamp > 0) {
-			CommonTopView.Instance.SetStarPoint (dailyBonus.GetComponent<DailyStamp> ().myBalanceByDailyStamp, (float)GameInfoManager.Instance.UserInfo.mileage, (float)GameInfoManager.Instance.UserInfo.max_mileage);
-			dailyBonus.GetComponent<DailyStamp> ().myBalanceByDailyStamp = 0;
+			CommonTopView.Instance.SetStarPoint (dailyBonus.GetComponent<DailyStamp> ().myPointByDailyStamp, (float)GameInfoManager.Instance.UserInfo.mileage, (float)GameInfoManager.Instance.UserInfo.max_mileage);
+			dailyBonus.GetComponent<DailyStamp> ().myPointByDailyStamp = 0;
 		}
 		if (dailyBonus.GetComponent<DailyStamp> ().myClassByDailyStamp > 0) {
 			Debug.Log ("#### current vip point :: " + GlobalVariables.starclass);
 				
 			GlobalVariables.starclass = dailyBonus.GetComponent<DailyStamp> ().myClassByDailyStamp;
  			CommonTopView.Instance.SetVIPClass (SQLiteReader.Instance.GetStarClassGrade (GlobalVariables.starclass));
-			dailyBonus.GetComponent<DailyStamp> ().myBalanceByDailyStamp = 0;
+			dailyBonus.GetComponent<DailyStamp> ().myClassByDailyStamp = 0;
 		}
         SoundManager.PlayCappedSFX("Daily_Stamp_Close_Button", "Main_Daily");
     	Dictionary<string, object> Params = new Dictionary<string, object> ();

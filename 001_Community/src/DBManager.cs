@@ -20,6 +20,7 @@ public class DBManager : GameObjectSingleton<DBManager>
 		Send<string>("/account/login", (text) =>
 		{
 			GlobalVariables.loginPacket = JsonMapper.ToObject<LoginPacket>(text);
+			GlobalVariables.login_Time = new DateTime(1970, 1, 1).AddSeconds(GlobalVariables.loginPacket.server_time);
 			UserInfo.Instance.RecvLogin();
 			callback(Parse<T>(text));
 		}, true, "userid", SystemInfo.deviceUniqueIdentifier, "user_service_type_id", 2, "user_login_type_id", 0);
@@ -68,6 +69,56 @@ public class DBManager : GameObjectSingleton<DBManager>
 	public void CheckSpinTutorial<T>(Action<T> callback)
 	{
 		Send("/account/spin-tutorial", callback, false);
+	}
+
+	public void dynamicPop<T>(Action<T> callback, int type)
+	{
+		Send("/popup/dynamic", callback, false, "type", type);
+	}
+
+	public void DynamicBuy<T>(Action<T> callback, int serviceType, string productID, string receipt)
+	{
+		Send("/store/dynamic-buy", callback, false, "user_service_type_id", serviceType, "product_id", productID, "purchase_token", receipt);
+	}
+
+	public void GetStaticList<T>(Action<T> callback, int serviceType)
+	{
+		Send("/store/static-list", callback, false, "user_service_type_id", serviceType);
+	}
+
+	public void GetStarMallListReward(Action<StarMallListItem[]> callback, int category)
+	{
+		Send("/starmall/rewards", callback, false, "category", category);
+	}
+
+	public void GetStarMallDetail(Action<StarMallListItem> callback, int voucherID)
+	{
+		Send("/starmall/detail", callback, false, "voucher_id", voucherID);
+	}
+
+	public void BuyVoucher(Action<VoucherBuyResult> callback, string voucherID, string firstName, string lastName, string email, string price)
+	{
+		Send("/starmall/buy", callback, false, "voucher_id", voucherID, "first_name", firstName, "last_name", lastName, "user_email", email, "price", price);
+	}
+
+	public void GetStarMallListWallet(Action<StarMallListItem[]> callback, int type)
+	{
+		Send("/starmall/wallet", callback, false, "type", type);
+	}
+
+	public void GetStarMallWalletDetail(Action<StarMallListItem> callback, string voucherID, int index)
+	{
+		Send("/starmall/wallet-detail", callback, false, "voucher_id", voucherID, "index", index);
+	}
+
+	public void CancelReward(Action<VoucherBuyResult> callback, string voucherID, int index, string reason, string price)
+	{
+		Send("/starmall/cancel", callback, false, "voucher_id", voucherID, "index", index, "reason", reason, "price", price);
+	}
+
+	public void BankruptBonus(Action<BankruptBonusData> callback)
+	{
+		Send("/account/bankrupt-bonus", callback, false);
 	}
 
 	/// <summary>

@@ -6,9 +6,9 @@ public class PririlinUserInfo : DataBase
 	public double balance;
 	public int level;
 	public double exp;
-	public double point;
-	public double mileage;
-	public double max_mileage;
+	public int point;
+	public float mileage;
+	public float max_mileage;
 	public double time_bonus;
 	public int rate_us;
 	public int new_mail_cnt;

@@ -12,4 +12,5 @@ public static class AppsFlyer
 	public static void trackAppLaunch() { }
 	public static void trackEvent(string eventName, string eventValue) { }
 	public static void trackRichEvent(string eventName, Dictionary<string, string> eventValues) { }
+	public static void validateReceipt(string publicKey, string purchaseData, string signature) { }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the NGUI kit: widgets keep their state (text, sprite name, colour, alpha, width,
 // slider and toggle values, texture), buttons run their onClick delegates on the OnClick message that
-// UICamera.Notify sends as NGUI's camera does, tweens run over frames, NGUITools adds children and
+// UICamera.Notify sends as NGUI's camera does, grids place their children, tweens run over frames, NGUITools adds and destroys children and
 // BetterList is NGUI's list. Nothing is drawn.
 using System.Collections.Generic;
 using UnityEngine;
@@ -67,6 +67,19 @@ public class UIGrid : MonoBehaviour
 	{
 		for (int i = 0; i < transform.childCount; i++) transform.GetChild(i).localPosition = new Vector3(i * cellWidth, 0, 0);
 	}
+
+	public List<Transform> GetChildList()
+	{
+		var list = new List<Transform>();
+		for (int i = 0; i < transform.childCount; i++) list.Add(transform.GetChild(i));
+		return list;
+	}
+
+	public void AddChild(Transform trans)
+	{
+		trans.parent = transform;
+		Reposition();
+	}
 }
 
 public class EventDelegate
@@ -85,9 +98,52 @@ public class EventDelegate
 		this.methodName = methodName;
 	}
 
+	/// <summary>The arguments of the target method, one a parameter; each is read when the delegate runs.</summary>
+	public class Parameter
+	{
+		public Object obj;
+		public string field;
+		readonly object mValue;
+
+		public Parameter(object value) { mValue = value; }
+
+		public Parameter(Object obj, string field)
+		{
+			this.obj = obj;
+			this.field = field;
+		}
+
+		/// <summary>The value given, or obj's property or field named field, or obj itself when it has none.</summary>
+		public object value
+		{
+			get
+			{
+				if (mValue != null || obj == null) return mValue;
+				var prop = obj.GetType().GetProperty(this.field);
+				if (prop != null) return prop.GetValue(obj, null);
+				var info = obj.GetType().GetField(this.field);
+				return info != null ? info.GetValue(obj) : obj;
+			}
+		}
+	}
+
+	Parameter[] mParameters;
+
+	System.Reflection.MethodInfo Method
+	{
+		get { return target.GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic); }
+	}
+
+	public Parameter[] parameters
+	{
+		get { return mParameters ?? (mParameters = new Parameter[Method.GetParameters().Length]); }
+	}
+
 	public void Execute()
 	{
 		if (callback != null) callback();
+		else if (target != null && mParameters != null && mParameters.Length > 0)
+			Method.Invoke(target, System.Array.ConvertAll(mParameters, p => p.value));
 		else if (target != null) target.SendMessage(methodName, null);
 	}
 
@@ -216,6 +272,13 @@ public class UIPlayTween : MonoBehaviour
 
 public static class NGUITools
 {
+	public static void Destroy(Object obj) { Object.Destroy(obj); }
+
+	public static void DestroyChildren(Transform t)
+	{
+		foreach (Transform child in t) Object.Destroy(child.gameObject);
+	}
+
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
 		GameObject go = Object.Instantiate(prefab);

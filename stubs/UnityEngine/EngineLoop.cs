@@ -270,9 +270,9 @@ namespace UnityEngine
 			if (obj.destroyed) return;
 			if (obj is GameObject go)
 			{
-				foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
 				bool active = go.activeInHierarchy;
 				foreach (Component c in go.components.ToArray()) Remove(c, active);
+				foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
 				go.transform.parent?.children.Remove(go.transform);
 				GameObject.all.Remove(go);
 				go.destroyed = true;

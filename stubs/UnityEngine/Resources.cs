@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine's Resources folder: Resources.Load reads 001_Community/Resources,
-// copied next to the build output; a .bytes file loads as a TextAsset.
+// copied next to the build output; a .bytes file loads as a TextAsset. The project's prefabs are the
+// objects the host (player or test) puts in Resources.prefabs under their path.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 
@@ -14,8 +16,11 @@ namespace UnityEngine
 
 	public static class Resources
 	{
+		public static readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
+
 		public static Object Load(string path)
 		{
+			if (prefabs.TryGetValue(path, out Object prefab)) return prefab;
 			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".bytes");
 			if (!File.Exists(file)) return null;
 			return new TextAsset { name = Path.GetFileName(path), bytes = File.ReadAllBytes(file) };
