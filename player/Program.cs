@@ -29,6 +29,11 @@ public static class Program
 			network.SendGetAnnounceInfo();
 			Run(() => network.m_AnnounceText != null);
 			new GameObject("Announce").AddComponent<RollingLabelEffect>().labelObject = announce.gameObject;
+			// The lobby: its login keeps the login packet (daily events), then the bars and popup hub are filled by the status reply.
+			bool lobbyLogin = false;
+			DBManager.Instance.SendLogin<DataBase>(reply => lobbyLogin = true);
+			Run(() => lobbyLogin);
+			LobbyScene.Build();
 			Run(() => false, 3);
 
 			PririlinUserInfo user = GameInfoManager.Instance.UserInfo;

@@ -490,4 +490,304 @@ public class LobbyTests : EngineTest, IDisposable
 		Answered("/popup/dynamic");
 		Assert.Equal("2", Last("/popup/dynamic").fields["type"]);
 	}
+
+	/// The star mall screen under the popup hub, with its tabs, list item prefab and detail popups.
+	StarMall BuildStarMall()
+	{
+		GameObject mall = popupView.starMallView;
+		var coming = Inactive(anchor, "ITEM_comingsoon");
+		Resources.prefabs["Starmall/ITEM_comingsoon"] = coming;
+		GameObject item = Go(new GameObject("Prefabs"), "ITEM");
+		item.AddComponent<UIButton>();
+		Add<UITexture>(item, "Item_img");
+		foreach (string label in new[] { "Label_UsePlace", "Label_itemName", "Label_price" }) Label(item, label);
+		StarMallItem icons = item.AddComponent<StarMallItem>();
+		icons.icon_featured = Inactive(item, "icon_featured");
+		icons.icon_popuplar = Inactive(item, "icon_popular");
+		icons.icon_soldout = Inactive(item, "icon_soldout");
+		icons.icon_used = Inactive(item, "icon_used");
+		icons.icon_refunded = Inactive(item, "icon_refunded");
+
+		Label(mall, "StarPoint/Label_point");
+		Add<UIGrid>(mall, "02.View Rewards/contents/menu_All/contents/List/Grid");
+		Add<UIGrid>(mall, "03.My Wallet/contents/menu_PURCHASED/contents/List/Grid");
+		GameObject detail = Inactive(mall, "Detail"), wallet = Inactive(mall, "WalletDetail");
+		foreach (string label in new[] { "Item_img", "Label_UsePlace", "Label_itemName", "Label_itemName_big", "Label_UsePlace_big", "Label_price" })
+		{
+			if (label == "Item_img") { Add<UITexture>(detail, "itemInfo/" + label); Add<UITexture>(wallet, "itemInfo/" + label); }
+			else { Label(detail, "itemInfo/" + label); Label(wallet, "itemInfo/" + label); }
+		}
+		foreach (string label in new[] { "step1/Contents01/ScrollView/grid/Label_itemInfo", "step2/Contents01/ScrollView/Label", "step2/Contents02/ScrollView/Label", "step3/Button_Confirm/Label_gold", "step4/Redemption code/Label_Redemption code", "step4/Redeem this reward by/Label_date" })
+			Label(detail, label);
+		Add<UIButton>(detail, "step2/Button_next");
+		Add<UIToggle>(detail, "step2/Toggle_agree");
+		Add<UIButton>(detail, "step3/Button_Confirm");
+		foreach (string input in new[] { "Input_firstName", "Input_lastName", "Input_Email", "Input_ConfirmEmail" }) Add<UIInput>(detail, "step3/" + input);
+		foreach (string step in new[] { "step1", "step2", "step3", "step4" }) Inactive(detail, step);
+		foreach (string label in new[] { "Unused_step1/Redemption code/Label_Redemption code", "Unused_step1/Redeem this reward by/Label_date", "Unused_step1/Contents01/ScrollView/grid/Label", "Unused_step1/Contents02/ScrollView/grid/Label", "Used/Redemption code/Label_Redemption code", "Used/Redeem this reward by/Label_date" })
+			Label(wallet, label);
+		Add<UIInput>(wallet, "Unused_step2/Input_CS");
+		foreach (string step in new[] { "Unused_step1", "Unused_step2", "Used" }) Inactive(wallet, step);
+
+		StarMall starMall = mall.AddComponent<StarMall>();
+		starMall.StarmallEvent = Add<UIToggle>(mall, "01.Event").gameObject;
+		starMall.ViewReward = Add<UIToggle>(mall, "02.View Rewards").gameObject;
+		starMall.MyWallet = Add<UIToggle>(mall, "03.My Wallet").gameObject;
+		Go(mall, "01.Event/contents");
+		starMall.pListItem = item;
+		starMall.popupDetail = detail;
+		starMall.walletPopupDetail = wallet;
+		starMall.noItemObject = Go(mall, "NoItem");
+		starMall.Button_Close = Add<UIButton>(mall, "Button_Close").gameObject;
+		return starMall;
+	}
+
+	[Fact]
+	public void TheStarMallListsRewardsShowsADetailAndBuysAVoucherWithStarPoints()
+	{
+		account.point = 1000;
+		BuildLobby();
+		StarMall mall = BuildStarMall();
+		Answered("/account/status", 2);
+		popupView.ShowStarMall();
+		EngineLoop.Frame();
+		Assert.Equal("1,000", mall.starPointLabel.text);
+		mall.GoToViewRewards();
+		Answered("/starmall/rewards");
+		Transform grid = Go(mall.gameObject, "02.View Rewards/contents/menu_All/contents/List/Grid").transform;
+		Assert.Equal(7, grid.childCount);
+		GameObject spa = grid.Find("reward_item0").gameObject, tour = grid.Find("reward_item2").gameObject;
+		Assert.Equal("Spa voucher", Label(spa, "Label_itemName").text);
+		Assert.Equal("500", Label(spa, "Label_price").text);
+		Assert.True(spa.GetComponent<StarMallItem>().icon_featured.activeSelf);
+		Assert.False(tour.GetComponent<UIButton>().isEnabled);
+		Assert.Equal("reward_commingSoon", grid.GetChild(6).name);
+
+		Click(spa);
+		Answered("/starmall/detail");
+		Assert.Equal("1", Last("/starmall/detail").fields["voucher_id"]);
+		Assert.True(mall.popupDetail.activeSelf && mall.popupDetail_step1.activeSelf);
+		Assert.Equal("Spa voucher: about", Label(mall.popupDetail, "step1/Contents01/ScrollView/grid/Label_itemInfo").text);
+		Assert.Equal("Spa voucher: terms", Label(mall.popupDetail, "step2/Contents02/ScrollView/Label").text);
+
+		mall.step1tostep2();
+		UIToggle agree = Go(mall.popupDetail, "step2/Toggle_agree").GetComponent<UIToggle>();
+		agree.value = true;
+		UIToggle.current = agree;
+		mall.check_toggle();
+		Assert.True(Go(mall.popupDetail, "step2/Button_next").GetComponent<UIButton>().isEnabled);
+		mall.step2tostep3();
+		Assert.Equal("500", Label(mall.popupDetail, "step3/Button_Confirm/Label_gold").text);
+
+		UIButton confirm = Go(mall.popupDetail, "step3/Button_Confirm").GetComponent<UIButton>();
+		confirm.onClick.Add(new EventDelegate(mall, "step3tostep4"));
+		Func<string, UIInput> input = name => Go(mall.popupDetail, "step3/" + name).GetComponent<UIInput>();
+		Click(confirm.gameObject);
+		Assert.Equal("PLEASE INPUT FIRST NAME", Label(popups, "ErrorPopup/Label").text);
+		input("Input_firstName").value = "Kim";
+		input("Input_lastName").value = "Lee";
+		input("Input_Email").value = "kim@example.com";
+		input("Input_ConfirmEmail").value = "kim@example.org";
+		Click(confirm.gameObject);
+		Assert.Equal("CHECK EMAIL ADDRESS", Label(popups, "ErrorPopup/Label").text);
+		input("Input_ConfirmEmail").value = "kim@example.com";
+		Click(confirm.gameObject);
+		Assert.False(confirm.isEnabled);
+		Answered("/starmall/buy");
+		Assert.Equal("kim@example.com", Last("/starmall/buy").fields["user_email"]);
+		Assert.True(mall.popupDetail_step4.activeSelf);
+		Assert.Equal(account.wallet[0]["serial_code"], Label(mall.popupDetail, "step4/Redemption code/Label_Redemption code").text);
+		Assert.Equal("500", mall.starPointLabel.text);
+		Assert.Equal("500", topView.starPoint.text);
+		Assert.Equal(500, account.point);
+	}
+
+	[Fact]
+	public void TheWalletListsBoughtVouchersShowsOneAndCancelsIt()
+	{
+		account.point = 2000;
+		BuildLobby();
+		StarMall mall = BuildStarMall();
+		popupView.ShowStarMall();
+		EngineLoop.Frame();
+		bool bought = false;
+		DBManager.Instance.BuyVoucher(r => bought = true, "2", "Kim", "Lee", "kim@example.com", "1,200");
+		RunUntil(() => bought);
+		Assert.Equal(800, account.point);
+
+		UIToggle.current = mall.MyWallet.GetComponent<UIToggle>();
+		UIToggle.current.value = true;
+		mall.toggleListener(mall.MyWallet);
+		Answered("/starmall/wallet");
+		Transform grid = Go(mall.gameObject, "03.My Wallet/contents/menu_PURCHASED/contents/List/Grid").transform;
+		Assert.Equal(1, grid.childCount);
+		Assert.False(mall.noItemObject.activeSelf);
+		GameObject dinner = grid.GetChild(0).gameObject;
+		Assert.Equal("Dinner for two", Label(dinner, "Label_itemName").text);
+
+		Click(dinner);
+		Answered("/starmall/wallet-detail");
+		Assert.True(mall.walletPopupDetail.activeSelf);
+		GameObject unused = Go(mall.walletPopupDetail, "Unused_step1");
+		Assert.True(unused.activeSelf);
+		Assert.Equal(account.wallet[0]["serial_code"], Label(unused, "Redemption code/Label_Redemption code").text);
+		Assert.Equal("Dinner for two: how to redeem", Label(unused, "Contents01/ScrollView/grid/Label").text);
+
+		mall.goToCancelReward();
+		mall.cacelReward();
+		Assert.Equal("PLEASE STATE WHY YOU ARE CANCELLING.", Label(popups, "ErrorPopup/Label").text);
+		Go(mall.walletPopupDetail, "Unused_step2/Input_CS").GetComponent<UIInput>().value = "Changed plans";
+		mall.cacelReward();
+		Answered("/starmall/cancel");
+		Assert.Equal("REFUND INFORMATION HAS BEEN RECEIVED.", Label(popups, "ErrorPopup/Label").text);
+		Assert.False(mall.walletPopupDetail.activeSelf);
+		Assert.Equal(2000, account.point);
+		Answered("/starmall/wallet", 2);
+		Assert.True(mall.noItemObject.activeSelf);
+		Assert.Equal(0, grid.childCount);
+	}
+
+	[Fact]
+	public void TheStarPointGaugeFollowsTheServerAndTheBankruptBonusPaysItsCoins()
+	{
+		GlobalVariables.gameType = GamePlayType.Slot;
+		BuildLobby();
+		Answered("/account/status", 2);
+		var gauge = Make<CommonStarPointView>("StarPointGauge", false);
+		gauge.StarPointGauge = Add<UISlider>(gauge.gameObject, "Gauge");
+		gauge.PointToSprite = Label(gauge.gameObject, "Label_point");
+		gauge.StarPointEffect = Inactive(gauge.gameObject, "Effect");
+		gauge.gameObject.SetActive(true);
+		account.point = 1234;
+		account.mileage = 60;
+		account.max_mileage = 80;
+		EventManager.InvokeEvent(EventManager.EVENTTYPE.CommonSetStarPointUI);
+		Answered("/account/star-point");
+		Assert.Equal("1,234", gauge.PointToSprite.text);
+		Assert.Equal(0.75f, gauge.StarPointGauge.value);
+		Assert.False(gauge.StarPointEffect.activeSelf);
+		EngineLoop.Run(1f);
+		Assert.True(gauge.StarPointEffect.activeSelf);
+		EngineLoop.Run(1.6f);
+		Assert.False(gauge.StarPointEffect.activeSelf);
+
+		var popup = Make<BankruptBonusPopup>("Bankrupt", false);
+		Set(popup, "labelReward", Label(popup.gameObject, "Label_reward"));
+		Set(popup, "textureImage", Add<UITexture>(popup.gameObject, "Texture_user"));
+		Set(popup, "effectBonus", Inactive(popup.gameObject, "Effect"));
+		Set(popup, "btnThanks", Add<UIButton>(popup.gameObject, "Button_thanks"));
+		popup.gameObject.SetActive(true);
+		account.balance = 0;
+		server.BankruptReward = 25000;
+		popup.Show(25000, "http://" + server.Address + "/me.png");
+		Assert.Equal("25000", Label(popup.gameObject, "Label_reward").text);
+		popup.OnGetBonus();
+		Answered("/account/bankrupt-bonus");
+		Assert.True(Go(popup.gameObject, "Effect").activeSelf);
+		Assert.False(Go(popup.gameObject, "Button_thanks").GetComponent<UIButton>().isEnabled);
+		Assert.Equal(25000, SlotGameController.userMoney);
+		Assert.Equal(25000, account.balance);
+		EngineLoop.Run(0.5f);
+		Assert.Equal("25,000", topView.coin.text);
+		EngineLoop.Run(2f);
+		Assert.True(popup == null);
+	}
+
+	[Fact]
+	public void TutorialOverlaysOpenForANewPlayerAndTheirCloseButtonsReportToTheServer()
+	{
+		GlobalVariables.loginPacket.tutorial = 0;
+		BuildLobby();
+		StarMall mall = BuildStarMall();
+		GameObject prefab = Inactive(new GameObject("Prefabs"), "Tutorial");
+		TutorialScript script = prefab.AddComponent<TutorialScript>();
+		script.main = Go(prefab, "Tuto_MainLobby");
+		script.main_select = Inactive(prefab, "Tuto_MainLobby_select");
+		script.starmall1 = Go(prefab, "Tuto_StarMall_step01");
+		script.starmall2 = Inactive(prefab, "Tuto_StarMall_step02");
+		Inactive(prefab, "Tuto_StarMall_step02/CollectEFF");
+		Inactive(prefab, "Tuto_SlotLobbySellect");
+		Resources.prefabs["Tutorial/Tutorial"] = prefab;
+
+		EventManager.InvokeEvent(EventManager.EVENTTYPE.CommonPopupEvent, DynamicPopPacket.Type.MAIN_LOBBY);
+		Answered("/popup/dynamic");
+		GameObject tutorial = GameObject.Find("Tutorial(Clone)");
+		Assert.Same(anchor.transform, tutorial.transform.parent);
+		Assert.True(Go(tutorial, "Tuto_MainLobby").activeSelf);
+		Assert.False(Go(tutorial, "Tuto_StarMall_step01").activeSelf);
+		tutorial.GetComponent<TutorialScript>().Close_Tutorial();
+		Assert.True(Go(tutorial, "Tuto_MainLobby_select").activeSelf);
+		tutorial.GetComponent<TutorialScript>().Close_SpinTutorial();
+		Answered("/account/spin-tutorial");
+		Assert.Equal(10, GlobalVariables.loginPacket.tutorial);
+		Assert.True(account.spinTutorial);
+
+		popupView.ShowStarMall();
+		EngineLoop.Frame();
+		Assert.True(Go(tutorial, "Tuto_StarMall_step02").activeSelf);
+		tutorial.GetComponent<TutorialScript>().Close_StartMall2();
+		Answered("/account/tutorial");
+		Assert.Equal(11, GlobalVariables.loginPacket.tutorial);
+		Assert.Equal("100", topView.starPoint.text);
+		Assert.Equal("100", mall.starPointLabel.text);
+		Assert.True(Go(tutorial, "Tuto_StarMall_step02/CollectEFF").activeSelf);
+		EngineLoop.Run(2.2f);
+		Assert.Null(GameObject.Find("Tutorial(Clone)"));
+	}
+
+	[Fact]
+	public void TableLoadingRunsEachInitializerUnderItsRootInTurn()
+	{
+		var root = new GameObject("Table");
+		var steps = new[] { Add<InitStep>(root, "Dealer"), Add<InitStep>(root, "Seats/Seat1"), Add<InitStep>(root, "Seats/Seat2") };
+		var loading = Make<TableLoading>("TableLoading", false);
+		loading.rootObject = root;
+		loading.progressUISlider = Add<UISlider>(loading.gameObject, "Bar");
+		loading.gameObject.SetActive(true);
+		Assert.Equal(new[] { true, false, false }, steps.Select(x => x.started));
+		RunUntil(() => steps[1].started);
+		Assert.Equal(1f / 3f, loading.progressUISlider.value, 4);
+		Assert.False(steps[2].started);
+		EngineLoop.Run(0.1f);
+		Assert.Equal(1f, loading.progressUISlider.value);
+		Assert.False(loading.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void TheAssetBundleDownloaderReportsToTheSelectButtonBarAndLoadsItsScene()
+	{
+		var bar = Make<SelectButtonLoadingBar>("LoadingBar", false);
+		bar.gameObject.AddComponent<UISlider>().value = 0.5f;
+		bar.orderNum = 2;
+		bar.gameType = GameSelectButton.Type.Baccarat;
+		var done = new List<string>();
+		bar.LoadCompleteListener += (order, type) => done.Add(order + " " + type);
+		bar.Show();
+		Assert.Equal(0f, bar.GetComponent<UISlider>().value);
+
+		var downloader = Make<BriredorCommonAssetDownloader>("AssetDownloader");
+		downloader.bundleURL = "http://" + server.Address + "/bundles/";
+		AssetBundleLoader.Instance.StartCoroutine(AssetBundleLoader.Instance.GameAssetBundleDownload("baccarat"));
+		RunUntil(() => done.Count > 0);
+		Assert.Equal(new[] { "2 Baccarat" }, done);
+		Assert.False(bar.gameObject.activeSelf);
+		EngineLoop.Frame();
+		Assert.Equal("Table", Application.loadedLevelName);
+		Assert.Contains(server.Requests, r => r.uri == "/bundles/baccarat.unity3d");
+	}
+}
+
+public class InitStep : MonoBehaviour, IInitializer
+{
+	public bool started;
+
+	public bool Initialized { get { return started; } }
+
+	public System.Collections.IEnumerator Initialize() { yield break; }
+
+	public System.Collections.IEnumerator CheckInitialize()
+	{
+		started = true;
+		yield return null;
+	}
 }

@@ -35,9 +35,17 @@ public partial class GameServer
 		return new Dictionary<string, object>
 		{
 			{ "voucher_id", id }, { "voucher_name", name }, { "used_place", place }, { "starmall_price", price }, { "category", category },
-			{ "representation_image", "" }, { "featured", featured }, { "popular", "" }, { "soldout", soldout },
+			{ "featured", featured }, { "popular", "" }, { "soldout", soldout },
 			{ "voucher_info", name + ": about" }, { "voucher_redeem", name + ": how to redeem" }, { "voucher_condition", name + ": terms" },
 		};
+	}
+
+	/// <summary>A reward as the client gets it: with its picture's address, without the category.</summary>
+	Dictionary<string, object> Shown(Dictionary<string, object> reward)
+	{
+		Dictionary<string, object> shown = reward.Where(p => p.Key != "category").ToDictionary(p => p.Key, p => p.Value);
+		shown["representation_image"] = "http://" + Address + "/starmall/" + reward["voucher_id"] + ".png";
+		return shown;
 	}
 
 	object AnswerLobby(Request request, Account account)
@@ -60,16 +68,17 @@ public partial class GameServer
 				return new Dictionary<string, object> { { "result_code", 0 }, { "bankrupt", new Dictionary<string, object> { { "balance", account.balance }, { "reward", BankruptReward } } } };
 			case "/starmall/rewards":
 				string category = f.GetValueOrDefault("category");
-				return Rewards.Where(r => category == "0" || r["category"].ToString() == category).Select(r => r.Where(p => p.Key != "category").ToDictionary(p => p.Key, p => p.Value)).ToArray();
+				return Rewards.Where(r => category == "0" || r["category"].ToString() == category).Select(Shown).ToArray();
 			case "/starmall/detail":
-				return Rewards.FirstOrDefault(r => (string)r["voucher_id"] == f.GetValueOrDefault("voucher_id"));
+				Dictionary<string, object> item = Rewards.FirstOrDefault(r => (string)r["voucher_id"] == f.GetValueOrDefault("voucher_id"));
+				return item == null ? null : Shown(item);
 			case "/starmall/buy":
 				Dictionary<string, object> reward = Rewards.FirstOrDefault(r => (string)r["voucher_id"] == f.GetValueOrDefault("voucher_id"));
 				if (reward == null) return Error(PARAMETER_IS_MISSING, "PARAMETER_IS_MISSING");
 				double price = double.Parse((string)reward["starmall_price"], System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture);
 				if (account.point < price) return Error(NOT_ENOUGH_POINT, "NOT_ENOUGH_POINT");
 				account.point -= price;
-				var bought = new Dictionary<string, object>(reward)
+				var bought = new Dictionary<string, object>(Shown(reward))
 				{
 					{ "index", account.wallet.Count }, { "status", "1" }, { "used", "" }, { "refunded", "" },
 					{ "serial_code", random.Next(100000000, 999999999).ToString() }, { "use_end_date", System.DateTime.UtcNow.AddDays(30).ToString("yyyy-MM-dd") },
