@@ -120,7 +120,7 @@ public class LobbyTests : EngineTest, IDisposable
 		Label(top, "BuyCoinsHotDeal/Label_Deal");
 		topView.BuyCoinsBigSale = Add<Animator>(top, "BuyCoins/BigSale");
 		topView.BuyCoinsHotDealAni = topView.BuyCoinsHotDeal.AddComponent<Animator>();
-		topView.BuyCoinHotDealCountTen = Add<Animation>(top, "BuyCoinsHotDeal/CountTen");
+		topView.BuyCoinHotDealCountTen = MakeAnimation(Go(top, "BuyCoinsHotDeal/CountTen"), "count");
 		MakeAnimation(Go(top, "Button_socialLevel"), "up");
 		Inactive(top, "Button_socialLevel/effect_up");
 		for (int i = 1; i <= 6; i++) Inactive(top, "Button_socialLevel/Sprite_vip_level0" + i);
@@ -235,6 +235,25 @@ public class LobbyTests : EngineTest, IDisposable
 	}
 
 	[Fact]
+	public void TheHotDealButtonCountsDownAndAsksTheServerAgainAtZero()
+	{
+		account.hotDealEnd = DateTime.UtcNow.AddSeconds(3);
+		BuildLobby();
+		Answered("/account/status", 2);
+		GameObject deal = topView.BuyCoinsHotDeal;
+		Assert.True(deal.activeSelf);
+		Assert.True(topView.BuyCoinHotDealCountTen.isPlaying);
+		EngineLoop.Run(1.05f);
+		Assert.Equal("00m 02s", Label(deal, "Label_DealTime").text);
+
+		while (DateTime.UtcNow < account.hotDealEnd) System.Threading.Thread.Sleep(20);
+		EngineLoop.Run(3f);
+		Answered("/account/status", 3);
+		Assert.False(deal.activeSelf);
+		Assert.False(topView.BuyCoinHotDealCountTen.isPlaying);
+	}
+
+	[Fact]
 	public void BackButtonGoesWhereBackButtonTypeSays()
 	{
 		var loading = Make<LoadingUIController>("LoadingUI", false);
@@ -329,6 +348,8 @@ public class LobbyTests : EngineTest, IDisposable
 			typeof(CommonPopupView).GetMethod("Hide" + (pair[0] == "SocialFriends" ? "FBConnect" : pair[0])).Invoke(popupView, null);
 			Assert.False(screen.activeSelf, pair[0]);
 		}
+		EventManager.InvokeEvent(EventManager.EVENTTYPE.RollingBannerLoc, 2);
+		Assert.True(popupView.starClass.activeSelf);
 		popupView.ShowErrorPopupWithMessage("OOPS");
 		Assert.Equal("OOPS", Label(popups, "ErrorPopup/Label").text);
 		popupView.ErrorPopup.AddComponent<LoginPopupView>();
@@ -600,6 +621,33 @@ public class LobbyTests : EngineTest, IDisposable
 		Assert.Equal("500", mall.starPointLabel.text);
 		Assert.Equal("500", topView.starPoint.text);
 		Assert.Equal(500, account.point);
+	}
+
+	[Fact]
+	public void AVoucherDearerThanThePointsIsRefusedAndClosingTheMallFreesTheConfirmButton()
+	{
+		account.point = 100;
+		BuildLobby();
+		StarMall mall = BuildStarMall();
+		popupView.ShowStarMall();
+		EngineLoop.Frame();
+		mall.GoToViewRewards();
+		Answered("/starmall/rewards");
+		Click(Go(mall.gameObject, "02.View Rewards/contents/menu_All/contents/List/Grid/reward_item0"));
+		Answered("/starmall/detail");
+		mall.popupDetail_step3.SetActive(true);
+		foreach (string name in new[] { "Input_firstName", "Input_lastName", "Input_Email", "Input_ConfirmEmail" })
+			Go(mall.popupDetail, "step3/" + name).GetComponent<UIInput>().value = name == "Input_firstName" || name == "Input_lastName" ? "Kim" : "kim@example.com";
+		UIButton confirm = Go(mall.popupDetail, "step3/Button_Confirm").GetComponent<UIButton>();
+		confirm.onClick.Add(new EventDelegate(mall, "step3tostep4"));
+		Click(confirm.gameObject);
+		Answered("/starmall/buy");
+		Assert.False(mall.popupDetail_step4.activeSelf);
+		Assert.Equal(100, account.point);
+		Assert.Empty(account.wallet);
+		Assert.False(confirm.isEnabled);
+		popupView.HideStarMall();
+		Assert.True(confirm.isEnabled);
 	}
 
 	[Fact]

@@ -237,6 +237,8 @@ public partial class GameServer : IDisposable
 			{ "new_mail_cnt", 0 },
 			{ "server_time", DateTimeOffset.UtcNow.ToUnixTimeSeconds() },
 			{ "bigman_class", account.bigman_class },
+			{ "big_sale", account.big_sale },
+			{ "hot_deal_timer", account.HotDealTimer() },
 		};
 	}
 }

@@ -7,6 +7,14 @@ public partial class GameServer
 	public partial class Account
 	{
 		public List<Dictionary<string, object>> wallet = new List<Dictionary<string, object>>();
+		public int big_sale;
+		public System.DateTime hotDealEnd;
+
+		/// <summary>Seconds left of the hot deal, -1 when none runs.</summary>
+		public double HotDealTimer()
+		{
+			return hotDealEnd > System.DateTime.UtcNow ? System.Math.Ceiling((hotDealEnd - System.DateTime.UtcNow).TotalSeconds) : -1;
+		}
 	}
 
 	public const int NOT_ENOUGH_POINT = 3001;
