@@ -70,6 +70,31 @@ public class DBManager : GameObjectSingleton<DBManager>
 		Send("/account/spin-tutorial", callback, false);
 	}
 
+	public void GetTableBetGroupInfo(Action<TableBetGroupInfomation[]> callback)
+	{
+		Send("/table/bet-group", callback, false);
+	}
+
+	public void lobbyTables(Action<BaccaratLobbyData> callback, int gameMode, int betGroup)
+	{
+		Send("/baccarat/lobby", callback, false, "game_mode", gameMode, "bet_group", betGroup);
+	}
+
+	public void GetChipInfo(Action<Baccarat.ChipInfomation[]> callback)
+	{
+		Send("/baccarat/chip", callback, false);
+	}
+
+	public void GetJackpotInfo(Action<BaccaratJackpotInfo> callback)
+	{
+		Send("/baccarat/jackpot", callback, false, "bet_group", (int)GlobalVariables.curBetGroup);
+	}
+
+	public void GetTableScore(Action<TableScoreInfo> callback)
+	{
+		Send("/baccarat/table-score", callback, false, "tablenum", GlobalVariables.SelectedTableID);
+	}
+
 	/// <summary>
 	/// Posts the name and value pairs to one URI of the server; a reply holding error_code is logged
 	/// and not handed on.

@@ -16,4 +16,9 @@ public class PririlinUserInfo : DataBase
 	public int bigman_class;
 	public int big_sale;
 	public float hot_deal_timer;
+	public string name;
+	public string profile_img_url;
+	public int winning_count;
+	public double winning_money;
+	public double winning_reward;
 }

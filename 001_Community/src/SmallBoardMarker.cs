@@ -30,10 +30,10 @@ public class SmallBoardMarker : MonoBehaviour
 
 		bigman_baccarat_scoreboard.EtcResult result = bigman_baccarat_scoreboard.SmallRoad.instance.win();
 		
-		// A None result means the small road places no marker for this hand.
-		if(result.result != bigman_baccarat_scoreboard.EtcResult.Result.None) {
+		// A NON result means the small road places no marker for this hand.
+		if(result.result != bigman_baccarat_scoreboard.EtcResult.Result.NON) {
 			string sprite = string.Empty;
-			if(result.result == bigman_baccarat_scoreboard.EtcResult.Result.Red) {
+			if(result.result == bigman_baccarat_scoreboard.EtcResult.Result.RED) {
 				sprite = redStr;
 			} else {
 				sprite = blueStr;

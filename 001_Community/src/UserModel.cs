@@ -424,7 +424,7 @@ public class UserModel : MonoBehaviour
     }
 
     // 유저 입장
-    public void EnterUser(MajestarUserInfo enterUser)
+    public void EnterUser(PririlinUserInfo enterUser)
     {
         BriredorDebug.Log("enterUser.Winning_Count = " + enterUser.winning_count);
         // A user already seated is ignored, so a repeated enter message does not take a second
@@ -1117,7 +1117,7 @@ public class UserModel : MonoBehaviour
     /// One flag per seat. RestoreUserInfo marks each seat that the latest sync confirmed.
     /// </summary>
     bool[] isStayUser = new bool[5];
-    public void RestoreUserInfo(MajestarUserInfo userInfo)
+    public void RestoreUserInfo(PririlinUserInfo userInfo)
     {
         foreach (UserData userData in userDataDic.Values)
         {

@@ -70,6 +70,7 @@ namespace UnityEngine
 		static readonly System.Random random = new System.Random(0);
 
 		public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
+		public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
 	}
 
 	public static class Time

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's animation, audio, particle, sprite, collider, texture, GUI and Android types.
+// Stand-in for the Unity engine's animation, audio, particle, sprite, collider, camera ray and physics
+// raycast, renderer, material, texture, GUI and Android types.
 // They keep state only (playing or not, clip, time): the renderer, the audio device and the
 // Android runtime are not rebuilt.
 using System.Collections;
@@ -118,6 +119,73 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
+		public Bounds bounds;
+	}
+
+	public struct Bounds
+	{
+		public Vector3 center, extents;
+
+		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
+	}
+
+	public struct Ray
+	{
+		public Vector3 origin, direction;
+
+		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
+	}
+
+	public struct RaycastHit
+	{
+		public Collider collider;
+		public Vector3 point;
+	}
+
+	/// <summary>
+	/// A screen point is taken as the world point straight ahead of the camera.
+	/// </summary>
+	public class Camera : Behaviour
+	{
+		public Ray ScreenPointToRay(Vector3 position) { return new Ray(position, new Vector3(0, 0, 1)); }
+	}
+
+	/// <summary>
+	/// A ray hits the first enabled collider whose bounds hold its x and y.
+	/// </summary>
+	public static class Physics
+	{
+		public static bool Raycast(Ray ray, out RaycastHit hit)
+		{
+			hit = new RaycastHit();
+			foreach (Collider c in Object.FindObjectsOfType<Collider>())
+			{
+				Bounds b = c.bounds;
+				if (c.enabled && System.Math.Abs(ray.origin.x - b.center.x) <= b.extents.x && System.Math.Abs(ray.origin.y - b.center.y) <= b.extents.y)
+				{
+					hit.collider = c;
+					hit.point = new Vector3(ray.origin.x, ray.origin.y, b.center.z - b.extents.z);
+					return true;
+				}
+			}
+			return false;
+		}
+	}
+
+	public class Material : Object
+	{
+		public Texture mainTexture;
+		public readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
+		public readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
+
+		public void SetTexture(string name, Texture texture) { textures[name] = texture; if (name == "_MainTex") mainTexture = texture; }
+		public void SetTextureOffset(string name, Vector2 offset) { offsets[name] = offset; }
+	}
+
+	public class Renderer : Component
+	{
+		public Material material = new Material();
+		public Material[] materials { get { return new[] { material }; } }
 	}
 
 	public class BoxCollider : Collider { }

@@ -1,0 +1,10 @@
+namespace Baccarat
+{
+	public enum CardType
+	{
+		spade,
+		clover,
+		diamond,
+		heart,
+	}
+}

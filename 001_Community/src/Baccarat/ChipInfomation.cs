@@ -1,0 +1,8 @@
+namespace Baccarat
+{
+	public class ChipInfomation
+	{
+		public long ID;
+		public double User_Chip;
+	}
+}

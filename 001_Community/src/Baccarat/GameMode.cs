@@ -1,0 +1,8 @@
+namespace Baccarat
+{
+	public enum GameMode
+	{
+		Normal,
+		Speed,
+	}
+}

@@ -1,0 +1,12 @@
+namespace Baccarat
+{
+	public enum Location
+	{
+		Player,
+		Banker,
+		Tie,
+		PlayerPair,
+		BankerPair,
+		Jackpot,
+	}
+}

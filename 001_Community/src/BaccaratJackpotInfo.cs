@@ -1,0 +1,4 @@
+public class BaccaratJackpotInfo
+{
+	public double grand_jackpot;
+}

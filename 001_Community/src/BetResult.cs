@@ -1,0 +1,9 @@
+public class BetResult
+{
+	public enum Bet
+	{
+		player,
+		banker,
+		tie,
+	}
+}

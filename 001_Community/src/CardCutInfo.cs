@@ -1,0 +1,6 @@
+public class CardCutInfo
+{
+	public string userid;
+	public string tablenum;
+	public double pos;
+}

@@ -1,0 +1,4 @@
+public class EnterTableInfo
+{
+	public Table table = new Table();
+}

@@ -1,0 +1,6 @@
+public enum JackpotType
+{
+	Mini,
+	Major,
+	Grand,
+}

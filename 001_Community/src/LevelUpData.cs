@@ -1,0 +1,5 @@
+public class LevelUpData
+{
+	public string userid;
+	public int new_level;
+}

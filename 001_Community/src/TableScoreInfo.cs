@@ -1,0 +1,5 @@
+public class TableScoreInfo
+{
+	public int cards;
+	public Table.Score[] scoreboard;
+}

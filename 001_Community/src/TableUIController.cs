@@ -1,0 +1,38 @@
+using Baccarat;
+using UnityEngine;
+
+/// <summary>
+/// The baccarat table's screen: the win image and number, the table info, betting and the open cards.
+/// </summary>
+public class TableUIController : MonoBehaviour
+{
+	public static TableUIController Instance;
+
+	public GameObject myWinImage;
+	public WinNumberView winNumber;
+	public TableInfoView tableInfoView;
+	public GameObject bettingButtons;
+	public UILabel playerOpenLabel;
+	public UILabel bankerOpenLabel;
+
+	private int playerOpen;
+	private int bankerOpen;
+
+	void Awake()
+	{
+		Instance = this;
+	}
+
+	public void BettingEnd()
+	{
+		bettingButtons.SetActive(false);
+	}
+
+	public void CardOpen(HandType hand)
+	{
+		if (hand == HandType.Player)
+			playerOpenLabel.text = (++playerOpen).ToString();
+		else
+			bankerOpenLabel.text = (++bankerOpen).ToString();
+	}
+}

@@ -1,0 +1,5 @@
+public class TableUserInfo
+{
+	public string userid;
+	public string tablenum;
+}

@@ -1,0 +1,7 @@
+public class UserActionConstraints
+{
+	public enum BUTTON_ACTION
+	{
+		NONE,
+	}
+}
