@@ -4,8 +4,26 @@ using UnityEngine;
 using Xunit;
 using S = Table.Score;
 
-public class BaccaratTests : EngineTest
+public class BaccaratTests : EngineTest, System.IDisposable
 {
+	readonly GameServer server = new GameServer(3);
+
+	public void Dispose()
+	{
+		server.Dispose();
+	}
+
+	/// Logs in through DBManager and gives the account's tables 101 and 102 the scores given, 103 to 106 none.
+	void Login(int[] table101, int[] table102)
+	{
+		GlobalVariables.IsLogin = false;
+		Make<ServerAddress>("ServerAddress").Address = server.Address;
+		DBManager.Instance.SendLogin<DataBase>(none => { });
+		RunUntil(() => GlobalVariables.IsLogin);
+		server.Find(SystemInfo.deviceUniqueIdentifier).baccaratTables = new Dictionary<int, List<int>> { { 101, table101.ToList() }, { 102, table102.ToList() } };
+		for (int num = 103; num <= 106; num++) server.Find(SystemInfo.deviceUniqueIdentifier).baccaratTables[num] = new List<int>();
+	}
+
 	static string Marks(Component board)
 	{
 		return string.Join(" ", board.GetComponentsInChildren<UISprite>().Select(s =>
@@ -60,5 +78,68 @@ public class BaccaratTests : EngineTest
 
 		string marks = Marks(board);
 		Assert.StartsWith("P@0,0 P@0,-30 P@0,-60 P@0,-90 P@0,-120 P@0,-150 P@30,-150 B@30,0 B@30,-30 B@30,-60 B@30,-90 B@30,-120 B@60,-120", marks);
+	}
+
+	[Fact]
+	public void TheLobbyThumbnailsTheBestTableAndTheTableInfoBoardDrawTheServersTables()
+	{
+		// 102 has fifteen columns, so its thumbnail shows the last eight.
+		Login(new[] { 1, 1, 5, 9, 5, 5, 5, 5 }, Enumerable.Range(0, 15).Select(i => i % 2 == 0 ? 1 : 5).ToArray());
+		LobbyUIController lobby = Make<LobbyUIController>("LobbyUI");
+		lobby.tableItem = Make<LobbyBigRoadMarker>("TableItem", false);
+		Make<UILabel>("Name").transform.parent = lobby.tableItem.transform;
+		lobby.tableGrid = new GameObject("Tables").transform;
+		lobby.bestTableMarker = Make<LobbyBestBigRoadMarker>("Best", false);
+		lobby.bestTableMarker.grid = new GameObject("BestGrid").transform;
+		lobby.bestTableLabel = Make<UILabel>("BestName");
+		bool done = false;
+		DBManager.Instance.lobbyTables(data =>
+		{
+			foreach (LobbyTable table in data.data)
+				GameInfoManager.Instance.LobbyTablesInfo.Datas.Add(table.num, table);
+			lobby.SetTableListView();
+			done = true;
+		}, 0, 1);
+		RunUntil(() => done);
+		EngineLoop.Frame();
+
+		Transform t101 = lobby.tableGrid.Find("Table101"), t102 = lobby.tableGrid.Find("Table102");
+		Assert.Equal("Table 101", t101.GetComponentInChildren<UILabel>().text);
+		Assert.Equal("P@15,0 P@15,-19 B@33,0 T@33,0 B@33,-19 B@33,-38 B@33,-57 B@33,-76", Marks(t101));
+		Assert.Equal("B@15,0 P@33,0 B@51,0 P@69,0 B@87,0 P@105,0 B@123,0 P@141,0", Marks(t102));
+		Assert.Equal(6, lobby.tableGrid.childCount);
+		Assert.Equal("Table 101", lobby.bestTableLabel.text);
+		Assert.Equal("P@0,0 P@0,-30 B@30,0 T@30,0 B@30,-30 B@30,-60 B@30,-90 B@30,-120", Marks(lobby.bestTableMarker));
+
+		done = false;
+		GlobalVariables.SelectedTableID = 101;
+		DBManager.Instance.GetTableScore(info =>
+		{
+			GameInfoManager.Instance.CurTableInfo.table.scoreboard = info.scoreboard.ToList();
+			done = true;
+		});
+		RunUntil(() => done);
+		TableInfoBigRoadMarker info = Make<TableInfoBigRoadMarker>("TableInfo");
+		EngineLoop.Frame();
+		Assert.Equal("P@0,0 P@0,-37 B@37,0 T@37,0 B@37,-37 B@37,-74 B@37,-111 B@37,-148", Marks(info));
+	}
+
+	[Fact]
+	public void TheHelpButtonsOpenTheirPages()
+	{
+		LobbyPopupController popup = Make<LobbyPopupController>("LobbyPopup");
+		popup.helpView = Make<HelpView>("Help", false);
+		popup.helpView.pages = new[] { "Rules", "Drawing", "PairTie", "Jackpot" }.Select(n => new GameObject(n)).ToArray();
+
+		new HelpAction().ClickAction();
+		Assert.True(popup.helpView.gameObject.activeSelf);
+		Assert.Equal("Rules", popup.helpView.pages.Single(p => p.activeSelf).name);
+		new HelpPariTieAction().ClickAction();
+		Assert.Equal("PairTie", popup.helpView.pages.Single(p => p.activeSelf).name);
+		new HelpJackpotAction().ClickAction();
+		new HelpDrawingAction().ClickAction();
+		Assert.Equal("Drawing", popup.helpView.pages.Single(p => p.activeSelf).name);
+		new HelpCloseAction().ClickAction();
+		Assert.False(popup.helpView.gameObject.activeSelf);
 	}
 }
