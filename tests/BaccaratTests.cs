@@ -142,4 +142,85 @@ public class BaccaratTests : EngineTest, System.IDisposable
 		new HelpCloseAction().ClickAction();
 		Assert.False(popup.helpView.gameObject.activeSelf);
 	}
+
+	static UserUIView Seat(int i, GameObject root, GameObject chipRoot)
+	{
+		UserUIView seat = Make<UserUIView>("Seat" + i);
+		seat.transform.parent = root.transform;
+		seat.sitIndex = i;
+		seat.userRoot = new GameObject("User" + i);
+		seat.nameLabel = Make<UILabel>("Name"); seat.levelLabel = Make<UILabel>("Level"); seat.moneyLabel = Make<UILabel>("Money");
+		seat.profileTexture = Make<UITexture>("Picture"); seat.jackpotLabel = Make<UILabel>("Jackpot");
+		seat.pipingMark = new GameObject("Piping"); seat.winEffect = new GameObject("Win");
+		seat.maxBettingUserMark = Make<MaxBettingUserMark>("Mark");
+		seat.maxBettingUserMark.PlayerDefault = new GameObject("P"); seat.maxBettingUserMark.BankerDefault = new GameObject("B");
+		UserChipView chips = Make<UserChipView>("Chips" + i);
+		chips.transform.parent = chipRoot.transform;
+		chips.sitIndex = i;
+		chips.chipLabel = Make<UILabel>("ChipLabel"); chips.winEffect = new GameObject("ChipWin");
+		return seat;
+	}
+
+	[Fact]
+	public void SeatsTakeUsersBetsSqueezeMarksAndThePayout()
+	{
+		GameInfoManager.Instance.UserInfo.useruid = "me";
+		GlobalVariables.CurMinBet = 100;
+		TableUIController ui = Make<TableUIController>("TableUI");
+		ui.myWinImage = new GameObject("MyWin"); ui.winNumber = Make<WinNumberView>("WinNumber"); ui.winNumber.label = Make<UILabel>("WinLabel");
+		TablePopupUIController popup = Make<TablePopupUIController>("TablePopup");
+		popup.levelUpPopup = new GameObject("LevelUp"); popup.levelUpLabel = Make<UILabel>("NewLevel");
+		GameObject root = new GameObject("Users");
+		root.SetActive(false);
+		UserModel model = root.AddComponent<UserModel>();
+		UserController users = root.AddComponent<UserController>();
+		model.chipViewRoot = new GameObject("ChipViews");
+		UserUIView[] seats = Enumerable.Range(0, 5).Select(i => Seat(i, root, model.chipViewRoot)).ToArray();
+		BetView player = Make<BetView>("PlayerBet"), banker = Make<BetView>("BankerBet");
+		player.transform.parent = banker.transform.parent = model.chipViewRoot.transform;
+		banker.location = Baccarat.Location.Banker;
+		player.label = Make<UILabel>("PlayerBetLabel"); banker.label = Make<UILabel>("BankerBetLabel");
+		model.totalBetView = Make<TotalBetView>("TotalBet"); model.totalBetView.label = Make<UILabel>("TotalBetLabel");
+		root.SetActive(true);
+
+		users.EnterUser(new PririlinUserInfo { useruid = "other", name = "Other", level = 3, balance = 50000, profile_img_url = "http://" + server.Address + "/picture" });
+		users.EnterUser(new PririlinUserInfo { useruid = "me", name = "Me", level = 7, balance = 100000, profile_img_url = "http://" + server.Address + "/picture" });
+		Assert.Equal("Me Lv.7 100,000", seats[0].nameLabel.text + " " + seats[0].levelLabel.text + " " + seats[0].moneyLabel.text);
+		Assert.Equal("Other", seats[1].nameLabel.text);
+
+		users.Bet(new BetUser { userid = "me", betMoney = 1000, betType = Baccarat.Location.Player });
+		users.Bet(new BetUser { userid = "other", betMoney = 5000, betType = Baccarat.Location.Banker });
+		users.Bet(new BetUser { userid = "other", betMoney = 40000, betType = Baccarat.Location.Player });
+		Assert.Equal("99,000 5,000", seats[0].moneyLabel.text + " " + seats[1].moneyLabel.text);
+		Assert.Equal("1,000", model.totalBetView.label.text);
+		Assert.Equal("45,000", model.chipViewRoot.transform.Find("Chips1").GetComponent<UserChipView>().chipLabel.text);
+		Assert.True(player.gameObject.activeSelf);
+		Assert.Equal("1,000", player.label.text);
+		Assert.False(banker.gameObject.activeSelf);
+		Assert.False(seats[0].maxBettingUserMark.PlayerDefault.activeSelf);
+		Assert.True(seats[1].maxBettingUserMark.PlayerDefault.activeSelf);
+		Assert.True(seats[1].maxBettingUserMark.BankerDefault.activeSelf);
+
+		users.LeaveUser(new TableUserInfo { userid = "other" });
+		Assert.False(seats[1].userRoot.activeSelf);
+		Assert.False(seats[1].maxBettingUserMark.BankerDefault.activeSelf);
+		Assert.True(seats[0].maxBettingUserMark.PlayerDefault.activeSelf);
+		Assert.Equal("me", GameInfoManager.Instance.GameResultInfo.player_pip_user);
+
+		GameInfoManager.Instance.GameResultInfo = new BaccaratGameResult
+		{
+			win = BetResult.Bet.player,
+			payout = new[] { new PayOutData { userid = "me", getPlay = 2000, getTotal = 2000, totalMoney = 101000 } },
+			betinfo = new[] { new Betinfo { userid = "me", player = 1000 } },
+			levelup = new[] { new LevelUpData { userid = "me", new_level = 8 } },
+		};
+		users.NaturalWinner();
+		users.Payout();
+		Assert.True(seats[0].winEffect.activeSelf);
+		Assert.True(ui.myWinImage.activeSelf);
+		Assert.Equal("101,000 Lv.8 8", seats[0].moneyLabel.text + " " + seats[0].levelLabel.text + " " + popup.levelUpLabel.text);
+		Assert.Equal(101000, GameInfoManager.Instance.UserInfo.balance);
+		Assert.Equal("0", model.totalBetView.label.text);
+		Assert.False(player.gameObject.activeSelf);
+	}
 }

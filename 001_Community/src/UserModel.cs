@@ -710,7 +710,6 @@ public class UserModel : MonoBehaviour
         if (betInfo.betType == Location.Player)
         {
             userDataDic[sitIndex].player += betInfo.betMoney;
-            userDataDic[sitIndex].naturalBet += betInfo.betMoney;
         }
 
         else if (betInfo.betType == Location.Banker)
