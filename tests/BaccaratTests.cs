@@ -8,9 +8,24 @@ public class BaccaratTests : EngineTest, System.IDisposable
 {
 	readonly GameServer server = new GameServer(3);
 
+	readonly BaccaratTableServer table = new BaccaratTableServer("127.0.0.1:7070");
+
 	public void Dispose()
 	{
 		server.Dispose();
+		table.Dispose();
+	}
+
+	/// The table's socket, and the user at table 101.
+	SocketDBManager Socket()
+	{
+		GameInfoManager.Instance.UserInfo.useruid = "me";
+		GlobalVariables.SelectedTableID = 101;
+		if (ServerAddress.Instance == null) Make<ServerAddress>("ServerAddress");
+		ServerAddress.Instance.SocketAddress = table.Address;
+		SocketDBManager socket = Make<SocketDBManager>("SocketDBManager");
+		EngineLoop.Frame();
+		return socket;
 	}
 
 	/// Logs in through DBManager and gives the account's tables 101 and 102 the scores given, 103 to 106 none.
@@ -222,5 +237,86 @@ public class BaccaratTests : EngineTest, System.IDisposable
 		Assert.Equal(101000, GameInfoManager.Instance.UserInfo.balance);
 		Assert.Equal("0", model.totalBetView.label.text);
 		Assert.False(player.gameObject.activeSelf);
+	}
+
+	static GameObject Shown(string name)
+	{
+		GameObject go = new GameObject(name);
+		return go;
+	}
+
+	/// A dealt card as the table scene holds it: the Piping and card view, the "Card" mesh with its bend, the touch areas.
+	static Piping Card()
+	{
+		GameObject go = new GameObject("FirstPlayer");
+		go.SetActive(false);
+		new GameObject("Card").transform.parent = go.transform;
+		go.transform.Find("Card").gameObject.AddComponent<MegaModifier>();
+		go.AddComponent<TableCardView>();
+		Piping piping = go.AddComponent<Piping>();
+		piping.rotArea = Shown("Rot"); piping.verticalArea = Shown("Vertical"); piping.horizontalArea = Shown("Horizontal");
+		piping.touchBottom = Shown("Bottom"); piping.touchSide = Shown("Side"); piping.touchCenterLeft = Shown("Left"); piping.touchCenterRight = Shown("Right");
+		go.SetActive(true);
+		piping.PipingOn(true);
+		return piping;
+	}
+
+	[Fact]
+	public void DraggingTheCardSqueezesItOpenAndSendsTheLevel()
+	{
+		Socket();
+		Piping piping = Card();
+		PipingTouchArea area = Make<PipingTouchArea>("BottomArea");
+		area.piping = piping;
+		area.type = Piping.Type.BottomCenter;
+		MegaModifier bend = piping.transform.Find("Card").GetComponent<MegaModifier>();
+		bool opened = false;
+		piping.PipingCardOpenAction = () => opened = true;
+
+		Input.mousePosition = new Vector3(0, 0, 0);
+		area.SendMessage("OnMouseDown", null);
+		Input.mousePosition = new Vector3(0, 200, 0);
+		area.SendMessage("OnMouseDrag", null);
+		Assert.Equal(1.5f, bend.Offset.z, 3);
+		Assert.False(piping.touchBottom.activeSelf);
+		Input.mousePosition = new Vector3(0, 400, 0);
+		area.SendMessage("OnMouseDrag", null);
+
+		Assert.True(opened);
+		Assert.True(piping.card.IsOpen);
+		Assert.Equal(-1f, piping.transform.Find("Card").localScale.x);
+		Assert.Equal(new[] { 50, 100 }, table.Received.Where(r => r.StartsWith("piping")).Select(r => (int)LitJson.JsonMapper.ToObject(r.Substring(7))["level"]));
+	}
+
+	[Fact]
+	public void ALevelFromTheServerOpensTheCardAndTurningItSwitchesTheSqueeze()
+	{
+		Socket();
+		TableUIController ui = Make<TableUIController>("TableUI");
+		ui.playerOpenLabel = Make<UILabel>("PlayerOpen");
+		Piping piping = Card();
+		MegaModifier bend = piping.transform.Find("Card").GetComponent<MegaModifier>();
+		piping.transform.Find("Card").gameObject.AddComponent<Renderer>();
+
+		RotArea rot = Make<RotArea>("RotArea");
+		rot.piping = piping;
+		rot.SendMessage("OnMouseDown", null);
+		Assert.True(piping.horizontalArea.activeSelf);
+		Assert.False(piping.verticalArea.activeSelf);
+		Assert.True(piping.touchSide.activeSelf);
+		Assert.Equal(90f, piping.transform.rotation.eulerAngles.y);
+		Assert.Contains(table.Received, r => r.StartsWith("piping") && r.Contains("\"modeChange\":true") && r.Contains("\"mode\":1"));
+
+		var other = new SocketIOClient.Client(table.Address);
+		other.Connect("/");
+		other.Emit("piping", "{\"tablenum\":\"101\",\"userid\":\"other\",\"level\":50,\"modeChange\":false,\"order\":0,\"mode\":1,\"type\":2}");
+		EngineLoop.Frame();
+		Assert.Equal(Mathf.Lerp(3f, -0.5f, 0.51f), bend.Offset.z, 3);
+		Assert.False(piping.card.IsOpen);
+		other.Emit("piping", "{\"tablenum\":\"101\",\"userid\":\"other\",\"level\":95,\"modeChange\":false,\"order\":0,\"mode\":1,\"type\":2}");
+		EngineLoop.Frame();
+		Assert.True(piping.card.IsOpen);
+		Assert.Equal(-1f, piping.transform.Find("Card").localScale.x);
+		Assert.Equal("1", ui.playerOpenLabel.text);
 	}
 }
