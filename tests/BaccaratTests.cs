@@ -319,4 +319,111 @@ public class BaccaratTests : EngineTest, System.IDisposable
 		Assert.Equal(-1f, piping.transform.Find("Card").localScale.x);
 		Assert.Equal("1", ui.playerOpenLabel.text);
 	}
+
+	/// The shuffle and cut objects of the table scene: eleven card slots, the deck cut in two meshes of ten cards.
+	static CardShuffle Shuffle()
+	{
+		CardShuffle shuffle = Make<CardShuffle>("CardShuffle");
+		shuffle.cards11 = new GameObject("Cards11"); shuffle.cardShuffles = new GameObject("CardShuffles"); shuffle.cardShuffleBG = new GameObject("BG");
+		shuffle.cards11.SetActive(false);
+		for (int i = 1; i <= 11; i++)
+		{
+			GameObject pos = new GameObject(string.Format("CardPos{0:d2}", i));
+			pos.transform.parent = shuffle.cards11.transform;
+			pos.SetActive(false);
+			new GameObject("Card").AddComponent<Renderer>().transform.parent = pos.transform;
+		}
+		shuffle.heartTexture = new Texture2D(4, 4);
+		CardCutting cut = shuffle.cardCutting = Make<CardCutting>("CardCutting", false);
+		cut.anim = MakeAnimation(cut.gameObject, "Cut");
+		cut.c = Make<Camera>("Camera");
+		cut.coll = Make<BoxCollider>("Deck");
+		cut.coll.bounds = new Bounds(new Vector3(0, 0, 0), new Vector3(10, 2, 1));
+		cut.mesh1 = new GameObject("Mesh1");
+		MakeAnimation(cut.mesh1, "Move");
+		cut.mesh2 = new GameObject("Mesh2");
+		for (int i = 1; i <= 10; i++)
+			new GameObject(string.Format("Cardshuffle{0:d2}", i)).transform.parent = cut.mesh2.transform;
+		return shuffle;
+	}
+
+	[Fact]
+	public void TheCuttingUserCutsTheDeckWhereTheTouchEnds()
+	{
+		Socket();
+		GlobalVariables.cardCuttingUser = "me";
+		CardShuffle shuffle = Shuffle();
+		CardCutting cut = shuffle.cardCutting;
+		cut.gameObject.SetActive(true);
+		EngineLoop.Frame();
+		Assert.True(cut.coll.enabled);
+
+		Input.touches = new[] { new Touch { position = new Vector2(0, 0), phase = TouchPhase.Ended } };
+		EngineLoop.Frame();
+		Input.touches = new Touch[0];
+		Assert.Contains(table.Received, r => r.StartsWith("card_cut_end") && r.Contains("4.8"));
+		Assert.False(cut.coll.enabled);
+		Assert.True(cut.anim.isPlaying);
+		EngineLoop.Frame();
+		Assert.Equal(4.8f, cut.transform.localPosition.x, 3);
+
+		cut.gameObject.AddComponent<Cutter>().cardCutting = cut;
+		cut.GetComponent<Cutter>().animComplete();
+		Assert.Equal(5, cut.mesh1.transform.childCount);
+		EngineLoop.Run(2f);
+		Assert.Equal(-4.9f, cut.mesh2.transform.localPosition.x, 2);
+		cut.mesh1.AddComponent<Mesh1>().cardCutting = cut;
+		cut.mesh1.GetComponent<Mesh1>().cardMoveComplete();
+		EngineLoop.Run(2f);
+		Assert.Equal(4.9f, cut.mesh1.transform.localPosition.x, 2);
+	}
+
+	[Fact]
+	public void TheShuffleDealsTheCardsOpensTheFirstAndShowsTheCardsLeft()
+	{
+		Login(new[] { 1, 5, 9 }, new int[0]);
+		GlobalVariables.SelectedTableID = 101;
+		TableUIController ui = Make<TableUIController>("TableUI");
+		ui.tableInfoView = Make<TableInfoView>("TableInfo");
+		ui.tableInfoView.cardCountLabel = Make<UILabel>("Cards");
+		CardShuffle shuffle = Shuffle();
+
+		shuffle.DrawCards(5, Baccarat.CardType.heart);
+		Material first = shuffle.cards11.transform.Find("CardPos01/Card").GetComponent<Renderer>().material;
+		Assert.Same(shuffle.heartTexture, first.mainTexture);
+		Assert.Equal(CardUtils.GetUVOffset(5), first.offsets["_MainTex"]);
+		Assert.True(shuffle.cards11.activeSelf);
+		Assert.False(shuffle.cardShuffles.activeSelf);
+		EngineLoop.Run(1f);
+		Assert.Equal(6, shuffle.cards11.GetComponentsInChildren<Renderer>().Length);
+		RunUntil(() => ui.tableInfoView.cardCountLabel.text == "401");
+		EngineLoop.Run(6f);
+		Assert.Empty(shuffle.cards11.GetComponentsInChildren<Renderer>());
+	}
+
+	[Fact]
+	public void TheTableResetPopupAsksTheServerToResetOrReopensTheJoinView()
+	{
+		Socket();
+		GlobalVariables.CurMinBet = 1000;
+		TablePopupUIController popup = Make<TablePopupUIController>("TablePopup");
+		popup.joinView = Make<UILabel>("JoinView", false).gameObject;
+		TableResetPopupView reset = Make<TableResetPopupView>("ResetPopup");
+		reset.chipLabel = Make<UILabel>("Chips");
+		GameInfoManager.Instance.CurTableInfo.table = new Table { num = 101, scoreboard = new List<S> { S.player, S.banker } };
+
+		reset.Init();
+		Assert.Equal("10000 chips", reset.chipLabel.text);
+		reset.OnResetOk();
+		Assert.Contains(table.Received, r => r.StartsWith("table_reset") && r.Contains("\"tablenum\":\"101\""));
+		Assert.Empty(GameInfoManager.Instance.CurTableInfo.table.scoreboard);
+		Assert.False(reset.gameObject.activeSelf);
+
+		reset.gameObject.SetActive(true);
+		GameInfoManager.Instance.CurTableInfo.table.scoreboard.Add(S.tie);
+		reset.OnResetCancel();
+		Assert.Empty(GameInfoManager.Instance.CurTableInfo.table.scoreboard);
+		Assert.True(popup.joinView.activeSelf);
+		Assert.Single(table.Received, r => r.StartsWith("table_reset"));
+	}
 }
