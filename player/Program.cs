@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 
@@ -7,7 +8,7 @@ using UnityEngine;
 /// the first scene holds, logs in, runs frames and prints what came back and the screen's labels.
 public static class Program
 {
-	public static void Main()
+	public static void Main(string[] args)
 	{
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		using (var server = new GameServer())
@@ -23,6 +24,7 @@ public static class Program
 			NetWork network = new GameObject("NetWork").AddComponent<NetWork>();
 			var announce = new GameObject("Label_Announce").AddComponent<UILabel>();
 			EngineLoop.Frame();
+			if (args.Length > 0 && args[0] == "baccarat") { Baccarat(); return; }
 
 			network.SendLogin();
 			Run(() => GameInfoManager.Instance.UserInfo.userid != null);
@@ -37,6 +39,61 @@ public static class Program
 			foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
 				Console.WriteLine(label.name + ": " + label.text);
 		}
+	}
+
+	/// The baccarat lobby scene: logs in, fetches the bet groups, the tables and the jackpot as
+	/// LobbyGameController does (it joins the build with the common screens), prints the labels and
+	/// each table's big road.
+	static void Baccarat()
+	{
+		LobbyUIController lobby = new GameObject("LobbyUI").AddComponent<LobbyUIController>();
+		lobby.moneyLabel = Label("Label_Money"); lobby.levelLabel = Label("Label_Level"); lobby.jackpotLabel = Label("Label_Jackpot");
+		LobbyBetGroupButtonView[] groups = new LobbyBetGroupButtonView[3];
+		for (int i = 0; i < 3; i++)
+		{
+			groups[i] = new GameObject("BetGroup_" + (Baccarat.BetGroup)(i + 1)).AddComponent<LobbyBetGroupButtonView>();
+			groups[i].betGroupType = (Baccarat.BetGroup)(i + 1);
+			groups[i].betRangeLabel = Label("Label_BetGroup_" + groups[i].betGroupType);
+		}
+		lobby.greenBetGroupButtonView = groups[0]; lobby.blueBetGroupButtonView = groups[1]; lobby.redBetGroupButtonView = groups[2];
+		GameObject item = new GameObject("TableItem");
+		item.SetActive(false);
+		lobby.tableItem = item.AddComponent<LobbyBigRoadMarker>();
+		Label("Label_Table").transform.parent = item.transform;
+		lobby.tableGrid = new GameObject("TableGrid").transform;
+		GameObject best = new GameObject("BestTable");
+		best.SetActive(false);
+		lobby.bestTableMarker = best.AddComponent<LobbyBestBigRoadMarker>();
+		lobby.bestTableMarker.grid = new GameObject("BestGrid").transform;
+		lobby.bestTableLabel = Label("Label_BestTable");
+		EngineLoop.Frame();
+
+		DBManager.Instance.SendLogin<DataBase>(none => DBManager.Instance.GetTableBetGroupInfo(groupInfos =>
+		{
+			foreach (TableBetGroupInfomation info in groupInfos) GameInfoManager.Instance.TableBetGroupInfos[(int)info.ID] = info;
+			DBManager.Instance.lobbyTables(tables =>
+			{
+				foreach (LobbyTable table in tables.data) GameInfoManager.Instance.LobbyTablesInfo.Datas[table.num] = table;
+				lobby.SetBetGroupButtonInfo();
+				lobby.SetTableListView();
+			}, (int)GlobalVariables.curGameMode, (int)GlobalVariables.curBetGroup);
+			DBManager.Instance.Status(user => { GameInfoManager.Instance.UserInfo = user; lobby.SetGameInfo(); });
+			DBManager.Instance.GetJackpotInfo(jackpot => lobby.SetJackpotInfo(jackpot.grand_jackpot));
+		}));
+		Run(() => lobby.tableGrid.childCount > 0 && lobby.jackpotLabel.text != "" && lobby.moneyLabel.text != "");
+		EngineLoop.Frame();
+
+		Console.WriteLine("baccarat lobby: login " + (GlobalVariables.IsLogin ? "ok" : "failed"));
+		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
+			Console.WriteLine(label.name + ": " + label.text);
+		foreach (Transform table in lobby.tableGrid.Cast<Transform>().Append(best.transform))
+			Console.WriteLine(table.name + " big road: " + string.Join(" ", table.GetComponentsInChildren<UISprite>().Select(s =>
+				s.spriteName + "@" + s.transform.localPosition.x + "," + (s.transform.localPosition.y + 0f))));
+	}
+
+	static UILabel Label(string name)
+	{
+		return new GameObject(name).AddComponent<UILabel>();
 	}
 
 	static void Run(Func<bool> done, double seconds = 10)
