@@ -86,6 +86,18 @@ public class BaccaratTests : EngineTest, System.IDisposable
 	}
 
 	[Fact]
+	public void ALeadingTieSharesTheFirstCellAndAShortRoadForecastsNothing()
+	{
+		BigRoadMarker board = Board(S.tie, S.player);
+
+		Assert.Equal("T@0,0 P@0,0", Marks(board));
+		Assert.Equal("BeadT@0,0 BeadP@0,-30", Marks(board.BeadPlateMarker));
+		Assert.Empty(board.BigEyeMarker.GetComponentsInChildren<UISprite>());
+		Assert.All(board.forecastMarker.GetType().GetFields().Where(f => f.FieldType == typeof(UISprite)),
+			f => Assert.Equal("BJackpot_Bg", ((UISprite)f.GetValue(board.forecastMarker)).spriteName));
+	}
+
+	[Fact]
 	public void TheBigRoadTurnsRightAtTheBottomAndBeforeATakenCell()
 	{
 		var scores = Enumerable.Repeat(S.player, 7).Concat(Enumerable.Repeat(S.banker, 6)).ToArray();
@@ -203,6 +215,8 @@ public class BaccaratTests : EngineTest, System.IDisposable
 		Assert.Equal("Me Lv.7 100,000", seats[0].nameLabel.text + " " + seats[0].levelLabel.text + " " + seats[0].moneyLabel.text);
 		Assert.Equal("Other", seats[1].nameLabel.text);
 
+		users.Bet(new BetUser { userid = "other", betMoney = 90000, betType = Baccarat.Location.Player });
+		Assert.Equal("50,000", seats[1].moneyLabel.text);
 		users.Bet(new BetUser { userid = "me", betMoney = 1000, betType = Baccarat.Location.Player });
 		users.Bet(new BetUser { userid = "other", betMoney = 5000, betType = Baccarat.Location.Banker });
 		users.Bet(new BetUser { userid = "other", betMoney = 40000, betType = Baccarat.Location.Player });
