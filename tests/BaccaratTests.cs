@@ -138,14 +138,7 @@ public class BaccaratTests : EngineTest, System.IDisposable
 		Assert.Equal("Table 101", lobby.bestTableLabel.text);
 		Assert.Equal("P@0,0 P@0,-30 B@30,0 T@30,0 B@30,-30 B@30,-60 B@30,-90 B@30,-120", Marks(lobby.bestTableMarker));
 
-		done = false;
-		GlobalVariables.SelectedTableID = 101;
-		DBManager.Instance.GetTableScore(info =>
-		{
-			GameInfoManager.Instance.CurTableInfo.table.scoreboard = info.scoreboard.ToList();
-			done = true;
-		});
-		RunUntil(() => done);
+		GameInfoManager.Instance.CurTableInfo.table = new Table { num = 101, scoreboard = GameInfoManager.Instance.LobbyTablesInfo.Datas[101].scoreboard };
 		TableInfoBigRoadMarker info = Make<TableInfoBigRoadMarker>("TableInfo");
 		EngineLoop.Frame();
 		Assert.Equal("P@0,0 P@0,-37 B@37,0 T@37,0 B@37,-37 B@37,-74 B@37,-111 B@37,-148", Marks(info));
@@ -240,7 +233,7 @@ public class BaccaratTests : EngineTest, System.IDisposable
 		{
 			win = BetResult.Bet.player,
 			payout = new[] { new PayOutData { userid = "me", getPlay = 2000, getTotal = 2000, totalMoney = 101000 } },
-			betinfo = new[] { new Betinfo { userid = "me", player = 1000 } },
+			betinfo = new[] { new Betinfo { userid = "me" } },
 			levelup = new[] { new LevelUpData { userid = "me", new_level = 8 } },
 		};
 		users.NaturalWinner();

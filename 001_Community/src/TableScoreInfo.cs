@@ -1,5 +1,4 @@
 public class TableScoreInfo
 {
 	public int cards;
-	public Table.Score[] scoreboard;
 }

@@ -30,11 +30,11 @@ public partial class GameServer
 				int group = int.Parse(f.GetValueOrDefault("bet_group", "1"));
 				var data = new List<object>();
 				for (int num = group * 100 + 1; num <= group * 100 + 6; num++)
-					data.Add(new Dictionary<string, object> { { "num", num }, { "users", random.Next(0, 5) }, { "scoreboard", BaccaratTable(account, num) } });
+					data.Add(new Dictionary<string, object> { { "num", num }, { "scoreboard", BaccaratTable(account, num) } });
 				return new Dictionary<string, object> { { "data", data } };
 			case "/baccarat/table-score":
 				var scores = BaccaratTable(account, int.Parse(f.GetValueOrDefault("tablenum", "101")));
-				return new Dictionary<string, object> { { "cards", 416 - scores.Count * 5 }, { "scoreboard", scores } };
+				return new Dictionary<string, object> { { "cards", 416 - scores.Count * 5 } };
 		}
 		return null;
 	}
