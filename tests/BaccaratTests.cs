@@ -17,15 +17,14 @@ public class BaccaratTests : EngineTest, System.IDisposable
 	}
 
 	/// The table's socket, and the user at table 101.
-	SocketDBManager Socket()
+	void Socket()
 	{
 		GameInfoManager.Instance.UserInfo.useruid = "me";
 		GlobalVariables.SelectedTableID = 101;
 		if (ServerAddress.Instance == null) Make<ServerAddress>("ServerAddress");
 		ServerAddress.Instance.SocketAddress = table.Address;
-		SocketDBManager socket = Make<SocketDBManager>("SocketDBManager");
+		Make<SocketDBManager>("SocketDBManager");
 		EngineLoop.Frame();
-		return socket;
 	}
 
 	/// Logs in through DBManager and gives the account's tables 101 and 102 the scores given, 103 to 106 none.
@@ -45,11 +44,6 @@ public class BaccaratTests : EngineTest, System.IDisposable
 			s.spriteName + "@" + s.transform.localPosition.x + "," + s.transform.localPosition.y));
 	}
 
-	static UISprite Forecast(string name)
-	{
-		return Make<UISprite>(name);
-	}
-
 	/// The table's scoreboard objects as the scene holds them; enabling the big road draws every road.
 	static BigRoadMarker Board(params S[] scores)
 	{
@@ -62,8 +56,8 @@ public class BaccaratTests : EngineTest, System.IDisposable
 		board.CockpoachPigMarker = Make<CockpoachPigMarker>("Cockroach");
 		board.BeadPlateMarker.grid = board.BigEyeMarker.grid = board.SmallBoardMarker.grid = board.CockpoachPigMarker.grid = board.grid;
 		ForecastMarker f = board.forecastMarker = Make<ForecastMarker>("Forecast");
-		f.BigEyeForecastMarkerP = Forecast("BigEyeP"); f.SmallEyeForecastMarkerP = Forecast("SmallP"); f.CockroachForecastMarkerP = Forecast("CockroachP");
-		f.BigEyeForecastMarkerB = Forecast("BigEyeB"); f.SmallEyeForecastMarkerB = Forecast("SmallB"); f.CockroachForecastMarkerB = Forecast("CockroachB");
+		f.BigEyeForecastMarkerP = Make<UISprite>("BigEyeP"); f.SmallEyeForecastMarkerP = Make<UISprite>("SmallP"); f.CockroachForecastMarkerP = Make<UISprite>("CockroachP");
+		f.BigEyeForecastMarkerB = Make<UISprite>("BigEyeB"); f.SmallEyeForecastMarkerB = Make<UISprite>("SmallB"); f.CockroachForecastMarkerB = Make<UISprite>("CockroachB");
 		board.gameObject.SetActive(true);
 		EngineLoop.Frame();
 		return board;
@@ -246,12 +240,6 @@ public class BaccaratTests : EngineTest, System.IDisposable
 		Assert.False(player.gameObject.activeSelf);
 	}
 
-	static GameObject Shown(string name)
-	{
-		GameObject go = new GameObject(name);
-		return go;
-	}
-
 	/// A dealt card as the table scene holds it: the Piping and card view, the "Card" mesh with its bend, the touch areas.
 	static Piping Card()
 	{
@@ -261,8 +249,8 @@ public class BaccaratTests : EngineTest, System.IDisposable
 		go.transform.Find("Card").gameObject.AddComponent<MegaModifier>();
 		go.AddComponent<TableCardView>();
 		Piping piping = go.AddComponent<Piping>();
-		piping.rotArea = Shown("Rot"); piping.verticalArea = Shown("Vertical"); piping.horizontalArea = Shown("Horizontal");
-		piping.touchBottom = Shown("Bottom"); piping.touchSide = Shown("Side"); piping.touchCenterLeft = Shown("Left"); piping.touchCenterRight = Shown("Right");
+		piping.rotArea = new GameObject("Rot"); piping.verticalArea = new GameObject("Vertical"); piping.horizontalArea = new GameObject("Horizontal");
+		piping.touchBottom = new GameObject("Bottom"); piping.touchSide = new GameObject("Side"); piping.touchCenterLeft = new GameObject("Left"); piping.touchCenterRight = new GameObject("Right");
 		go.SetActive(true);
 		piping.PipingOn(true);
 		return piping;
