@@ -18,4 +18,12 @@ public static class GlobalVariables
 	public static bool hasPermissionFB_publish_actions;
 	public static int SlotStageID;
 	public static string APIKey = "";
+	public static bool isUserSit = false;
+	public static Baccarat.GameMode curGameMode = Baccarat.GameMode.Normal;
+	public static Baccarat.BetGroup curBetGroup = Baccarat.BetGroup.Green;
+	public static double CurMinBet = 0;
+	public static double CurMaxBet = 0;
+	public static int SelectedChipID = 0;
+	public static int SelectedTableID = 0;
+	public static string cardCuttingUser = "";
 }

@@ -1,0 +1,4 @@
+public class Betinfo
+{
+	public string userid;
+}

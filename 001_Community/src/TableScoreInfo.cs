@@ -1,0 +1,4 @@
+public class TableScoreInfo
+{
+	public int cards;
+}
