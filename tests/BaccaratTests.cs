@@ -421,4 +421,49 @@ public class BaccaratTests : EngineTest, System.IDisposable
 		Assert.True(popup.joinView.activeSelf);
 		Assert.Single(table.Received, r => r.StartsWith("table_reset"));
 	}
+
+	static LobbyBetGroupButtonView Group(Baccarat.BetGroup group)
+	{
+		LobbyBetGroupButtonView view = Make<LobbyBetGroupButtonView>("Group" + group);
+		view.betGroupType = group;
+		view.betGroupLabel = Make<UILabel>("Name"); view.betGroupSprite = Make<UISprite>("Selected"); view.betRangeLabel = Make<UILabel>("Range");
+		return view;
+	}
+
+	[Fact]
+	public void TheLobbyLogsInShowsTheBetGroupsTablesAndJackpotAndABetGroupSetsTheBets()
+	{
+		GlobalVariables.IsLogin = false;
+		Make<ServerAddress>("ServerAddress").Address = server.Address;
+		Make<EventManager>("EventManager");
+		Make<LoadingUIController>("Loading").LoadingUIRoot = new GameObject("LoadingRoot");
+		GlobalVariables.loginPacket.daily_event = new[] { new LoginPacket.DailyEvent { daily_stamp = 1 } };
+		CommonUnderView under = Make<CommonUnderView>("Under");
+		under.newMailCntBalloon = new GameObject("MailBalloon");
+		under.bonusTimeButton = new GameObject("Collect");
+		Make<CommonManager>("CommonManager").m_UnderView = under;
+		LobbyUIController lobby = Make<LobbyUIController>("LobbyUI");
+		lobby.moneyLabel = Make<UILabel>("Money"); lobby.levelLabel = Make<UILabel>("Level"); lobby.jackpotLabel = Make<UILabel>("Jackpot");
+		lobby.greenBetGroupButtonView = Group(Baccarat.BetGroup.Green); lobby.blueBetGroupButtonView = Group(Baccarat.BetGroup.Blue); lobby.redBetGroupButtonView = Group(Baccarat.BetGroup.Red);
+		lobby.tableItem = Make<LobbyBigRoadMarker>("TableItem", false);
+		Make<UILabel>("Name").transform.parent = lobby.tableItem.transform;
+		lobby.tableGrid = new GameObject("Tables").transform;
+		lobby.bestTableMarker = Make<LobbyBestBigRoadMarker>("Best", false);
+		lobby.bestTableMarker.grid = new GameObject("BestGrid").transform;
+		lobby.bestTableLabel = Make<UILabel>("BestName");
+
+		Make<LobbyGameController>("LobbyGameController");
+		RunUntil(() => lobby.jackpotLabel.text != "" && lobby.tableGrid.childCount == 6 && lobby.moneyLabel.text != "");
+		Assert.True(GlobalVariables.IsLogin);
+		Assert.Equal("100,000 Lv.1 12,345K", lobby.moneyLabel.text + " " + lobby.levelLabel.text + " " + lobby.jackpotLabel.text);
+		Assert.Equal("1,000 - 100,000", lobby.blueBetGroupButtonView.betRangeLabel.text);
+		Assert.NotNull(lobby.tableGrid.Find("Table106"));
+
+		new BattingSelectAction(Baccarat.BetGroup.Blue).ClickAction();
+		Assert.Equal("1000 100000", GlobalVariables.CurMinBet + " " + GlobalVariables.CurMaxBet);
+		Assert.Equal(3, GlobalVariables.SelectedChipID);
+		Assert.True(lobby.blueBetGroupButtonView.betGroupSprite.gameObject.activeSelf);
+		Assert.False(lobby.greenBetGroupButtonView.betGroupSprite.gameObject.activeSelf);
+		RunUntil(() => lobby.tableGrid.Find("Table201") != null && lobby.jackpotLabel.text == "24,691K");
+	}
 }
