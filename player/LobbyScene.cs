@@ -68,6 +68,8 @@ public static class LobbyScene
 		CommonUnderView underView = under.AddComponent<CommonUnderView>();
 		underView.bonusTimer = Add<UILabel>(under, "BonusTime/Label_bonusTime");
 		underView.bonusTimeButton = Node(under, "BonusTime/Button_collect", false);
+		underView.newMailCntBalloon = Node(under, "MailBalloon", false);
+		Add<UILabel>(under, "MailBalloon/Label");
 		Add<UIButton>(under, "ButtonDailyStamp");
 		Node(under, "ButtonDailyStamp/Disable", false);
 		Node(under, "ButtonDailyStamp/Active");

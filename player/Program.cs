@@ -46,9 +46,8 @@ public static class Program
 		}
 	}
 
-	/// The baccarat lobby scene: logs in, fetches the bet groups, the tables and the jackpot as
-	/// LobbyGameController does (it joins the build with the common screens), prints the labels and
-	/// each table's big road.
+	/// The baccarat lobby scene: LobbyGameController logs in and fetches the bet groups, the tables and
+	/// the jackpot; then the labels and each table's big road are printed.
 	static void Baccarat()
 	{
 		LobbyUIController lobby = new GameObject("LobbyUI").AddComponent<LobbyUIController>();
@@ -73,18 +72,12 @@ public static class Program
 		lobby.bestTableLabel = Label("Label_BestTable");
 		EngineLoop.Frame();
 
-		DBManager.Instance.SendLogin<DataBase>(none => DBManager.Instance.GetTableBetGroupInfo(groupInfos =>
-		{
-			foreach (TableBetGroupInfomation info in groupInfos) GameInfoManager.Instance.TableBetGroupInfos[(int)info.ID] = info;
-			DBManager.Instance.lobbyTables(tables =>
-			{
-				foreach (LobbyTable table in tables.data) GameInfoManager.Instance.LobbyTablesInfo.Datas[table.num] = table;
-				lobby.SetBetGroupButtonInfo();
-				lobby.SetTableListView();
-			}, (int)GlobalVariables.curGameMode, (int)GlobalVariables.curBetGroup);
-			DBManager.Instance.Status(user => { GameInfoManager.Instance.UserInfo = user; lobby.SetGameInfo(); });
-			DBManager.Instance.GetJackpotInfo(jackpot => lobby.SetJackpotInfo(jackpot.grand_jackpot));
-		}));
+		LoadingUIController loading = new GameObject("LoadingUI").AddComponent<LoadingUIController>();
+		loading.LoadingUIRoot = new GameObject("LoadingUIRoot");
+		loading.LoadingUIRoot.AddComponent<LobbyLoading>();
+		new GameObject("LobbyGameController").AddComponent<LobbyGameController>();
+		Run(() => GlobalVariables.IsLogin);
+		LobbyScene.Build();
 		Run(() => lobby.tableGrid.childCount > 0 && lobby.jackpotLabel.text != "" && lobby.moneyLabel.text != "");
 		EngineLoop.Frame();
 
