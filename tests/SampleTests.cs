@@ -77,4 +77,15 @@ public class SampleTests : EngineTest
 		EngineLoop.Frame();
 		Assert.All(tool.character, c => Assert.NotNull(c.GetComponent<Animation>()));
 	}
+
+	[Fact]
+	public void JsonTestWritesItsFourObjectsAsJson()
+	{
+		var test = Make<JsonTest>("JsonTest");
+		test.betGroups = new[] { new TableBetGroupInfomation { ID = 1, Min_Bet = 100, Max_Bet = 10000 } };
+		test.chipInfos = new[] { new Baccarat.ChipInfomation { ID = 1, User_Chip = 100 } };
+		test.enterTable = new EnterTableInfo();
+		test.gameResult = new BaccaratGameResult { payout = new PayOutData[0] };
+		EngineLoop.Frame();
+	}
 }

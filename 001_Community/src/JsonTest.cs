@@ -1,4 +1,5 @@
 using UnityEngine;
+using Baccarat;
 using LitJson;
 
 public class JsonTest : MonoBehaviour {
