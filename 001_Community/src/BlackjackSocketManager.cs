@@ -84,6 +84,7 @@ public class BlackjackSocketManager : GameObjectSingleton<BlackjackSocketManager
         {
             GlobalVariables.userLoginID = testUserID;
             GlobalVariables.SelectedTableID = testTableNum;
+            BlackjackVirtualServer.Instance.virtual_server_start();
             yield break;
         }
 		

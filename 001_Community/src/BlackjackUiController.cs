@@ -716,7 +716,7 @@ public class BlackjackUiController : GameObjectSingleton<BlackjackUiController>
         {
             case EventManager.EVENTTYPE.BlackjackSendSocketSit:
             {
-                if (BlackjackSocketManager.Instance.client.IsConnected == false)
+                if (BlackjackSocketManager.Instance.client != null && BlackjackSocketManager.Instance.client.IsConnected == false)
                 {
                     EventManager.InvokeEvent( EventManager.EVENTTYPE.CommonConnectException, ConnectPopupManager.ConnectMsgType.Error );
                 }

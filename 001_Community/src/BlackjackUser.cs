@@ -173,9 +173,8 @@ public class BlackjackUser : MonoBehaviour
     public void BetInsurance()
     {
         UserChip.insurance_betting();
-        // Half of the main bet is stored in beted_double, not beted_insurance. Example: a bet of
-        // 100 adds 50.
-        UserChip.beted_double = UserChip.beted_chip / 2.0f;
+        // Half of the main bet. Example: a bet of 100 adds 50.
+        UserChip.beted_insurance = UserChip.beted_chip / 2.0f;
         PlayerInfo.SetBetting(UserChip.beted_chip + UserChip.beted_jackpot_chip + UserChip.beted_double + UserChip.beted_split + UserChip.beted_insurance);
     }
     public IEnumerator afterdealer2cardopen()

@@ -16,4 +16,10 @@ public class BlackjackUserData
     public BlackjackCardPlayer cardPlayer;
     public BlackjackUserCard userCard;
     public BlackjackGameInfo gameInfo;
+    public BlackjackPlayerInfo playerInfo;
+
+    public UIButton btnBet;
+    public UIButton btnJackpotBet;
+    public GameObject btnSit;
+    public bool isSit;
 }

@@ -57,8 +57,9 @@ public class BlackjackVirtualServer : MonoBehaviour {
                     break;
                 case "sit":
                     sit(s.data);
-                    // Starts a second replay coroutine next to the running one; both walk the same
-                    // list and skip passed entries.
+                    // Marked passed first: the new walk goes on after the sit, and this one ends
+                    // here when the entry stops.
+                    s.passed = true;
                     Instance.resume();
                     break;
                 case "betStart":
@@ -75,6 +76,9 @@ public class BlackjackVirtualServer : MonoBehaviour {
                         dealercard(s.data); 
                     else
                         usercard(s.data); 
+                    break;
+                case "result":
+                    result(s.data);
                     break;
                 case "userTurn":
                     // 온라인에서만 필요

@@ -70,6 +70,21 @@ public class DBManager : GameObjectSingleton<DBManager>
 		Send("/account/spin-tutorial", callback, false);
 	}
 
+	public void blackjackGetBestTable(Action<blackJackEnterTableInfo> callback, int betGroup)
+	{
+		Send("/blackjack/best-table", callback, false, "bet_group", betGroup);
+	}
+
+	public void BlackjackTableJoin(Action<blackJackEnterTableInfo> callback, int tableNum)
+	{
+		Send("/blackjack/join", callback, false, "tablenum", tableNum);
+	}
+
+	public void blackjackGetJackpotInfo(Action<blackJackJackpotInfo> callback)
+	{
+		Send("/blackjack/jackpot", callback, false);
+	}
+
 	/// <summary>
 	/// Posts the name and value pairs to one URI of the server; a reply holding error_code is logged
 	/// and not handed on.

@@ -6,4 +6,8 @@ public static class GlobalVariables
 	public static string userLoginPassword = "";
 	public static LoginPacket loginPacket = new LoginPacket();
 	public static int pushIndex = 0;
+	public static int SelectedTableID;
+	public static double CurMinBet;
+	public static double CurMaxBet;
+	public static Baccarat.BlackjackBetGroup curBlackJackBetGroup;
 }

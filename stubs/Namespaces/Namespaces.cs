@@ -7,3 +7,4 @@ namespace MajesticSDK { }
 namespace Common.Utils { }
 namespace GameLobby { }
 namespace BlackJack { }
+namespace UnityEngine.Events { }

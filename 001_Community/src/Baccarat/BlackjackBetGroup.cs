@@ -1,0 +1,9 @@
+namespace Baccarat
+{
+	public enum BlackjackBetGroup
+	{
+		Green,
+		Blue,
+		Red,
+	}
+}

@@ -1,0 +1,7 @@
+namespace Baccarat
+{
+	public enum lobbyTableListType
+	{
+		Normal,
+	}
+}

@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// A seat's cards on the table: Card01, Card02 ... under "normal", "split/split_front" and
+/// "split/split_back" (the dealer's directly under this object), each a UISprite named by its card.
+/// </summary>
+public class BlackjackCardPlayer : MonoBehaviour
+{
+	public List<GameObject> player_card_stack = new List<GameObject>();
+
+	public void Init()
+	{
+		foreach (GameObject card in player_card_stack)
+			card.SetActive(false);
+		player_card_stack.Clear();
+	}
+
+	/// <summary>
+	/// Puts the card on the next place of the hand.
+	/// </summary>
+	public void change_card(Socket_Card card, bool isDealer, BlackjackUser.GameMode gameMode, BlackjackUser.SplitMode splitMode)
+	{
+		Transform hand = Hand(isDealer, gameMode, splitMode);
+		int count = player_card_stack.FindAll(c => c.transform.parent == hand).Count;
+		GameObject obj = hand.gameObject.FindChildGameObject("Card0" + (count + 1));
+		obj.GetComponent<UISprite>().spriteName = "Card_" + card.card.cardType + "_" + card.card.cardNum;
+		player_card_stack.Add(obj);
+	}
+
+	/// <summary>
+	/// Shows the card last put on the hand.
+	/// </summary>
+	public void receive_card_ani(bool isDealer, BlackjackUser.GameMode gameMode, BlackjackUser.SplitMode splitMode)
+	{
+		player_card_stack[player_card_stack.Count - 1].SetActive(true);
+	}
+
+	Transform Hand(bool isDealer, BlackjackUser.GameMode gameMode, BlackjackUser.SplitMode splitMode)
+	{
+		if (isDealer)
+			return transform;
+		if (gameMode == BlackjackUser.GameMode.normal)
+			return transform.Find("normal");
+		return transform.Find(splitMode == BlackjackUser.SplitMode.front ? "split/split_front" : "split/split_back");
+	}
+}
