@@ -1,0 +1,272 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// The blackjack table scene: seats, dealer, table UI, socket manager and virtual server, played
+/// offline from a scripted list or online through the socket client and the table stand-in.
+public class BlackjackTests : EngineTest, IDisposable
+{
+	const string TableAddress = "http://127.0.0.1:5004";
+	readonly GameServer server = new GameServer(5);
+	BlackjackTableServer table;
+	BlackjackUiController ui;
+	BlackjackSocketManager socket;
+	BlackjackUserData seat;
+	BlackjackUserData dealer;
+
+	public BlackjackTests()
+	{
+		GlobalVariables.SID = "";
+		GlobalVariables.IsLogin = false;
+		GlobalVariables.userLoginID = "";
+		GlobalVariables.loginPacket = new LoginPacket();
+		GlobalVariables.curBlackJackBetGroup = Baccarat.BlackjackBetGroup.Green;
+		GlobalVariables.CurMinBet = 100;
+		GlobalVariables.CurMaxBet = 1000;
+		BlackjackGameController.RebetChip = BlackjackGameController.RebetJackpotChip = 0;
+		Make<ServerAddress>("ServerAddress").Address = server.Address;
+		Make<EventManager>("EventManager");
+		Make<PrefabManager>("PrefabManager").btdtabletext = Resources.Load("btdtabletext") as TextAsset;
+		TableManager.Instance.LoadTables();
+	}
+
+	public void Dispose()
+	{
+		if (table != null) table.Dispose();
+		server.Dispose();
+	}
+
+	static GameObject Child(GameObject parent, string name, bool active = true)
+	{
+		var go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		go.SetActive(active);
+		return go;
+	}
+
+	static T Add<T>(GameObject parent, string name) where T : Component
+	{
+		return Child(parent, name).AddComponent<T>();
+	}
+
+	static void Set(object o, string field, object value)
+	{
+		o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(o, value);
+	}
+
+	/// The inspector's part: each unset object field of c (and of its serialized classes) gets a
+	/// child object named after it, holding the component the field's type names.
+	static void Fill(Component c, object o = null)
+	{
+		o = o ?? c;
+		foreach (FieldInfo f in o.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+		{
+			if (f.GetValue(o) != null) continue;
+			if (f.FieldType == typeof(GameObject))
+				f.SetValue(o, Child(c.gameObject, f.Name, false));
+			else if (typeof(Component).IsAssignableFrom(f.FieldType))
+				f.SetValue(o, Child(c.gameObject, f.Name).AddComponent(f.FieldType));
+			else if (f.FieldType.IsNested && f.FieldType.IsSerializable || f.FieldType == typeof(BetMoneyData))
+			{
+				f.SetValue(o, Activator.CreateInstance(f.FieldType));
+				Fill(c, f.GetValue(o));
+			}
+		}
+	}
+
+	static void Cards(GameObject hand)
+	{
+		for (int i = 1; i <= 6; i++) Add<UISprite>(hand, "Card0" + i).gameObject.SetActive(false);
+	}
+
+	static UILabel Info(GameObject info)
+	{
+		UILabel label = Add<UILabel>(info, "Label_num");
+		foreach (string state in new[] { "state_Bust", "state_BlackJack", "state_Win", "state_Lose", "state_Push", "state_Jackpot" })
+			Child(info, state, false);
+		Add<UILabel>(info.FindChildGameObject("state_Jackpot"), "Label_gold");
+		return label;
+	}
+
+	static BlackjackUserData Seat(GameObject root, int index)
+	{
+		GameObject go = Child(root, index == 0 ? "Dealer" : "Seat" + index);
+		var d = new BlackjackUserData { index = index };
+		d.user = go.AddComponent<BlackjackUser>();
+		d.user.dealerData = d;
+		d.gameInfo = Add<BlackjackGameInfo>(go, "GameInfo");
+		d.cardPlayer = Add<BlackjackCardPlayer>(go, "CardPlayer");
+		d.user.UICard = Child(go, "UICard", false);
+		MakeAnimation(d.user.UICard, "card_devide_dealer");
+		if (index == 0)
+		{
+			d.user.isDealer = true;
+			d.user.userid = "dealer";
+			Info(d.gameInfo.gameObject);
+			Cards(d.cardPlayer.gameObject);
+			MakeAnimation(d.cardPlayer.gameObject, "ani_CardDealer_view");
+			return d;
+		}
+		Set(d.gameInfo, "labelFrontCardNum", Info(Child(d.gameInfo.gameObject, "GameInfo_front")));
+		Set(d.gameInfo, "labelBackCardNum", Info(Child(d.gameInfo.gameObject, "GameInfo_back")));
+		MakeAnimation(d.gameInfo.gameObject, "ani_gameInfo_split00", "ani_gameInfo_split01");
+		Fill(d.gameInfo);
+		Cards(Child(d.cardPlayer.gameObject, "normal"));
+		GameObject split = Child(d.cardPlayer.gameObject, "split");
+		MakeAnimation(split, "ani_Card_split01");
+		Cards(Child(split, "split_front"));
+		Cards(Child(split, "split_back"));
+		d.user.PlayerInfo = d.playerInfo = Add<BlackjackPlayerInfo>(go, "PlayerInfo");
+		Set(d.playerInfo, "listToggleRoyal", Enumerable.Range(0, 4).Select(i => Add<UIToggle>(go, "Royal" + i)).ToList());
+		Fill(d.playerInfo);
+		d.user.UserChip = d.userChip = Add<BlackjackUserChipController>(go, "UserChip");
+		d.user.BetMoney = d.betMoney = Add<BlackjackBetMoney>(go, "BetMoney");
+		MakeAnimation(d.betMoney.gameObject, "ani_betMoney_split00");
+		Fill(d.betMoney);
+		d.user.GameInfo = d.gameInfo;
+		d.userInsurance = Add<BlackjackUserInsurance>(go, "Insurance");
+		d.btnBet = Add<UIButton>(go, "Button_Bet");
+		d.btnJackpotBet = Add<UIButton>(go, "Button_JackpotBet");
+		d.btnSit = Child(go, "Button_Sit_" + index);
+		return d;
+	}
+
+	/// The table scene as it holds its objects; offline replays the list through the virtual server.
+	void Table(bool offline, params TestSocket[] list)
+	{
+		GameObject root = new GameObject("BlackjackTable");
+		root.SetActive(false);
+		socket = Add<BlackjackSocketManager>(root, "SocketManager");
+		socket.connect_virtual_server = offline;
+		Add<BlackjackVirtualServer>(root, "VirtualServer").socket_list = list.ToList();
+		var game = Add<BlackjackGameController>(root, "GameController");
+		seat = Seat(root, 1);
+		dealer = Seat(root, 0);
+		game.listUserData.Add(seat);
+		game.dealer = dealer.user;
+		ui = Add<BlackjackUiController>(root, "UiController");
+		GameObject gameUi = Child(root, "BettingGameUi");
+		foreach (string b in new[] { "Stand", "Hit", "Split", "X2Double" })
+			Set(ui, "btn" + (b == "X2Double" ? "Double" : b) + "Card", Add<UIButton>(gameUi, "Button_" + b));
+		Set(ui, "bettingGameUi", gameUi);
+		var chips = new List<BlackjackChip>();
+		for (int i = 0; i < 5; i++)
+		{
+			chips.Add(Add<BlackjackChip>(root, "Chip" + i));
+			Fill(chips[i]);
+		}
+		Set(ui, "listChipSelect", chips);
+		Set(ui, "listTableColorSprite", new List<Sprite> { new Sprite(), new Sprite(), new Sprite() });
+		Fill(ui);
+		Fill(Add<TextMessageController>(root, "TextMessage"));
+		root.SetActive(true);
+	}
+
+	/// Logs in as the login scene does, with the table stand-in at the login packet's blackjack_ip.
+	void Online(int seed)
+	{
+		server.BlackjackAddress = TableAddress;
+		table = new BlackjackTableServer(TableAddress, server, seed);
+		Make<UserInfo>("UserInfo");
+		DBManager.Instance.SendLogin<DataBase>(none => DBManager.Instance.Status(info => GameInfoManager.Instance.UserInfo = info));
+		RunUntil(() => GameInfoManager.Instance.UserInfo.userid != null);
+		Table(false);
+		RunUntil(() => table.Sent.Any(s => s.StartsWith("betStart")));
+	}
+
+	static string Text(GameObject go, string path)
+	{
+		return go.FindChildGameObject(path).GetComponent<UILabel>().text;
+	}
+
+	bool Enabled(string button)
+	{
+		return ((GameObject)typeof(BlackjackUiController).GetField("bettingGameUi", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ui)).FindChildGameObject(button).GetComponent<UIButton>().isEnabled;
+	}
+
+	string Sprite(BlackjackUserData d, string card)
+	{
+		GameObject go = d.cardPlayer.gameObject.FindChildGameObject(card);
+		return go.activeSelf ? go.GetComponent<UISprite>().spriteName : null;
+	}
+
+	/// The cards the table stand-in dealt to userid, as (number, type).
+	List<int[]> Dealt(string userid)
+	{
+		return table.Sent.Where(s => s.StartsWith("card ")).Select(s => LitJson.JsonMapper.ToObject<Socket_Card>(s.Substring(5)))
+			.Where(c => c.userid == userid).Select(c => new[] { c.card.cardNum, c.card.cardType }).ToList();
+	}
+
+	void Sit()
+	{
+		ui.SendSit(seat.btnSit);
+		RunUntil(() => seat.isSit && seat.playerInfo.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void AnOfflineRoundReplaysTheVirtualServersList()
+	{
+		string me = "{\"userid\":\"testtest11\",\"tablenum\":1009,";
+		Table(true,
+			new TestSocket { name = "enterRoom", data = "" },
+			new TestSocket { name = "sit", data = me + "\"pos\":1,\"balance\":100000,\"name\":\"tester\",\"level\":3}", stop = true },
+			new TestSocket { name = "betStart", data = "", delay = 1f },
+			new TestSocket { name = "betStop", data = "" },
+			new TestSocket { name = "card", data = me + "\"card\":{\"cardNum\":1,\"cardType\":2}}", delay = 0.5f },
+			new TestSocket { name = "card", data = "{\"userid\":\"dealer\",\"card\":{\"cardNum\":9,\"cardType\":1}}", delay = 0.5f },
+			new TestSocket { name = "card", data = me + "\"card\":{\"cardNum\":6,\"cardType\":3}}", stop = true },
+			new TestSocket { name = "card", data = "{\"userid\":\"dealer\",\"card\":{\"cardNum\":12,\"cardType\":4}}", delay = 0.5f },
+			new TestSocket { name = "result", data = "{\"result\":[" + me + "\"combo\":1,\"balance\":100500,\"result\":[{\"result\":2,\"reward\":1000}]}]}" });
+		ui.SendSit(seat.btnSit);
+		RunUntil(() => seat.isSit);
+		Assert.Equal("tester", Text(seat.playerInfo.gameObject, "labelId"));
+		Assert.Equal("100,000", Text(seat.playerInfo.gameObject, "labelMoney"));
+
+		RunUntil(() => BlackjackVirtualServer.Instance.socket_list[2].passed);
+		ui.SendBet();
+		ui.SendDeal();
+		Assert.Equal("500", Text(seat.betMoney.gameObject, "labelBet"));
+		Assert.Equal("99,500", Text(seat.playerInfo.gameObject, "labelMoney"));
+
+		RunUntil(() => seat.user.cards_front.Count == 2);
+		Assert.Equal("Card_2_1", Sprite(seat, "normal/Card01"));
+		Assert.Equal("Card_3_6", Sprite(seat, "normal/Card02"));
+		Assert.Equal("7/17", Text(seat.gameInfo.gameObject, "GameInfo_front/Label_num"));
+		Assert.Equal("9", Text(dealer.gameInfo.gameObject, "Label_num"));
+
+		ui.SendCardStand();
+		RunUntil(() => !BlackjackGameController.IsPlaying);
+		Assert.Equal("19", Text(dealer.gameInfo.gameObject, "Label_num"));
+		Assert.Equal("Card_4_12", Sprite(dealer, "Card02"));
+		Assert.True(seat.gameInfo.gameObject.FindChildGameObject("GameInfo_front/state_Win").activeSelf);
+		Assert.Equal("100,500", Text(seat.playerInfo.gameObject, "labelMoney"));
+	}
+
+	[Fact]
+	public void AnOnlineRoundGoesThroughTheSocketClientAndTheTableStandIn()
+	{
+		Online(1);
+		Sit();
+		string me = GlobalVariables.userLoginID;
+		Assert.Equal("100,000", Text(seat.playerInfo.gameObject, "labelMoney"));
+
+		ui.SendBet();
+		Assert.Equal("100", Text(seat.betMoney.gameObject, "labelBet"));
+		Assert.Equal("99,900", Text(seat.playerInfo.gameObject, "labelMoney"));
+		ui.SendDeal();
+		RunUntil(() => seat.user.cards_front.Count == 2 && Enabled("Button_Stand"));
+		List<int[]> cards = Dealt(me);
+		Assert.Equal("Card_" + cards[0][1] + "_" + cards[0][0], Sprite(seat, "normal/Card01"));
+		Assert.Equal("Card_" + cards[1][1] + "_" + cards[1][0], Sprite(seat, "normal/Card02"));
+		Assert.EndsWith(BlackjackTableServer.Total(cards).ToString(), Text(seat.gameInfo.gameObject, "GameInfo_front/Label_num"));
+
+		ui.SendCardStand();
+		RunUntil(() => !BlackjackGameController.IsPlaying);
+		Assert.Equal(BlackjackTableServer.Total(Dealt("dealer")).ToString(), Text(dealer.gameInfo.gameObject, "Label_num"));
+		Assert.Equal(server.Find(me).balance.ToString("N0"), Text(seat.playerInfo.gameObject, "labelMoney"));
+		Assert.Contains(new[] { "state_Win", "state_Lose", "state_Push" }, s => seat.gameInfo.gameObject.FindChildGameObject("GameInfo_front/" + s).activeSelf);
+	}
+}
