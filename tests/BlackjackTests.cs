@@ -24,6 +24,7 @@ public class BlackjackTests : EngineTest, IDisposable
 		GlobalVariables.userLoginID = "";
 		GlobalVariables.loginPacket = new LoginPacket();
 		GlobalVariables.curBlackJackBetGroup = Baccarat.BlackjackBetGroup.Green;
+		GlobalVariables.SelectedTableID = 1001;
 		GlobalVariables.CurMinBet = 100;
 		GlobalVariables.CurMaxBet = 1000;
 		BlackjackGameController.RebetChip = BlackjackGameController.RebetJackpotChip = 0;
@@ -182,9 +183,29 @@ public class BlackjackTests : EngineTest, IDisposable
 		return go.FindChildGameObject(path).GetComponent<UILabel>().text;
 	}
 
+	static T Get<T>(object o, string field)
+	{
+		return (T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
+	}
+
 	bool Enabled(string button)
 	{
-		return ((GameObject)typeof(BlackjackUiController).GetField("bettingGameUi", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ui)).FindChildGameObject(button).GetComponent<UIButton>().isEnabled;
+		return Get<GameObject>(ui, "bettingGameUi").FindChildGameObject(button).GetComponent<UIButton>().isEnabled;
+	}
+
+	/// Deals with the cheat key pressed, and waits for the user's turn.
+	void Deal(KeyCode cheat, System.Action deal)
+	{
+		Input.keysDown.Add(cheat);
+		EngineLoop.Frame();
+		deal();
+	}
+
+	void EndRound()
+	{
+		RunUntil(() => !BlackjackGameController.IsPlaying);
+		Assert.Equal(server.Find(GlobalVariables.userLoginID).balance.ToString("N0"), Text(seat.playerInfo.gameObject, "labelMoney"));
+		RunUntil(() => seat.btnBet.isEnabled && seat.user.cards_front.Count == 0);
 	}
 
 	string Sprite(BlackjackUserData d, string card)
@@ -228,7 +249,7 @@ public class BlackjackTests : EngineTest, IDisposable
 		RunUntil(() => BlackjackVirtualServer.Instance.socket_list[2].passed);
 		ui.SendBet();
 		ui.SendDeal();
-		Assert.Equal("500", Text(seat.betMoney.gameObject, "labelBet"));
+		Assert.Equal("500", seat.betMoney.betMoney.labelBet.text);
 		Assert.Equal("99,500", Text(seat.playerInfo.gameObject, "labelMoney"));
 
 		RunUntil(() => seat.user.cards_front.Count == 2);
@@ -254,7 +275,7 @@ public class BlackjackTests : EngineTest, IDisposable
 		Assert.Equal("100,000", Text(seat.playerInfo.gameObject, "labelMoney"));
 
 		ui.SendBet();
-		Assert.Equal("100", Text(seat.betMoney.gameObject, "labelBet"));
+		Assert.Equal("100", seat.betMoney.betMoney.labelBet.text);
 		Assert.Equal("99,900", Text(seat.playerInfo.gameObject, "labelMoney"));
 		ui.SendDeal();
 		RunUntil(() => seat.user.cards_front.Count == 2 && Enabled("Button_Stand"));
@@ -268,5 +289,65 @@ public class BlackjackTests : EngineTest, IDisposable
 		Assert.Equal(BlackjackTableServer.Total(Dealt("dealer")).ToString(), Text(dealer.gameInfo.gameObject, "Label_num"));
 		Assert.Equal(server.Find(me).balance.ToString("N0"), Text(seat.playerInfo.gameObject, "labelMoney"));
 		Assert.Contains(new[] { "state_Win", "state_Lose", "state_Push" }, s => seat.gameInfo.gameObject.FindChildGameObject("GameInfo_front/" + s).activeSelf);
+	}
+
+	[Fact]
+	public void TheTablesButtonsSitBetStandAndPlayTheHands()
+	{
+		Online(2);
+		Sit();
+		Assert.False(Get<GameObject>(ui, "sitButton").activeSelf);
+		BlackjackChip[] chips = Get<List<BlackjackChip>>(ui, "listChipSelect").ToArray();
+		UILabel message = TextMessageController.Instance.labelMessage;
+
+		ui.SelectChip(chips[4]);
+		ui.SendBet();
+		Assert.Equal(TableManager.Instance.TableMessage.Datas[3].Text_USA, message.text);
+		Assert.Equal(0, seat.userChip.beted_chip);
+		GlobalVariables.CurMaxBet = 1000000;
+		for (int i = 0; i < 11; i++) ui.SendBet();
+		Assert.Equal(100000, seat.userChip.beted_chip);
+		ui.SendBetClear();
+		GlobalVariables.CurMaxBet = 1000;
+		Assert.Equal("100,000", Text(seat.playerInfo.gameObject, "labelMoney"));
+		ui.SelectChip(chips[0]);
+		ui.SendBet();
+		ui.SendBetForJackpot();
+		ui.SendBetForJackpot();
+		Assert.Equal("100", seat.betMoney.jackpotMoney.labelBet.text);
+		Assert.Equal("99,800", Text(seat.playerInfo.gameObject, "labelMoney"));
+
+		ui.SendStand();
+		RunUntil(() => !seat.isSit);
+		Assert.True(Get<GameObject>(ui, "sitButton").activeSelf);
+		Sit();
+		ui.SendBet();
+		Deal(KeyCode.Q, ui.SendDeal);
+		RunUntil(() => seat.user.cards_front.Count == 2 && Enabled("Button_Stand"));
+		Assert.True(Enabled("Button_Split") && Enabled("Button_X2Double"));
+		ui.SendStand();
+		Assert.True(seat.isSit);
+
+		ui.SendCardSplit();
+		RunUntil(() => seat.user.gameMode == BlackjackUser.GameMode.split && Enabled("Button_Stand"));
+		Assert.Equal(100, seat.userChip.beted_split);
+		Assert.Single(seat.user.cards_back);
+		ui.SendCardStand();
+		RunUntil(() => seat.user.splitMode == BlackjackUser.SplitMode.back && seat.user.cards_back.Count == 2 && Enabled("Button_Stand"));
+		ui.SendCardDouble();
+		RunUntil(() => seat.userChip.beted_double == 100);
+		EndRound();
+
+		Deal(KeyCode.W, ui.SendRebet);
+		GameObject popup = Get<GameObject>(ui, "insurancePopup");
+		RunUntil(() => popup.activeSelf);
+		Assert.Equal(100, seat.userChip.beted_chip);
+		ui.SendInsuranceOk();
+		Assert.False(popup.activeSelf);
+		RunUntil(() => seat.userChip.beted_insurance == 50 && Enabled("Button_Hit"));
+		ui.SendCardHit();
+		RunUntil(() => seat.user.cards_front.Count == 3);
+		if (Enabled("Button_Stand")) ui.SendCardStand();
+		EndRound();
 	}
 }

@@ -2,7 +2,8 @@
 // answers each event with the same event name and payload back (as BlackjackVirtualServer's
 // loop-back does) and runs the round a table server would: bet start, the deal's cards from a seeded
 // System.Random, the user's turn, hit/stand/double/split, the dealer drawing to 17 and the result,
-// taking stakes from and paying into the game-server stand-in's account.
+// taking stakes from and paying into the game-server stand-in's account. The deal's cheat_type 1
+// gives the user a pair, 2 shows the dealer an ace.
 using System.Collections.Generic;
 using System.Linq;
 using LitJson;
@@ -69,7 +70,7 @@ public class BlackjackTableServer : SocketServer
 				gameServer.BlackjackPay(userid, -seat.chips - seat.jackpotChips);
 				Send(seat, eventName, json);
 				Send(seat, "betStop", Payload(userid, seat));
-				Deal(userid, seat);
+				Deal(userid, seat, (int)data["cheat_type"]);
 				break;
 			case "action":
 				Send(seat, eventName, json);
@@ -86,14 +87,15 @@ public class BlackjackTableServer : SocketServer
 		}
 	}
 
-	void Deal(string userid, Seat seat)
+	void Deal(string userid, Seat seat, int cheat)
 	{
 		seat.hands = new List<List<int[]>> { new List<int[]>() };
 		seat.hand = 0;
 		dealerCards.Clear();
-		Card(userid, seat);
-		Card("dealer", seat);
-		Card(userid, seat);
+		int[] first = Draw();
+		Card(userid, seat, first);
+		Card("dealer", seat, cheat == 2 ? new[] { 1, 1 } : null);
+		Card(userid, seat, cheat == 1 ? new[] { first[0], first[1] % 4 + 1 } : null);
 		dealerCards.Add(Draw());
 		if (dealerCards[0][0] == 1)
 		{
@@ -189,9 +191,9 @@ public class BlackjackTableServer : SocketServer
 		Send(seat, "userTurn", Payload(userid, seat, "split", split ? 1 : 0, "order", seat.hand), CardDelay);
 	}
 
-	void Card(string userid, Seat seat)
+	void Card(string userid, Seat seat, int[] card = null)
 	{
-		int[] card = Draw();
+		card = card ?? Draw();
 		(userid == "dealer" ? dealerCards : seat.hands[seat.hand]).Add(card);
 		Send(seat, "card", Card(userid, card), CardDelay);
 	}

@@ -111,7 +111,7 @@ namespace SocketIOClient
 				go.AddComponent<SocketDispatcher>().server = this;
 			}
 			float after = pending.Count > 0 ? pending[pending.Count - 1].due : Time.time;
-			pending.Add((Math.Max(after, Time.time + delay), client, eventName, json));
+			pending.Add((Math.Max(after, Time.time) + delay, client, eventName, json));
 		}
 
 		internal bool Pump()
