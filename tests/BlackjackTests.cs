@@ -148,6 +148,7 @@ public class BlackjackTests : EngineTest, IDisposable
 		dealer = Seat(root, 0);
 		game.listUserData.Add(seat);
 		game.dealer = dealer.user;
+		game.labelJackpot = Add<UILabel>(root, "Jackpot");
 		ui = Add<BlackjackUiController>(root, "UiController");
 		GameObject gameUi = Child(root, "BettingGameUi");
 		foreach (string b in new[] { "Stand", "Hit", "Split", "X2Double" })
@@ -166,14 +167,27 @@ public class BlackjackTests : EngineTest, IDisposable
 		root.SetActive(true);
 	}
 
+	void Login()
+	{
+		Make<UserInfo>("UserInfo");
+		DBManager.Instance.SendLogin<DataBase>(none => DBManager.Instance.Status(info => GameInfoManager.Instance.UserInfo = info));
+		RunUntil(() => GameInfoManager.Instance.UserInfo.userid != null);
+	}
+
+	static GameObject Loading()
+	{
+		var loading = Make<LoadingUIController>("LoadingUI");
+		loading.LoadingUIRoot = Child(loading.gameObject, "Root", false);
+		loading.LoadingUIRoot.AddComponent<LobbyLoading>().ProgressBar = Add<UISlider>(loading.LoadingUIRoot, "ProgressBar");
+		return loading.LoadingUIRoot;
+	}
+
 	/// Logs in as the login scene does, with the table stand-in at the login packet's blackjack_ip.
 	void Online(int seed)
 	{
 		server.BlackjackAddress = TableAddress;
 		table = new BlackjackTableServer(TableAddress, server, seed);
-		Make<UserInfo>("UserInfo");
-		DBManager.Instance.SendLogin<DataBase>(none => DBManager.Instance.Status(info => GameInfoManager.Instance.UserInfo = info));
-		RunUntil(() => GameInfoManager.Instance.UserInfo.userid != null);
+		Login();
 		Table(false);
 		RunUntil(() => table.Sent.Any(s => s.StartsWith("betStart")));
 	}
@@ -349,5 +363,66 @@ public class BlackjackTests : EngineTest, IDisposable
 		RunUntil(() => seat.user.cards_front.Count == 3);
 		if (Enabled("Button_Stand")) ui.SendCardStand();
 		EndRound();
+	}
+
+	[Fact]
+	public void PlayNowOpensTheServersBestTable()
+	{
+		Login();
+		GameObject loading = Loading();
+		GlobalVariables.curBlackJackBetGroup = Baccarat.BlackjackBetGroup.Blue;
+		new BlackjackPlayNowAction().ClickAction();
+		RunUntil(() => loading.activeSelf);
+		Assert.Equal("1", server.Requests.Last().fields["bet_group"]);
+		Assert.Equal(2001, GlobalVariables.SelectedTableID);
+		Assert.Equal(1000, GlobalVariables.CurMinBet);
+		Assert.Equal(1000000, GlobalVariables.CurMaxBet);
+		RunUntil(() => Application.loadedLevelName == "BlackjackTable" && !loading.activeSelf);
+	}
+
+	[Fact]
+	public void ATableButtonShowsItsTableAndJoinsIt()
+	{
+		Login();
+		GameObject loading = Loading();
+		var view = Make<BlackjackTableButtonView_Normal>("TableButton", false);
+		foreach (string label in new[] { "MinBetLabel", "MaxBetLabel", "TableNumLabel" }) Add<UILabel>(view.gameObject, label);
+		view.tableColorSprites = new[] { Add<UISprite>(view.gameObject, "Table") };
+		view.listplayer = Enumerable.Range(0, 5).Select(i => Add<UIToggle>(view.gameObject, "Player" + i)).ToList();
+		view.gameObject.SetActive(true);
+		view.TableButtonSetup(new BlackjackLobbyTable { tableNum = 1003, minBet = 100, maxBet = 100000, users = new[] { 0, 1, 0, 0, 1 } });
+		Assert.Equal(new[] { "100", "100K", "1003" }, view.GetComponentsInChildren<UILabel>().Select(l => l.text));
+		Assert.Equal(new[] { false, true, false, false, true }, view.listplayer.Select(t => t.value));
+
+		UICamera.Notify(view.gameObject, "OnClick", null);
+		Assert.Equal(1003, GlobalVariables.SelectedTableID);
+		RunUntil(() => loading.activeSelf);
+		Assert.Equal("1003", server.Requests.Last().fields["tablenum"]);
+		RunUntil(() => Application.loadedLevelName == "BlackjackTable");
+	}
+
+	[Fact]
+	public void TheTableShowsItsJackpotAndLeavingBetweenRoundsReturnsToTheLobby()
+	{
+		GameObject loading = Loading();
+		Online(1);
+		BlackjackGameController game = BlackjackGameController.Instance;
+		server.BlackjackJackpot = 1234567;
+		socket.CallJackpotAmount();
+		RunUntil(() => game.labelJackpot.text == "1,234,567");
+
+		Sit();
+		ui.SendBet();
+		ui.SendDeal();
+		RunUntil(() => BlackjackGameController.IsPlaying);
+		Assert.False(game.CheckGotoLobby());
+		RunUntil(() => Enabled("Button_Stand"));
+		ui.SendCardStand();
+		RunUntil(() => game.CheckGotoLobby());
+		socket.Exit();
+		game.BlackjackGoToLobby();
+		Assert.StartsWith("enterRoom", table.Sent.Last());
+		Assert.Equal(0, (int)LitJson.JsonMapper.ToObject(table.Sent.Last().Substring(10))["tablenum"]);
+		RunUntil(() => Application.loadedLevelName == "BlackjackLobby" && !loading.activeSelf);
 	}
 }

@@ -14,6 +14,7 @@ public class BlackjackGameController : GameObjectSingleton<BlackjackGameControll
 
 	public List<BlackjackUserData> listUserData = new List<BlackjackUserData>();
 	public BlackjackUser dealer;
+	public UILabel labelJackpot;
 
 	public List<int> socket_success_list = new List<int>();
 	public List<int> socket_failure_list = new List<int>();
@@ -63,12 +64,19 @@ public class BlackjackGameController : GameObjectSingleton<BlackjackGameControll
 		if (GlobalVariables.IsLogin)
 			GlobalVariables.userLoginID = GameInfoManager.Instance.UserInfo.userid;
 		EventManager.RegisterListener(EventManager.EVENTTYPE.BlackjackReceiveSocket, onReceiveSocket);
+		EventManager.RegisterListener(EventManager.EVENTTYPE.BlackjackJackpotAmount, onJackpotAmount);
 	}
 
 	protected override void OnDestroy()
 	{
 		base.OnDestroy();
 		EventManager.UnregisterListener(EventManager.EVENTTYPE.BlackjackReceiveSocket, onReceiveSocket);
+		EventManager.UnregisterListener(EventManager.EVENTTYPE.BlackjackJackpotAmount, onJackpotAmount);
+	}
+
+	void onJackpotAmount(EventManager.EVENTTYPE type, params object[] pars)
+	{
+		labelJackpot.text = ((double)pars[0]).ToString("N0");
 	}
 
 	public bool CheckGotoLobby()

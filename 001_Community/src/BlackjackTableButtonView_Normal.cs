@@ -51,8 +51,9 @@ public class BlackjackTableButtonView_Normal : MonoBehaviour
         {
             BriredorDebug.Log("##### ClickAction");
         }
-        // Sets the selection whether or not buttonAction is null.
+        // Sets the selection whether or not buttonAction is null, then joins that table.
         GlobalVariables.SelectedTableID = tableNumber;
+        buttonAction.ClickAction();
     }
     public void SetActionForUIButtonMessage(string functionName, UIButtonMessage.Trigger trigger, GameObject targetObj)
     {
