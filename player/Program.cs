@@ -7,7 +7,7 @@ using UnityEngine;
 /// the first scene holds, logs in, runs frames and prints what came back and the screen's labels.
 public static class Program
 {
-	public static void Main()
+	public static void Main(string[] args)
 	{
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		using (var server = new GameServer())
@@ -36,7 +36,158 @@ public static class Program
 			Console.WriteLine("status: user " + user.userid + ", level " + user.level + ", exp " + user.exp + ", balance " + user.balance.ToString("N0") + ", points " + user.point);
 			foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
 				Console.WriteLine(label.name + ": " + label.text);
+			if (args.Length > 0 && args[0] == "blackjack") Blackjack(server);
 		}
+	}
+
+	/// The blackjack lobby's play-now, then one round at the table through the socket client and the
+	/// table stand-in: sit, bet, deal, stand.
+	static void Blackjack(GameServer server)
+	{
+		using (var table = new BlackjackTableServer("http://127.0.0.1:5004", server, 1))
+		{
+			GlobalVariables.loginPacket.blackjack_ip = table.Address;
+			foreach (string kept in new[] { "ServerAddress", "EventManager", "SQLiteReader", "PrefabManager", "GameInfoManager", "DBManager", "NetWork" })
+				UnityEngine.Object.DontDestroyOnLoad(GameObject.Find(kept));
+			var loading = new GameObject("LoadingUI").AddComponent<LoadingUIController>();
+			LobbyLoading lobbyLoading = Part<LobbyLoading>(loading.gameObject, "Loading");
+			lobbyLoading.ProgressBar = Part<UISlider>(lobbyLoading.gameObject, "ProgressBar");
+			loading.LoadingUIRoot = lobbyLoading.gameObject;
+			Application.LoadLevel("BlackjackLobby");
+			EngineLoop.Frame();
+			Console.WriteLine("scene: " + Application.loadedLevelName + ", play now");
+			new BlackjackPlayNowAction().ClickAction();
+			Run(() => Application.loadedLevelName == "BlackjackTable");
+			Console.WriteLine("scene: " + Application.loadedLevelName + ", table " + GlobalVariables.SelectedTableID + ", bets " + GlobalVariables.CurMinBet + " to " + GlobalVariables.CurMaxBet);
+
+			GameObject root = new GameObject("BlackjackTable");
+			root.SetActive(false);
+			BlackjackSocketManager socket = Part<BlackjackSocketManager>(root, "SocketManager");
+			Part<BlackjackVirtualServer>(root, "VirtualServer");
+			BlackjackGameController game = Part<BlackjackGameController>(root, "GameController");
+			BlackjackUserData seat = Seat(root, 1), dealer = Seat(root, 0);
+			game.listUserData.Add(seat);
+			game.dealer = dealer.user;
+			BlackjackUiController ui = Part<BlackjackUiController>(root, "UiController");
+			GameObject gameUi = Child(root, "BettingGameUi");
+			foreach (string button in new[] { "Stand", "Hit", "Split", "X2Double" }) Part<UIButton>(gameUi, "Button_" + button);
+			Field(ui, "bettingGameUi", gameUi);
+			var chips = new System.Collections.Generic.List<BlackjackChip>();
+			for (int i = 0; i < 5; i++) chips.Add(Part<BlackjackChip>(root, "Chip" + i));
+			Field(ui, "listChipSelect", chips);
+			Field(ui, "listTableColorSprite", new System.Collections.Generic.List<Sprite> { new Sprite(), new Sprite(), new Sprite() });
+			foreach (Component c in root.GetComponentsInChildren<Component>(true)) Fill(c, c);
+			root.SetActive(true);
+			Run(() => socket.client != null && socket.client.IsConnected && BlackjackGameController.GetListUserData[0].btnSit.activeSelf && game.labelJackpot.text != "");
+			Console.WriteLine("table: jackpot " + game.labelJackpot.text + ", user " + GlobalVariables.userLoginID);
+
+			ui.SendSit(seat.btnSit);
+			Run(() => seat.isSit);
+			Console.WriteLine("sit: seat " + seat.user.sitNumber + ", money " + seat.playerInfo.gameObject.FindChildGameObject("labelMoney").GetComponent<UILabel>().text);
+			ui.SendBet();
+			Console.WriteLine("bet: " + seat.betMoney.betMoney.labelBet.text);
+			ui.SendDeal();
+			Run(() => gameUi.FindChildGameObject("Button_Stand").GetComponent<UIButton>().isEnabled || !BlackjackGameController.IsPlaying);
+			Console.WriteLine("deal: you " + Hand(seat, "normal") + ", dealer " + Hand(dealer, ""));
+			if (BlackjackGameController.IsPlaying) ui.SendCardStand();
+			Run(() => !BlackjackGameController.IsPlaying);
+			Console.WriteLine("stand: you " + Hand(seat, "normal") + ", dealer " + Hand(dealer, ""));
+			foreach (string result in new[] { "state_Win", "state_Lose", "state_Push", "state_BlackJack", "state_Bust" })
+				if (seat.gameInfo.gameObject.FindChildGameObject("GameInfo_front/" + result).activeSelf) Console.WriteLine("result: " + result.Substring(6));
+			Console.WriteLine("balance: " + seat.playerInfo.gameObject.FindChildGameObject("labelMoney").GetComponent<UILabel>().text + " (server " + server.Find(GlobalVariables.userLoginID).balance.ToString("N0") + ")");
+		}
+	}
+
+	static GameObject Child(GameObject parent, string name, bool active = true)
+	{
+		var go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		go.SetActive(active);
+		return go;
+	}
+
+	static T Part<T>(GameObject parent, string name) where T : Component
+	{
+		return Child(parent, name).AddComponent<T>();
+	}
+
+	static void Field(object o, string name, object value)
+	{
+		o.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(o, value);
+	}
+
+	/// The inspector's part: each unset object field of a game component (and of its serialized
+	/// classes) gets a child object named after it, holding the component the field's type names.
+	static void Fill(Component c, object o)
+	{
+		if (!o.GetType().FullName.StartsWith("Blackjack") && !(o is BetMoneyData)) return;
+		foreach (var f in o.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+		{
+			if (f.GetValue(o) != null || f.FieldType.IsArray) continue;
+			if (f.FieldType == typeof(GameObject)) f.SetValue(o, Child(c.gameObject, f.Name, false));
+			else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
+			{
+				Component part = Child(c.gameObject, f.Name).AddComponent(f.FieldType);
+				f.SetValue(o, part);
+				Fill(part, part);
+			}
+			else if (f.FieldType.IsNested && f.FieldType.IsClass && !f.FieldType.IsAbstract || f.FieldType == typeof(BetMoneyData))
+			{
+				f.SetValue(o, Activator.CreateInstance(f.FieldType));
+				Fill(c, f.GetValue(o));
+			}
+		}
+	}
+
+	/// A seat (index 0: the dealer) with the children the table code looks up by name.
+	static BlackjackUserData Seat(GameObject root, int index)
+	{
+		GameObject go = Child(root, index == 0 ? "Dealer" : "Seat" + index);
+		var d = new BlackjackUserData { index = index, user = go.AddComponent<BlackjackUser>() };
+		d.user.dealerData = d;
+		d.user.UICard = Child(go, "UICard", false);
+		d.user.UICard.AddComponent<Animation>();
+		d.user.GameInfo = d.gameInfo = Part<BlackjackGameInfo>(go, "GameInfo");
+		d.cardPlayer = Part<BlackjackCardPlayer>(go, "CardPlayer");
+		d.cardPlayer.gameObject.AddComponent<Animation>();
+		foreach (string info in index == 0 ? new[] { "" } : new[] { "GameInfo_front", "GameInfo_back" })
+		{
+			GameObject parent = info == "" ? d.gameInfo.gameObject : Child(d.gameInfo.gameObject, info);
+			Field(d.gameInfo, info == "GameInfo_back" ? "labelBackCardNum" : "labelFrontCardNum", Part<UILabel>(parent, "Label_num"));
+			foreach (string state in new[] { "state_Bust", "state_BlackJack", "state_Win", "state_Lose", "state_Push", "state_Jackpot" }) Child(parent, state, false);
+		}
+		foreach (string hand in index == 0 ? new[] { "" } : new[] { "normal", "split/split_front", "split/split_back" })
+		{
+			GameObject parent = d.cardPlayer.gameObject;
+			foreach (string part in hand.Split('/', StringSplitOptions.RemoveEmptyEntries))
+				parent = parent.FindChildGameObject(part) ?? Child(parent, part);
+			for (int i = 1; i <= 6; i++) Part<UISprite>(parent, "Card0" + i).gameObject.SetActive(false);
+		}
+		if (index == 0)
+		{
+			d.user.isDealer = true;
+			d.user.userid = "dealer";
+			return d;
+		}
+		d.user.PlayerInfo = d.playerInfo = Part<BlackjackPlayerInfo>(go, "PlayerInfo");
+		d.user.UserChip = d.userChip = Part<BlackjackUserChipController>(go, "UserChip");
+		d.user.BetMoney = d.betMoney = Part<BlackjackBetMoney>(go, "BetMoney");
+		d.userInsurance = Part<BlackjackUserInsurance>(go, "Insurance");
+		d.btnBet = Part<UIButton>(go, "Button_Bet");
+		d.btnJackpotBet = Part<UIButton>(go, "Button_JackpotBet");
+		d.btnSit = Child(go, "Button_Sit_" + index);
+		return d;
+	}
+
+	/// The cards shown on a hand (their sprite names) and its total.
+	static string Hand(BlackjackUserData d, string hand)
+	{
+		GameObject parent = hand == "" ? d.cardPlayer.gameObject : d.cardPlayer.gameObject.FindChildGameObject(hand);
+		var cards = new System.Collections.Generic.List<string>();
+		for (int i = 1; i <= 6; i++)
+			if (parent.FindChildGameObject("Card0" + i).activeSelf) cards.Add(parent.FindChildGameObject("Card0" + i).GetComponent<UISprite>().spriteName ?? "(face down)");
+		GameObject info = hand == "" ? d.gameInfo.gameObject : d.gameInfo.gameObject.FindChildGameObject("GameInfo_front");
+		return string.Join(" ", cards) + " = " + info.FindChildGameObject("Label_num").GetComponent<UILabel>().text;
 	}
 
 	static void Run(Func<bool> done, double seconds = 10)
