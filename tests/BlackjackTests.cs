@@ -284,6 +284,7 @@ public class BlackjackTests : EngineTest, IDisposable
 	public void AnOnlineRoundGoesThroughTheSocketClientAndTheTableStandIn()
 	{
 		Online(1);
+		Assert.Equal(new[] { "1001", "100", "1K" }, new[] { "labelTableNum", "labelMinBet", "labelMaxBet" }.Select(l => Get<UILabel>(ui, l).text));
 		Sit();
 		string me = GlobalVariables.userLoginID;
 		Assert.Equal("100,000", Text(seat.playerInfo.gameObject, "labelMoney"));
@@ -424,5 +425,20 @@ public class BlackjackTests : EngineTest, IDisposable
 		Assert.StartsWith("enterRoom", table.Sent.Last());
 		Assert.Equal(0, (int)LitJson.JsonMapper.ToObject(table.Sent.Last().Substring(10))["tablenum"]);
 		RunUntil(() => Application.loadedLevelName == "BlackjackLobby" && !loading.activeSelf);
+	}
+
+	[Fact]
+	public void WithoutATableServerTheSocketFailsAndSittingAsksForTheConnectPopup()
+	{
+		server.BlackjackAddress = TableAddress;
+		Login();
+		Table(false);
+		RunUntil(() => socket.client != null);
+		Assert.False(socket.client.IsConnected);
+		Assert.Single(BlackjackGameController.Instance.socket_failure_list);
+		object popup = null;
+		EventManager.RegisterListener(EventManager.EVENTTYPE.CommonConnectException, (type, pars) => popup = pars[0]);
+		ui.SendSit(seat.btnSit);
+		Assert.Equal(ConnectPopupManager.ConnectMsgType.Error, popup);
 	}
 }

@@ -43,16 +43,9 @@ public class BlackjackGameController : GameObjectSingleton<BlackjackGameControll
 		return data;
 	}
 
-	/// <summary>
-	/// 1200 gives "1K", 3,000,000 gives "3M", 999 gives "999".
-	/// </summary>
 	public static string GetConvertChipValue(double chips)
 	{
-		if (chips >= 1000000)
-			return string.Format("{0:#,##0}", chips / 1000000) + "M";
-		if (chips >= 1000)
-			return string.Format("{0:#,##0}", chips / 1000) + "K";
-		return string.Format("{0:#,##0}", chips);
+		return BlackjackTableButtonView_Normal.GetConvertChipValue(chips);
 	}
 
 	protected override void Awake()

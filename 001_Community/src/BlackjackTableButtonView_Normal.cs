@@ -51,7 +51,7 @@ public class BlackjackTableButtonView_Normal : MonoBehaviour
         {
             BriredorDebug.Log("##### ClickAction");
         }
-        // Sets the selection whether or not buttonAction is null, then joins that table.
+        // Sets the selection; the action then joins that table.
         GlobalVariables.SelectedTableID = tableNumber;
         buttonAction.ClickAction();
     }
@@ -120,7 +120,7 @@ public class BlackjackTableButtonView_Normal : MonoBehaviour
     /// Shortens chip amounts by dividing and rounding to whole units, e.g. 1200 gives "1K",
     /// 3,000,000 gives "3M", 999 gives "999".
     /// </summary>
-    static string GetConvertChipValue(double chips)
+    public static string GetConvertChipValue(double chips)
     {
         string chipValue = string.Empty;
         if ((chips / 1000000) >= 1)
