@@ -70,6 +70,11 @@ public class DBManager : GameObjectSingleton<DBManager>
 		Send("/account/spin-tutorial", callback, false);
 	}
 
+	public void blackjackLobbyTables(Action<BlackjackLobbyData> callback, int betGroup)
+	{
+		Send("/blackjack/lobby", callback, false, "bet_group", betGroup);
+	}
+
 	public void blackjackGetBestTable(Action<blackJackEnterTableInfo> callback, int betGroup)
 	{
 		Send("/blackjack/best-table", callback, false, "bet_group", betGroup);

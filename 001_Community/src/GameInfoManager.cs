@@ -1,4 +1,5 @@
 public class GameInfoManager : GameObjectSingleton<GameInfoManager>
 {
 	public PririlinUserInfo UserInfo = new PririlinUserInfo();
+	public BlackjackLobbyTablesInfo BlackJackLobbyTablesInfo = new BlackjackLobbyTablesInfo();
 }
