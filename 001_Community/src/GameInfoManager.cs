@@ -9,4 +9,5 @@ public class GameInfoManager : GameObjectSingleton<GameInfoManager>
 	public Dictionary<int, TableBetGroupInfomation> TableBetGroupInfos = new Dictionary<int, TableBetGroupInfomation>();
 	public Dictionary<int, Baccarat.ChipInfomation> ChipInfos = new Dictionary<int, Baccarat.ChipInfomation>();
 	public BaccaratGameResult GameResultInfo = new BaccaratGameResult();
+	public BlackjackLobbyTablesInfo BlackJackLobbyTablesInfo = new BlackjackLobbyTablesInfo();
 }

@@ -26,4 +26,5 @@ public static class GlobalVariables
 	public static int SelectedChipID = 0;
 	public static int SelectedTableID = 0;
 	public static string cardCuttingUser = "";
+	public static Baccarat.BlackjackBetGroup curBlackJackBetGroup;
 }
