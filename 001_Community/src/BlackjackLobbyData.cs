@@ -13,7 +13,7 @@ public class BlackjackLobbyData
 
     public int result_code;
     public string result_message;
-    public LevelUpInfo is_levelup;
+    public SpinPacket.LevelUp is_levelup;
 
     public UnusualGame[] unusual_game;
 

@@ -343,8 +343,8 @@ public class CommonPopupView : MonoBehaviour {
 		case EventManager.EVENTTYPE.CommonLobbyUserLevelUp:  
 			popuopLevelup.SetActive(true);
             SoundManager.PlayCappedSFX("Level_Up_Sound", "Sound_LevelUp");
-			// pars[0] must be a LevelUpInfo and pars[1] a bool that requests a timed close.
-			LevelUpInfo rs = (LevelUpInfo)pars[0];
+			// pars[0] must be a SpinPacket.LevelUp and pars[1] a bool that requests a timed close.
+			SpinPacket.LevelUp rs = (SpinPacket.LevelUp)pars[0];
 			bool isTimeOut = (bool)pars[1];
 			if(GlobalVariables.gameType == GamePlayType.BaccaratLobby || GlobalVariables.gameType == GamePlayType.BlackjackLobby) {			
 				levelUpCoinEffect.SetActive(true);

@@ -70,6 +70,18 @@ public class DBManager : GameObjectSingleton<DBManager>
 		Send("/account/spin-tutorial", callback, false);
 	}
 
+	public void GetSlotStart(Action<SlotStartPacket> callback, int stage)
+	{
+		Send("/slotgame/start", callback, false, "game_id", stage);
+	}
+
+	public void SendSpin(Action<SpinPacket> callback, int lines, double bet)
+	{
+		Send("/slotgame/spin", callback, false, "bet_line", lines, "bet_money", bet, "free_spin", bFreeSpin, "five_in_row", bFiveInRow,
+			"bonus_game", bBonusTest, "free_jackpot", bCheatJackpot, "ultimate", bCheatUltimate);
+		bFreeSpin = bFiveInRow = bBonusTest = bCheatJackpot = bCheatUltimate = false;
+	}
+
 	/// <summary>
 	/// Posts the name and value pairs to one URI of the server; a reply holding error_code is logged
 	/// and not handed on.

@@ -146,6 +146,8 @@ public enum ResultType
     WinMoneyEffect = 0,
     AfterWinMoneyEffect = 1,
     GrandJackpotEffect = 2,
+    LineGameMoney = 3,
+    WinIconEffect = 4,
     None = 10,
 }
 
@@ -272,4 +274,5 @@ public enum reelState
     StartReel = 1,
     StopReelReadyAndSpin = 2,
     StopReelEnd = 3,
+    NONE = 4,
 }

@@ -6,4 +6,7 @@ public static class GlobalVariables
 	public static string userLoginPassword = "";
 	public static LoginPacket loginPacket = new LoginPacket();
 	public static int pushIndex = 0;
+	public static int SlotStageID;
+	public static int starclass;
+	public static bool hasPermissionFB_publish_actions;
 }

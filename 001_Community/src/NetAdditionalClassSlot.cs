@@ -97,7 +97,7 @@ public class SpinPacket
     public int[][]                   scatter_match;                  //스캐터 당첨시나오는 그림들
     public Normal[]                 normal_match;                    //일반 당첨
     public Bonus                     bonus_match;                  //보너스 당첨
-    public LevelUpInfo               level_up;                    //레벨 업
+    public LevelUp                   level_up;                    //레벨 업
     public FreeSpinInfo              free_spin_information;       //프리스핀 관련 정보
     public class Normal
     {

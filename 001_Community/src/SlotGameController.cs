@@ -1,4 +1,179 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The slot's shared state and the place where its events meet. SlotGameManager registers the
+/// listeners for the life of the stage scene.
+/// </summary>
 public static class SlotGameController
 {
 	public static double userMoney;
+	public static int curLineNum;
+	public static int curBetIndex;
+	public static int minBetIndex;
+	public static int maxBetIndex;
+	public static int freeSpinCount;
+	public static double curBetMoney;
+	public static double curTotalBetMoney;
+	public static bool autoSpinCheck;
+	public static bool muteAudio;
+	public static bool freeSpining;
+	public static float reelTime = 0.8f;
+	public static SlotStageName currentStageName = SlotStageName.Lasvegas;
+	public static ArrayList LineInfo;
+	public static double[] bettingMoney;
+	public static int stageMaxLine;
+	public static SpinPacket lastSpin;
+	static double freeSpinTotal;
+
+	public static void Register()
+	{
+		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotReelStart, OnSlotReelStart);
+		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotWebCommunications, OnSlotWebCommunication);
+		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotGameResult, OnSlotGameResult);
+		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotGameFreeSpin, OnSlotGameFreeSpin);
+	}
+
+	public static void Unregister()
+	{
+		EventManager.UnregisterListener(EventManager.EVENTTYPE.SlotReelStart, OnSlotReelStart);
+		EventManager.UnregisterListener(EventManager.EVENTTYPE.SlotWebCommunications, OnSlotWebCommunication);
+		EventManager.UnregisterListener(EventManager.EVENTTYPE.SlotGameResult, OnSlotGameResult);
+		EventManager.UnregisterListener(EventManager.EVENTTYPE.SlotGameFreeSpin, OnSlotGameFreeSpin);
+	}
+
+	public static void ClearSlotEffect()
+	{
+		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotBoxEffect, new object[] { (int)SlotBoxType.HideAllBox });
+		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotShowPayLine, new object[] { payLineOption.clearAllLine });
+	}
+
+	static void OnSlotReelStart(EventManager.EVENTTYPE type, params object[] pars)
+	{
+		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotPlayBGM, new object[] { (int)SlotBGMType.Play, (int)currentStageName, freeSpining });
+		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotWebCommunications, new object[] { (int)SlotCallBackType.SendSlotSpin });
+	}
+
+	static void OnSlotWebCommunication(EventManager.EVENTTYPE type, params object[] pars)
+	{
+		switch ((SlotCallBackType)(int)pars[0])
+		{
+			case SlotCallBackType.RecvSlotStart:
+				SetBetRange((SlotStartPacket)pars[1]);
+				SlotGameManager.Instance.ShowStart((SlotStartPacket)pars[1]);
+				break;
+			case SlotCallBackType.RecvSlotSpin:
+				lastSpin = (SpinPacket)pars[1];
+				SlotGameManager.Instance.StartReels(lastSpin);
+				break;
+		}
+	}
+
+	/// <summary>
+	/// The bet table comes from the level's bets; the server's min and max bet bound it and its
+	/// last line bet (or the running free spin's bet) is the current one, on every line.
+	/// </summary>
+	static void SetBetRange(SlotStartPacket packet)
+	{
+		bettingMoney = SQLiteReader.Instance.GetAbleBetByLevel(GameInfoManager.Instance.UserInfo.level).ToArray();
+		stageMaxLine = (int)SQLiteReader.Instance.GetMaxLines((int)currentStageName);
+		minBetIndex = System.Math.Max(0, System.Array.IndexOf(bettingMoney, (double)packet.min_bet));
+		maxBetIndex = System.Array.IndexOf(bettingMoney, (double)packet.max_bet);
+		if (maxBetIndex < 0)
+			maxBetIndex = bettingMoney.Length - 1;
+		double bet = packet.free_spin_info == null ? packet.last_line_bet : packet.free_spin_info.bet_money;
+		curBetIndex = System.Math.Min(System.Math.Max(System.Array.IndexOf(bettingMoney, bet), minBetIndex), maxBetIndex);
+		curBetMoney = bettingMoney[curBetIndex];
+		curLineNum = stageMaxLine;
+		curTotalBetMoney = curBetMoney * curLineNum;
+	}
+
+	/// <summary>
+	/// The reels have stopped: the cells are boxed, the win shown and celebrated, the balance
+	/// updated, free spins and jackpots raised, and the next spin made possible.
+	/// </summary>
+	public static void ShowResult(SpinPacket packet)
+	{
+		userMoney = packet.balance;
+		List<SpinPacket.Normal> lines = new List<SpinPacket.Normal>(packet.normal_match ?? new SpinPacket.Normal[0]);
+		for (int i = 0; i < lines.Count; i++)
+			EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotBoxEffect, new object[] { (int)SlotBoxType.DrawNormalBox, lines, i });
+		if (packet.scatter_match != null && packet.scatter_match.Length > 0)
+			EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotBoxEffect, new object[] { (int)SlotBoxType.DrawScatterBox, Cells(packet.scatter_match) });
+		if (packet.bonus_match != null && packet.bonus_match.columns != null)
+			EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotBoxEffect, new object[] { (int)SlotBoxType.DrawBonusBox, Cells(packet.bonus_match.columns) });
+		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotGameResult, new object[] { (int)ResultType.LineGameMoney, packet.win_money_sum });
+		if (packet.jackpot_match != null && packet.jackpot_match.Length > 0)
+			EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotGameResult, new object[] { ResultType.GrandJackpotEffect, packet.win_money_sum });
+
+		if (freeSpining)
+		{
+			freeSpinTotal += packet.win_money_sum;
+			freeSpinCount = packet.freespin_count;
+			EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotGameFreeSpin, new object[] { (int)FreeSpinType.FreeSpinRemainCount, freeSpinCount });
+			EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotGameFreeSpin, new object[] { (int)FreeSpinType.FreeSpinWinTotal, packet.win_money_sum, freeSpinTotal });
+		}
+		if (!freeSpining && packet.freespin_count > 0)
+		{
+			freeSpinCount = packet.freespin_count;
+			EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotGameFreeSpin, new object[] { FreeSpinType.StartFreeSpinPopupOpen, freeSpinCount });
+		}
+		else if (freeSpining && freeSpinCount <= 0)
+			EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotGameFreeSpin, new object[] { FreeSpinType.ResultFreeSpinPopupOpen, packet.free_spin_information.total_count, freeSpinTotal });
+		else if (packet.win_money_sum > 0 && WinEffSystem.Instance != null)
+		{
+			WinEffSystem.Instance.gameObject.SetActive(true);
+			WinEffSystem.Instance.WinMoneyResultAniStart(packet.win_money_sum, curTotalBetMoney);
+		}
+		else if (packet.win_money_sum > 0 && SlotGameManager.Instance.m_NewWinEff != null)
+		{
+			SlotGameManager.Instance.ShowWinEffect(packet.win_money_sum, curTotalBetMoney);
+			SpinEnd();
+		}
+		else
+			SpinEnd();
+	}
+
+	static ArrayList Cells(int[][] cells)
+	{
+		ArrayList list = new ArrayList();
+		foreach (int[] cell in cells)
+			list.Add(cell[0] + (cell[1] - 1) * 5);
+		return list;
+	}
+
+	/// <summary>
+	/// The buttons come back, or the next spin starts while auto or free spins run.
+	/// </summary>
+	static void SpinEnd()
+	{
+		if (autoSpinCheck || (freeSpining && freeSpinCount > 0))
+			SlotGameManager.Instance.OnClickSpinBtn();
+		else
+			SlotGameManager.Instance.SetSpinBtn(true);
+	}
+
+	static void OnSlotGameResult(EventManager.EVENTTYPE type, params object[] pars)
+	{
+		if ((ResultType)(int)pars[0] == ResultType.AfterWinMoneyEffect)
+			SpinEnd();
+	}
+
+	static void OnSlotGameFreeSpin(EventManager.EVENTTYPE type, params object[] pars)
+	{
+		switch ((FreeSpinType)(int)pars[0])
+		{
+			case FreeSpinType.StartFreeSpinGame:
+				freeSpining = true;
+				freeSpinTotal = 0;
+				SpinEnd();
+				break;
+			case FreeSpinType.EndFreeSpinGame:
+				freeSpining = false;
+				freeSpinCount = 0;
+				SpinEnd();
+				break;
+		}
+	}
 }

@@ -1,5 +1,10 @@
+using System.Collections;
 using UnityEngine;
 
+/// <summary>
+/// The stage scene's slot page for the older front end. Its bet, line and spin state is
+/// SlotGameController's, so both front ends drive the same spin.
+/// </summary>
 public class SlotGameManager : MonoBehaviour
 {
 	private static SlotGameManager instance = null;
@@ -20,13 +25,166 @@ public class SlotGameManager : MonoBehaviour
 		}
 	}
 
+	public enum GameState
+	{
+		ready,
+		rolling,
+		result,
+	}
+
 	[System.NonSerialized]
 	public bool m_bDoubleUpGame = false;
 	public double mMyCoins;
 	public double mMiniGameMoney;
+	public int m_DoubleUpCoin;
+	public bool mbAutoPause;
+	public bool mJackpotEffect;
+	public bool mLineClickShow;
+	public GameState mGameState = GameState.ready;
+	public WinnerLine mWinnerLine;
+	public GameObject m_MainFadeInOut;
+	public GameObject m_BonusGame;
+	public RoulettePanel m_RoulettePanel;
+	public NewWinEff m_NewWinEff;
+
+	public int mNowStageNum { get { return (int)SlotGameController.currentStageName; } set { SlotGameController.currentStageName = (SlotStageName)value; } }
+	public int m_BetIndex { get { return SlotGameController.curBetIndex; } set { SlotGameController.curBetIndex = value; } }
+	public int m_MinBetIndex { get { return SlotGameController.minBetIndex; } }
+	public int m_MaxBetIndex { get { return SlotGameController.maxBetIndex; } }
+	public double[] m_Betting { get { return SlotGameController.bettingMoney; } }
+	public double m_BetPoint { get { return SlotGameController.curBetMoney; } set { SlotGameController.curBetMoney = value; } }
+	public int m_CurLine { get { return SlotGameController.curLineNum; } set { SlotGameController.curLineNum = value; } }
+	public int m_MaxLine { get { return SlotGameController.stageMaxLine; } }
+	public bool mbAuto { get { return SlotGameController.autoSpinCheck; } set { SlotGameController.autoSpinCheck = value; } }
+	public bool bIsInFreeSpin { get { return SlotGameController.freeSpining; } }
+
+	void Awake()
+	{
+		instance = this;
+		SlotGameController.Register();
+	}
+
+	void OnDestroy()
+	{
+		SlotGameController.Unregister();
+		if (instance == this)
+			instance = null;
+	}
 
 	public void SetMiniGameMoney(double money)
 	{
 		mMiniGameMoney = money;
+	}
+
+	/// <summary>
+	/// The start reply as the bottom bar shows it: bet, lines, total bet and the grand jackpot.
+	/// </summary>
+	public void ShowStart(SlotStartPacket packet)
+	{
+		if (Slot_UnderUIManager.Instance == null)
+			return;
+		Slot_UnderUIManager.Instance.m_JackpotCoin[0].GetComponent<UILabel>().text = packet.grand_jackpot_amount.ToString("N0");
+		Slot_UnderUIManager.Instance.SetBetInfo(m_BetPoint);
+		Slot_UnderUIManager.Instance.SetLineInfo(m_CurLine);
+		Slot_UnderUIManager.Instance.SetMaxBet(m_BetIndex, m_CurLine);
+		SetSpinBtn(true);
+	}
+
+	public void SetBetPoint()
+	{
+		SlotGameController.curTotalBetMoney = m_BetPoint * m_CurLine;
+		if (Slot_UnderUIManager.Instance != null)
+			Slot_UnderUIManager.Instance.m_TotalBet.GetComponent<UILabel>().text = SlotGameController.curTotalBetMoney.ToString("N0");
+	}
+
+	public void OnClickSpinBtn()
+	{
+		SetSpinBtn(false);
+		SlotGameController.ClearSlotEffect();
+		mGameState = GameState.rolling;
+		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotReelStart);
+	}
+
+	public void OnClickAutoBtn()
+	{
+		mbAuto = !mbAuto;
+	}
+
+	public void SetSpinBtn(bool bEnable)
+	{
+		if (Slot_UnderUIManager.Instance != null)
+			Slot_UnderUIManager.Instance.AllButtonActive(bEnable);
+	}
+
+	/// <summary>
+	/// The spin reply: the reels run and stop on the reply's symbols after the reel time.
+	/// </summary>
+	public void StartReels(SpinPacket packet)
+	{
+		for (int i = 0; i < 5 && m_RoulettePanel != null; i++)
+		{
+			int[] stop = packet.reel_stops[i];
+			m_RoulettePanel.SetRollCardSetting(i, stop.Length, stop);
+			m_RoulettePanel.SetCurCardNum(i, stop[0], stop[1], stop[2], false, 0);
+		}
+		if (m_RoulettePanel != null)
+			m_RoulettePanel.RollStart();
+		Invoke("FinishRoulette", SlotGameController.reelTime + 1.0f);
+	}
+
+	public void FinishRoulette()
+	{
+		mGameState = GameState.result;
+		mMyCoins = SlotGameController.lastSpin.balance;
+		SlotGameController.ShowResult(SlotGameController.lastSpin);
+	}
+
+	/// <summary>
+	/// The older celebration by the size of the win against the total bet.
+	/// </summary>
+	public void ShowWinEffect(double money, double totalBet)
+	{
+		if (money >= totalBet * 60)
+			m_NewWinEff.UltimateWinStart(money);
+		else if (money >= totalBet * 20)
+			m_NewWinEff.MegaWinStart(money);
+		else if (money >= totalBet * 5)
+			m_NewWinEff.SuperWinStart(money);
+		else if (money > 0)
+			m_NewWinEff.RegularWinStart(money);
+	}
+
+	public void CheckDlgClose()
+	{
+		mJackpotEffect = false;
+		Slot_EffectManager.Instance.HideGrandJackpotEffect();
+		Slot_EffectManager.Instance.HideMajorJackpotEffect();
+		SetSpinBtn(true);
+	}
+
+	public void ShowBonusGameScene()
+	{
+		m_BonusGame.SetActive(true);
+	}
+
+	void StartMainGame()
+	{
+		SetSpinBtn(true);
+	}
+
+	void ChangeDoubleUpGame()
+	{
+		m_bDoubleUpGame = true;
+	}
+
+	void AutoSpinChange()
+	{
+		if (mbAuto && !mbAutoPause)
+			OnClickSpinBtn();
+	}
+
+	void PlayWinEndSoundAllStop()
+	{
+		SoundManager.StopSFX();
 	}
 }

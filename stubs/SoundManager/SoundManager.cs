@@ -32,6 +32,11 @@ public class SoundManager : MonoBehaviour
 		if (!Instance.mutedSFX) Instance.playingSFX.Add(clipName);
 	}
 
+	public static void PlayCappedSFX(string clipName, string cappedID, float volume, float pitch)
+	{
+		PlayCappedSFX(clipName, cappedID);
+	}
+
 	public static void PlayCappedSFX(string clipName, string cappedID, float volume, float pitch, Vector3 location)
 	{
 		PlayCappedSFX(clipName, cappedID);

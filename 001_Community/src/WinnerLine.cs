@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// The pay lines shown over the reels, indexed by line number.
+/// </summary>
+public class WinnerLine : MonoBehaviour
+{
+	public SlotLine[] mLines;
+
+	public void DrawLine(int nLine, int nColorIndex)
+	{
+		mLines[nLine].LineSetUp(nLine, nColorIndex);
+	}
+
+	public void HideLine(int nLine)
+	{
+		mLines[nLine].StageClear();
+	}
+}
