@@ -8,4 +8,10 @@ public class FreeSpinStartDlg : MonoBehaviour
 	{
 		mFreeSpinCount.text = count.ToString();
 	}
+
+	public void TouchEvent_Start()
+	{
+		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotGameFreeSpin, new object[] { FreeSpinType.StartFreeSpinGame, SlotGameController.freeSpinCount });
+		gameObject.SetActive(false);
+	}
 }

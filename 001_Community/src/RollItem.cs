@@ -943,7 +943,7 @@ public class RollItem : MonoBehaviour {
 						
 						IconBonus iconBonus = mBonus[i].gameObject.GetComponent<IconBonus>();
 						IconScatter iconScatter = mScatter[i].gameObject.GetComponent<IconScatter>();
-						IconWild iconWild =mScatter[i].gameObject.GetComponent<IconWild>();
+						IconWild iconWild =mWild[i].gameObject.GetComponent<IconWild>();
 						IconJackpot iconJackpot = mJackpot[i].gameObject.GetComponent<IconJackpot>();
 
 						if (slotItem.GetCardIndex() == -1)

@@ -104,6 +104,7 @@ public static class SlotGameController
 		if (packet.bonus_match != null && packet.bonus_match.columns != null)
 			EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotBoxEffect, new object[] { (int)SlotBoxType.DrawBonusBox, Cells(packet.bonus_match.columns) });
 		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotGameResult, new object[] { (int)ResultType.LineGameMoney, packet.win_money_sum });
+		SlotGameManager.Instance.ShowWin(packet.win_money_sum);
 		if (packet.jackpot_match != null && packet.jackpot_match.Length > 0)
 			EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotGameResult, new object[] { ResultType.GrandJackpotEffect, packet.win_money_sum });
 
@@ -113,6 +114,7 @@ public static class SlotGameController
 			freeSpinCount = packet.freespin_count;
 			EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotGameFreeSpin, new object[] { (int)FreeSpinType.FreeSpinRemainCount, freeSpinCount });
 			EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotGameFreeSpin, new object[] { (int)FreeSpinType.FreeSpinWinTotal, packet.win_money_sum, freeSpinTotal });
+			SlotGameManager.Instance.ShowFreeSpin(freeSpinCount, packet.win_money_sum, freeSpinTotal);
 		}
 		if (!freeSpining && packet.freespin_count > 0)
 		{
@@ -139,7 +141,7 @@ public static class SlotGameController
 	{
 		ArrayList list = new ArrayList();
 		foreach (int[] cell in cells)
-			list.Add(cell[0] + (cell[1] - 1) * 5);
+			list.Add((cell[0] - 1) * 3 + cell[1]);
 		return list;
 	}
 
@@ -167,11 +169,13 @@ public static class SlotGameController
 			case FreeSpinType.StartFreeSpinGame:
 				freeSpining = true;
 				freeSpinTotal = 0;
+				SlotGameManager.Instance.ShowFreeSpin(freeSpinCount, 0, 0);
 				SpinEnd();
 				break;
 			case FreeSpinType.EndFreeSpinGame:
 				freeSpining = false;
 				freeSpinCount = 0;
+				SlotGameManager.Instance.ShowFreeSpin(0, 0, 0);
 				SpinEnd();
 				break;
 		}

@@ -90,6 +90,22 @@ public class SlotGameManager : MonoBehaviour
 		SetSpinBtn(true);
 	}
 
+	public void ShowWin(double money)
+	{
+		if (Slot_UnderUIManager.Instance != null)
+			Slot_UnderUIManager.Instance.m_WinCountNum.GetComponent<UILabel>().text = money.ToString("N0");
+	}
+
+	public void ShowFreeSpin(int count, double win, double total)
+	{
+		if (Slot_UnderUIManager.Instance == null)
+			return;
+		Slot_UnderUIManager.Instance.m_FreeSpin.SetActive(bIsInFreeSpin);
+		Slot_UnderUIManager.Instance.m_FreeSpinNum.text = count.ToString();
+		Slot_UnderUIManager.Instance.m_FreeSpinWinNum.text = win.ToString("N0");
+		Slot_UnderUIManager.Instance.m_FreeSpinTotalNum.text = total.ToString("N0");
+	}
+
 	public void SetBetPoint()
 	{
 		SlotGameController.curTotalBetMoney = m_BetPoint * m_CurLine;

@@ -84,8 +84,7 @@ public class Slot_EffectManager : MonoBehaviour {
 
 	public void HideMajorJackpotEffect()
 	{
-		// This resets the grand jackpot particles, not the major ones.
-		m_GrandJackpotEffect[0].GetComponent<ParticleController>().ParticleReset();
+		m_MajorJackpotEffect[0].GetComponent<ParticleController>().ParticleReset();
 		m_MajorJackpotEffect[0].SetActive(false);
 	}
 

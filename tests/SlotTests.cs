@@ -1,0 +1,313 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// The slot stage scene (the older front end: SlotGameManager, the bottom bar, pay lines, boxes)
+/// against the game-server stand-in.
+public class SlotTests : EngineTest, IDisposable
+{
+	readonly GameServer server = new GameServer(5);
+	readonly GameServer.Account account;
+	readonly SlotGameManager manager;
+	readonly Slot_UnderUIManager under;
+	readonly WinnerLine lines;
+	readonly SlotBox box;
+	readonly PayTableManager pay;
+
+	public SlotTests()
+	{
+		GlobalVariables.SID = "";
+		UserInfo.mGameLogin = false;
+		Application.LoadLevel("LoginScene");
+		EngineLoop.Frame();
+		Make<ServerAddress>("ServerAddress").Address = server.Address;
+		Make<EventManager>("EventManager");
+		Make<SQLiteReader>("SQLiteReader");
+		NetWork network = Make<NetWork>("NetWork");
+		EngineLoop.Frame();
+		network.SendLogin();
+		RunUntil(() => UserInfo.mGameLogin);
+		account = server.Find(SystemInfo.deviceUniqueIdentifier);
+		GameInfoManager.Instance.UserInfo.level = 5;
+		UserInfo.Instance.m_MajorJackpot = 500;
+		UserInfo.Instance.m_MinorJackpot = 50;
+		SlotGameController.autoSpinCheck = SlotGameController.freeSpining = false;
+		SlotGameController.freeSpinCount = 0;
+		SlotGameController.currentStageName = SlotStageName.Lasvegas;
+		GlobalVariables.loginPacket.debug = 1;
+
+		pay = Make<PayTableManager>("PayTable");
+		pay.m_PayTableButton = Button("PayTableButton");
+		pay.m_PayTableInfo = new GameObject("PayTableInfo");
+		pay.m_PayTablePage = Enumerable.Range(0, 3).Select(i => new GameObject("Page" + i)).ToArray();
+		under = Make<Slot_UnderUIManager>("UnderUI");
+		under.m_JackpotCoin = new[] { Label("Grand"), Label("Major"), Label("Minor") };
+		under.m_TotalBet = Label("TotalBet").transform;
+		under.m_WinCountNum = Label("Win").transform;
+		under.m_BetNum = Label("Bet");
+		under.m_LineNum = Label("Line");
+		under.m_BetPlus = Button("BetPlus");
+		under.m_BetMinus = Button("BetMinus");
+		under.m_LinePlus = Button("LinePlus");
+		under.m_LineMinus = Button("LineMinus");
+		under.m_Button = new[] { Button("Spin"), Button("AutoSpin"), Button("MaxBet") };
+		under.m_MaxBetOn = new GameObject("MaxBetOn");
+		under.m_FreeSpin = new GameObject("FreeSpin");
+		under.m_FreeSpinNum = Label("FreeSpinNum").GetComponent<UILabel>();
+		under.m_FreeSpinWinNum = Label("FreeSpinWin").GetComponent<UILabel>();
+		under.m_FreeSpinTotalNum = Label("FreeSpinTotal").GetComponent<UILabel>();
+		lines = Make<WinnerLine>("WinnerLine");
+		lines.mLines = Enumerable.Range(0, 21).Select(i => Make<SlotLine>("PayLine" + i)).ToArray();
+		foreach (SlotLine line in lines.mLines) line.mLineSprite = line.gameObject.AddComponent<UISprite>();
+		box = Make<SlotBox>("SlotBox", false);
+		box.m_slotVerticalCount = 3;
+		box.m_objSlotBox = Enumerable.Range(0, 15).Select(i => new GameObject("Box" + i)).ToArray();
+		box.gameObject.SetActive(true);
+		manager = Make<SlotGameManager>("SlotGameManager");
+		manager.gameObject.tag = "SlotGameManager";
+		manager.mWinnerLine = lines;
+		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotWebCommunications, SlotGameDataPart);
+		EngineLoop.Frame();
+	}
+
+	public void Dispose()
+	{
+		server.Dispose();
+	}
+
+	static GameObject Label(string name)
+	{
+		return Make<UILabel>(name).gameObject;
+	}
+
+	static GameObject Button(string name)
+	{
+		GameObject go = Make<UIButton>(name).gameObject;
+		go.AddComponent<BoxCollider>();
+		return go;
+	}
+
+	static string Text(GameObject go)
+	{
+		return go.GetComponent<UILabel>().text;
+	}
+
+	/// SlotGameData's part behind the events (it stays out of the build until issue 7's
+	/// CommonTopView and CommonManager are in): the start and spin requests.
+	static void SlotGameDataPart(EventManager.EVENTTYPE type, params object[] pars)
+	{
+		if ((SlotCallBackType)(int)pars[0] == SlotCallBackType.SendSlotStart)
+			DBManager.Instance.GetSlotStart(p => EventManager.InvokeEvent(type, (int)SlotCallBackType.RecvSlotStart, p), (int)SlotGameController.currentStageName);
+		if ((SlotCallBackType)(int)pars[0] == SlotCallBackType.SendSlotSpin)
+			DBManager.Instance.SendSpin(p => EventManager.InvokeEvent(type, (int)SlotCallBackType.RecvSlotSpin, p), SlotGameController.curLineNum, SlotGameController.curBetMoney);
+	}
+
+	void EnterStage()
+	{
+		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotWebCommunications, (int)SlotCallBackType.SendSlotStart);
+		RunUntil(() => Text(under.m_BetNum) == "100");
+	}
+
+	int Spins()
+	{
+		lock (server.Requests) return server.Requests.Count(r => r.uri == "/slotgame/spin");
+	}
+
+	bool SpinEnabled()
+	{
+		return under.m_Button[0].GetComponent<UIButton>().isEnabled;
+	}
+
+	/// Presses the spin button and waits until the reels have stopped and the buttons are back.
+	void Spin()
+	{
+		int before = Spins();
+		under.TouchEvent_Spin();
+		Assert.False(SpinEnabled());
+		RunUntil(() => Spins() > before && SpinEnabled());
+	}
+
+	[Fact]
+	public void EnteringAStageShowsTheStartRepliesBetLinesTotalBetAndJackpots()
+	{
+		EnterStage();
+		Assert.Equal("20", Text(under.m_LineNum));
+		Assert.Equal("2,000", Text(under.m_TotalBet.gameObject));
+		Assert.Equal("1,000,000", Text(under.m_JackpotCoin[0]));
+		Assert.Equal("50,000", Text(under.m_JackpotCoin[1]));
+		Assert.True(SpinEnabled());
+	}
+
+	[Fact]
+	public void BetLineAndMaxBetButtonsWrapThroughTheBetTableAndLinesAndDrawThePayLines()
+	{
+		server.MaxBet = 200;
+		EnterStage();
+		under.TouchEvent_BetPlus();
+		Assert.Equal("200", Text(under.m_BetNum));
+		under.TouchEvent_BetPlus();
+		Assert.Equal("100", Text(under.m_BetNum));
+		under.TouchEvent_BetMinus();
+		Assert.Equal("200", Text(under.m_BetNum));
+		Assert.Equal("4,000", Text(under.m_TotalBet.gameObject));
+
+		under.TouchEvent_LinePlus();
+		Assert.Equal("1", Text(under.m_LineNum));
+		Assert.Equal("200", Text(under.m_TotalBet.gameObject));
+		Assert.Equal(1f, lines.mLines[1].mLineSprite.alpha);
+		Assert.Equal(0f, lines.mLines[2].mLineSprite.alpha);
+		under.TouchEvent_LineMinus();
+		Assert.Equal("20", Text(under.m_LineNum));
+		Assert.Equal(1f, lines.mLines[19].mLineSprite.alpha);
+
+		under.TouchEvent_BetMinus();
+		under.TouchEvent_LinePlus();
+		under.TouchEvent_MaxBet();
+		Assert.Equal("200", Text(under.m_BetNum));
+		Assert.Equal("20", Text(under.m_LineNum));
+	}
+
+	[Fact]
+	public void ASpinSendsLinesAndBetStopsOnTheReplyAndTakesTheBetFromTheBalance()
+	{
+		EnterStage();
+		Spin();
+		GameServer.Request request = server.Requests.Last(r => r.uri == "/slotgame/spin");
+		Assert.Equal("20", request.fields["bet_line"]);
+		Assert.Equal("100", request.fields["bet_money"]);
+		Assert.Equal(98000, account.balance);
+		Assert.Equal(98000, manager.mMyCoins);
+		Assert.Equal("0", Text(under.m_WinCountNum.gameObject));
+		Assert.Equal(5, SlotGameController.lastSpin.reel_stops.Length);
+		Assert.All(box.m_objSlotBox, b => Assert.False(b.activeSelf));
+	}
+
+	[Fact]
+	public void TheCheatPanelForcesFiveInARowOnlyWithTheDebugFlagAndTheWinIsBoxedShownAndCelebrated()
+	{
+		var cheat = Make<Slot_CheatManager>("Cheat");
+		cheat.m_CheatPopup = new GameObject("CheatPopup");
+		var win = Make<WinEffSystem>("WinEff");
+		win.gameObject.AddComponent<AudioSource>();
+		MakeAnimation(win.gameObject, "slot_Win", "slot_Win_super");
+		win.CountNum = Label("WinCount").GetComponent<UILabel>();
+		win.SuperEffect = new GameObject("Super");
+		win.SuperEffect.AddComponent<AudioSource>();
+		EnterStage();
+
+		GlobalVariables.loginPacket.debug = 0;
+		cheat.TouchEvent_CheatFiveInRow();
+		Assert.False(DBManager.Instance.bFiveInRow);
+		GlobalVariables.loginPacket.debug = 1;
+		cheat.OpenCheatPopup();
+		cheat.TouchEvent_CheatFiveInRow();
+		Assert.False(cheat.m_CheatPopup.activeSelf);
+
+		under.TouchEvent_Spin();
+		RunUntil(() => Text(under.m_WinCountNum.gameObject) == "20,000");
+		Assert.Equal("True", server.Requests.Last(r => r.uri == "/slotgame/spin").fields["five_in_row"]);
+		Assert.Equal(new[] { 1, 4, 7, 10, 13 }, Enumerable.Range(0, 15).Where(i => box.m_objSlotBox[i].activeSelf));
+		Assert.Equal(118000, manager.mMyCoins);
+		Assert.Equal("SuperWin", win.Type);
+		Assert.False(SpinEnabled());
+		RunUntil(SpinEnabled);
+		Assert.False(win.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void AutoSpinSpinsAgainAfterEachResultUntilStopped()
+	{
+		var auto = Make<Slot_AutoSpin>("AutoSpin");
+		auto.m_AutoStop = new GameObject("AutoStop");
+		EnterStage();
+		auto.TouchEvent_AutoSpin();
+		RunUntil(() => Spins() >= 3, 30);
+		auto.TOuchEvent_AutoStop();
+		Assert.False(auto.m_AutoStop.activeSelf);
+		RunUntil(SpinEnabled);
+		int spins = Spins();
+		EngineLoop.Run(3f);
+		Assert.Equal(spins, Spins());
+		Assert.Equal(100000 - spins * 2000, account.balance);
+	}
+
+	[Fact]
+	public void WinCelebrationsGoBySizeAgainstTheTotalBetInBothFrontEnds()
+	{
+		var win = Make<WinEffSystem>("WinEff");
+		win.gameObject.AddComponent<AudioSource>();
+		MakeAnimation(win.gameObject, "slot_Win");
+		win.CountNum = Label("WinCount").GetComponent<UILabel>();
+		foreach (var (money, type) in new[] { (6000.0, "UltimateWin"), (2000.0, "MegaWin"), (500.0, "SuperWin"), (1.0, "RegularWin") })
+		{
+			win.StopCoroutine("CloseWinResult");
+			win.WinMoneyResultAniStart(money, 100);
+			Assert.Equal(type, win.Type);
+		}
+		win.Type = null;
+		win.WinMoneyResultAniStart(0, 100);
+		Assert.Null(win.Type);
+
+		var eff = Make<NewWinEff>("NewWinEff");
+		foreach (string name in new[] { "SuperWinEff", "MegaWinEff", "UltimateWinEff" })
+		{
+			var tier = new GameObject(name);
+			tier.SetActive(false);
+			var relay = tier.AddComponent<AnimationRelay>();
+			relay.m_Animation1 = new[] { new GameObject(name + "1") };
+			relay.m_Animation2 = new[] { new GameObject(name + "2") };
+			typeof(NewWinEff).GetField(name).SetValue(eff, tier);
+		}
+		eff.WinResult = new GameObject("WinResult");
+		eff.CountNum = Label("NewWinCount").GetComponent<UILabel>();
+		var coins = Make<NewDigitalNumber>("Coins");
+		coins.gb_NumberPrefab = Make<UISprite>("Digit").gameObject;
+		coins.strReSizeX = coins.strReSizeY = new string[0];
+		eff.CoinResult = coins.gameObject;
+		manager.m_NewWinEff = eff;
+		manager.ShowWinEffect(6000, 100);
+		Assert.True(eff.UltimateWinEff.activeSelf);
+		manager.ShowWinEffect(2000, 100);
+		Assert.True(eff.MegaWinEff.activeSelf);
+		manager.ShowWinEffect(500, 100);
+		Assert.True(eff.SuperWinEff.activeSelf);
+	}
+
+	[Fact]
+	public void FreeSpinsOpenTheStartPopupCountDownAddUpShowTheResultAndGoBackToPaidSpins()
+	{
+		var freeSpin = Make<FreeSpinManager>("FreeSpinManager");
+		freeSpin.mFreeSpinStartDlg = Make<FreeSpinStartDlg>("FreeSpinStart", false);
+		freeSpin.mFreeSpinStartDlg.mFreeSpinCount = Label("FreeSpinCount").GetComponent<UILabel>();
+		freeSpin.mFreeSpinResultDlg = Make<FreeSpinDlg>("FreeSpinResult", false);
+		freeSpin.mFreeSpinResultDlg.ResultTotalFreeSpinMoneyLabel = Label("FreeSpinMoney").GetComponent<UILabel>();
+		freeSpin.mFreeSpinResultDlg.gameObject.AddComponent<UIToggle>();
+		freeSpin.mFreeSpinResultDlg.gameObject.AddComponent<UIButton>();
+		freeSpin.mFreeSpinResultDlg.gameObject.name = "Toggle_share";
+		EngineLoop.Frame();
+		EnterStage();
+
+		DBManager.Instance.bFreeSpin = true;
+		under.TouchEvent_Spin();
+		RunUntil(() => freeSpin.mFreeSpinStartDlg.gameObject.activeSelf);
+		Assert.Equal("10", freeSpin.mFreeSpinStartDlg.mFreeSpinCount.text);
+		Assert.Equal(98000, account.balance);
+
+		freeSpin.mFreeSpinStartDlg.TouchEvent_Start();
+		Assert.True(under.m_FreeSpin.activeSelf);
+		RunUntil(() => under.m_FreeSpinNum.text == "7", 30);
+		Assert.Equal(98000, account.balance);
+		RunUntil(() => freeSpin.mFreeSpinResultDlg.gameObject.activeSelf, 60);
+		Assert.Equal(11, Spins());
+		Assert.Equal("0", under.m_FreeSpinNum.text);
+		Assert.Equal("0", freeSpin.mFreeSpinResultDlg.ResultTotalFreeSpinMoneyLabel.text);
+		Assert.False(SpinEnabled());
+
+		freeSpin.mFreeSpinResultDlg.TouchEvent_Close();
+		Assert.False(under.m_FreeSpin.activeSelf);
+		Assert.True(SpinEnabled());
+		Spin();
+		Assert.Equal(96000, account.balance);
+	}
+}
