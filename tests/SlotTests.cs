@@ -41,6 +41,8 @@ public class SlotTests : EngineTest, IDisposable
 		pay.m_PayTableButton = Button("PayTableButton");
 		pay.m_PayTableInfo = new GameObject("PayTableInfo");
 		pay.m_PayTablePage = Enumerable.Range(0, 3).Select(i => new GameObject("Page" + i)).ToArray();
+		pay.m_PayTablePage[1].SetActive(false);
+		pay.m_PayTablePage[2].SetActive(false);
 		under = Make<Slot_UnderUIManager>("UnderUI");
 		under.m_JackpotCoin = new[] { Label("Grand"), Label("Major"), Label("Minor") };
 		under.m_TotalBet = Label("TotalBet").transform;
@@ -309,5 +311,62 @@ public class SlotTests : EngineTest, IDisposable
 		Assert.True(SpinEnabled());
 		Spin();
 		Assert.Equal(96000, account.balance);
+	}
+
+	static GameObject Overlay(string name)
+	{
+		var root = Make<ParticleController>(name, false);
+		root.m_Particle = new[] { root.gameObject.AddComponent<ParticleSystem>() };
+		root.m_Particle[0].Play();
+		return root.gameObject;
+	}
+
+	[Fact]
+	public void TheJackpotCheatWinsTheGrandJackpotWhoseOverlayHoldsTheButtonsUntilClosed()
+	{
+		var effects = Make<Slot_EffectManager>("EffectManager");
+		effects.m_GrandJackpotEffect = new[] { Overlay("Grand"), Label("GrandMoney") };
+		var major = Make<NewDigitalNumber>("MajorMoney");
+		major.gb_NumberPrefab = Make<UISprite>("Digit").gameObject;
+		major.strReSizeX = major.strReSizeY = new string[0];
+		effects.m_MajorJackpotEffect = new[] { Overlay("Major"), major.gameObject };
+		EngineLoop.Frame();
+		EnterStage();
+
+		var cheat = Make<Slot_CheatManager>("Cheat");
+		cheat.m_CheatPopup = new GameObject("CheatPopup");
+		cheat.TouchEvent_CheatJackpot();
+		under.TouchEvent_Spin();
+		RunUntil(() => effects.m_GrandJackpotEffect[0].activeSelf);
+		Assert.Equal("1,000,000", Text(effects.m_GrandJackpotEffect[1]));
+		Assert.Equal(1098000, manager.mMyCoins);
+		EngineLoop.Run(3f);
+		Assert.False(SpinEnabled());
+		effects.TouchEvent_DlgClose();
+		Assert.False(effects.m_GrandJackpotEffect[0].activeSelf);
+		Assert.True(SpinEnabled());
+
+		effects.ShowMajorJackpotEffect(5000);
+		effects.m_GrandJackpotEffect[0].GetComponent<ParticleController>().m_Particle[0].Play();
+		effects.HideMajorJackpotEffect();
+		Assert.False(effects.m_MajorJackpotEffect[0].activeSelf);
+		Assert.Equal(0, effects.m_MajorJackpotEffect[0].GetComponent<ParticleController>().m_Particle[0].particleCount);
+		Assert.Equal(1, effects.m_GrandJackpotEffect[0].GetComponent<ParticleController>().m_Particle[0].particleCount);
+	}
+
+	[Fact]
+	public void ThePayTableOpensOnItsFirstPageAndPagesRoundBothWays()
+	{
+		pay.TouchEvent_PayTable();
+		Assert.True(pay.m_PayTableInfo.activeSelf);
+		Assert.False(pay.m_PayTableButton.activeSelf);
+		pay.TouchEvent_PayTableLeft();
+		Assert.True(pay.m_PayTablePage[2].activeSelf);
+		pay.TouchEvent_PayTableRight();
+		pay.TouchEvent_PayTableRight();
+		Assert.Equal(new[] { false, true, false }, pay.m_PayTablePage.Select(p => p.activeSelf));
+		pay.TouchEvent_PayTableClose();
+		Assert.Equal(new[] { true, false, false }, pay.m_PayTablePage.Select(p => p.activeSelf));
+		Assert.False(pay.m_PayTableInfo.activeSelf);
 	}
 }

@@ -105,7 +105,8 @@ public static class SlotGameController
 			EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotBoxEffect, new object[] { (int)SlotBoxType.DrawBonusBox, Cells(packet.bonus_match.columns) });
 		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotGameResult, new object[] { (int)ResultType.LineGameMoney, packet.win_money_sum });
 		SlotGameManager.Instance.ShowWin(packet.win_money_sum);
-		if (packet.jackpot_match != null && packet.jackpot_match.Length > 0)
+		SlotGameManager.Instance.mJackpotEffect = packet.jackpot_match != null && packet.jackpot_match.Length > 0;
+		if (SlotGameManager.Instance.mJackpotEffect)
 			EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotGameResult, new object[] { ResultType.GrandJackpotEffect, packet.win_money_sum });
 
 		if (freeSpining)
@@ -123,6 +124,8 @@ public static class SlotGameController
 		}
 		else if (freeSpining && freeSpinCount <= 0)
 			EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotGameFreeSpin, new object[] { FreeSpinType.ResultFreeSpinPopupOpen, packet.free_spin_information.total_count, freeSpinTotal });
+		else if (SlotGameManager.Instance.mJackpotEffect)
+			return;
 		else if (packet.win_money_sum > 0 && WinEffSystem.Instance != null)
 		{
 			WinEffSystem.Instance.gameObject.SetActive(true);

@@ -78,9 +78,10 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public bool isPlaying;
+		public int particleCount;
 
-		public void Play() { isPlaying = true; }
-		public void Clear() { }
+		public void Play() { isPlaying = true; particleCount = 1; }
+		public void Clear() { particleCount = 0; }
 	}
 
 	public class Rigidbody2D : Component
