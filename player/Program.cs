@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 
@@ -7,7 +8,7 @@ using UnityEngine;
 /// the first scene holds, logs in, runs frames and prints what came back and the screen's labels.
 public static class Program
 {
-	public static void Main()
+	public static void Main(string[] args)
 	{
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		using (var server = new GameServer())
@@ -36,6 +37,57 @@ public static class Program
 			Console.WriteLine("status: user " + user.userid + ", level " + user.level + ", exp " + user.exp + ", balance " + user.balance.ToString("N0") + ", points " + user.point);
 			foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
 				Console.WriteLine(label.name + ": " + label.text);
+			if (args.Length > 0 && args[0] == "slot") Slot();
+		}
+	}
+
+	/// The stage scene's slot objects (bottom bar, pay lines, boxes, the slot page), stage 1, three
+	/// presses of the spin button.
+	static void Slot()
+	{
+		GameObject L(string name) { return new GameObject(name).AddComponent<UILabel>().gameObject; }
+		GameObject B(string name) { GameObject go = new GameObject(name); go.AddComponent<UIButton>(); go.AddComponent<BoxCollider>(); return go; }
+		var pay = new GameObject("PayTable").AddComponent<PayTableManager>();
+		pay.m_PayTableButton = B("PayTableButton");
+		var under = new GameObject("UnderUI").AddComponent<Slot_UnderUIManager>();
+		under.m_JackpotCoin = new[] { L("GrandJackpot"), L("MajorJackpot"), L("MinorJackpot") };
+		under.m_TotalBet = L("TotalBet").transform;
+		under.m_WinCountNum = L("Win").transform;
+		under.m_BetNum = L("Bet");
+		under.m_LineNum = L("Lines");
+		under.m_BetPlus = B("BetPlus"); under.m_BetMinus = B("BetMinus"); under.m_LinePlus = B("LinePlus"); under.m_LineMinus = B("LineMinus");
+		under.m_Button = new[] { B("Spin"), B("AutoSpin"), B("MaxBet") };
+		under.m_MaxBetOn = new GameObject("MaxBetOn");
+		var box = new GameObject("SlotBox");
+		box.SetActive(false);
+		box.AddComponent<SlotBox>().m_objSlotBox = new GameObject[15].Select((_, i) => new GameObject("Box" + i)).ToArray();
+		box.GetComponent<SlotBox>().m_slotVerticalCount = 3;
+		box.SetActive(true);
+		var manager = new GameObject("SlotGameManager") { tag = "SlotGameManager" }.AddComponent<SlotGameManager>();
+		manager.mWinnerLine = new GameObject("WinnerLine").AddComponent<WinnerLine>();
+		manager.mWinnerLine.mLines = new SlotLine[21].Select((_, i) => new GameObject("PayLine" + i).AddComponent<SlotLine>()).ToArray();
+		// SlotGameData's part behind the events until it comes into the build (it needs issue 7's top bar).
+		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotWebCommunications, (type, pars) =>
+		{
+			if ((SlotCallBackType)(int)pars[0] == SlotCallBackType.SendSlotStart)
+				DBManager.Instance.GetSlotStart(p => EventManager.InvokeEvent(type, (int)SlotCallBackType.RecvSlotStart, p), 1);
+			if ((SlotCallBackType)(int)pars[0] == SlotCallBackType.SendSlotSpin)
+				DBManager.Instance.SendSpin(p => EventManager.InvokeEvent(type, (int)SlotCallBackType.RecvSlotSpin, p), SlotGameController.curLineNum, SlotGameController.curBetMoney);
+		});
+		EngineLoop.Frame();
+		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotWebCommunications, (int)SlotCallBackType.SendSlotStart);
+		UIButton spin = under.m_Button[0].GetComponent<UIButton>();
+		spin.onClick.Add(new EventDelegate(under, "TouchEvent_Spin"));
+		Run(() => under.m_BetNum.GetComponent<UILabel>().text != "");
+		Console.WriteLine("stage 1: bet " + under.m_BetNum.GetComponent<UILabel>().text + ", lines " + under.m_LineNum.GetComponent<UILabel>().text);
+		for (int n = 1; n <= 3; n++)
+		{
+			UICamera.Notify(spin.gameObject, "OnClick", null);
+			Run(() => spin.isEnabled, 20);
+			SpinPacket reply = SlotGameController.lastSpin;
+			Console.WriteLine("spin " + n + ": reels " + string.Join(" | ", reply.reel_stops.Select(r => string.Join(",", r))) + "; win " + reply.win_money_sum.ToString("N0") + "; balance " + manager.mMyCoins.ToString("N0"));
+			foreach (GameObject label in new[] { under.m_BetNum, under.m_LineNum, under.m_TotalBet.gameObject, under.m_WinCountNum.gameObject }.Concat(under.m_JackpotCoin))
+				Console.WriteLine("  " + label.name + ": " + label.GetComponent<UILabel>().text);
 		}
 	}
 
