@@ -66,6 +66,41 @@ public static class Program
 		var manager = new GameObject("SlotGameManager") { tag = "SlotGameManager" }.AddComponent<SlotGameManager>();
 		manager.mWinnerLine = new GameObject("WinnerLine").AddComponent<WinnerLine>();
 		manager.mWinnerLine.mLines = new SlotLine[21].Select((_, i) => new GameObject("PayLine" + i).AddComponent<SlotLine>()).ToArray();
+		var panel = new GameObject("RoulettePanel");
+		panel.SetActive(false);
+		manager.m_RoulettePanel = panel.AddComponent<RoulettePanel>();
+		manager.m_RoulettePanel.mStopRollEffect = new GameObject[5].Select((_, i) => new GameObject("StopEffect" + i)).ToArray();
+		for (int r = 0; r < 5; r++)
+		{
+			var reel = new GameObject("Roll" + r);
+			reel.transform.SetParent(panel.transform);
+			RollItem roll = manager.m_RoulettePanel.mRollItem[r] = reel.AddComponent<RollItem>();
+			roll.mRollIndex = r + 1;
+			roll.mArMaxFastTime[0] = roll.mArDownTime[0] = 0.3f;
+			roll.mArMaxDownSpeed[0] = 60;
+			roll.mArMinimumSpeed[0] = 30;
+			roll.mArDonwPerUpdateSpeed[0] = -5;
+			for (int i = 0; i < 4; i++)
+			{
+				roll.mSlotItem[i] = new GameObject("Roulette_" + (i + 1)).AddComponent<UISprite>();
+				roll.mSlotItem[i].gameObject.AddComponent<SlotItem>();
+				roll.mSlotItem[i].transform.SetParent(reel.transform);
+				roll.mSlotItem[i].transform.localPosition = new Vector3(0, 136 * i, 0);
+				roll.mSlotEffect[i] = new GameObject("Effect").AddComponent<SlotItem>().gameObject;
+				roll.mSlotEffect[i].AddComponent<UISprite>();
+				var bonus = new GameObject("Bonus").AddComponent<IconBonus>();
+				bonus.mBonus = bonus.mBonusBg = bonus.gameObject.AddComponent<UISprite>();
+				var wild = new GameObject("Wild").AddComponent<IconWild>();
+				wild.mWild = wild.mWildBg = wild.gameObject.AddComponent<UISprite>();
+				var jackpot = new GameObject("Jackpot").AddComponent<IconJackpot>();
+				jackpot.mJackpot = jackpot.mJackpotBg = jackpot.gameObject.AddComponent<UISprite>();
+				roll.mBonus[i] = bonus.transform;
+				roll.mWild[i] = wild.transform;
+				roll.mJackpot[i] = jackpot.transform;
+				roll.mScatter[i] = new GameObject("Scatter").AddComponent<IconScatter>().transform;
+			}
+		}
+		panel.SetActive(true);
 		// SlotGameData's part behind the events until it comes into the build (it needs issue 7's top bar).
 		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotWebCommunications, (type, pars) =>
 		{
@@ -84,8 +119,8 @@ public static class Program
 		{
 			UICamera.Notify(spin.gameObject, "OnClick", null);
 			Run(() => spin.isEnabled, 20);
-			SpinPacket reply = SlotGameController.lastSpin;
-			Console.WriteLine("spin " + n + ": reels " + string.Join(" | ", reply.reel_stops.Select(r => string.Join(",", r))) + "; win " + reply.win_money_sum.ToString("N0") + "; balance " + manager.mMyCoins.ToString("N0"));
+			string reels = string.Join(" | ", manager.m_RoulettePanel.mRollItem.Select(roll => string.Join(",", new[] { 0f, 136f, 272f }.Select(y => roll.mSlotItem.First(item => item.transform.localPosition.y == y).spriteName))));
+			Console.WriteLine("spin " + n + ": reels " + reels + "; win " + SlotGameController.lastSpin.win_money_sum.ToString("N0") + "; balance " + manager.mMyCoins.ToString("N0"));
 			foreach (GameObject label in new[] { under.m_BetNum, under.m_LineNum, under.m_TotalBet.gameObject, under.m_WinCountNum.gameObject }.Concat(under.m_JackpotCoin))
 				Console.WriteLine("  " + label.name + ": " + label.GetComponent<UILabel>().text);
 		}

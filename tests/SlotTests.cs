@@ -69,6 +69,7 @@ public class SlotTests : EngineTest, IDisposable
 		manager = Make<SlotGameManager>("SlotGameManager");
 		manager.gameObject.tag = "SlotGameManager";
 		manager.mWinnerLine = lines;
+		manager.m_RoulettePanel = Reels();
 		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotWebCommunications, SlotGameDataPart);
 		EngineLoop.Frame();
 	}
@@ -88,6 +89,56 @@ public class SlotTests : EngineTest, IDisposable
 		GameObject go = Make<UIButton>(name).gameObject;
 		go.AddComponent<BoxCollider>();
 		return go;
+	}
+
+	static Transform Icon<T>(string name) where T : Component
+	{
+		GameObject go = Make<UISprite>(name).gameObject;
+		T icon = go.AddComponent<T>();
+		if (typeof(T) != typeof(IconScatter))
+			foreach (var field in typeof(T).GetFields().Where(f => f.FieldType == typeof(UISprite))) field.SetValue(icon, go.GetComponent<UISprite>());
+		return go.transform;
+	}
+
+	/// Five reels of four symbol slots, 136 apart, each with its icon overlays.
+	static RoulettePanel Reels()
+	{
+		var panel = Make<RoulettePanel>("RoulettePanel", false);
+		panel.mStopRollEffect = new GameObject[5].Select((_, i) => new GameObject("StopEffect" + i)).ToArray();
+		for (int r = 0; r < 5; r++)
+		{
+			var reel = new GameObject("Roll" + r);
+			reel.transform.SetParent(panel.transform);
+			var roll = reel.AddComponent<RollItem>();
+			roll.mRollIndex = r + 1;
+			roll.mArMaxFastTime[0] = roll.mArDownTime[0] = 0.3f;
+			roll.mArMaxDownSpeed[0] = 60;
+			roll.mArMinimumSpeed[0] = 30;
+			roll.mArDonwPerUpdateSpeed[0] = -5;
+			for (int i = 0; i < 4; i++)
+			{
+				roll.mSlotItem[i] = Make<UISprite>("Roulette_" + (i + 1));
+				roll.mSlotItem[i].gameObject.AddComponent<SlotItem>();
+				roll.mSlotItem[i].transform.SetParent(roll.transform);
+				roll.mSlotItem[i].transform.localPosition = new Vector3(0, 136 * i, 0);
+				roll.mSlotEffect[i] = Make<SlotItem>("Effect").gameObject;
+				roll.mSlotEffect[i].AddComponent<UISprite>();
+				roll.mBonus[i] = Icon<IconBonus>("Bonus");
+				roll.mScatter[i] = Icon<IconScatter>("Scatter");
+				roll.mWild[i] = Icon<IconWild>("Wild");
+				roll.mJackpot[i] = Icon<IconJackpot>("Jackpot");
+			}
+			panel.mRollItem[r] = roll;
+		}
+		panel.gameObject.SetActive(true);
+		return panel;
+	}
+
+	/// The symbols a reel shows on its three rows, bottom to top.
+	int[] Shown(int reel)
+	{
+		RollItem roll = manager.m_RoulettePanel.mRollItem[reel];
+		return new[] { 0f, 136f, 272f }.Select(y => roll.mSlotItem.First(s => s.transform.localPosition.y == y).GetComponent<SlotItem>().GetCardNum()).ToArray();
 	}
 
 	static string Text(GameObject go)
@@ -181,7 +232,8 @@ public class SlotTests : EngineTest, IDisposable
 		Assert.Equal(98000, account.balance);
 		Assert.Equal(98000, manager.mMyCoins);
 		Assert.Equal("0", Text(under.m_WinCountNum.gameObject));
-		Assert.Equal(5, SlotGameController.lastSpin.reel_stops.Length);
+		for (int reel = 0; reel < 5; reel++)
+			Assert.Equal(SlotGameController.lastSpin.reel_stops[reel], Shown(reel));
 		Assert.All(box.m_objSlotBox, b => Assert.False(b.activeSelf));
 	}
 

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -117,7 +118,6 @@ public class SlotGameManager : MonoBehaviour
 	{
 		SetSpinBtn(false);
 		SlotGameController.ClearSlotEffect();
-		mGameState = GameState.rolling;
 		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotReelStart);
 	}
 
@@ -133,19 +133,26 @@ public class SlotGameManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The spin reply: the reels run and stop on the reply's symbols after the reel time.
+	/// The spin reply: the reels run on the reply's strip and stop on its symbols.
 	/// </summary>
 	public void StartReels(SpinPacket packet)
 	{
-		for (int i = 0; i < 5 && m_RoulettePanel != null; i++)
+		m_RoulettePanel.StageClear(0, false);
+		for (int i = 0; i < 5; i++)
 		{
 			int[] stop = packet.reel_stops[i];
-			m_RoulettePanel.SetRollCardSetting(i, stop.Length, stop);
+			m_RoulettePanel.SetRollCardSetting(i, packet.reel_composition[i].Length, packet.reel_composition[i]);
 			m_RoulettePanel.SetCurCardNum(i, stop[0], stop[1], stop[2], false, 0);
 		}
-		if (m_RoulettePanel != null)
-			m_RoulettePanel.RollStart();
-		Invoke("FinishRoulette", SlotGameController.reelTime + 1.0f);
+		m_RoulettePanel.SetCardSetting();
+		m_RoulettePanel.RollStart();
+		mGameState = GameState.rolling;
+	}
+
+	void Update()
+	{
+		if (mGameState == GameState.rolling && Enumerable.Range(0, 5).All(i => m_RoulettePanel.GetRollState(i) == 5))
+			FinishRoulette();
 	}
 
 	public void FinishRoulette()
