@@ -14,6 +14,9 @@ public class SlotTests : EngineTest, IDisposable
 	readonly WinnerLine lines;
 	readonly SlotBox box;
 	readonly PayTableManager pay;
+	readonly SlotUIController ui;
+	CommonTopView topView;
+	CommonPopupView popupView;
 
 	public SlotTests()
 	{
@@ -29,7 +32,8 @@ public class SlotTests : EngineTest, IDisposable
 		network.SendLogin();
 		RunUntil(() => UserInfo.mGameLogin);
 		account = server.Find(SystemInfo.deviceUniqueIdentifier);
-		GameInfoManager.Instance.UserInfo.level = 5;
+		account.level = GameInfoManager.Instance.UserInfo.level = 5;
+		GlobalVariables.gameType = GamePlayType.Slot;
 		UserInfo.Instance.m_MajorJackpot = 500;
 		UserInfo.Instance.m_MinorJackpot = 50;
 		SlotGameController.autoSpinCheck = SlotGameController.freeSpining = false;
@@ -70,8 +74,82 @@ public class SlotTests : EngineTest, IDisposable
 		manager.gameObject.tag = "SlotGameManager";
 		manager.mWinnerLine = lines;
 		manager.m_RoulettePanel = Reels();
-		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotWebCommunications, SlotGameDataPart);
+		BuildCommon();
+		ui = Make<SlotUIController>("SlotUIController", false);
+		foreach (string name in new[] { "spinButton", "autoButton", "autoStopButton", "maxBetButton", "linePlusButton", "lineMinusButton", "betPlusButton", "betMinusButton", "payTableButton" })
+			typeof(SlotUIController).GetField(name).SetValue(ui, Button(name).GetComponent<UIButton>());
+		foreach (string name in new[] { "winMoneyLabel", "jackpotMoneyLabel", "totalBetLabel", "betMoneyLabel", "betLineLabel" })
+			typeof(SlotUIController).GetField(name).SetValue(ui, Label(name).GetComponent<UILabel>());
+		ui.maxBetOn = new GameObject("MaxBetOn");
+		ui.freeSpinObject = Make<FreeSpinInit>("FreeSpinInfo", false);
+		ui.freeSpinObject.WinMoney = Label("FreeSpinWinMoney").GetComponent<UILabel>();
+		ui.freeSpinObject.WinTotal = Label("FreeSpinWinTotal").GetComponent<UILabel>();
+		ui.freeSpinObject.CurRemainSpin = Label("FreeSpinRemain").GetComponent<UILabel>();
+		ui.gameObject.SetActive(true);
+		var data = Make<SlotGameData>("SlotGameData", false);
+		data.LocalDBData = SQLiteReader.Instance;
+		data.slotStageBGM = data.gameObject.AddComponent<AudioSource>();
+		data.gameObject.SetActive(true);
 		EngineLoop.Frame();
+	}
+
+	static GameObject At(GameObject root, string path, bool active = true)
+	{
+		Transform t = root.transform;
+		foreach (string part in path.Split('/'))
+		{
+			Transform child = t.Find(part) ?? new GameObject(part).transform;
+			child.SetParent(t, false);
+			t = child;
+		}
+		t.gameObject.SetActive(active);
+		return t.gameObject;
+	}
+
+	static void Clock(GameObject root, string path)
+	{
+		ClockSystem clock = At(root, path).AddComponent<ClockSystem>();
+		clock.clockText = clock.gameObject.AddComponent<UILabel>();
+	}
+
+	/// The stage's top bar and the popup hub with the coin shop and the star mall (issue 7's screens).
+	void BuildCommon()
+	{
+		var root = new GameObject("UI Root (2D)");
+		root.SetActive(false);
+		GameObject top = At(root, "Comm_Top");
+		topView = top.AddComponent<CommonTopView>();
+		topView.coin = At(top, "BuyCoins/Label_coin").AddComponent<UILabel>();
+		topView.BuyCoinsBigSale = At(top, "BuyCoins/BigSale").AddComponent<Animator>();
+		topView.levelText = At(top, "Level/Label_level").AddComponent<UILabel>();
+		topView.expBar = At(top, "Level/ExpBar").AddComponent<UISlider>();
+		topView.BackButton = At(top, "BackButton");
+		topView.increase = At(top, "increase", false);
+		At(top, "increase/Label").AddComponent<UILabel>();
+		topView.starPointObject = At(top, "StarPoint");
+		topView.starPointObject.AddComponent<Slot_StarPointInfo>().m_StarPointGauge = At(top, "StarPoint/Gauge").AddComponent<UISlider>();
+		topView.starPoint = At(top, "StarPoint/Label_starPoint").AddComponent<UILabel>();
+		topView.BuyCoinsHotDeal = At(top, "BuyCoinsHotDeal");
+		topView.BuyCoinsHotDealAni = topView.BuyCoinsHotDeal.AddComponent<Animator>();
+		topView.BuyCoinHotDealCountTen = At(top, "BuyCoinsHotDeal/CountTen").AddComponent<Animation>();
+		Clock(top, "BuyCoinsHotDeal/Label_DealTime");
+		At(top, "BuyCoinsHotDeal/Label_Deal").AddComponent<UILabel>();
+		for (int i = 0; i <= 6; i++) At(top, "Button_socialLevel/Sprite_vip_level0" + i, false);
+		At(top, "Button_socialLevel/effect_up", false);
+		GameObject popups = At(root, "Comm_Popup");
+		popups.AddComponent<CashStoreScripts>();
+		popupView = popups.AddComponent<CommonPopupView>();
+		popups.AddComponent<DynamicPopup>();
+		popupView.starMallView = At(popups, "StarMall", false);
+		typeof(CommonPopupView).GetField("btnLeveupShare", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(popupView, At(popups, "LevelUp/Button_share").AddComponent<UIButton>());
+		popupView.coinShop = At(popups, "BuyCoins", false).AddComponent<BuyCoinsView>();
+		At(popups, "BuyCoins/my Class/Label_User level").AddComponent<UILabel>();
+		Clock(popups, "BuyCoins/Label_endTime");
+		var common = Make<CommonManager>("CommonManager", false);
+		common.m_TopView = topView;
+		common.m_PopupView = popupView;
+		common.gameObject.SetActive(true);
+		root.SetActive(true);
 	}
 
 	public void Dispose()
@@ -146,20 +224,10 @@ public class SlotTests : EngineTest, IDisposable
 		return go.GetComponent<UILabel>().text;
 	}
 
-	/// SlotGameData's part behind the events (it stays out of the build until issue 7's
-	/// CommonTopView and CommonManager are in): the start and spin requests.
-	static void SlotGameDataPart(EventManager.EVENTTYPE type, params object[] pars)
-	{
-		if ((SlotCallBackType)(int)pars[0] == SlotCallBackType.SendSlotStart)
-			DBManager.Instance.GetSlotStart(p => EventManager.InvokeEvent(type, (int)SlotCallBackType.RecvSlotStart, p), (int)SlotGameController.currentStageName);
-		if ((SlotCallBackType)(int)pars[0] == SlotCallBackType.SendSlotSpin)
-			DBManager.Instance.SendSpin(p => EventManager.InvokeEvent(type, (int)SlotCallBackType.RecvSlotSpin, p), SlotGameController.curLineNum, SlotGameController.curBetMoney);
-	}
-
+	/// SlotGameData's Start asked the stage's start; its reply fills the bars.
 	void EnterStage()
 	{
-		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotWebCommunications, (int)SlotCallBackType.SendSlotStart);
-		RunUntil(() => Text(under.m_BetNum) == "100");
+		RunUntil(() => Text(under.m_BetNum) == "100" && topView.coin.text == "100,000");
 	}
 
 	int Spins()
@@ -193,32 +261,48 @@ public class SlotTests : EngineTest, IDisposable
 	}
 
 	[Fact]
-	public void BetLineAndMaxBetButtonsWrapThroughTheBetTableAndLinesAndDrawThePayLines()
+	public void BetLineAndMaxBetButtonsOfBothFrontEndsWrapThroughTheBetTableAndLinesAndDrawThePayLines()
 	{
-		server.MaxBet = 200;
 		EnterStage();
 		under.TouchEvent_BetPlus();
-		Assert.Equal("200", Text(under.m_BetNum));
+		under.TouchEvent_BetPlus();
+		Assert.Equal("500", Text(under.m_BetNum));
 		under.TouchEvent_BetPlus();
 		Assert.Equal("100", Text(under.m_BetNum));
 		under.TouchEvent_BetMinus();
-		Assert.Equal("200", Text(under.m_BetNum));
-		Assert.Equal("4,000", Text(under.m_TotalBet.gameObject));
-
+		Assert.Equal("500", Text(under.m_BetNum));
+		Assert.Equal("10,000", Text(under.m_TotalBet.gameObject));
 		under.TouchEvent_LinePlus();
 		Assert.Equal("1", Text(under.m_LineNum));
-		Assert.Equal("200", Text(under.m_TotalBet.gameObject));
+		Assert.Equal("500", Text(under.m_TotalBet.gameObject));
 		Assert.Equal(1f, lines.mLines[1].mLineSprite.alpha);
 		Assert.Equal(0f, lines.mLines[2].mLineSprite.alpha);
 		under.TouchEvent_LineMinus();
 		Assert.Equal("20", Text(under.m_LineNum));
 		Assert.Equal(1f, lines.mLines[19].mLineSprite.alpha);
-
 		under.TouchEvent_BetMinus();
 		under.TouchEvent_LinePlus();
 		under.TouchEvent_MaxBet();
-		Assert.Equal("200", Text(under.m_BetNum));
+		Assert.Equal("500", Text(under.m_BetNum));
 		Assert.Equal("20", Text(under.m_LineNum));
+
+		ui.ClickEvent_BetPlus();
+		Assert.Equal("100", ui.betMoneyLabel.text);
+		Assert.Equal("2,000", ui.totalBetLabel.text);
+		ui.ClickEvent_BetMinus();
+		Assert.Equal("500", ui.betMoneyLabel.text);
+		ui.ClickEvent_LinePlus();
+		Assert.Equal("1", ui.betLineLabel.text);
+		Assert.Equal(0f, lines.mLines[19].mLineSprite.alpha);
+		Assert.Equal(1f, lines.mLines[1].mLineSprite.alpha);
+		ui.ClickEvent_LineMinus();
+		Assert.Equal("20", ui.betLineLabel.text);
+		Assert.Equal(1f, lines.mLines[19].mLineSprite.alpha);
+		ui.ClickEvent_BetPlus();
+		Assert.False(ui.maxBetOn.activeSelf);
+		ui.ClickEvent_MaxBet();
+		Assert.True(ui.maxBetOn.activeSelf);
+		Assert.Equal("10,000", ui.totalBetLabel.text);
 	}
 
 	[Fact]

@@ -22,14 +22,13 @@ public static class SlotGameController
 	public static float reelTime = 0.8f;
 	public static SlotStageName currentStageName = SlotStageName.Lasvegas;
 	public static ArrayList LineInfo;
-	public static double[] bettingMoney;
-	public static int stageMaxLine;
 	public static SpinPacket lastSpin;
 	static double freeSpinTotal;
 
 	public static void Register()
 	{
 		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotReelStart, OnSlotReelStart);
+		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotShowPayLine, OnSlotShowPayLine);
 		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotWebCommunications, OnSlotWebCommunication);
 		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotGameResult, OnSlotGameResult);
 		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotGameFreeSpin, OnSlotGameFreeSpin);
@@ -38,6 +37,7 @@ public static class SlotGameController
 	public static void Unregister()
 	{
 		EventManager.UnregisterListener(EventManager.EVENTTYPE.SlotReelStart, OnSlotReelStart);
+		EventManager.UnregisterListener(EventManager.EVENTTYPE.SlotShowPayLine, OnSlotShowPayLine);
 		EventManager.UnregisterListener(EventManager.EVENTTYPE.SlotWebCommunications, OnSlotWebCommunication);
 		EventManager.UnregisterListener(EventManager.EVENTTYPE.SlotGameResult, OnSlotGameResult);
 		EventManager.UnregisterListener(EventManager.EVENTTYPE.SlotGameFreeSpin, OnSlotGameFreeSpin);
@@ -51,8 +51,34 @@ public static class SlotGameController
 
 	static void OnSlotReelStart(EventManager.EVENTTYPE type, params object[] pars)
 	{
+		SlotGameManager.Instance.SetSpinBtn(false);
 		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotPlayBGM, new object[] { (int)SlotBGMType.Play, (int)currentStageName, freeSpining });
 		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotWebCommunications, new object[] { (int)SlotCallBackType.SendSlotSpin });
+	}
+
+	/// <summary>
+	/// The pay lines the line buttons show, drawn by the slot page's lines.
+	/// </summary>
+	static void OnSlotShowPayLine(EventManager.EVENTTYPE type, params object[] pars)
+	{
+		WinnerLine lines = SlotGameManager.Instance.mWinnerLine;
+		switch ((payLineOption)pars[0])
+		{
+			case payLineOption.payLinePlus:
+				lines.DrawLine((int)pars[1], (int)pars[1]);
+				break;
+			case payLineOption.payLineMinus:
+				lines.HideLine((int)pars[1]);
+				break;
+			case payLineOption.clearAllLine:
+				for (int i = 1; i < lines.mLines.Length; i++)
+					lines.HideLine(i);
+				break;
+			case payLineOption.drawAllLine:
+				for (int i = 1; i <= SlotGameData.stageMaxLine; i++)
+					lines.DrawLine(i, i);
+				break;
+		}
 	}
 
 	static void OnSlotWebCommunication(EventManager.EVENTTYPE type, params object[] pars)
@@ -71,13 +97,12 @@ public static class SlotGameController
 	}
 
 	/// <summary>
-	/// The bet table comes from the level's bets; the server's min and max bet bound it and its
+	/// The bet table is the level's (SlotGameData); the server's min and max bet bound it and its
 	/// last line bet (or the running free spin's bet) is the current one, on every line.
 	/// </summary>
 	static void SetBetRange(SlotStartPacket packet)
 	{
-		bettingMoney = SQLiteReader.Instance.GetAbleBetByLevel(GameInfoManager.Instance.UserInfo.level).ToArray();
-		stageMaxLine = (int)SQLiteReader.Instance.GetMaxLines((int)currentStageName);
+		double[] bettingMoney = SlotGameData.bettingMoney;
 		minBetIndex = System.Math.Max(0, System.Array.IndexOf(bettingMoney, (double)packet.min_bet));
 		maxBetIndex = System.Array.IndexOf(bettingMoney, (double)packet.max_bet);
 		if (maxBetIndex < 0)
@@ -85,7 +110,7 @@ public static class SlotGameController
 		double bet = packet.free_spin_info == null ? packet.last_line_bet : packet.free_spin_info.bet_money;
 		curBetIndex = System.Math.Min(System.Math.Max(System.Array.IndexOf(bettingMoney, bet), minBetIndex), maxBetIndex);
 		curBetMoney = bettingMoney[curBetIndex];
-		curLineNum = stageMaxLine;
+		curLineNum = SlotGameData.stageMaxLine;
 		curTotalBetMoney = curBetMoney * curLineNum;
 	}
 
@@ -105,6 +130,7 @@ public static class SlotGameController
 			EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotBoxEffect, new object[] { (int)SlotBoxType.DrawBonusBox, Cells(packet.bonus_match.columns) });
 		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotGameResult, new object[] { (int)ResultType.LineGameMoney, packet.win_money_sum });
 		SlotGameManager.Instance.ShowWin(packet.win_money_sum);
+		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotAddEarnMoneyOnTopUI, packet.balance, packet.win_money_sum);
 		SlotGameManager.Instance.mJackpotEffect = packet.jackpot_match != null && packet.jackpot_match.Length > 0;
 		if (SlotGameManager.Instance.mJackpotEffect)
 			EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotGameResult, new object[] { ResultType.GrandJackpotEffect, packet.win_money_sum });

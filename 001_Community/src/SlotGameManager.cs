@@ -52,10 +52,10 @@ public class SlotGameManager : MonoBehaviour
 	public int m_BetIndex { get { return SlotGameController.curBetIndex; } set { SlotGameController.curBetIndex = value; } }
 	public int m_MinBetIndex { get { return SlotGameController.minBetIndex; } }
 	public int m_MaxBetIndex { get { return SlotGameController.maxBetIndex; } }
-	public double[] m_Betting { get { return SlotGameController.bettingMoney; } }
+	public double[] m_Betting { get { return SlotGameData.bettingMoney; } }
 	public double m_BetPoint { get { return SlotGameController.curBetMoney; } set { SlotGameController.curBetMoney = value; } }
 	public int m_CurLine { get { return SlotGameController.curLineNum; } set { SlotGameController.curLineNum = value; } }
-	public int m_MaxLine { get { return SlotGameController.stageMaxLine; } }
+	public int m_MaxLine { get { return SlotGameData.stageMaxLine; } }
 	public bool mbAuto { get { return SlotGameController.autoSpinCheck; } set { SlotGameController.autoSpinCheck = value; } }
 	public bool bIsInFreeSpin { get { return SlotGameController.freeSpining; } }
 
@@ -116,9 +116,7 @@ public class SlotGameManager : MonoBehaviour
 
 	public void OnClickSpinBtn()
 	{
-		SetSpinBtn(false);
-		SlotGameController.ClearSlotEffect();
-		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotReelStart);
+		SlotUIController.ClickEvent_Spin();
 	}
 
 	public void OnClickAutoBtn()
@@ -130,6 +128,8 @@ public class SlotGameManager : MonoBehaviour
 	{
 		if (Slot_UnderUIManager.Instance != null)
 			Slot_UnderUIManager.Instance.AllButtonActive(bEnable);
+		if (SlotUIController._inst != null)
+			SlotUIController.AllButtonActive(bEnable);
 	}
 
 	/// <summary>
