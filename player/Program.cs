@@ -46,8 +46,8 @@ public static class Program
 		}
 	}
 
-	/// The stage scene's slot objects (bottom bar, pay lines, boxes, the slot page), stage 1, three
-	/// presses of the spin button.
+	/// The stage scene's slot objects (the bars, pay lines, boxes, reels, the slot page and its data;
+	/// the lobby's top bar stays), stage 1, three presses of the spin button.
 	static void Slot()
 	{
 		GameObject L(string name) { return new GameObject(name).AddComponent<UILabel>().gameObject; }
@@ -106,16 +106,28 @@ public static class Program
 			}
 		}
 		panel.SetActive(true);
-		// SlotGameData's part behind the events until it comes into the build (it needs issue 7's top bar).
-		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotWebCommunications, (type, pars) =>
-		{
-			if ((SlotCallBackType)(int)pars[0] == SlotCallBackType.SendSlotStart)
-				DBManager.Instance.GetSlotStart(p => EventManager.InvokeEvent(type, (int)SlotCallBackType.RecvSlotStart, p), 1);
-			if ((SlotCallBackType)(int)pars[0] == SlotCallBackType.SendSlotSpin)
-				DBManager.Instance.SendSpin(p => EventManager.InvokeEvent(type, (int)SlotCallBackType.RecvSlotSpin, p), SlotGameController.curLineNum, SlotGameController.curBetMoney);
-		});
+		var ui = new GameObject("SlotUIController");
+		ui.SetActive(false);
+		SlotUIController controller = ui.AddComponent<SlotUIController>();
+		foreach (var field in typeof(SlotUIController).GetFields())
+			if (field.FieldType == typeof(UIButton)) field.SetValue(controller, B(field.Name).GetComponent<UIButton>());
+			else if (field.FieldType == typeof(UILabel)) field.SetValue(controller, L(field.Name).GetComponent<UILabel>());
+		controller.maxBetOn = new GameObject("MaxBetOn");
+		var freeSpinInfo = new GameObject("FreeSpinInfo");
+		freeSpinInfo.SetActive(false);
+		controller.freeSpinObject = freeSpinInfo.AddComponent<FreeSpinInit>();
+		controller.freeSpinObject.WinMoney = controller.freeSpinObject.WinTotal = controller.freeSpinObject.CurRemainSpin = L("FreeSpinLabel").GetComponent<UILabel>();
+		ui.SetActive(true);
+		Transform social = new GameObject("Button_socialLevel").transform;
+		social.SetParent(CommonManager.Instance.m_TopView.transform);
+		for (int i = 0; i <= 6; i++) new GameObject("Sprite_vip_level0" + i).transform.SetParent(social);
+		new GameObject("effect_up").transform.SetParent(social);
+		var data = new GameObject("SlotGameData");
+		data.SetActive(false);
+		data.AddComponent<SlotGameData>().LocalDBData = SQLiteReader.Instance;
+		data.GetComponent<SlotGameData>().slotStageBGM = data.AddComponent<AudioSource>();
+		data.SetActive(true);
 		EngineLoop.Frame();
-		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotWebCommunications, (int)SlotCallBackType.SendSlotStart);
 		UIButton spin = under.m_Button[0].GetComponent<UIButton>();
 		spin.onClick.Add(new EventDelegate(under, "TouchEvent_Spin"));
 		Run(() => under.m_BetNum.GetComponent<UILabel>().text != "");
@@ -126,8 +138,9 @@ public static class Program
 			Run(() => spin.isEnabled, 20);
 			string reels = string.Join(" | ", manager.m_RoulettePanel.mRollItem.Select(roll => string.Join(",", new[] { 0f, 136f, 272f }.Select(y => roll.mSlotItem.First(item => item.transform.localPosition.y == y).spriteName))));
 			Console.WriteLine("spin " + n + ": reels " + reels + "; win " + SlotGameController.lastSpin.win_money_sum.ToString("N0") + "; balance " + manager.mMyCoins.ToString("N0"));
-			foreach (GameObject label in new[] { under.m_BetNum, under.m_LineNum, under.m_TotalBet.gameObject, under.m_WinCountNum.gameObject }.Concat(under.m_JackpotCoin))
-				Console.WriteLine("  " + label.name + ": " + label.GetComponent<UILabel>().text);
+			foreach (UILabel label in new[] { under.m_BetNum, under.m_LineNum, under.m_TotalBet.gameObject, under.m_WinCountNum.gameObject }.Concat(under.m_JackpotCoin).Select(g => g.GetComponent<UILabel>())
+				.Concat(new[] { controller.betMoneyLabel, controller.betLineLabel, controller.totalBetLabel, controller.winMoneyLabel, CommonManager.Instance.m_TopView.coin }))
+				Console.WriteLine("  " + label.name + ": " + label.text);
 		}
 	}
 

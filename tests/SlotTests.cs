@@ -306,10 +306,11 @@ public class SlotTests : EngineTest, IDisposable
 	}
 
 	[Fact]
-	public void ASpinSendsLinesAndBetStopsOnTheReplyAndTakesTheBetFromTheBalance()
+	public void ASpinSendsLinesAndBetStopsOnTheReplyAndTakesTheBetFromTheBalanceButTooFewCoinsOpenTheCoinShop()
 	{
 		EnterStage();
 		Spin();
+		Assert.Equal("98,000", topView.coin.text);
 		GameServer.Request request = server.Requests.Last(r => r.uri == "/slotgame/spin");
 		Assert.Equal("20", request.fields["bet_line"]);
 		Assert.Equal("100", request.fields["bet_money"]);
@@ -319,6 +320,33 @@ public class SlotTests : EngineTest, IDisposable
 		for (int reel = 0; reel < 5; reel++)
 			Assert.Equal(SlotGameController.lastSpin.reel_stops[reel], Shown(reel));
 		Assert.All(box.m_objSlotBox, b => Assert.False(b.activeSelf));
+
+		account.balance = 1000;
+		EventManager.InvokeEvent(EventManager.EVENTTYPE.CallDBStatusData);
+		RunUntil(() => topView.coin.text == "1,000");
+		ui.ClickEvent_Auto();
+		Assert.True(popupView.coinShop.gameObject.activeSelf);
+		Assert.False(SlotGameController.autoSpinCheck);
+		Assert.False(ui.autoStopButton.gameObject.activeSelf);
+		Assert.True(ui.spinButton.isEnabled);
+		System.Threading.Thread.Sleep(200);
+		Assert.Equal(1, Spins());
+	}
+
+	[Fact]
+	public void TheTopBarOpensTheStarMallAndTheCoinShopAndGoesBackToTheLobby()
+	{
+		var top = Make<Slot_TopUIManager>("TopUI");
+		top.TouchEvent_ShowStarMall();
+		Assert.True(popupView.starMallView.activeSelf);
+		top.TouchEvent_ShowCoinShop();
+		Assert.True(popupView.coinShop.gameObject.activeSelf);
+		top.TouchEvent_HideCoinShop();
+		Assert.False(popupView.coinShop.gameObject.activeSelf);
+		Input.keysUp.Add(KeyCode.Escape);
+		EngineLoop.Frame();
+		Input.keysUp.Clear();
+		Assert.Equal("MainScene", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -347,6 +375,7 @@ public class SlotTests : EngineTest, IDisposable
 		Assert.Equal("True", server.Requests.Last(r => r.uri == "/slotgame/spin").fields["five_in_row"]);
 		Assert.Equal(new[] { 1, 4, 7, 10, 13 }, Enumerable.Range(0, 15).Where(i => box.m_objSlotBox[i].activeSelf));
 		Assert.Equal(118000, manager.mMyCoins);
+		RunUntil(() => ui.winMoneyLabel.text == "20,000" && topView.coin.text == "118,000");
 		Assert.Equal("SuperWin", win.Type);
 		Assert.False(SpinEnabled());
 		RunUntil(SpinEnabled);
@@ -432,21 +461,26 @@ public class SlotTests : EngineTest, IDisposable
 		Assert.Equal("10", freeSpin.mFreeSpinStartDlg.mFreeSpinCount.text);
 		Assert.Equal(98000, account.balance);
 
+		DBManager.Instance.bFiveInRow = true;
 		freeSpin.mFreeSpinStartDlg.TouchEvent_Start();
 		Assert.True(under.m_FreeSpin.activeSelf);
+		Assert.True(ui.freeSpinObject.gameObject.activeSelf);
 		RunUntil(() => under.m_FreeSpinNum.text == "7", 30);
-		Assert.Equal(98000, account.balance);
+		Assert.Equal("7", ui.freeSpinObject.CurRemainSpin.text);
+		Assert.Equal("20,000", under.m_FreeSpinTotalNum.text);
+		Assert.Equal(118000, account.balance);
 		RunUntil(() => freeSpin.mFreeSpinResultDlg.gameObject.activeSelf, 60);
 		Assert.Equal(11, Spins());
 		Assert.Equal("0", under.m_FreeSpinNum.text);
-		Assert.Equal("0", freeSpin.mFreeSpinResultDlg.ResultTotalFreeSpinMoneyLabel.text);
+		Assert.Equal("20,000", freeSpin.mFreeSpinResultDlg.ResultTotalFreeSpinMoneyLabel.text);
+		Assert.False(ui.freeSpinObject.gameObject.activeSelf);
 		Assert.False(SpinEnabled());
 
 		freeSpin.mFreeSpinResultDlg.TouchEvent_Close();
 		Assert.False(under.m_FreeSpin.activeSelf);
 		Assert.True(SpinEnabled());
 		Spin();
-		Assert.Equal(96000, account.balance);
+		Assert.Equal(116000, account.balance);
 	}
 
 	static GameObject Overlay(string name)
@@ -504,5 +538,52 @@ public class SlotTests : EngineTest, IDisposable
 		pay.TouchEvent_PayTableClose();
 		Assert.Equal(new[] { true, false, false }, pay.m_PayTablePage.Select(p => p.activeSelf));
 		Assert.False(pay.m_PayTableInfo.activeSelf);
+	}
+
+	[Fact]
+	public void TheExtraWildRevealsItsCellsReelByReelThenCloses()
+	{
+		var audio = Make<AudioSpin>("AudioSpin", false);
+		foreach (var field in typeof(AudioSpin).GetFields().Where(f => f.FieldType == typeof(AudioSource))) field.SetValue(audio, audio.gameObject.AddComponent<AudioSource>());
+		audio.gameObject.SetActive(true);
+		var icons = Make<RouletteIconEffectManager>("IconEffects");
+		icons.mIconEffect = Enumerable.Range(0, 15).Select(i => Make<RouletteIconEffect>("Icon" + i).gameObject).ToArray();
+		var extra = Make<ExtraWild>("ExtraWild", false);
+		extra.mExtraEffect = Enumerable.Range(0, 15).Select(i => new GameObject("Extra" + i)).ToArray();
+		extra.mExtraRealEffect = Enumerable.Range(0, 5).Select(i => new GameObject("Frame" + i)).ToArray();
+		extra.mRouletteIconEffect = icons.gameObject;
+		extra.ExtraWildInit();
+		extra.SetExtraEffectShow(1, 2);
+		extra.SetExtraEffectShow(3, 0);
+		extra.StartExtraWild();
+		EngineLoop.Run(2.1f);
+		Assert.True(extra.mExtraEffect[5].activeSelf);
+		Assert.False(extra.mExtraEffect[9].activeSelf);
+		Assert.False(extra.mExtraRealEffect[0].activeSelf);
+		EngineLoop.Run(2f);
+		Assert.Equal(new[] { 5, 9 }, Enumerable.Range(0, 15).Where(i => extra.mExtraEffect[i].activeSelf));
+		EngineLoop.Run(2f);
+		Assert.False(extra.gameObject.activeSelf);
+	}
+}
+
+public class SlotStageLoadingTests : EngineTest
+{
+	[Fact]
+	public void TheStageLoadingBarPlaysTheStageMusicThenLoadsTheStage()
+	{
+		var loading = Make<Slot_StageLoading>("StageLoading", false);
+		loading.m_LoadingBar = Make<UISlider>("LoadingBar");
+		loading.m_LoadingBar.value = 0.5f;
+		loading.m_bAssetDownLoad = false;
+		loading.RecevSceneData("SlotGame01");
+		SoundManager.StopSFX();
+		loading.gameObject.SetActive(true);
+		EngineLoop.Run(1.4f);
+		Assert.Contains("Slot_Loading_Stage_1_BGM", SoundManager.Instance.playingSFX);
+		Assert.Equal(0f, loading.m_LoadingBar.value);
+		Assert.NotEqual("SlotGame01", Application.loadedLevelName);
+		EngineLoop.Run(0.5f);
+		Assert.Equal("SlotGame01", Application.loadedLevelName);
 	}
 }
