@@ -82,13 +82,13 @@ public class SlotGameManager : MonoBehaviour
 	/// </summary>
 	public void ShowStart(SlotStartPacket packet)
 	{
+		SetSpinBtn(true);
 		if (Slot_UnderUIManager.Instance == null)
 			return;
 		Slot_UnderUIManager.Instance.m_JackpotCoin[0].GetComponent<UILabel>().text = packet.grand_jackpot_amount.ToString("N0");
 		Slot_UnderUIManager.Instance.SetBetInfo(m_BetPoint);
 		Slot_UnderUIManager.Instance.SetLineInfo(m_CurLine);
 		Slot_UnderUIManager.Instance.SetMaxBet(m_BetIndex, m_CurLine);
-		SetSpinBtn(true);
 	}
 
 	public void ShowWin(double money)

@@ -40,7 +40,7 @@ public partial class GameServer
 	{
 		bool free = account.freeSpins > 0;
 		double totalBet = lines * bet;
-		if (!free && account.balance < totalBet) return Error(PARAMETER_IS_MISSING, "NOT_ENOUGH_BALANCE");
+		if (!free && account.balance < totalBet) return Error(3001, "NOT_ENOUGH_BALANCE");
 		if (free) account.freeSpins--;
 		else account.balance -= totalBet;
 		account.lastLineBet = bet;
