@@ -366,7 +366,7 @@ public class LobbyTests : EngineTest, IDisposable
 		BuildLobby();
 		var chain = new List<object>();
 		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotAfterGamePopup, (type, pars) => chain.Add(pars[0]));
-		var info = new LevelUpInfo { new_level = 5, slot_max_bet = 5000, time_bonus = 2000, bonus_coins = 30000 };
+		var info = new SpinPacket.LevelUp { new_level = 5, slot_max_bet = 5000, time_bonus = 2000, bonus_coins = 30000 };
 		EventManager.InvokeEvent(EventManager.EVENTTYPE.CommonLobbyUserLevelUp, info, true);
 		GameObject levelUp = Go(popups, "LevelUp");
 		Assert.True(levelUp.activeSelf);

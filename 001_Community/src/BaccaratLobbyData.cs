@@ -4,7 +4,7 @@
 public class BaccaratLobbyData
 {
 	public LobbyTable[] data;
-	public LevelUpInfo is_levelup;
+	public SpinPacket.LevelUp is_levelup;
 	public UnusualGame[] unusual_game;
 
 	public class UnusualGame
