@@ -43,6 +43,7 @@ public static class LobbyScene
 		popups.AddComponent<CommonPopupManager>();
 		popups.AddComponent<DynamicPopup>();
 		popupView.RateUs = Node(popups, "RateUs", false);
+		typeof(CommonPopupView).GetField("btnLeveupShare", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(popupView, Add<UIButton>(popups, "LevelUp/Button_share"));
 		popupView.coinShop = Node(popups, "BuyCoins", false).AddComponent<BuyCoinsView>();
 		Clock(popups, "BuyCoins/Label_endTime");
 

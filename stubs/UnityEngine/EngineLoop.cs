@@ -135,8 +135,7 @@ namespace UnityEngine
 		{
 			Application.loadedLevelName = Application.pendingLevel;
 			Application.pendingLevel = null;
-			foreach (GameObject go in GameObject.all.ToArray())
-				if (go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);
+			DestroyNow(GameObject.all.Where(go => go.transform.parent == null && !go.keepOnLoad).ToArray());
 		}
 
 		static void LoadLevel(AsyncOperation a)
@@ -268,20 +267,35 @@ namespace UnityEngine
 		internal static void DestroyNow(Object obj)
 		{
 			if (obj.destroyed) return;
-			if (obj is GameObject go)
-			{
-				bool active = go.activeInHierarchy;
-				foreach (Component c in go.components.ToArray()) Remove(c, active);
-				foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
-				go.transform.parent?.children.Remove(go.transform);
-				GameObject.all.Remove(go);
-				go.destroyed = true;
-			}
+			if (obj is GameObject go) DestroyNow(new[] { go });
 			else if (obj is Component c && !(c is Transform))
 			{
 				Remove(c, c.gameObject.activeInHierarchy);
 				c.gameObject.components.Remove(c);
 			}
+		}
+
+		/// <summary>The trees go as a scene's objects do: every component's OnDisable and OnDestroy run
+		/// while the hierarchy still stands, then the objects are taken out.</summary>
+		static void DestroyNow(IEnumerable<GameObject> roots)
+		{
+			var gone = new List<GameObject>();
+			foreach (GameObject root in roots) if (!root.destroyed) Collect(root, gone);
+			var active = gone.ToDictionary(g => g, g => g.activeInHierarchy);
+			foreach (GameObject go in gone)
+				foreach (Component c in go.components.ToArray()) if (!c.destroyed && !(c is Transform)) Remove(c, active[go]);
+			foreach (GameObject go in gone)
+			{
+				go.transform.parent?.children.Remove(go.transform);
+				GameObject.all.Remove(go);
+				go.transform.destroyed = go.destroyed = true;
+			}
+		}
+
+		static void Collect(GameObject go, List<GameObject> gone)
+		{
+			gone.Add(go);
+			foreach (Transform child in go.transform.children) Collect(child.gameObject, gone);
 		}
 
 		static void Remove(Component c, bool active)
