@@ -70,6 +70,36 @@ public class DBManager : GameObjectSingleton<DBManager>
 		Send("/account/spin-tutorial", callback, false);
 	}
 
+	public void GetBonusGameData<T>(Action<T> callback, int gameID)
+	{
+		Send("/minigame/play", callback, false, "game_id", gameID);
+	}
+
+	public void GetBonusGameCommit<T>(Action<T> callback, int gameID, int restart)
+	{
+		Send("/minigame/commit", callback, false, "game_id", gameID, "restart", restart);
+	}
+
+	public void BonusGameRetry<T>(Action<T> callback, int gameID, int storeType, string productID, string receipt, int count)
+	{
+		Send("/minigame/retry", callback, false, "game_id", gameID, "store_type", storeType, "product_id", productID, "receipt", receipt, "count", count);
+	}
+
+	public void GetBonusGameInfo<T>(Action<T> callback, int gameID)
+	{
+		Send("/minigame/info", callback, false, "game_id", gameID);
+	}
+
+	public void GetMiniGamePlay<T>(Action<T> callback, int gameID, int seq)
+	{
+		Send("/minigame/play", callback, false, "game_id", gameID, "seq", seq);
+	}
+
+	public void CollectMiniGame<T>(Action<T> callback, int gameID)
+	{
+		Send("/minigame/collect", callback, false, "game_id", gameID);
+	}
+
 	/// <summary>
 	/// Posts the name and value pairs to one URI of the server; a reply holding error_code is logged
 	/// and not handed on.

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class IntroEnd : MonoBehaviour {
     public bool isIntroEnd;
-    public BonusGame01Manager bonusgameManager;
+    public BonusGame1Manager bonusgameManager;
 
     void Start () 
     {

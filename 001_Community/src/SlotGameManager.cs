@@ -29,4 +29,21 @@ public class SlotGameManager : MonoBehaviour
 	{
 		mMiniGameMoney = money;
 	}
+
+	// Members the bonus rounds and the double-up read (issue 9); issue 8 fills the slot's side.
+	public GameObject m_MainFadeInOut;
+	[System.NonSerialized]
+	public int m_DoubleUpCoin;
+	[System.NonSerialized]
+	public int mNowStageNum;
+	[System.NonSerialized]
+	public double m_BetPoint;
+
+	public void SetSpinBtn(bool enable)
+	{
+	}
+
+	public void ShowBonusGameScene()
+	{
+	}
 }

@@ -1,10 +1,141 @@
 // Part of the game-server stand-in (GameServer.cs): the URIs of the slot's bonus rounds, mini games and double-up.
 using System.Collections.Generic;
+using System.Linq;
 
 public partial class GameServer
 {
+	public partial class Account
+	{
+		public double minigameBet = 100;
+		public double minigameMoney;
+		public int minigameSeq;
+		public int minigameGame;
+		public int minigameStep;
+		public int minigamePosition = 1;
+		public List<object> minigameContents = new List<object>();
+		public double doubleUpMoney;
+		public List<int> doubleUpHistory = new List<int>();
+	}
+
+	public double DoubleUpJackpot = 5000000;
+	public const int ShowMeTheMoney = 2;
+	public const int RollOrDie = 3;
+	public const int RollOrDieSteps = 5;
+	static readonly int[] StandardScores = { 10, 20, 50, 100 };
+
+	/// <summary>The board of a dice or digit game: square id to its multiplier.</summary>
+	static int BoardScore(int game, int id)
+	{
+		return game == ShowMeTheMoney ? id % 10 * 5 + 5 : id % 5 + 1;
+	}
+
 	object AnswerBonus(Request request, Account account)
 	{
+		Dictionary<string, string> f = request.fields;
+		int game = int.Parse(f.GetValueOrDefault("game_id", "0"));
+		switch (request.uri)
+		{
+			case "/minigame/play":
+				return f.ContainsKey("seq") ? PlayMiniGame(account, game, int.Parse(f["seq"])) : PlayStages(account);
+			case "/minigame/info":
+				return MiniGameInfo(account, game);
+			case "/minigame/collect":
+				account.minigameStep = RollOrDieSteps;
+				return new Dictionary<string, object> { { "result_code", 0 }, { "earned_money", account.minigameMoney } };
+			case "/minigame/commit":
+				double earned = account.minigameMoney;
+				account.balance += earned;
+				account.minigameMoney = 0;
+				account.minigameGame = 0;
+				account.minigameStep = 0;
+				account.minigamePosition = 1;
+				account.minigameContents.Clear();
+				var result = new Dictionary<string, object> { { "balance", account.balance }, { "earned_money", earned } };
+				return new Dictionary<string, object> { { "result_code", 0 }, { "balance", account.balance }, { "earned_money", earned }, { "data", result } };
+			case "/slot/doubleup/enter":
+				return DoubleUp(account, null);
+			case "/slot/doubleup/play":
+				bool win = f.GetValueOrDefault("double_up") == "True" || random.Next(2) == 0;
+				int choice = int.Parse(f.GetValueOrDefault("choice", "1"));
+				account.doubleUpHistory.Add(win ? choice : 3 - choice);
+				account.balance += win ? account.doubleUpMoney : -account.doubleUpMoney;
+				account.doubleUpMoney = win ? account.doubleUpMoney * 2 : 0;
+				return DoubleUp(account, win);
+		}
 		return null;
+	}
+
+	/// <summary>
+	/// A stage round: some picks that hit a standard score, then one that misses (score 0); the
+	/// first pick always hits.
+	/// </summary>
+	object PlayStages(Account account)
+	{
+		var stages = new List<object>();
+		int hits = random.Next(2, 5);
+		double sum = 0;
+		for (int i = 0; i <= hits; i++)
+		{
+			int score = i < hits ? StandardScores[random.Next(StandardScores.Length)] : 0;
+			sum += score;
+			stages.Add(new Dictionary<string, object> { { "win", i < hits }, { "score", new[] { score } }, { "hit", new[] { i < hits } } });
+		}
+		account.minigameMoney = sum * account.minigameBet;
+		var minigame = new Dictionary<string, object>
+		{
+			{ "stages", stages }, { "earned_money", account.minigameMoney }, { "standard_score_list", StandardScores },
+			{ "calc_type", "sum" }, { "is_jackpot", false }, { "jackpot_money", 0 },
+		};
+		return new Dictionary<string, object> { { "result_code", 0 }, { "minigame", minigame } };
+	}
+
+	object MiniGameInfo(Account account, int game)
+	{
+		var board = Enumerable.Range(1, 20).Select(id => new Dictionary<string, int> { { "id", id }, { "score", BoardScore(game, id) } }).ToArray();
+		object before = null;
+		if (account.minigameGame == game && account.minigameContents.Count > 0)
+		{
+			before = new Dictionary<string, object>
+			{
+				{ "game_id", game }, { "bet_money", account.minigameBet }, { "bet_lines", 1 }, { "current_id", account.minigamePosition },
+				{ "earned_money", account.minigameMoney }, { "step", account.minigameStep }, { "contents", account.minigameContents },
+			};
+		}
+		return new Dictionary<string, object> { { "result_code", 0 }, { "max_step", game == RollOrDie ? RollOrDieSteps : 1 }, { "minigame_info", board }, { "before_minigame", before } };
+	}
+
+	/// <summary>One draw of ShowMeTheMoney or one roll of Roll or Die; the client's seq must be the server's.</summary>
+	object PlayMiniGame(Account account, int game, int seq)
+	{
+		if (seq != account.minigameSeq) return Error(PARAMETER_IS_MISSING, "SEQUENCE_NOT_MATCHED");
+		if (account.minigameGame != game)
+		{
+			account.minigameGame = game;
+			account.minigameContents.Clear();
+			account.minigameStep = 0;
+			account.minigamePosition = 1;
+			account.minigameMoney = 0;
+		}
+		int[] dice = { random.Next(1, 7), random.Next(1, 7) };
+		int id = game == RollOrDie ? (account.minigamePosition - 1 + dice[0] + dice[1]) % 20 + 1 : random.Next(1, 21);
+		int score = BoardScore(game, id);
+		account.minigamePosition = id;
+		account.minigameStep++;
+		account.minigameMoney = (game == RollOrDie ? account.minigameMoney : 0) + score * account.minigameBet;
+		var result = new Dictionary<string, object> { { "id", id }, { "score", score }, { "step", account.minigameStep }, { "dice", dice } };
+		account.minigameContents.Add(new Dictionary<string, object> { { "earned_money", account.minigameMoney }, { "result", result } });
+		var minigame = new Dictionary<string, object>(result) { { "game_over", game != RollOrDie || account.minigameStep >= RollOrDieSteps } };
+		return new Dictionary<string, object> { { "result_code", 0 }, { "seq", account.minigameSeq++ }, { "earned_money", account.minigameMoney }, { "minigame", minigame } };
+	}
+
+	object DoubleUp(Account account, bool? win)
+	{
+		var reply = new Dictionary<string, object>
+		{
+			{ "result_code", 0 }, { "balance", account.balance }, { "double_up_jackpot", DoubleUpJackpot }, { "double_up_money", account.doubleUpMoney },
+			{ "double_up_next_money", account.doubleUpMoney * 2 }, { "double_up_last_history", account.doubleUpHistory.TakeLast(5).ToArray() },
+		};
+		if (win != null) reply["double_up"] = win.Value;
+		return reply;
 	}
 }

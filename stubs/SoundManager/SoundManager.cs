@@ -27,9 +27,16 @@ public class SoundManager : MonoBehaviour
 		}
 	}
 
+	public static void PlayCappedSFX(string clipName) { PlayCappedSFX(clipName, clipName); }
+
 	public static void PlayCappedSFX(string clipName, string cappedID)
 	{
 		if (!Instance.mutedSFX) Instance.playingSFX.Add(clipName);
+	}
+
+	public static void PlayCappedSFX(string clipName, string cappedID, float volume, float pitch)
+	{
+		PlayCappedSFX(clipName, cappedID);
 	}
 
 	public static void PlayCappedSFX(string clipName, string cappedID, float volume, float pitch, Vector3 location)
