@@ -1,0 +1,165 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// Records what the slot screen is asked to do when a bonus round or the double-up hands back.
+public class SlotRecorder : MonoBehaviour
+{
+	public int mainGame;
+
+	void StartMainGame() { mainGame++; }
+}
+
+/// The slot's bonus rounds and mini games against the game-server stand-in on 127.0.0.1.
+public class BonusTests : EngineTest, IDisposable
+{
+	readonly GameServer server = new GameServer(5);
+	readonly SlotGameManager slot;
+	readonly GameObject mainCamera;
+	GameObject digit;
+
+	public BonusTests()
+	{
+		GlobalVariables.SID = "";
+		GlobalVariables.sequenceNum = 0;
+		UserInfo.mGameLogin = false;
+		Application.LoadLevel("SlotGame01");
+		EngineLoop.Frame();
+		Make<ServerAddress>("ServerAddress").Address = server.Address;
+		Make<EventManager>("EventManager");
+		Make<SQLiteReader>("SQLiteReader");
+		Make<BonusGameSound>("BonusGameSound");
+		slot = Make<SlotGameManager>("SlotGameManager");
+		slot.gameObject.tag = "SlotGameManager";
+		slot.gameObject.AddComponent<SlotRecorder>();
+		mainCamera = Child(new GameObject("02.Main"), "Camera");
+		Make<NetWork>("NetWork");
+		digit = Make<UISprite>("Digit").gameObject;
+		bool login = false;
+		DBManager.Instance.SendLogin<string>(text => login = true);
+		RunUntil(() => login);
+	}
+
+	public void Dispose()
+	{
+		server.Dispose();
+	}
+
+	GameServer.Account Account { get { return server.Find(SystemInfo.deviceUniqueIdentifier); } }
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		var go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go;
+	}
+
+	/// An object as the scene holds them: a collider, an animation, a label, a button and a digit display.
+	GameObject Part(GameObject parent, string name)
+	{
+		GameObject go = Child(parent, name);
+		go.AddComponent<BoxCollider>();
+		MakeAnimation(go, "clip");
+		go.AddComponent<UILabel>();
+		go.AddComponent<UIButton>();
+		var number = go.AddComponent<NewDigitalNumber>();
+		number.gb_NumberPrefab = digit;
+		number.strReSizeX = number.strReSizeY = new string[0];
+		return go;
+	}
+
+	/// The host's part: each inspector field of the component still empty gets an object of its own
+	/// (arrays n long unless the field already has a length).
+	T Rig<T>(T c, int n = 4) where T : Component
+	{
+		for (Type type = c.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
+			foreach (FieldInfo f in type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+			{
+				if (f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
+				Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+				if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t)) continue;
+				if (!f.FieldType.IsArray)
+				{
+					if (f.GetValue(c) == null) f.SetValue(c, As(t, Part(c.gameObject, f.Name)));
+					continue;
+				}
+				var array = (Array)f.GetValue(c);
+				if (array == null || array.Length == 0) array = Array.CreateInstance(t, n);
+				for (int i = 0; i < array.Length; i++)
+					if (array.GetValue(i) == null) array.SetValue(As(t, Part(c.gameObject, f.Name + i)), i);
+				f.SetValue(c, array);
+			}
+		return c;
+	}
+
+	static object As(Type t, GameObject go)
+	{
+		if (t == typeof(GameObject)) return go;
+		if (t == typeof(Transform)) return go.transform;
+		return go.GetComponents<Component>().FirstOrDefault(t.IsInstanceOfType) ?? go.AddComponent(t);
+	}
+
+	/// The bonus scene: a root holding the controller, its script, the rule screen, the stages and the result.
+	BonusGameController Scene(Component script, GameObject stage1, GameObject stage2 = null)
+	{
+		GameObject root = new GameObject("03.BonusGame");
+		var controller = Child(root, "BonusGameController").AddComponent<BonusGameController>();
+		controller.m_BonusGameScript = script.gameObject;
+		controller.m_Stage1 = stage1;
+		controller.m_Stage2 = stage2;
+		controller.m_GameRule = Child(controller.gameObject, "GameRule");
+		Child(controller.m_GameRule, "Start").AddComponent<UIButton>();
+		controller.m_Result = Rig(Child(controller.gameObject, "Result").AddComponent<BonusGameResult>()).gameObject;
+		Child(controller.m_Result, "Toggle_share").AddComponent<UIToggle>().gameObject.AddComponent<UIButton>();
+		controller.m_Result.SetActive(false);
+		Rig(controller);
+		return controller;
+	}
+
+	[Fact]
+	public void BonusRoundFetchesTheStagesPlaysThemShowsTheEarnedMoneyAndReturnsToTheSlot()
+	{
+		slot.m_BetPoint = 100;
+		var manager = Make<BonusGameManager>("BonusGameManager");
+		BonusGame1 game = Make<BonusGame1>("Stage1", false);
+		game.m_Button = new GameObject[16];
+		game.m_LightEffect = new GameObject[16];
+		Rig(game);
+		foreach (GameObject balls in game.m_BallAni)
+			for (int i = 1; i <= 5; i++) Part(balls, i.ToString("D2"));
+		foreach (GameObject icon in game.m_IconAni) Part(icon, "Rocation");
+		BonusGameController controller = Scene(manager, game.gameObject);
+		UIButton start = controller.m_GameRule.transform.GetChild(0).GetComponent<UIButton>();
+		EngineLoop.Frame();
+		Assert.False(mainCamera.activeSelf);
+		RunUntil(() => start.isEnabled);
+
+		manager.GameStart(100);
+		manager.TouchEvent_Start();
+		Assert.True(game.gameObject.activeSelf);
+		for (int box = 1; box <= 16 && !controller.m_Result.activeSelf; box++)
+		{
+			game.SendMessage("TouchEvent_Light" + box);
+			EngineLoop.Run(0.6f);
+		}
+		EngineLoop.Run(8f);
+
+		MiniGamePlayEntity data = BonusGameController.m_BonusData;
+		Assert.True(controller.m_Result.activeSelf);
+		Assert.Contains(data.ListStage[0].Scores[0], game.m_ScoreNum.Select(n => n.GetComponent<NewDigitalNumber>().nDigitalNumber));
+		Assert.Equal(data.ListStage[0].Scores[0], game.m_TotalWineNum.GetComponent<NewDigitalNumber>().nDigitalNumber);
+		BonusGameResult result = controller.m_Result.GetComponent<BonusGameResult>();
+		Assert.Equal(data.ListStage.Sum(s => s.Scores[0]).ToString("N0"), result.m_BonusWinLabel.text);
+		Assert.Equal(Account.minigameMoney.ToString("N0"), result.m_TotalBetLabel.text);
+		Assert.Equal(Account.minigameMoney, result.m_TotalWinScore.GetComponent<NewDigitalNumber>().nDigitalNumber);
+
+		result.TouchEvent_BackToGame();
+		EngineLoop.Frame();
+		Assert.True(mainCamera.activeSelf);
+		Assert.True(controller == null);
+		Assert.Equal(1, slot.GetComponent<SlotRecorder>().mainGame);
+	}
+}
