@@ -62,7 +62,7 @@ public class BonusTests : EngineTest, IDisposable
 	{
 		GameObject go = Child(parent, name);
 		go.AddComponent<BoxCollider>();
-		MakeAnimation(go, "clip");
+		MakeAnimation(go, Enumerable.Range(0, 6).Select(i => "clip" + i).ToArray());
 		go.AddComponent<UILabel>();
 		go.AddComponent<UIButton>();
 		var number = go.AddComponent<NewDigitalNumber>();
@@ -79,6 +79,7 @@ public class BonusTests : EngineTest, IDisposable
 			foreach (FieldInfo f in type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
 			{
 				if (f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
+				if (f.FieldType == typeof(string[]) && f.GetValue(c) == null) f.SetValue(c, Enumerable.Range(0, n).Select(i => "clip" + i).ToArray());
 				Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
 				if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t)) continue;
 				if (!f.FieldType.IsArray)
@@ -119,40 +120,34 @@ public class BonusTests : EngineTest, IDisposable
 		return controller;
 	}
 
-	[Fact]
-	public void BonusRoundFetchesTheStagesPlaysThemShowsTheEarnedMoneyAndReturnsToTheSlot()
+	/// Plays a stage game (after its pick stage if it has one) as the player does: the slot hands over the bet, the start button is touched,
+	/// then touch(n) for n = 0, 1, ... until the result screen shows, which must hold the server's
+	/// stages; then collect returns to the slot.
+	void PlayStage(MonoBehaviour game, Action<int> touch, MonoBehaviour pick = null)
 	{
 		slot.m_BetPoint = 100;
 		var manager = Make<BonusGameManager>("BonusGameManager");
-		BonusGame1 game = Make<BonusGame1>("Stage1", false);
-		game.m_Button = new GameObject[16];
-		game.m_LightEffect = new GameObject[16];
-		Rig(game);
-		foreach (GameObject balls in game.m_BallAni)
-			for (int i = 1; i <= 5; i++) Part(balls, i.ToString("D2"));
-		foreach (GameObject icon in game.m_IconAni) Part(icon, "Rocation");
-		BonusGameController controller = Scene(manager, game.gameObject);
+		BonusGameController controller = Scene(manager, (pick ?? game).gameObject, pick == null ? null : game.gameObject);
 		UIButton start = controller.m_GameRule.transform.GetChild(0).GetComponent<UIButton>();
 		EngineLoop.Frame();
 		Assert.False(mainCamera.activeSelf);
 		RunUntil(() => start.isEnabled);
-
 		manager.GameStart(100);
 		manager.TouchEvent_Start();
-		Assert.True(game.gameObject.activeSelf);
-		for (int box = 1; box <= 16 && !controller.m_Result.activeSelf; box++)
+		Assert.True((pick ?? game).gameObject.activeSelf);
+		for (int n = 0; n < 40 && !controller.m_Result.activeSelf; n++)
 		{
-			game.SendMessage("TouchEvent_Light" + box);
-			EngineLoop.Run(0.6f);
+			touch(n);
+			EngineLoop.Run(2f);
 		}
-		EngineLoop.Run(8f);
 
 		MiniGamePlayEntity data = BonusGameController.m_BonusData;
+		double sum = data.ListStage.Sum(s => s.Scores[0]);
 		Assert.True(controller.m_Result.activeSelf);
-		Assert.Contains(data.ListStage[0].Scores[0], game.m_ScoreNum.Select(n => n.GetComponent<NewDigitalNumber>().nDigitalNumber));
-		Assert.Equal(data.ListStage[0].Scores[0], game.m_TotalWineNum.GetComponent<NewDigitalNumber>().nDigitalNumber);
+		var total = (GameObject)game.GetType().GetField("m_TotalWineNum").GetValue(game);
+		Assert.Equal(game is BonusGame1 ? data.ListStage[0].Scores[0] : sum, total.GetComponent<NewDigitalNumber>().nDigitalNumber);
 		BonusGameResult result = controller.m_Result.GetComponent<BonusGameResult>();
-		Assert.Equal(data.ListStage.Sum(s => s.Scores[0]).ToString("N0"), result.m_BonusWinLabel.text);
+		Assert.Equal(sum.ToString("N0"), result.m_BonusWinLabel.text);
 		Assert.Equal(Account.minigameMoney.ToString("N0"), result.m_TotalBetLabel.text);
 		Assert.Equal(Account.minigameMoney, result.m_TotalWinScore.GetComponent<NewDigitalNumber>().nDigitalNumber);
 
@@ -161,5 +156,108 @@ public class BonusTests : EngineTest, IDisposable
 		Assert.True(mainCamera.activeSelf);
 		Assert.True(controller == null);
 		Assert.Equal(1, slot.GetComponent<SlotRecorder>().mainGame);
+	}
+
+	/// Touches button n % buttons as NGUI's camera does: only an active button with its collider on.
+	static void Touch(MonoBehaviour game, string handler, int buttons, int n, int index = -1)
+	{
+		var button = ((GameObject[])game.GetType().GetField("m_Button")?.GetValue(game))?[index < 0 ? n % buttons : index];
+		if (button == null || button.activeInHierarchy && button.GetComponent<BoxCollider>().enabled)
+			game.SendMessage(handler + (index < 0 ? (n % buttons + 1).ToString() : ""));
+	}
+
+	[Fact]
+	public void BonusRoundFetchesTheStagesPlaysThemShowsTheEarnedMoneyAndReturnsToTheSlot()
+	{
+		BonusGame1 game = Make<BonusGame1>("Stage1", false);
+		game.m_Button = new GameObject[16];
+		game.m_LightEffect = new GameObject[16];
+		Rig(game);
+		foreach (GameObject balls in game.m_BallAni)
+			for (int i = 1; i <= 5; i++) Part(balls, i.ToString("D2"));
+		foreach (GameObject icon in game.m_IconAni) Part(icon, "Rocation");
+		PlayStage(game, n => Touch(game, "TouchEvent_Light", 16, n));
+		Assert.Contains(BonusGameController.m_BonusData.ListStage[0].Scores[0], game.m_ScoreNum.Select(n => n.GetComponent<NewDigitalNumber>().nDigitalNumber));
+	}
+
+	[Fact]
+	public void CurtainGamePlaysTheStages()
+	{
+		BonusGame2 game = Rig(Make<BonusGame2>("Stage1", false), 12);
+		foreach (GameObject icon in game.m_ButtonIcon)
+			foreach (string name in new[] { "Collect", "Success01", "Success02", "Success03", "Success04", "Success05" }) Part(icon, name);
+		PlayStage(game, n => Touch(game, "TouchEvent_Button", 12, n));
+	}
+
+	[Fact]
+	public void PenaltyGamePlaysTheStagesWithTheKeeperPicked()
+	{
+		BonusGame3_1 pick = Rig(Make<BonusGame3_1>("Stage1", false), 3);
+		BonusGame3_2 game = Make<BonusGame3_2>("Stage2", false);
+		game.m_KeeperAni = new GameObject[18];
+		Rig(game, 6);
+		PlayStage(game, n => Touch(n == 0 ? (MonoBehaviour)pick : game, n == 0 ? "TouchEvent_Button2" : "TouchEvent_Center", 1, n, 2), pick);
+	}
+
+	[Fact]
+	public void TwelveBoxGamePlaysTheStages()
+	{
+		BonusGame4 game = Rig(Make<BonusGame4>("Stage1", false), 12);
+		foreach (GameObject button in game.m_Button) Part(button, "Background").AddComponent<UISprite>();
+		PlayStage(game, n => Touch(game, "TouchEvent_Button", 12, n));
+	}
+
+	[Fact]
+	public void SpinGamePlaysTheStagesWithTheSpinsPicked()
+	{
+		BonusGame5_1 pick = Rig(Make<BonusGame5_1>("Stage1", false), 4);
+		BonusGame5_2 game = Make<BonusGame5_2>("Stage2", false);
+		game.m_ScoreBoard = new GameObject[9];
+		Rig(game, 5);
+		foreach (GameObject icon in game.m_ReelIcon) Rig(icon.AddComponent<AnimationSpriteChange>());
+		PlayStage(game, n => (n == 0 ? (MonoBehaviour)pick : game).SendMessage(n == 0 ? "TouchEvent_Button1" : "TouchEvnet_Spin"), pick);
+	}
+
+	[Fact]
+	public void MenuGamePlaysTheStages()
+	{
+		BonusGame6 game = Rig(Make<BonusGame6>("Stage1", false), 6);
+		PlayStage(game, n => Touch(game, "TouchEvent_Button", 5, n));
+	}
+
+	[Fact]
+	public void BeerGamePlaysTheStages()
+	{
+		BonusGame7 game = Rig(Make<BonusGame7>("Stage1", false), 6);
+		PlayStage(game, n => Touch(game, "TouchEvent_Button", 5, n));
+	}
+
+	[Fact]
+	public void FireCrackerGamePlaysTheStages()
+	{
+		BonusGame8 game = Rig(Make<BonusGame8>("Stage1", false), 6);
+		Part(game.gameObject, "fireCracker");
+		MakeAnimation(game.gameObject, "Idle", "Up", "Down", "Effect", "Score", "Collect");
+		PlayStage(game, n =>
+		{
+			game.TouchEvent_Button();
+			Input.touches = new[] { new Touch { phase = TouchPhase.Ended } };
+			EngineLoop.Frame();
+			Input.touches = new Touch[0];
+		});
+	}
+
+	[Fact]
+	public void TileGamePlaysTheStages()
+	{
+		BonusGame9 game = Rig(Make<BonusGame9>("Stage1", false), 14);
+		PlayStage(game, n => Touch(game, "TouchEvent_Button", 14, n));
+	}
+
+	[Fact]
+	public void WitchGamePlaysTheStages()
+	{
+		BonusGame10 game = Rig(Make<BonusGame10>("Stage1", false), 6);
+		PlayStage(game, n => Touch(game, "TouchEvent_Button", 5, n));
 	}
 }

@@ -18,9 +18,9 @@ public class BonusGame5_1 : MonoBehaviour
 	
 	void Initionalize()
 	{
-		// m_RandNum needs at least four entries, since index 3 is written next and four buttons
-		// read it.
-		m_RandNum = Slot_Utils.Instance.GetRendomSuffle(0, 3);
+		// Four entries, one per button: the three indexes shuffled, then a repeat of one at index 3.
+		m_RandNum = new int[4];
+		Slot_Utils.Instance.GetRendomSuffle(0, 3).CopyTo(m_RandNum, 0);
 		
 		/// 한곳은 동일 숫자가 들어가야함
 		m_RandNum[3] = Random.Range(0, 3);
