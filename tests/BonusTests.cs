@@ -260,4 +260,53 @@ public class BonusTests : EngineTest, IDisposable
 		BonusGame10 game = Rig(Make<BonusGame10>("Stage1", false), 6);
 		PlayStage(game, n => Touch(game, "TouchEvent_Button", 5, n));
 	}
+
+	/// The slot hands the selection over (the server's values, 1-based, the first being the pick's);
+	/// touching a button opens the bonus stage scene or hands the free spins to the slot's popup.
+	[Theory]
+	[InlineData(3, "Bonusgame", 0)]
+	[InlineData(2, "10Freespin", 10)]
+	public void BonusSelectPickOpensTheBonusStageOrTheFreeSpinPopup(int first, string shown, int freeSpins)
+	{
+		var loading = Make<LoadingUIController>("LoadingUI");
+		loading.LoadingUIRoot = Rig(Make<LobbyLoading>("LobbyLoading", false)).gameObject;
+		var popup = new List<object[]>();
+		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotGameFreeSpin, (type, pars) => popup.Add(pars));
+		BonusGame1Manager manager = Make<BonusGame1Manager>("BonusGame1Manager", false);
+		manager.m_SelectButton = new GameObject[4];
+		Rig(manager);
+		var delay = manager.m_BonusGameSelect.AddComponent<Slot_DelayView>();
+		delay.m_Object = manager.m_SelectButton;
+		for (int i = 0; i < 4; i++)
+		{
+			Part(manager.m_SelectButton[i], "SelectBT").AddComponent<UISprite>().spriteName = "SelectBT";
+			foreach (string name in new[] { "ManDefault", "ManSelected", "NoselectBG" }) Part(manager.m_ScoreAni[i], name);
+			Part(manager.m_ScoreAni[i].FindChildGameObject("ManDefault"), "Body");
+			foreach (string name in new[] { "5Freespin", "10Freespin", "Bonusgame" }) Part(manager.m_SelectText[i], name).SetActive(false);
+		}
+		manager.gameObject.SetActive(true);
+		manager.SetBonusSelectData(new System.Collections.ArrayList { first, 1, 4, 3 });
+		manager.SetBonusGameSelect();
+		EngineLoop.Run(1f);
+		Assert.True(manager.m_SelectButton.All(b => b.FindChildGameObject("SelectBT").GetComponent<BoxCollider>().enabled));
+
+		manager.TouchEvent_Bonus2();
+		Assert.True(manager.m_SelectText[1].FindChildGameObject(shown).activeSelf);
+		Assert.True(manager.m_SelectText[0].FindChildGameObject("5Freespin").activeSelf);
+		Assert.Equal("SelectGrayBT", manager.m_SelectButton[0].FindChildGameObject("SelectBT").GetComponent<UISprite>().spriteName);
+		EngineLoop.Run(5.5f);
+		var load = loading.LoadingUIRoot.GetComponent<LobbyLoading>().async;
+		if (freeSpins == 0)
+		{
+			Assert.Equal("SelectBonus", typeof(AsyncOperation).GetField("level", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(load));
+			Assert.Empty(popup);
+		}
+		else
+		{
+			Assert.Null(load);
+			Assert.False(manager.m_BonusGameSelect.activeSelf);
+			Assert.Equal(new object[] { FreeSpinType.StartFreeSpinPopupOpen, freeSpins }, popup.Single());
+			Assert.True(SlotGameController.freeSpining);
+		}
+	}
 }

@@ -259,6 +259,7 @@ public class BonusGame1Manager : MonoBehaviour
 		m_BonusGameSelect.SetActive(false);
 		yield return new WaitForSeconds(2.0f);
 
+		SlotGameController.freeSpinCount = m_SelectedData[0] == 0 ? 5 : 10;
 		AppsFlyerScript.SendTrackingEvent (AppsFlyerEventCode.inslot_freespin_count, SlotGameController.freeSpinCount.ToString ());
 		SlotGameController.freeSpining = true;
 		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotGameFreeSpin, new object[] { FreeSpinType.StartFreeSpinPopupOpen, SlotGameController.freeSpinCount });
