@@ -65,6 +65,7 @@ public class BonusTests : EngineTest, IDisposable
 		MakeAnimation(go, Enumerable.Range(0, 6).Select(i => "clip" + i).ToArray());
 		go.AddComponent<UILabel>();
 		go.AddComponent<UIButton>();
+		go.AddComponent<UIToggle>();
 		var number = go.AddComponent<NewDigitalNumber>();
 		number.gb_NumberPrefab = digit;
 		number.strReSizeX = number.strReSizeY = new string[0];
@@ -114,7 +115,7 @@ public class BonusTests : EngineTest, IDisposable
 		controller.m_GameRule = Child(controller.gameObject, "GameRule");
 		Child(controller.m_GameRule, "Start").AddComponent<UIButton>();
 		controller.m_Result = Rig(Child(controller.gameObject, "Result").AddComponent<BonusGameResult>()).gameObject;
-		Child(controller.m_Result, "Toggle_share").AddComponent<UIToggle>().gameObject.AddComponent<UIButton>();
+		Part(controller.m_Result, "Toggle_share");
 		controller.m_Result.SetActive(false);
 		Rig(controller);
 		return controller;
@@ -308,5 +309,62 @@ public class BonusTests : EngineTest, IDisposable
 			Assert.Equal(new object[] { FreeSpinType.StartFreeSpinPopupOpen, freeSpins }, popup.Single());
 			Assert.True(SlotGameController.freeSpining);
 		}
+	}
+
+	/// A mini game of the stage's own (ShowMeTheMoney, Roll or Die) as its scene holds it.
+	T MiniGame<T>(int n) where T : BonusGameBase
+	{
+		SlotGameController.curBetMoney = 100;
+		T game = Make<T>(typeof(T).Name, false);
+		Rig(game, n);
+		game.gameObject.SetActive(true);
+		EngineLoop.Frame();
+		return game;
+	}
+
+	/// The earned money and balance the round hands back to the slot when collected.
+	object[] Collect(BonusGameBase game)
+	{
+		object[] end = null;
+		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotBonusGame, (type, pars) => end = pars);
+		game.SetBackToGame();
+		RunUntil(() => end != null);
+		EngineLoop.Frame();
+		Assert.True(game == null);
+		Assert.True(mainCamera.activeSelf);
+		return end;
+	}
+
+	static string Digits(UILabel[] labels)
+	{
+		return string.Concat(labels.Reverse().Select(l => l.text));
+	}
+
+	[Fact]
+	public void ShowMeTheMoneyRollsTheDigitsToTheServersResultAndAHalfWayRoundResumes()
+	{
+		var left = MiniGame<BonusGame02Manager>(11);
+		RunUntil(() => Account.minigameContents.Count == 1);
+		double earned = Account.minigameMoney;
+		UnityEngine.Object.Destroy(left.gameObject);
+		mainCamera.SetActive(true);
+		EngineLoop.Frame();
+
+		var game = MiniGame<BonusGame02Manager>(11);
+		var labels = (UILabel[])typeof(BonusGame02Manager).GetField("numbTextLabel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
+		var start = (GameObject)typeof(BonusGame02Manager).GetField("btn_Start", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
+		RunUntil(() => start.GetComponent<UIButton>().isEnabled);
+		Assert.Equal("5000", Digits(labels));
+		game.clickStartBtn();
+		EngineLoop.Run(30f);
+		Assert.Equal(earned.ToString(), Digits(labels));
+		var result = (GameObject)typeof(BonusGameBase).GetField("ResultObj", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
+		Assert.True(result.activeSelf);
+		var money = (UILabel)typeof(BonusGameBase).GetField("money_label", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
+		Assert.Equal(earned.ToString("N0"), money.text);
+		Assert.Single(server.Requests, r => r.uri == "/minigame/play");
+
+		double balance = Account.balance;
+		Assert.Equal(new object[] { BonusGameState.BonusGameEnd, earned, balance + earned }, Collect(game));
 	}
 }
