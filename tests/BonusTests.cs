@@ -335,6 +335,16 @@ public class BonusTests : EngineTest, IDisposable
 		return end;
 	}
 
+	/// An inspector field the game keeps protected or private.
+	static T F<T>(object o, string name)
+	{
+		for (Type t = o.GetType(); ; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+			if (f != null) return (T)f.GetValue(o);
+		}
+	}
+
 	static string Digits(UILabel[] labels)
 	{
 		return string.Concat(labels.Reverse().Select(l => l.text));
@@ -351,19 +361,61 @@ public class BonusTests : EngineTest, IDisposable
 		EngineLoop.Frame();
 
 		var game = MiniGame<BonusGame02Manager>(11);
-		var labels = (UILabel[])typeof(BonusGame02Manager).GetField("numbTextLabel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
-		var start = (GameObject)typeof(BonusGame02Manager).GetField("btn_Start", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
+		var labels = F<UILabel[]>(game, "numbTextLabel");
+		var start = F<GameObject>(game, "btn_Start");
 		RunUntil(() => start.GetComponent<UIButton>().isEnabled);
 		Assert.Equal("5000", Digits(labels));
 		game.clickStartBtn();
 		EngineLoop.Run(30f);
 		Assert.Equal(earned.ToString(), Digits(labels));
-		var result = (GameObject)typeof(BonusGameBase).GetField("ResultObj", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
-		Assert.True(result.activeSelf);
-		var money = (UILabel)typeof(BonusGameBase).GetField("money_label", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
-		Assert.Equal(earned.ToString("N0"), money.text);
+		Assert.True(F<GameObject>(game, "ResultObj").activeSelf);
+		Assert.Equal(earned.ToString("N0"), F<UILabel>(game, "money_label").text);
 		Assert.Single(server.Requests, r => r.uri == "/minigame/play");
 
+		double balance = Account.balance;
+		Assert.Equal(new object[] { BonusGameState.BonusGameEnd, earned, balance + earned }, Collect(game));
+	}
+
+	[Fact]
+	public void RollOrDieMovesTheMarkerByTheDiceShowsTheMultiplierAndCollectsTheEarnedMoney()
+	{
+		var game = Make<BonusGame_RollOrDie>("RollOrDie", false);
+		GameObject marker = Part(game.gameObject, "player");
+		F<Transform[]>(game, "playerLocations").Select((t, i) => Part(game.gameObject, "Square" + i).transform).ToArray().CopyTo(F<Transform[]>(game, "playerLocations"), 0);
+		for (int i = 0; i < 20; i++) F<Transform[]>(game, "playerLocations")[i].localPosition = new Vector3(i * 10, 0, 0);
+		typeof(BonusGame_RollOrDie).GetField("player", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(game, marker);
+		typeof(BonusGame_RollOrDie).GetField("playerMovePosition", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(game, marker.AddComponent<TweenPosition>());
+		marker.GetComponent<TweenPosition>().duration = 0.4f;
+		typeof(BonusGame_RollOrDie).GetField("playerLoactionMoneyLabel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(game, Part(Child(game.gameObject, "Location"), "Money").GetComponent<UILabel>());
+		game.gameObject.SetActive(false);
+		SlotGameController.curBetMoney = 100;
+		Rig(game);
+		game.gameObject.SetActive(true);
+		UIButton roll = F<UIButton>(game, "rollBtn");
+		EngineLoop.Frame();
+		RunUntil(() => roll.isEnabled);
+		Assert.Equal("5", F<UILabel>(game, "curCountLabel").text);
+		Assert.Equal("2", F<UILabel[]>(game, "scoreLabel")[0].text);
+
+		int square = 1;
+		for (int rolls = 1; rolls <= 2; rolls++)
+		{
+			game.TouchEvent_RollBtn();
+			RunUntil(() => roll.isEnabled);
+			var result = (Dictionary<string, object>)((Dictionary<string, object>)Account.minigameContents.Last())["result"];
+			var dice = (int[])result["dice"];
+			square = (square - 1 + dice[0] + dice[1]) % 20 + 1;
+			Assert.Equal(square, (int)result["id"]);
+			Assert.Equal((square - 1) * 10f, marker.transform.localPosition.x);
+			Assert.Equal((dice[0] + dice[1]).ToString(), F<UILabel>(game, "diceTotalSumLabel").text);
+			Assert.Equal("X" + result["score"], F<UILabel>(game, "playerLoactionMoneyLabel").text);
+			Assert.Equal((5 - rolls).ToString(), F<UILabel>(game, "curCountLabel").text);
+		}
+
+		double earned = Account.minigameMoney;
+		game.TouchEvent_CollectBtn();
+		RunUntil(() => F<GameObject>(game, "ResultObj").activeSelf);
+		Assert.Equal(earned.ToString("N0"), F<UILabel>(game, "money_label").text);
 		double balance = Account.balance;
 		Assert.Equal(new object[] { BonusGameState.BonusGameEnd, earned, balance + earned }, Collect(game));
 	}
