@@ -16,7 +16,7 @@ public class SlotRecorder : MonoBehaviour
 /// The slot's bonus rounds and mini games against the game-server stand-in on 127.0.0.1.
 public class BonusTests : EngineTest, IDisposable
 {
-	readonly GameServer server = new GameServer(5);
+	readonly GameServer server = new GameServer(2);
 	readonly SlotGameManager slot;
 	readonly GameObject mainCamera;
 	GameObject digit;
@@ -418,5 +418,65 @@ public class BonusTests : EngineTest, IDisposable
 		Assert.Equal(earned.ToString("N0"), F<UILabel>(game, "money_label").text);
 		double balance = Account.balance;
 		Assert.Equal(new object[] { BonusGameState.BonusGameEnd, earned, balance + earned }, Collect(game));
+	}
+
+	[Fact]
+	public void DressUpPicksDressShoesBagAndAfterAHitTheHatThenShowsTheSumAndRatio()
+	{
+		var controller = Child(new GameObject("03.BonusGame"), "BonusGameController").AddComponent<BonusGameController>();
+		var page = Child(controller.gameObject, "MiniGamePage4").AddComponent<MiniGamePage4>();
+		controller.m_BonusGameScript = page.gameObject;
+		controller.m_GameRule = Child(controller.gameObject, "GameRule");
+		Part(controller.m_GameRule, "Start");
+		var model = Rig(Child(controller.gameObject, "Model").AddComponent<MiniGame4Model>(), 2);
+		foreach (string piece in new[] { "Dress", "Shoes", "Bag", "Hat" })
+		{
+			GameObject group = Child(model.gameObject, piece);
+			for (int i = 1; i <= 5; i++) Part(group, "Mini" + piece + i.ToString("D2"));
+		}
+		page.mModel = model.transform;
+		var dress = Child(controller.gameObject, "Dress").AddComponent<MiniGame4SelDress>();
+		var shoes = Child(controller.gameObject, "Shoes").AddComponent<MiniGame4SelShoes>();
+		var bag = Child(controller.gameObject, "Bag").AddComponent<MiniGame4SelBag>();
+		var hat = Child(controller.gameObject, "Hat").AddComponent<MiniGame4SelHat>();
+		foreach (MonoBehaviour stage in new MonoBehaviour[] { dress, shoes, bag, hat })
+		{
+			stage.GetType().GetField("mModel").SetValue(stage, model.transform);
+			Rig(stage, 5);
+		}
+		foreach (UISprite sprite in new[] { shoes.mColor, shoes.mMiniSelect }) Rig(sprite.gameObject.AddComponent<ColorAlphaChange>());
+		var result = Rig(Child(controller.gameObject, "Result").AddComponent<MiniGame4Result>());
+		Part(result.gameObject, "Toggle_share");
+		controller.m_Stage1 = dress.gameObject;
+		controller.m_Stage2 = shoes.gameObject;
+		controller.m_Stage3 = bag.gameObject;
+		controller.m_Stage4 = hat.gameObject;
+		controller.m_Result = result.gameObject;
+		Rig(controller);
+		RunUntil(() => controller.m_GameRule.activeSelf && !dress.gameObject.activeSelf && dress.mState == 1);
+
+		page.OnClickGameRule();
+		dress.SelectDress(2);
+		Assert.Equal(dress.mValue[0].ToString(), dress.mLabel[2].text);
+		RunUntil(() => shoes.mState == 3);
+		Assert.False(dress.gameObject.activeSelf);
+		shoes.SelectShoesBtn01();
+		RunUntil(() => bag.mState == 1);
+		Assert.True(bag.gameObject.activeSelf);
+		bag.SelectBag(0);
+		RunUntil(() => hat.mState == 1 || result.gameObject.activeSelf);
+		Assert.Equal(bag.mHit, hat.gameObject.activeSelf);
+		if (bag.mHit)
+		{
+			hat.SelectHat(4);
+			RunUntil(() => result.gameObject.activeSelf);
+		}
+
+		Assert.True(result.gameObject.activeSelf);
+		double sum = dress.mValue[0] + shoes.mValue[0] + bag.mValue[0] + (bag.mHit ? hat.mValue[0] + hat.mBonusValue : 0);
+		Assert.Equal(sum.ToString(), model.mValueImageNum.GetComponent<UILabel>().text);
+		double earned = Account.minigameMoney;
+		Assert.Equal(earned.ToString(), result.mTotImageNum.GetComponent<UILabel>().text);
+		Assert.Equal(sum + " X " + earned / sum + " =  " + earned, result.mCalcText.text);
 	}
 }

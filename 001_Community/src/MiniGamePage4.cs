@@ -197,6 +197,11 @@ public class MiniGamePage4 : MonoBehaviour
 		
 		// standard_score_list : 스코어가 중복될때 사용하는 예비 값
 		standard_score_list = minigame["standard_score_list"] as System.Collections.ArrayList;
+		BonusScoreList = new List<int>();
+		foreach (object score in standard_score_list)
+		{
+			BonusScoreList.Add(System.Convert.ToInt32(score));
+		}
 		
 		// 스테이지마다 가지는 정보들
 		tempList3 = minigame["stages"] as System.Collections.ArrayList;

@@ -67,7 +67,7 @@ public partial class GameServer
 
 	/// <summary>
 	/// A stage round: some picks that hit a standard score, then one that misses (score 0); the
-	/// first pick always hits.
+	/// first pick always hits. Each stage's first score is the one won, two others follow it.
 	/// </summary>
 	object PlayStages(Account account)
 	{
@@ -78,7 +78,8 @@ public partial class GameServer
 		{
 			int score = i < hits ? StandardScores[random.Next(StandardScores.Length)] : 0;
 			sum += score;
-			stages.Add(new Dictionary<string, object> { { "win", i < hits }, { "score", new[] { score } }, { "hit", new[] { i < hits } } });
+			int[] shown = { score, StandardScores[random.Next(StandardScores.Length)], StandardScores[random.Next(StandardScores.Length)] };
+			stages.Add(new Dictionary<string, object> { { "win", i < hits }, { "score", shown }, { "hit", new[] { i < hits } } });
 		}
 		account.minigameMoney = sum * account.minigameBet;
 		var minigame = new Dictionary<string, object>
