@@ -479,4 +479,35 @@ public class BonusTests : EngineTest, IDisposable
 		Assert.Equal(earned.ToString(), result.mTotImageNum.GetComponent<UILabel>().text);
 		Assert.Equal(sum + " X " + earned / sum + " =  " + earned, result.mCalcText.text);
 	}
+
+	[Fact]
+	public void BonusBoxGrowsThenRevealsItsPrizeWhenTouched()
+	{
+		var shake = Make<ShakeCamera>("Anchor");
+		shake.gameObject.AddComponent<UIAnchor>();
+		shake.mAni = MakeAnimation(shake.gameObject, "aniSceneShake");
+		MiniBonusBox box = Rig(Make<MiniBonusBox>("MiniBonusBox"));
+		var message = box.mBoxButton.AddComponent<UIButtonMessage>();
+		message.target = box.gameObject;
+		message.functionName = "BoxClick";
+		EngineLoop.Frame();
+		box.MiniBonusBoxInit(2500);
+		EngineLoop.Run(1f);
+		Assert.True(box.mBoxButton.activeSelf);
+		Assert.True(box.mBoxButton.GetComponent<UIButton>().isEnabled);
+		Assert.False(shake.mbShake);
+		Assert.False(box.mLabelPos.gameObject.activeSelf);
+
+		UICamera.Notify(box.mBoxButton, "OnClick", null);
+		Assert.True(box.mBoxAni1.isPlaying);
+		box.mBoxAni1.Stop();
+		box.mBoxAni2.Stop();
+		EngineLoop.Frame();
+		Assert.True(box.mLabelPos.gameObject.activeSelf);
+		Assert.Equal("2500", box.mLabelPos.GetComponent<UILabel>().text);
+		Assert.False(box.mBoxButton.activeSelf);
+		Assert.False(box.GetAniComplete());
+		EngineLoop.Run(3.1f);
+		Assert.True(box.GetAniComplete());
+	}
 }

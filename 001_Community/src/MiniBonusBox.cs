@@ -110,6 +110,7 @@ public class MiniBonusBox : MonoBehaviour
 		if (!mBoxAni1.isPlaying && !mBoxAni2.isPlaying) 
 		{
 			mLabelPos.gameObject.SetActive (true);
+			mLabelPos.GetComponent<UILabel> ().text = mValue.ToString ();
 			mLabelPos.GetComponent<Animation> ().Play ();
 			mBoxButton.SetActive (false);
 			mResultSprite.SetActive (true);
