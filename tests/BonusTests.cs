@@ -510,4 +510,60 @@ public class BonusTests : EngineTest, IDisposable
 		EngineLoop.Run(3.1f);
 		Assert.True(box.GetAniComplete());
 	}
+
+	/// The slot's win of 500 is staked: black wins (forced by the client's cheat flag) and doubles it;
+	/// then either collect takes 1,000 back to the slot, or red is played until it loses and 0 is collected.
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void DoubleUpShowsTheJackpotAndHistoryThenWinsDoublesOrLosesAndCollects(bool collectTheWin)
+	{
+		Account.doubleUpMoney = 500;
+		Account.doubleUpHistory.AddRange(new[] { 1, 2 });
+		var sound = Make<DoubleUpSoundController>("DoubleUpSound", false);
+		foreach (string clip in new[] { "BGM", "Win", "Lose" }) Child(sound.gameObject, clip).AddComponent<AudioSource>();
+		sound.gameObject.SetActive(true);
+		Make<Slot_SoundController>("SlotSound");
+		var manager = Make<DoubleUpGameManager>("DoubleUpGameManager", false);
+		var game = Make<DoubleUpGame1>("DoubleUpGame1", false);
+		game.gameObject.AddComponent<MainFadeInOut>();
+		manager.m_GameScript = game.gameObject;
+		manager.m_HistoryKind = 3;
+		manager.m_Histroy = new GameObject[15];
+		game.m_PlayCard = new GameObject[3];
+		game.m_WinCard = new GameObject[15];
+		Rig(manager, 2);
+		Rig(game, 2);
+		manager.gameObject.SetActive(true);
+		game.gameObject.SetActive(true);
+		RunUntil(() => manager.m_NowGetMoney == 500);
+		Assert.Equal(server.DoubleUpJackpot, manager.m_Jackpot.GetComponent<NewDigitalNumber>().nDigitalNumber);
+		Assert.Equal(1000, manager.m_WinMoney.GetComponent<NewDigitalNumber>().nDigitalNumber);
+		Assert.Equal(new[] { 1, 5 }, Enumerable.Range(0, 15).Where(i => manager.m_Histroy[i].activeSelf));
+		Assert.True(sound.m_AudioDic["BGM"].isPlaying);
+
+		manager.TouchEvent_CheatWin();
+		game.TouchEvent_Black();
+		RunUntil(() => manager.m_NowGetMoney == 1000);
+		Assert.Equal("True", server.Requests.Last().fields["double_up"]);
+		EngineLoop.Run(4f);
+		Assert.True(game.m_WinCard[1].activeSelf);
+		Assert.Equal(2000, manager.m_WinMoney.GetComponent<NewDigitalNumber>().nDigitalNumber);
+		Assert.Equal(100500, slot.mMyCoins);
+
+		NetWork.Instance.bCheatDoubleupWin = false;
+		for (int n = 0; !collectTheWin && !manager.m_bEnd; n++)
+		{
+			Assert.True(n < 20);
+			game.TouchEvent_Red();
+			EngineLoop.Run(8f);
+			System.Threading.Thread.Sleep(50);
+			EngineLoop.Run(1f);
+		}
+		if (collectTheWin) game.TouchEvent_Collect();
+		Assert.True(manager.m_bEnd);
+		EngineLoop.Frame();
+		Assert.Equal(collectTheWin ? 1000 : 0, slot.m_DoubleUpCoin);
+		Assert.Equal(1, slot.GetComponent<SlotRecorder>().mainGame);
+	}
 }
