@@ -376,24 +376,31 @@ public class BonusTests : EngineTest, IDisposable
 		Assert.Equal(new object[] { BonusGameState.BonusGameEnd, earned, balance + earned }, Collect(game));
 	}
 
-	[Fact]
-	public void RollOrDieMovesTheMarkerByTheDiceShowsTheMultiplierAndCollectsTheEarnedMoney()
+	/// The Roll or Die board as its scene holds it: squares 10 apart, the marker tweened between them.
+	BonusGame_RollOrDie RollOrDie(out GameObject marker)
 	{
 		var game = Make<BonusGame_RollOrDie>("RollOrDie", false);
-		GameObject marker = Part(game.gameObject, "player");
-		F<Transform[]>(game, "playerLocations").Select((t, i) => Part(game.gameObject, "Square" + i).transform).ToArray().CopyTo(F<Transform[]>(game, "playerLocations"), 0);
-		for (int i = 0; i < 20; i++) F<Transform[]>(game, "playerLocations")[i].localPosition = new Vector3(i * 10, 0, 0);
-		typeof(BonusGame_RollOrDie).GetField("player", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(game, marker);
-		typeof(BonusGame_RollOrDie).GetField("playerMovePosition", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(game, marker.AddComponent<TweenPosition>());
+		marker = Part(game.gameObject, "player");
+		Transform[] squares = F<Transform[]>(game, "playerLocations");
+		for (int i = 0; i < 20; i++) (squares[i] = Part(game.gameObject, "Square" + i).transform).localPosition = new Vector3(i * 10, 0, 0);
+		FieldInfo[] fields = { typeof(BonusGame_RollOrDie).GetField("player", BindingFlags.NonPublic | BindingFlags.Instance), typeof(BonusGame_RollOrDie).GetField("playerMovePosition", BindingFlags.NonPublic | BindingFlags.Instance), typeof(BonusGame_RollOrDie).GetField("playerLoactionMoneyLabel", BindingFlags.NonPublic | BindingFlags.Instance) };
+		fields[0].SetValue(game, marker);
+		fields[1].SetValue(game, marker.AddComponent<TweenPosition>());
 		marker.GetComponent<TweenPosition>().duration = 0.4f;
-		typeof(BonusGame_RollOrDie).GetField("playerLoactionMoneyLabel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(game, Part(Child(game.gameObject, "Location"), "Money").GetComponent<UILabel>());
-		game.gameObject.SetActive(false);
+		fields[2].SetValue(game, Part(Child(game.gameObject, "Location"), "Money").GetComponent<UILabel>());
 		SlotGameController.curBetMoney = 100;
 		Rig(game);
 		game.gameObject.SetActive(true);
-		UIButton roll = F<UIButton>(game, "rollBtn");
 		EngineLoop.Frame();
-		RunUntil(() => roll.isEnabled);
+		RunUntil(() => F<UIButton>(game, "rollBtn").isEnabled);
+		return game;
+	}
+
+	[Fact]
+	public void RollOrDieMovesTheMarkerByTheDiceShowsTheMultiplierAndCollectsTheEarnedMoney()
+	{
+		BonusGame_RollOrDie game = RollOrDie(out GameObject marker);
+		UIButton roll = F<UIButton>(game, "rollBtn");
 		Assert.Equal("5", F<UILabel>(game, "curCountLabel").text);
 		Assert.Equal("2", F<UILabel[]>(game, "scoreLabel")[0].text);
 
@@ -565,5 +572,21 @@ public class BonusTests : EngineTest, IDisposable
 		EngineLoop.Frame();
 		Assert.Equal(collectTheWin ? 1000 : 0, slot.m_DoubleUpCoin);
 		Assert.Equal(1, slot.GetComponent<SlotRecorder>().mainGame);
+	}
+
+	[Fact]
+	public void PaidReplayStaysLockedWithoutAPurchase()
+	{
+		BonusGame_RollOrDie game = RollOrDie(out GameObject marker);
+		game.TouchEvent_CollectBtn();
+		RunUntil(() => F<GameObject>(game, "ResultObj").activeSelf);
+		game.OnRestart(new BonusGamePrize());
+		RunUntil(() => CashStoreScripts.Instance.onRequest);
+		EngineLoop.Run(2f);
+		Assert.Equal("majestar_bonus_replay_package1", CashStoreScripts.Instance.buyID);
+		Assert.False(F<UIButton>(game, "btnRetry").isEnabled);
+		Assert.False(F<UIButton>(game, "btnBack").isEnabled);
+		Assert.True(F<GameObject>(game, "ResultObj").activeSelf);
+		Assert.DoesNotContain(server.Requests, r => r.uri == "/minigame/retry" || r.uri == "/store/buy");
 	}
 }
