@@ -9,8 +9,10 @@ using Xunit;
 public class SlotRecorder : MonoBehaviour
 {
 	public int mainGame;
+	public string commit;
 
 	void StartMainGame() { mainGame++; }
+	void RecvMiniGameCommit(string text) { commit = text; }
 }
 
 /// The slot's bonus rounds and mini games against the game-server stand-in on 127.0.0.1.
@@ -179,6 +181,13 @@ public class BonusTests : EngineTest, IDisposable
 		foreach (GameObject icon in game.m_IconAni) Part(icon, "Rocation");
 		PlayStage(game, n => Touch(game, "TouchEvent_Light", 16, n));
 		Assert.Contains(BonusGameController.m_BonusData.ListStage[0].Scores[0], game.m_ScoreNum.Select(n => n.GetComponent<NewDigitalNumber>().nDigitalNumber));
+
+		double earned = Account.minigameMoney, balance = Account.balance;
+		NetWork.Instance.SendMiniGameCommit();
+		RunUntil(() => slot.GetComponent<SlotRecorder>().commit != null);
+		var reply = (Dictionary<string, object>)fastJSON.JSON.Instance.Parse(slot.GetComponent<SlotRecorder>().commit);
+		Assert.Equal((balance + earned).ToString(), reply["balance"]);
+		Assert.Equal(earned.ToString(), reply["earned_money"]);
 	}
 
 	[Fact]
