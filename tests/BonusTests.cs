@@ -396,6 +396,7 @@ public class BonusTests : EngineTest, IDisposable
 		fields[0].SetValue(game, marker);
 		fields[1].SetValue(game, marker.AddComponent<TweenPosition>());
 		marker.GetComponent<TweenPosition>().duration = 0.4f;
+		marker.GetComponent<TweenPosition>().enabled = false;
 		fields[2].SetValue(game, Part(Child(game.gameObject, "Location"), "Money").GetComponent<UILabel>());
 		SlotGameController.curBetMoney = 100;
 		Rig(game);
@@ -581,6 +582,31 @@ public class BonusTests : EngineTest, IDisposable
 		EngineLoop.Frame();
 		Assert.Equal(collectTheWin ? 1000 : 0, slot.m_DoubleUpCoin);
 		Assert.Equal(1, slot.GetComponent<SlotRecorder>().mainGame);
+	}
+
+	[Fact]
+	public void RollOrDieResumesAHalfWayBoardAndEndsAfterTheLastRoll()
+	{
+		BonusGame_RollOrDie left = RollOrDie(out GameObject marker);
+		left.TouchEvent_RollBtn();
+		RunUntil(() => F<UIButton>(left, "rollBtn").isEnabled);
+		int square = Account.minigamePosition;
+		UnityEngine.Object.Destroy(left.gameObject);
+		mainCamera.SetActive(true);
+		EngineLoop.Frame();
+
+		BonusGame_RollOrDie game = RollOrDie(out marker);
+		Assert.Equal("4", F<UILabel>(game, "curCountLabel").text);
+		Assert.True(F<UIButton>(game, "collectBtn").isEnabled);
+		Assert.Equal((square - 1) * 10f, marker.transform.localPosition.x);
+		for (int rolls = 0; rolls < 4; rolls++)
+		{
+			game.TouchEvent_RollBtn();
+			RunUntil(() => F<UIButton>(game, "rollBtn").isEnabled || F<GameObject>(game, "ResultObj").activeSelf);
+		}
+		Assert.True(F<GameObject>(game, "ResultObj").activeSelf);
+		Assert.Equal(Account.minigameMoney.ToString("N0"), F<UILabel>(game, "money_label").text);
+		Assert.DoesNotContain(server.Requests, r => r.uri == "/minigame/collect");
 	}
 
 	[Fact]
