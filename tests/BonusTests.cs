@@ -123,9 +123,9 @@ public class BonusTests : EngineTest, IDisposable
 		return controller;
 	}
 
-	/// Plays a stage game (after its pick stage if it has one) as the player does: the slot hands over the bet, the start button is touched,
-	/// then touch(n) for n = 0, 1, ... until the result screen shows, which must hold the server's
-	/// stages; then collect returns to the slot.
+	/// Plays a stage game (after its pick stage if it has one) as the player does: the slot hands over
+	/// the bet, the start button is touched, then touch(n) for n = 0, 1, ... until the result screen
+	/// shows, which must hold the server's stages; then collect returns to the slot.
 	void PlayStage(MonoBehaviour game, Action<int> touch, MonoBehaviour pick = null)
 	{
 		slot.m_BetPoint = 100;
@@ -161,12 +161,17 @@ public class BonusTests : EngineTest, IDisposable
 		Assert.Equal(1, slot.GetComponent<SlotRecorder>().mainGame);
 	}
 
-	/// Touches button n % buttons as NGUI's camera does: only an active button with its collider on.
-	static void Touch(MonoBehaviour game, string handler, int buttons, int n, int index = -1)
+	/// Touches a button as NGUI's camera does: only while it is active with its collider on.
+	static void Touch(MonoBehaviour game, string handler, int button)
 	{
-		var button = ((GameObject[])game.GetType().GetField("m_Button")?.GetValue(game))?[index < 0 ? n % buttons : index];
-		if (button == null || button.activeInHierarchy && button.GetComponent<BoxCollider>().enabled)
-			game.SendMessage(handler + (index < 0 ? (n % buttons + 1).ToString() : ""));
+		var buttons = (GameObject[])game.GetType().GetField("m_Button")?.GetValue(game);
+		if (buttons == null || buttons[button].activeInHierarchy && buttons[button].GetComponent<BoxCollider>().enabled) game.SendMessage(handler);
+	}
+
+	/// Touches the numbered buttons in turn.
+	static void Touch(MonoBehaviour game, string handler, int buttons, int n)
+	{
+		Touch(game, handler + (n % buttons + 1), n % buttons);
 	}
 
 	[Fact]
@@ -206,7 +211,7 @@ public class BonusTests : EngineTest, IDisposable
 		BonusGame3_2 game = Make<BonusGame3_2>("Stage2", false);
 		game.m_KeeperAni = new GameObject[18];
 		Rig(game, 6);
-		PlayStage(game, n => Touch(n == 0 ? (MonoBehaviour)pick : game, n == 0 ? "TouchEvent_Button2" : "TouchEvent_Center", 1, n, 2), pick);
+		PlayStage(game, n => Touch(n == 0 ? (MonoBehaviour)pick : game, n == 0 ? "TouchEvent_Button2" : "TouchEvent_Center", 2), pick);
 	}
 
 	[Fact]
