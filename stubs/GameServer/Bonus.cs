@@ -18,6 +18,7 @@ public partial class GameServer
 	}
 
 	public double DoubleUpJackpot = 5000000;
+	public const int SEQUENCE_NOT_MATCHED = 4001;
 	public const int ShowMeTheMoney = 2;
 	public const int RollOrDie = 3;
 	public const int RollOrDieSteps = 5;
@@ -108,7 +109,7 @@ public partial class GameServer
 	/// <summary>One draw of ShowMeTheMoney or one roll of Roll or Die; the client's seq must be the server's.</summary>
 	object PlayMiniGame(Account account, int game, int seq)
 	{
-		if (seq != account.minigameSeq) return Error(PARAMETER_IS_MISSING, "SEQUENCE_NOT_MATCHED");
+		if (seq != account.minigameSeq) return Error(SEQUENCE_NOT_MATCHED, "SEQUENCE_NOT_MATCHED");
 		if (account.minigameGame != game)
 		{
 			account.minigameGame = game;
