@@ -27,6 +27,8 @@ public class SoundManager : MonoBehaviour
 		}
 	}
 
+	public static void PlayCappedSFX(string clipName) { PlayCappedSFX(clipName, clipName); }
+
 	public static void PlayCappedSFX(string clipName, string cappedID)
 	{
 		if (!Instance.mutedSFX) Instance.playingSFX.Add(clipName);
