@@ -1,67 +1,18 @@
-using UnityEngine;
-
 /// <summary>
-/// The bag stage of the dress-up game: StageStart opens the five bag buttons; a pick shows
-/// mValue[0] on the picked one and the other values on the rest, puts it on the model, and the
-/// stage ends in state 7 two seconds later.
+/// The bag stage of the dress-up game, shaped like the dress stage; it ends in state 7.
 /// </summary>
-public class MiniGame4SelBag : MonoBehaviour
+public class MiniGame4SelBag : MiniGame4SelDress
 {
-	public UIButton[] mBagBtn = new UIButton[5];
-	public UILabel[] mLabel = new UILabel[5];
-	public Transform mModel;
-
-	[System.NonSerialized]
-	public double[] mValue = new double[5];
-	[System.NonSerialized]
-	public int mState;
-	[System.NonSerialized]
-	public bool mHit;
-
-	float mNowTime;
-
-	void FixedUpdate()
-	{
-		if (mState == 2)
-		{
-			mNowTime += Time.deltaTime;
-			if (mNowTime >= 2.0f)
-			{
-				mState = 7;
-			}
-		}
-	}
-
-	public void StageStart()
-	{
-		mNowTime = 0.0f;
-		mState = 1;
-		for (int i = 0; i < 5; i++)
-		{
-			mBagBtn[i].isEnabled = true;
-			mLabel[i].gameObject.SetActive(false);
-		}
-	}
+	protected override int EndState { get { return 7; } }
 
 	/// <summary>Called by the five bag buttons with their index, 0 to 4.</summary>
 	public void SelectBag(int index)
 	{
-		if (mState != 1)
-		{
-			return;
-		}
-		SoundManager.PlayCappedSFX(BonusGameSound.Instance.m_pick, "BonusGame", float.MaxValue, float.MaxValue, Vector3.zero);
-		int count = 0;
-		for (int i = 0; i < 5; i++)
-		{
-			mBagBtn[i].isEnabled = false;
-			mLabel[i].gameObject.SetActive(true);
-			mLabel[i].text = mValue[i == index ? 0 : ++count].ToString();
-		}
-		MiniGame4Model model = mModel.GetComponent<MiniGame4Model>();
+		Select(index);
+	}
+
+	protected override void PutOn(MiniGame4Model model, int index)
+	{
 		model.SelectBag(index);
-		model.AddTotal(mValue[0]);
-		mNowTime = 0.0f;
-		mState = 2;
 	}
 }

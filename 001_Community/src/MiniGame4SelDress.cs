@@ -1,13 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// The dress stage of the dress-up game: StageStart opens the five dress buttons; a pick shows
-/// mValue[0] on the picked one and the other values on the rest, puts it on the model, and the
-/// stage ends in state 6 two seconds later.
+/// The dress stage of the dress-up game (the bag and hat stages are shaped the same): StageStart
+/// opens the five buttons; a pick shows mValue[0] on the picked one and the other values on the
+/// rest, puts it on the model, and the stage ends two seconds later, in state 6 for the dress.
 /// </summary>
 public class MiniGame4SelDress : MonoBehaviour
 {
-	public UIButton[] mDressBtn = new UIButton[5];
+	public UIButton[] mBtn = new UIButton[5];
 	public UILabel[] mLabel = new UILabel[5];
 	public Transform mModel;
 
@@ -20,6 +20,8 @@ public class MiniGame4SelDress : MonoBehaviour
 
 	float mNowTime;
 
+	protected virtual int EndState { get { return 6; } }
+
 	void FixedUpdate()
 	{
 		if (mState == 2)
@@ -27,7 +29,7 @@ public class MiniGame4SelDress : MonoBehaviour
 			mNowTime += Time.deltaTime;
 			if (mNowTime >= 2.0f)
 			{
-				mState = 6;
+				mState = EndState;
 			}
 		}
 	}
@@ -38,13 +40,18 @@ public class MiniGame4SelDress : MonoBehaviour
 		mState = 1;
 		for (int i = 0; i < 5; i++)
 		{
-			mDressBtn[i].isEnabled = true;
+			mBtn[i].isEnabled = true;
 			mLabel[i].gameObject.SetActive(false);
 		}
 	}
 
 	/// <summary>Called by the five dress buttons with their index, 0 to 4.</summary>
 	public void SelectDress(int index)
+	{
+		Select(index);
+	}
+
+	protected void Select(int index)
 	{
 		if (mState != 1)
 		{
@@ -54,14 +61,19 @@ public class MiniGame4SelDress : MonoBehaviour
 		int count = 0;
 		for (int i = 0; i < 5; i++)
 		{
-			mDressBtn[i].isEnabled = false;
+			mBtn[i].isEnabled = false;
 			mLabel[i].gameObject.SetActive(true);
 			mLabel[i].text = mValue[i == index ? 0 : ++count].ToString();
 		}
 		MiniGame4Model model = mModel.GetComponent<MiniGame4Model>();
-		model.SelectDress(index);
+		PutOn(model, index);
 		model.AddTotal(mValue[0]);
 		mNowTime = 0.0f;
 		mState = 2;
+	}
+
+	protected virtual void PutOn(MiniGame4Model model, int index)
+	{
+		model.SelectDress(index);
 	}
 }
