@@ -209,7 +209,12 @@ public static class Program
 			loading.LoadingUIRoot = lobbyLoading.gameObject;
 			Application.LoadLevel("BlackjackLobby");
 			EngineLoop.Frame();
-			Console.WriteLine("scene: " + Application.loadedLevelName + ", play now");
+			BlackjackLobbyUIController lobby = BlackjackLobby();
+			Run(() => lobby.normalTableListVew.tableUIGrid.transform.childCount > 0 && lobby.jackpotInfoNum.text != "");
+			Console.WriteLine("scene: " + Application.loadedLevelName);
+			foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
+				Console.WriteLine(label.transform.parent.name + "/" + label.name + ": " + label.text);
+			Console.WriteLine("play now");
 			new BlackjackPlayNowAction().ClickAction();
 			Run(() => Application.loadedLevelName == "BlackjackTable");
 			Console.WriteLine("scene: " + Application.loadedLevelName + ", table " + GlobalVariables.SelectedTableID + ", bets " + GlobalVariables.CurMinBet + " to " + GlobalVariables.CurMaxBet);
@@ -250,6 +255,39 @@ public static class Program
 				if (seat.gameInfo.gameObject.FindChildGameObject("GameInfo_front/" + result).activeSelf) Console.WriteLine("result: " + result.Substring(6));
 			Console.WriteLine("balance: " + seat.playerInfo.gameObject.FindChildGameObject("labelMoney").GetComponent<UILabel>().text + " (server " + server.Find(GlobalVariables.userLoginID).balance.ToString("N0") + ")");
 		}
+	}
+
+	/// The blackjack lobby scene: the common bars, the lobby's UI (bet-group locks, table list with its
+	/// table button prefab, jackpot) and BlackjackLobbyGameController, whose Start asks the status,
+	/// the bet groups, the tables and the jackpot.
+	static BlackjackLobbyUIController BlackjackLobby()
+	{
+		LobbyScene.Build();
+		GameObject social = Child(CommonManager.Instance.m_TopView.gameObject, "Button_socialLevel");
+		for (int i = 0; i <= 6; i++) Child(social, "Sprite_vip_level0" + i);
+		Child(social, "effect_up");
+		GameObject root = new GameObject("BlackjackLobby");
+		root.SetActive(false);
+		BlackjackLobbyUIController lobby = Part<BlackjackLobbyUIController>(root, "LobbyUI");
+		lobby.commonTopView = CommonManager.Instance.m_TopView;
+		lobby.commonUnderView = CommonManager.Instance.m_UnderView;
+		lobby.lobbyBacks = new UISprite[0];
+		var groups = new System.Collections.Generic.List<BlackjackLobbyUIController.BetGroupButtonData>();
+		for (int i = 0; i < 3; i++)
+			groups.Add(new BlackjackLobbyUIController.BetGroupButtonData { collider = Part<BoxCollider>(root, "BetGroup" + i), lockBetGroup = Child(root, "BetGroup" + i + "Lock", false), labelminLevel = Part<UILabel>(root, "BetGroup" + i + "MinLevel") });
+		Field(lobby, "listBetGoupButtonData", groups);
+		BlackjackTableListView list = Part<BlackjackTableListView>(root, "TableList");
+		lobby.normalTableListVew = list;
+		BlackjackTableButtonView_Normal button = Part<BlackjackTableButtonView_Normal>(Child(root, "Prefabs", false), "TableButton");
+		foreach (string label in new[] { "TableNumLabel", "MinBetLabel", "MaxBetLabel" }) Part<UILabel>(button.gameObject, label);
+		button.tableColorSprites = new[] { Part<UISprite>(button.gameObject, "Table") };
+		for (int i = 0; i < 5; i++) button.listplayer.Add(Part<UIToggle>(button.gameObject, "Player" + i));
+		list.pTable = button.gameObject;
+		Fill(lobby, lobby);
+		Fill(list, list);
+		Part<BlackjackLobbyGameController>(root, "GameController");
+		root.SetActive(true);
+		return lobby;
 	}
 
 	static GameObject Child(GameObject parent, string name, bool active = true)

@@ -381,16 +381,80 @@ public class BlackjackTests : EngineTest, IDisposable
 		RunUntil(() => Application.loadedLevelName == "BlackjackTable" && !loading.activeSelf);
 	}
 
-	[Fact]
-	public void ATableButtonShowsItsTableAndJoinsIt()
+	static BlackjackTableButtonView_Normal TableButton()
 	{
-		Login();
-		GameObject loading = Loading();
 		var view = Make<BlackjackTableButtonView_Normal>("TableButton", false);
 		foreach (string label in new[] { "MinBetLabel", "MaxBetLabel", "TableNumLabel" }) Add<UILabel>(view.gameObject, label);
 		view.tableColorSprites = new[] { Add<UISprite>(view.gameObject, "Table") };
 		view.listplayer = Enumerable.Range(0, 5).Select(i => Add<UIToggle>(view.gameObject, "Player" + i)).ToList();
 		view.gameObject.SetActive(true);
+		return view;
+	}
+
+	/// The blackjack lobby scene: the common bars, the lobby's UI (bet-group locks, table list,
+	/// jackpot), a button per bet group and the lobby's controller.
+	[Fact]
+	public void TheLobbyLocksBetGroupsAboveTheLevelListsTheGroupsTablesAndShowsTheJackpot()
+	{
+		Login();
+		server.Find(GameInfoManager.Instance.UserInfo.userid).level = 10;
+		Make<SQLiteReader>("SQLiteReader");
+		Loading();
+		GameObject root = Child(new GameObject("UI Root"), "BlackjackLobby", false);
+		var top = Add<CommonTopView>(Child(root, "Comm", false), "Comm_Top"); // its own Start is LobbyTests' part
+		Fill(top);
+		top.starPointObject.AddComponent<Slot_StarPointInfo>().m_StarPointGauge = top.expBar;
+		GameObject social = Child(top.gameObject, "Button_socialLevel");
+		foreach (string s in new[] { "effect_up" }.Concat(Enumerable.Range(1, 6).Select(i => "Sprite_vip_level0" + i))) Child(social, s);
+		var clock = Add<ClockSystem>(top.BuyCoinsHotDeal, "Label_DealTime");
+		clock.clockText = clock.gameObject.AddComponent<UILabel>();
+		Add<UILabel>(top.BuyCoinsHotDeal, "Label_Deal");
+		var under = Add<CommonUnderView>(root, "Comm_Under");
+		Fill(under);
+		var manager = Add<CommonManager>(root, "CommonManager");
+		manager.m_TopView = top;
+		manager.m_UnderView = under;
+		var lobby = Add<BlackjackLobbyUIController>(root, "LobbyUI");
+		lobby.commonTopView = top;
+		lobby.commonUnderView = under;
+		Fill(lobby);
+		var groups = Get<List<BlackjackLobbyUIController.BetGroupButtonData>>(lobby, "listBetGoupButtonData");
+		for (int i = 0; i < 3; i++)
+		{
+			groups.Add(new BlackjackLobbyUIController.BetGroupButtonData());
+			Fill(lobby, groups[i]);
+		}
+		lobby.normalTableListVew.pTable = TableButton().gameObject;
+		Fill(lobby.normalTableListVew);
+		var views = new BlackjackLobbyBetGroupButtonView[3];
+		for (int i = 0; i < 3; i++)
+		{
+			views[i] = Add<BlackjackLobbyBetGroupButtonView>(root, "BetGroup" + i);
+			views[i].betGroupType = (Baccarat.BlackjackBetGroup)i;
+			views[i].betGroupLabel = Add<UILabel>(views[i].gameObject, "Label");
+			views[i].gameObject.AddComponent<UIToggle>();
+		}
+		Add<BlackjackLobbyGameController>(root, "GameController");
+		root.SetActive(true);
+		UILabel[] tables() => lobby.normalTableListVew.tableUIGrid.GetComponentsInChildren<UILabel>().Where(l => l.name == "TableNumLabel").ToArray();
+		RunUntil(() => tables().Length == 3 && lobby.jackpotInfoNum.text != "" && groups[2].lockBetGroup.activeSelf);
+		Assert.Equal("5,000,000", lobby.jackpotInfoNum.text);
+		Assert.Equal(new[] { "1001", "1002", "1003" }, tables().Select(l => l.text));
+		Assert.Equal(new[] { true, true, false }, groups.Select(g => g.collider.enabled));
+		Assert.Equal("LV.20 ~", groups[2].labelminLevel.text);
+		Assert.Equal(new[] { Color.white, Color.gray }, views.Take(2).Select(v => v.betGroupLabel.color));
+
+		views[1].ClickAction();
+		RunUntil(() => string.Join(" ", tables().Select(l => l.text)) == "2001 2002 2003");
+		Assert.Equal("1", server.Requests.Last(r => r.uri == "/blackjack/lobby").fields["bet_group"]);
+	}
+
+	[Fact]
+	public void ATableButtonShowsItsTableAndJoinsIt()
+	{
+		Login();
+		GameObject loading = Loading();
+		var view = TableButton();
 		view.TableButtonSetup(new BlackjackLobbyTable { tableNum = 1003, minBet = 100, maxBet = 100000, users = new[] { 0, 1, 0, 0, 1 } });
 		Assert.Equal(new[] { "100", "100K", "1003" }, view.GetComponentsInChildren<UILabel>().Select(l => l.text));
 		Assert.Equal(new[] { false, true, false, false, true }, view.listplayer.Select(t => t.value));
@@ -403,10 +467,11 @@ public class BlackjackTests : EngineTest, IDisposable
 	}
 
 	[Fact]
-	public void TheTableShowsItsJackpotAndLeavingBetweenRoundsReturnsToTheLobby()
+	public void TheTableShowsItsJackpotAndGoingBackBetweenRoundsExitsToTheLobbyThenToTheGameSelect()
 	{
 		GameObject loading = Loading();
 		Online(1);
+		typeof(Application).GetProperty("loadedLevelName").SetValue(null, "BlackjackTable");
 		BlackjackGameController game = BlackjackGameController.Instance;
 		server.BlackjackJackpot = 1234567;
 		socket.CallJackpotAmount();
@@ -416,14 +481,28 @@ public class BlackjackTests : EngineTest, IDisposable
 		ui.SendBet();
 		ui.SendDeal();
 		RunUntil(() => BlackjackGameController.IsPlaying);
-		Assert.False(game.CheckGotoLobby());
+		new GoToSelectAction().ClickAction();
+		Assert.False(loading.activeSelf);
 		RunUntil(() => Enabled("Button_Stand"));
 		ui.SendCardStand();
 		RunUntil(() => game.CheckGotoLobby());
-		socket.Exit();
-		game.BlackjackGoToLobby();
+		new GoToSelectAction().ClickAction();
 		Assert.StartsWith("enterRoom", table.Sent.Last());
 		Assert.Equal(0, (int)LitJson.JsonMapper.ToObject(table.Sent.Last().Substring(10))["tablenum"]);
+		RunUntil(() => Application.loadedLevelName == "BlackjackLobby" && !loading.activeSelf);
+
+		new GoToSelectAction().ClickAction();
+		EngineLoop.Frame();
+		Assert.Equal("GameSelectScene", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void TheTopBarsBackButtonTakesTheTableToTheBlackjackLobby()
+	{
+		GameObject loading = Loading();
+		Online(1);
+		Make<CommonTopView>("Comm_Top", false).SetBackButton();
+		Assert.True(loading.activeSelf);
 		RunUntil(() => Application.loadedLevelName == "BlackjackLobby" && !loading.activeSelf);
 	}
 

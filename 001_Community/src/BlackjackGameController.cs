@@ -54,6 +54,8 @@ public class BlackjackGameController : GameObjectSingleton<BlackjackGameControll
 		IsPlaying = false;
 		UserPosIndex = 0;
 		dicPlayerUserData.Clear();
+		GlobalVariables.gameType = GamePlayType.Blackjack;
+		GlobalVariables.backButtonType = BackButtonType.BlackjackLobby;
 		if (GlobalVariables.IsLogin)
 			GlobalVariables.userLoginID = GameInfoManager.Instance.UserInfo.userid;
 		EventManager.RegisterListener(EventManager.EVENTTYPE.BlackjackReceiveSocket, onReceiveSocket);

@@ -27,6 +27,7 @@ public static class GlobalVariables
 	public static int SelectedTableID = 0;
 	public static string cardCuttingUser = "";
 	public static Baccarat.BlackjackBetGroup curBlackJackBetGroup;
+	public static double curJackpotMoney;
 	public static int sequenceNum = 0;
 	public static System.Collections.Generic.List<UIButton> bonusGameRestartButtonList = new System.Collections.Generic.List<UIButton>();
 }
