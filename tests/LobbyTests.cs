@@ -263,13 +263,18 @@ public class LobbyTests : EngineTest, IDisposable
 		loading.gameObject.SetActive(true);
 
 		BuildLobby();
-		GlobalVariables.backButtonType = BackButtonType.BaccaratLobby;
+		Make<GameController>("GameController");
 		topView.SetBackButton();
 		Assert.True(loading.LoadingUIRoot.activeSelf);
 		RunUntil(() => Application.loadedLevelName == "Lobby");
 		EngineLoop.Frame();
 		Assert.False(loading.LoadingUIRoot.activeSelf);
 		Assert.Equal(1f, loading.LoadingUIRoot.GetComponent<LobbyLoading>().ProgressBar.value);
+
+		BuildLobby();
+		Make<SlotGameManager>("SlotGameManager");
+		topView.SetBackButton();
+		RunUntil(() => Application.loadedLevelName == "MainScene");
 
 		BuildLobby();
 		GlobalVariables.backButtonType = BackButtonType.GameSelectScene;

@@ -62,6 +62,8 @@ public class SlotGameManager : MonoBehaviour
 	void Awake()
 	{
 		instance = this;
+		GlobalVariables.gameType = GamePlayType.Slot;
+		GlobalVariables.backButtonType = BackButtonType.SlotMainScene;
 		SlotGameController.Register();
 	}
 
