@@ -44,13 +44,14 @@ public static class Program
 			foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
 				Console.WriteLine(label.name + ": " + label.text);
 			if (args.Length > 0 && args[0] == "blackjack") Blackjack(server);
-			if (args.Length > 0 && args[0] == "slot") Slot();
+			if (args.Length > 0 && args[0] == "slot") Slot(args.Length > 1 && args[1] == "bonus");
 		}
 	}
 
-	/// The stage scene's slot objects (the bars, pay lines, boxes, reels, the slot page and its data;
-	/// the lobby's top bar stays), stage 1, three presses of the spin button.
-	static void Slot()
+	/// The stage scene's slot objects (the bars, pay lines, boxes, reels, the slot page and its data,
+	/// the bonus round; the lobby's top bar stays), stage 1, three presses of the spin button. With
+	/// the bonus cheat the first spin opens the bonus round, played by touching the first pick each time.
+	static void Slot(bool bonusCheat)
 	{
 		GameObject L(string name) { return new GameObject(name).AddComponent<UILabel>().gameObject; }
 		GameObject B(string name) { GameObject go = new GameObject(name); go.AddComponent<UIButton>(); go.AddComponent<BoxCollider>(); return go; }
@@ -129,6 +130,26 @@ public static class Program
 		data.AddComponent<SlotGameData>().LocalDBData = SQLiteReader.Instance;
 		data.GetComponent<SlotGameData>().slotStageBGM = data.AddComponent<AudioSource>();
 		data.SetActive(true);
+		var bonusGame = manager.gameObject.AddComponent<BonusGameManager>();
+		manager.m_BonusGame = new GameObject("03.BonusGame");
+		manager.m_BonusGame.SetActive(false);
+		var round = Part<BonusGameController>(manager.m_BonusGame, "BonusGameController");
+		round.gameObject.AddComponent<BonusGameSound>();
+		round.m_BonusGameScript = manager.gameObject;
+		Rig(round, 1);
+		UIButton start = Part<UIButton>(round.m_GameRule, "Start");
+		Part<UIToggle>(round.m_Result, "Toggle_share").gameObject.AddComponent<UIButton>();
+		BonusGameResult result = Rig(round.m_Result.AddComponent<BonusGameResult>(), 1);
+		round.m_Result.SetActive(false);
+		BonusGame1 game = round.m_Stage1.AddComponent<BonusGame1>();
+		game.m_Button = new GameObject[16];
+		game.m_LightEffect = new GameObject[16];
+		Rig(game, 4);
+		foreach (GameObject balls in game.m_BallAni)
+			for (int i = 1; i <= 5; i++) Part<Animation>(balls, i.ToString("D2"));
+		foreach (GameObject icon in game.m_IconAni) Part<Animation>(icon, "Rocation");
+		GameObject camera = Child(new GameObject("02.Main"), "Camera");
+		DBManager.Instance.bBonusTest = bonusCheat;
 		EngineLoop.Frame();
 		UIButton spin = under.m_Button[0].GetComponent<UIButton>();
 		spin.onClick.Add(new EventDelegate(under, "TouchEvent_Spin"));
@@ -137,9 +158,28 @@ public static class Program
 		for (int n = 1; n <= 3; n++)
 		{
 			UICamera.Notify(spin.gameObject, "OnClick", null);
-			Run(() => spin.isEnabled, 20);
+			Run(() => spin.isEnabled || !camera.activeSelf, 20);
 			string reels = string.Join(" | ", manager.m_RoulettePanel.mRollItem.Select(roll => string.Join(",", new[] { 0f, 136f, 272f }.Select(y => roll.mSlotItem.First(item => item.transform.localPosition.y == y).spriteName))));
 			Console.WriteLine("spin " + n + ": reels " + reels + "; win " + SlotGameController.lastSpin.win_money_sum.ToString("N0") + "; balance " + manager.mMyCoins.ToString("N0"));
+			if (!camera.activeSelf)
+			{
+				Run(() => start.isEnabled);
+				Console.WriteLine("bonus round opened: rules shown " + round.m_GameRule.activeSelf + ", start enabled " + start.isEnabled);
+				bonusGame.TouchEvent_Start();
+				for (int picks = 0; !round.m_Result.activeSelf; EngineLoop.Run(1f))
+				{
+					int pick = Array.FindIndex(game.m_Button, b => b.GetComponent<BoxCollider>().enabled);
+					game.SendMessage("TouchEvent_Light" + (pick + 1));
+					if (!game.m_Button[pick].GetComponent<BoxCollider>().enabled) Console.WriteLine("  pick " + ++picks + ": box " + (pick + 1));
+				}
+				EngineLoop.Frame();
+				Console.WriteLine("  box game total " + game.m_TotalWineNum.GetComponent<NewDigitalNumber>().nDigitalNumber);
+				Console.WriteLine("bonus result: score " + result.m_BonusWinLabel.text + ", line bet " + result.m_LineBetLabel.text + ", won " + result.m_TotalBetLabel.text);
+				double before = manager.mMyCoins;
+				result.TouchEvent_BackToGame();
+				Run(() => manager.mMyCoins != before && CommonManager.Instance.m_TopView.coin.text == manager.mMyCoins.ToString("N0"));
+				Console.WriteLine("back to the slot: main camera " + (camera.activeSelf ? "on" : "off") + ", spin " + (spin.isEnabled ? "enabled" : "disabled") + ", balance " + manager.mMyCoins.ToString("N0"));
+			}
 			foreach (UILabel label in new[] { under.m_BetNum, under.m_LineNum, under.m_TotalBet.gameObject, under.m_WinCountNum.gameObject }.Concat(under.m_JackpotCoin).Select(g => g.GetComponent<UILabel>())
 				.Concat(new[] { controller.betMoneyLabel, controller.betLineLabel, controller.totalBetLabel, controller.winMoneyLabel, CommonManager.Instance.m_TopView.coin }))
 				Console.WriteLine("  " + label.name + ": " + label.text);
@@ -263,6 +303,33 @@ public static class Program
 	static T Part<T>(GameObject parent, string name) where T : Component
 	{
 		return Child(parent, name).AddComponent<T>();
+	}
+
+	/// The inspector's part for the bonus screens: each unset object field gets a child named after it
+	/// (arrays n long unless sized) holding a collider, an animation, a label, a button and a digit display.
+	static T Rig<T>(T c, int n) where T : Component
+	{
+		GameObject digit = new GameObject("Digit").AddComponent<UISprite>().gameObject;
+		foreach (var f in typeof(T).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+		{
+			Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+			if (f.IsNotSerialized || !f.IsPublic && !f.IsDefined(typeof(SerializeField), false) || t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t) || f.GetValue(c) != null && !f.FieldType.IsArray) continue;
+			Array parts = f.FieldType.IsArray ? (Array)f.GetValue(c) ?? Array.CreateInstance(t, n) : Array.CreateInstance(t, 1);
+			for (int i = 0; i < parts.Length; i++)
+			{
+				GameObject go = Child(c.gameObject, f.Name + i);
+				go.AddComponent<BoxCollider>();
+				go.AddComponent<Animation>();
+				go.AddComponent<UILabel>();
+				go.AddComponent<UIButton>();
+				var number = go.AddComponent<NewDigitalNumber>();
+				number.gb_NumberPrefab = digit;
+				number.strReSizeX = number.strReSizeY = new string[0];
+				parts.SetValue(t == typeof(GameObject) ? go : go.GetComponents<Component>().FirstOrDefault(t.IsInstanceOfType) ?? go.AddComponent(t), i);
+			}
+			f.SetValue(c, f.FieldType.IsArray ? parts : parts.GetValue(0));
+		}
+		return c;
 	}
 
 	static void Field(object o, string name, object value)

@@ -9,10 +9,8 @@ using Xunit;
 public class SlotRecorder : MonoBehaviour
 {
 	public int mainGame;
-	public string commit;
 
 	void StartMainGame() { mainGame++; }
-	void RecvMiniGameCommit(string text) { commit = text; }
 }
 
 /// The slot's bonus rounds and mini games against the game-server stand-in on 127.0.0.1.
@@ -21,13 +19,14 @@ public class BonusTests : EngineTest, IDisposable
 	readonly GameServer server = new GameServer(2);
 	readonly SlotGameManager slot;
 	readonly GameObject mainCamera;
-	GameObject digit;
+	static GameObject digit;
 
 	public BonusTests()
 	{
 		GlobalVariables.SID = "";
 		GlobalVariables.sequenceNum = 0;
 		UserInfo.mGameLogin = false;
+		SlotGameController.autoSpinCheck = SlotGameController.freeSpining = false;
 		Application.LoadLevel("SlotGame01");
 		EngineLoop.Frame();
 		Make<ServerAddress>("ServerAddress").Address = server.Address;
@@ -39,7 +38,6 @@ public class BonusTests : EngineTest, IDisposable
 		slot.gameObject.AddComponent<SlotRecorder>();
 		mainCamera = Child(new GameObject("02.Main"), "Camera");
 		Make<NetWork>("NetWork");
-		digit = Make<UISprite>("Digit").gameObject;
 		bool login = false;
 		DBManager.Instance.SendLogin<string>(text => login = true);
 		RunUntil(() => login);
@@ -60,9 +58,10 @@ public class BonusTests : EngineTest, IDisposable
 	}
 
 	/// An object as the scene holds them: a collider, an animation, a label, a button and a digit display.
-	GameObject Part(GameObject parent, string name)
+	internal static GameObject Part(GameObject parent, string name)
 	{
 		GameObject go = Child(parent, name);
+		if (digit == null) digit = Make<UISprite>("Digit").gameObject;
 		go.AddComponent<BoxCollider>();
 		MakeAnimation(go, Enumerable.Range(0, 6).Select(i => "clip" + i).ToArray());
 		go.AddComponent<UILabel>();
@@ -76,7 +75,7 @@ public class BonusTests : EngineTest, IDisposable
 
 	/// The host's part: each inspector field of the component still empty gets an object of its own
 	/// (arrays n long unless the field already has a length).
-	T Rig<T>(T c, int n = 4) where T : Component
+	internal static T Rig<T>(T c, int n = 4) where T : Component
 	{
 		for (Type type = c.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
 			foreach (FieldInfo f in type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
@@ -107,7 +106,7 @@ public class BonusTests : EngineTest, IDisposable
 	}
 
 	/// The bonus scene: a root holding the controller, its script, the rule screen, the stages and the result.
-	BonusGameController Scene(Component script, GameObject stage1, GameObject stage2 = null)
+	internal static BonusGameController Scene(Component script, GameObject stage1, GameObject stage2 = null)
 	{
 		GameObject root = new GameObject("03.BonusGame");
 		var controller = Child(root, "BonusGameController").AddComponent<BonusGameController>();
@@ -125,7 +124,7 @@ public class BonusTests : EngineTest, IDisposable
 
 	/// Plays a stage game (after its pick stage if it has one) as the player does: the slot hands over
 	/// the bet, the start button is touched, then touch(n) for n = 0, 1, ... until the result screen
-	/// shows, which must hold the server's stages; then collect returns to the slot.
+	/// shows, which must hold the server's stages; then collect returns to the slot with the money paid.
 	void PlayStage(MonoBehaviour game, Action<int> touch, MonoBehaviour pick = null)
 	{
 		slot.m_BetPoint = 100;
@@ -135,7 +134,6 @@ public class BonusTests : EngineTest, IDisposable
 		EngineLoop.Frame();
 		Assert.False(mainCamera.activeSelf);
 		RunUntil(() => start.isEnabled);
-		manager.GameStart(100);
 		manager.TouchEvent_Start();
 		Assert.True((pick ?? game).gameObject.activeSelf);
 		for (int n = 0; n < 40 && !controller.m_Result.activeSelf; n++)
@@ -154,11 +152,13 @@ public class BonusTests : EngineTest, IDisposable
 		Assert.Equal(Account.minigameMoney.ToString("N0"), result.m_TotalBetLabel.text);
 		Assert.Equal(Account.minigameMoney, result.m_TotalWinScore.GetComponent<NewDigitalNumber>().nDigitalNumber);
 
+		double balance = Account.balance + Account.minigameMoney;
 		result.TouchEvent_BackToGame();
 		EngineLoop.Frame();
 		Assert.True(mainCamera.activeSelf);
 		Assert.True(controller == null);
 		Assert.Equal(1, slot.GetComponent<SlotRecorder>().mainGame);
+		RunUntil(() => slot.mMyCoins == balance);
 	}
 
 	/// Touches a button as NGUI's camera does: only while it is active with its collider on.
@@ -169,13 +169,13 @@ public class BonusTests : EngineTest, IDisposable
 	}
 
 	/// Touches the numbered buttons in turn.
-	static void Touch(MonoBehaviour game, string handler, int buttons, int n)
+	internal static void Touch(MonoBehaviour game, string handler, int buttons, int n)
 	{
 		Touch(game, handler + (n % buttons + 1), n % buttons);
 	}
 
-	[Fact]
-	public void BonusRoundFetchesTheStagesPlaysThemShowsTheEarnedMoneyAndReturnsToTheSlot()
+	/// The first stage's box game as its scene holds it.
+	internal static BonusGame1 BoxGame()
 	{
 		BonusGame1 game = Make<BonusGame1>("Stage1", false);
 		game.m_Button = new GameObject[16];
@@ -184,15 +184,15 @@ public class BonusTests : EngineTest, IDisposable
 		foreach (GameObject balls in game.m_BallAni)
 			for (int i = 1; i <= 5; i++) Part(balls, i.ToString("D2"));
 		foreach (GameObject icon in game.m_IconAni) Part(icon, "Rocation");
+		return game;
+	}
+
+	[Fact]
+	public void BonusRoundFetchesTheStagesPlaysThemShowsTheEarnedMoneyAndReturnsToTheSlot()
+	{
+		BonusGame1 game = BoxGame();
 		PlayStage(game, n => Touch(game, "TouchEvent_Light", 16, n));
 		Assert.Contains(BonusGameController.m_BonusData.ListStage[0].Scores[0], game.m_ScoreNum.Select(n => n.GetComponent<NewDigitalNumber>().nDigitalNumber));
-
-		double earned = Account.minigameMoney, balance = Account.balance;
-		NetWork.Instance.SendMiniGameCommit();
-		RunUntil(() => slot.GetComponent<SlotRecorder>().commit != null);
-		var reply = (Dictionary<string, object>)fastJSON.JSON.Instance.Parse(slot.GetComponent<SlotRecorder>().commit);
-		Assert.Equal((balance + earned).ToString(), reply["balance"]);
-		Assert.Equal(earned.ToString(), reply["earned_money"]);
 	}
 
 	[Fact]

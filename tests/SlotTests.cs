@@ -333,6 +333,48 @@ public class SlotTests : EngineTest, IDisposable
 		Assert.Equal(1, Spins());
 	}
 
+	/// The bonus round of the scene (its manager on the slot page, as the slot page's messages imply):
+	/// a spin answered with a bonus boxes its cells and opens it; played to its result and collected,
+	/// it hands back to the slot with the round's money (at the spin's line bet) in the balance.
+	[Fact]
+	public void ASpinAnsweredWithABonusOpensTheBonusRoundWhichPlaysToItsResultAndReturnsToTheSlot()
+	{
+		EnterStage();
+		var bonus = manager.gameObject.AddComponent<BonusGameManager>();
+		BonusGame1 game = BonusTests.BoxGame();
+		BonusGameController controller = BonusTests.Scene(bonus, game.gameObject);
+		controller.gameObject.AddComponent<BonusGameSound>();
+		manager.m_BonusGame = controller.transform.parent.gameObject;
+		manager.m_BonusGame.SetActive(false);
+		controller.m_GameRule.SetActive(false);
+		GameObject camera = At(new GameObject("02.Main"), "Camera");
+		UIButton start = controller.m_GameRule.transform.GetChild(0).GetComponent<UIButton>();
+		under.TouchEvent_BetPlus();
+		DBManager.Instance.bBonusTest = true;
+		under.TouchEvent_Spin();
+		RunUntil(() => manager.mGameState == SlotGameManager.GameState.result);
+		Assert.Equal(new[] { 1, 7, 13 }, Enumerable.Range(0, 15).Where(i => box.m_objSlotBox[i].activeSelf));
+		Assert.False(manager.m_BonusGame.activeSelf);
+		RunUntil(() => !camera.activeSelf && start.isEnabled);
+		Assert.True(controller.m_GameRule.activeSelf);
+		Assert.False(SpinEnabled());
+
+		bonus.TouchEvent_Start();
+		for (int n = 0; n < 40 && !controller.m_Result.activeSelf; n++)
+		{
+			BonusTests.Touch(game, "TouchEvent_Light", 16, n);
+			EngineLoop.Run(2f);
+		}
+		double earned = BonusGameController.m_BonusData.ListStage.Sum(s => s.Scores[0]) * 200;
+		Assert.Equal(earned, controller.m_Result.GetComponent<BonusGameResult>().m_TotalWinScore.GetComponent<NewDigitalNumber>().nDigitalNumber);
+		controller.m_Result.GetComponent<BonusGameResult>().TouchEvent_BackToGame();
+		RunUntil(() => topView.coin.text == (96000 + earned).ToString("N0"));
+		Assert.Equal(96000 + earned, manager.mMyCoins);
+		Assert.True(camera.activeSelf);
+		Assert.True(controller == null);
+		Assert.True(SpinEnabled());
+	}
+
 	[Fact]
 	public void TheTopBarOpensTheStarMallAndTheCoinShopAndGoesBackToTheLobby()
 	{

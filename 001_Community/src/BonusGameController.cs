@@ -58,6 +58,7 @@ public class BonusGameController : MonoBehaviour
         {
             BriredorDebug.Log("Data :: " + data);
             this.m_BonusGameScript.SendMessage("RecvBonusGamePlay", data);
+            this.m_BonusGameScript.SendMessage("GameStart", SlotGameManager.Instance.m_BetPoint, SendMessageOptions.DontRequireReceiver);
         }, this.ibonusGameID);
         // Without publish permission the share toggle is forced off and locked, but isShareFB
         // keeps its default of true; SetBackToGame checks the permission again before posting.

@@ -32,6 +32,7 @@ public static class SlotGameController
 		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotWebCommunications, OnSlotWebCommunication);
 		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotGameResult, OnSlotGameResult);
 		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotGameFreeSpin, OnSlotGameFreeSpin);
+		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotBonusGame, OnSlotBonusGame);
 	}
 
 	public static void Unregister()
@@ -41,6 +42,7 @@ public static class SlotGameController
 		EventManager.UnregisterListener(EventManager.EVENTTYPE.SlotWebCommunications, OnSlotWebCommunication);
 		EventManager.UnregisterListener(EventManager.EVENTTYPE.SlotGameResult, OnSlotGameResult);
 		EventManager.UnregisterListener(EventManager.EVENTTYPE.SlotGameFreeSpin, OnSlotGameFreeSpin);
+		EventManager.UnregisterListener(EventManager.EVENTTYPE.SlotBonusGame, OnSlotBonusGame);
 	}
 
 	public static void ClearSlotEffect()
@@ -116,7 +118,7 @@ public static class SlotGameController
 
 	/// <summary>
 	/// The reels have stopped: the cells are boxed, the win shown and celebrated, the balance
-	/// updated, free spins and jackpots raised, and the next spin made possible.
+	/// updated, free spins, jackpots and the bonus round raised, and the next spin made possible.
 	/// </summary>
 	public static void ShowResult(SpinPacket packet)
 	{
@@ -152,6 +154,8 @@ public static class SlotGameController
 			EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotGameFreeSpin, new object[] { FreeSpinType.ResultFreeSpinPopupOpen, packet.free_spin_information.total_count, freeSpinTotal });
 		else if (SlotGameManager.Instance.mJackpotEffect)
 			return;
+		else if (packet.bonus_match != null && packet.bonus_match.columns != null)
+			SlotGameManager.Instance.SendMessage("BonusGameEffect");
 		else if (packet.win_money_sum > 0 && WinEffSystem.Instance != null)
 		{
 			WinEffSystem.Instance.gameObject.SetActive(true);
@@ -189,6 +193,16 @@ public static class SlotGameController
 	{
 		if ((ResultType)(int)pars[0] == ResultType.AfterWinMoneyEffect)
 			SpinEnd();
+	}
+
+	/// <summary>
+	/// A bonus round has ended: its money is in the balance and the slot plays on.
+	/// </summary>
+	static void OnSlotBonusGame(EventManager.EVENTTYPE type, params object[] pars)
+	{
+		userMoney = SlotGameManager.Instance.mMyCoins = (double)pars[2];
+		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotAddEarnMoneyOnTopUI, pars[2], pars[1]);
+		SpinEnd();
 	}
 
 	static void OnSlotGameFreeSpin(EventManager.EVENTTYPE type, params object[] pars)

@@ -190,9 +190,12 @@ public class SlotGameManager : MonoBehaviour
 		m_BonusGame.SetActive(true);
 	}
 
+	/// <summary>
+	/// Back from the second screen: the round is committed and its reply ends the bonus game.
+	/// </summary>
 	void StartMainGame()
 	{
-		SetSpinBtn(true);
+		DBManager.Instance.GetBonusGameCommit<MiniGameCommitPacket>(p => EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotBonusGame, new object[] { BonusGameState.BonusGameEnd, p.earned_money, p.balance }), 0, 0);
 	}
 
 	void ChangeDoubleUpGame()

@@ -1,6 +1,7 @@
 // Part of the game-server stand-in (GameServer.cs): the URIs of the slot machine (stage start, spin).
 // A spin draws 15 plain symbols and wins nothing, unless a cheat flag the client sends forces an
-// outcome: five in a row on line 1, a bonus, free spins, the grand jackpot or an ultimate win.
+// outcome: five in a row on line 1, a bonus, free spins, the grand jackpot or an ultimate win. Its line
+// bet is the stake of a bonus round, its win the stake of the double-up.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -43,7 +44,7 @@ public partial class GameServer
 		if (!free && account.balance < totalBet) return Error(3001, "NOT_ENOUGH_BALANCE");
 		if (free) account.freeSpins--;
 		else account.balance -= totalBet;
-		account.lastLineBet = bet;
+		account.lastLineBet = account.minigameBet = bet;
 
 		int[][] reels = Enumerable.Range(0, 5).Select(_ => Enumerable.Range(0, 3).Select(_ => random.Next(0, 11)).ToArray()).ToArray();
 		var reply = new Dictionary<string, object> { { "result_code", 0 }, { "current_is_free_spin", free } };
@@ -78,6 +79,7 @@ public partial class GameServer
 		}
 		if (!free && !cheat("free_jackpot")) GrandJackpot += totalBet / 100;
 		account.balance += win;
+		account.doubleUpMoney = win;
 		if (free || account.freeSpins > 0) account.freeSpinMoney += win;
 		reply["reel_stops"] = reels;
 		reply["reel_composition"] = reels;

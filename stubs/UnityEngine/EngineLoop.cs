@@ -187,11 +187,12 @@ namespace UnityEngine
 			return methods[(type, name, withArgument)] = found;
 		}
 
-		internal static bool Call(Component target, string name, object value = null)
+		/// <summary>A message's method returning IEnumerator runs as a coroutine, as the engine's SendMessage does.</summary>
+		internal static bool Call(Component target, string name, object value = null, bool message = false)
 		{
 			MethodInfo m = value != null ? Method(target.GetType(), name, true) ?? Method(target.GetType(), name, false) : Method(target.GetType(), name, false) ?? Method(target.GetType(), name, true);
 			if (m == null) return false;
-			Run(m, target, m.GetParameters().Length == 1 ? new[] { value } : null);
+			if (Run(m, target, m.GetParameters().Length == 1 ? new[] { value } : null) is IEnumerator routine && message) ((MonoBehaviour)target).StartCoroutine(routine);
 			return true;
 		}
 

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's GameObject: components, active state with Awake/OnEnable/OnDisable
-// in the engine's order, SendMessage by reflection and the scene finders.
+// in the engine's order, SendMessage by reflection (a coroutine method is started as one) and the
+// scene finders.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -120,7 +121,7 @@ namespace UnityEngine
 			if (!activeInHierarchy) return;
 			bool found = false;
 			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour) found |= EngineLoop.Call(c, methodName, value);
+				if (c is MonoBehaviour) found |= EngineLoop.Call(c, methodName, value, true);
 			if (!found && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
