@@ -133,21 +133,21 @@ public static class Program
 		var bonusGame = manager.gameObject.AddComponent<BonusGameManager>();
 		manager.m_BonusGame = new GameObject("03.BonusGame");
 		manager.m_BonusGame.SetActive(false);
-		var round = Part<BonusGameController>(manager.m_BonusGame, "BonusGameController");
-		round.gameObject.AddComponent<BonusGameSound>();
-		round.m_BonusGameScript = manager.gameObject;
-		Rig(round, 1);
-		UIButton start = Part<UIButton>(round.m_GameRule, "Start");
-		Part<UIToggle>(round.m_Result, "Toggle_share").gameObject.AddComponent<UIButton>();
-		BonusGameResult result = Rig(round.m_Result.AddComponent<BonusGameResult>(), 1);
-		round.m_Result.SetActive(false);
-		BonusGame1 game = round.m_Stage1.AddComponent<BonusGame1>();
-		game.m_Button = new GameObject[16];
-		game.m_LightEffect = new GameObject[16];
-		Rig(game, 4);
-		foreach (GameObject balls in game.m_BallAni)
+		var scene = Part<BonusGameController>(manager.m_BonusGame, "BonusGameController");
+		scene.gameObject.AddComponent<BonusGameSound>();
+		scene.m_BonusGameScript = manager.gameObject;
+		Rig(scene, 1);
+		Part<UIButton>(scene.m_GameRule, "Start");
+		Part<UIToggle>(scene.m_Result, "Toggle_share").gameObject.AddComponent<UIButton>();
+		Rig(scene.m_Result.AddComponent<BonusGameResult>(), 1);
+		scene.m_Result.SetActive(false);
+		BonusGame1 boxGame = scene.m_Stage1.AddComponent<BonusGame1>();
+		boxGame.m_Button = new GameObject[16];
+		boxGame.m_LightEffect = new GameObject[16];
+		Rig(boxGame, 4);
+		foreach (GameObject balls in boxGame.m_BallAni)
 			for (int i = 1; i <= 5; i++) Part<Animation>(balls, i.ToString("D2"));
-		foreach (GameObject icon in game.m_IconAni) Part<Animation>(icon, "Rocation");
+		foreach (GameObject icon in boxGame.m_IconAni) Part<Animation>(icon, "Rocation");
 		GameObject camera = Child(new GameObject("02.Main"), "Camera");
 		DBManager.Instance.bBonusTest = bonusCheat;
 		EngineLoop.Frame();
@@ -163,6 +163,10 @@ public static class Program
 			Console.WriteLine("spin " + n + ": reels " + reels + "; win " + SlotGameController.lastSpin.win_money_sum.ToString("N0") + "; balance " + manager.mMyCoins.ToString("N0"));
 			if (!camera.activeSelf)
 			{
+				BonusGameController round = BonusGameController.Instance;
+				UIButton start = round.m_GameRule.transform.GetChild(0).GetComponent<UIButton>();
+				BonusGame1 game = round.m_Stage1.GetComponent<BonusGame1>();
+				BonusGameResult result = round.m_Result.GetComponent<BonusGameResult>();
 				Run(() => start.isEnabled);
 				Console.WriteLine("bonus round opened: rules shown " + round.m_GameRule.activeSelf + ", start enabled " + start.isEnabled);
 				bonusGame.TouchEvent_Start();

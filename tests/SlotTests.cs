@@ -334,32 +334,34 @@ public class SlotTests : EngineTest, IDisposable
 	}
 
 	/// The bonus round of the scene (its manager on the slot page, as the slot page's messages imply):
-	/// a spin answered with a bonus boxes its cells and opens it; played to its result and collected,
-	/// it hands back to the slot with the round's money (at the spin's line bet) in the balance.
+	/// a spin answered with a bonus boxes its cells and opens a new bonus scene; played to its result
+	/// and collected, it hands back to the slot with the round's money (at the spin's line bet) in the
+	/// balance, and the next bonus opens again.
 	[Fact]
 	public void ASpinAnsweredWithABonusOpensTheBonusRoundWhichPlaysToItsResultAndReturnsToTheSlot()
 	{
 		EnterStage();
 		var bonus = manager.gameObject.AddComponent<BonusGameManager>();
 		BonusGame1 game = BonusTests.BoxGame();
-		BonusGameController controller = BonusTests.Scene(bonus, game.gameObject);
-		controller.gameObject.AddComponent<BonusGameSound>();
-		manager.m_BonusGame = controller.transform.parent.gameObject;
+		BonusGameController scene = BonusTests.Scene(bonus, game.gameObject);
+		scene.gameObject.AddComponent<BonusGameSound>();
+		manager.m_BonusGame = scene.transform.parent.gameObject;
 		manager.m_BonusGame.SetActive(false);
-		controller.m_GameRule.SetActive(false);
+		scene.m_GameRule.SetActive(false);
 		GameObject camera = At(new GameObject("02.Main"), "Camera");
-		UIButton start = controller.m_GameRule.transform.GetChild(0).GetComponent<UIButton>();
 		under.TouchEvent_BetPlus();
 		DBManager.Instance.bBonusTest = true;
 		under.TouchEvent_Spin();
 		RunUntil(() => manager.mGameState == SlotGameManager.GameState.result);
 		Assert.Equal(new[] { 1, 7, 13 }, Enumerable.Range(0, 15).Where(i => box.m_objSlotBox[i].activeSelf));
-		Assert.False(manager.m_BonusGame.activeSelf);
-		RunUntil(() => !camera.activeSelf && start.isEnabled);
+		Assert.True(BonusGameController.Instance == scene);
+		BonusGameController controller = null;
+		RunUntil(() => (controller = BonusGameController.Instance) != scene && !camera.activeSelf && controller.m_GameRule.transform.GetChild(0).GetComponent<UIButton>().isEnabled);
 		Assert.True(controller.m_GameRule.activeSelf);
 		Assert.False(SpinEnabled());
 
 		bonus.TouchEvent_Start();
+		game = controller.m_Stage1.GetComponent<BonusGame1>();
 		for (int n = 0; n < 40 && !controller.m_Result.activeSelf; n++)
 		{
 			BonusTests.Touch(game, "TouchEvent_Light", 16, n);
@@ -373,6 +375,10 @@ public class SlotTests : EngineTest, IDisposable
 		Assert.True(camera.activeSelf);
 		Assert.True(controller == null);
 		Assert.True(SpinEnabled());
+
+		DBManager.Instance.bBonusTest = true;
+		under.TouchEvent_Spin();
+		RunUntil(() => BonusGameController.Instance != scene && BonusGameController.Instance != null && !camera.activeSelf);
 	}
 
 	[Fact]

@@ -185,9 +185,12 @@ public class SlotGameManager : MonoBehaviour
 		SetSpinBtn(true);
 	}
 
+	/// <summary>
+	/// The bonus scene is made anew from m_BonusGame each time: the round destroys it on the way back.
+	/// </summary>
 	public void ShowBonusGameScene()
 	{
-		m_BonusGame.SetActive(true);
+		Instantiate(m_BonusGame).SetActive(true);
 	}
 
 	/// <summary>
