@@ -187,14 +187,20 @@ public class SlotGameManager : MonoBehaviour
 		SetSpinBtn(true);
 	}
 
+	/// <summary>
+	/// The bonus scene is made anew from m_BonusGame each time: the round destroys it on the way back.
+	/// </summary>
 	public void ShowBonusGameScene()
 	{
-		m_BonusGame.SetActive(true);
+		Instantiate(m_BonusGame).SetActive(true);
 	}
 
+	/// <summary>
+	/// Back from the second screen: the round is committed and its reply ends the bonus game.
+	/// </summary>
 	void StartMainGame()
 	{
-		SetSpinBtn(true);
+		DBManager.Instance.GetBonusGameCommit<MiniGameCommitPacket>(p => EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotBonusGame, new object[] { BonusGameState.BonusGameEnd, p.earned_money, p.balance }), 0, 0);
 	}
 
 	void ChangeDoubleUpGame()
