@@ -142,6 +142,7 @@ public static class Program
 		Rig(scene.m_Result.AddComponent<BonusGameResult>(), 1);
 		scene.m_Result.SetActive(false);
 		BonusGame1 boxGame = scene.m_Stage1.AddComponent<BonusGame1>();
+		scene.ibonusGameID = GameServer.BoxGame;
 		boxGame.m_Button = new GameObject[16];
 		boxGame.m_LightEffect = new GameObject[16];
 		Rig(boxGame, 4);

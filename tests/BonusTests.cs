@@ -111,6 +111,7 @@ public class BonusTests : EngineTest, IDisposable
 		GameObject root = new GameObject("03.BonusGame");
 		var controller = Child(root, "BonusGameController").AddComponent<BonusGameController>();
 		controller.m_BonusGameScript = script.gameObject;
+		controller.ibonusGameID = stage1.GetComponent<BonusGame1>() != null ? GameServer.BoxGame : 0;
 		controller.m_Stage1 = stage1;
 		controller.m_Stage2 = stage2;
 		controller.m_GameRule = Child(controller.gameObject, "GameRule");

@@ -19,6 +19,7 @@ public partial class GameServer
 
 	public double DoubleUpJackpot = 5000000;
 	public const int SEQUENCE_NOT_MATCHED = 4001;
+	public const int BoxGame = 1;
 	public const int ShowMeTheMoney = 2;
 	public const int RollOrDie = 3;
 	public const int RollOrDieSteps = 5;
@@ -37,7 +38,7 @@ public partial class GameServer
 		switch (request.uri)
 		{
 			case "/minigame/play":
-				return f.ContainsKey("seq") ? PlayMiniGame(account, game, int.Parse(f["seq"])) : PlayStages(account);
+				return f.ContainsKey("seq") ? PlayMiniGame(account, game, int.Parse(f["seq"])) : PlayStages(account, game);
 			case "/minigame/info":
 				return MiniGameInfo(account, game);
 			case "/minigame/collect":
@@ -68,14 +69,15 @@ public partial class GameServer
 
 	/// <summary>
 	/// A stage round: some picks that hit a standard score, then one that misses (score 0); the
-	/// first pick always hits. Each stage's first score is the one won, two others follow it.
+	/// first pick always hits. Each stage's first score is the one won, two others follow it. The
+	/// box game (game 1) plays one pick: one stage that hits.
 	/// </summary>
-	object PlayStages(Account account)
+	object PlayStages(Account account, int game)
 	{
 		var stages = new List<object>();
-		int hits = random.Next(2, 5);
+		int hits = game == BoxGame ? 1 : random.Next(2, 5);
 		double sum = 0;
-		for (int i = 0; i <= hits; i++)
+		for (int i = 0; i < hits + (game == BoxGame ? 0 : 1); i++)
 		{
 			int score = i < hits ? StandardScores[random.Next(StandardScores.Length)] : 0;
 			sum += score;
