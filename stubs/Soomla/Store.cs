@@ -5,10 +5,7 @@ using System.Collections.Generic;
 
 namespace Soomla.Store
 {
-	public class PurchasableVirtualItem
-	{
-		public string ItemId;
-	}
+	public class PurchasableVirtualItem { }
 
 	public static class StoreEvents
 	{

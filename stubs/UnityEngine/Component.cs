@@ -61,7 +61,6 @@ namespace UnityEngine
 		public void StopCoroutine(string methodName) { EngineLoop.StopCoroutine(this, c => c.name == methodName); }
 		public void StopCoroutine(IEnumerator routine) { EngineLoop.StopCoroutine(this, c => c.routine == routine); }
 		public void StopCoroutine(Coroutine routine) { EngineLoop.StopCoroutine(this, c => c == routine); }
-		public void StopAllCoroutines() { EngineLoop.StopCoroutines(this); }
 
 		public void Invoke(string methodName, float time) { EngineLoop.Invoke(this, methodName, time); }
 		public void CancelInvoke(string methodName) { EngineLoop.CancelInvoke(this, methodName); }

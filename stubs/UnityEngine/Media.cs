@@ -106,7 +106,6 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, int> integers = new Dictionary<string, int>();
 
-		public int GetInteger(string name) { return integers.TryGetValue(name, out int value) ? value : 0; }
 		public void SetInteger(string name, int value) { integers[name] = value; }
 	}
 
