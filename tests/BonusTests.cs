@@ -30,6 +30,7 @@ public class BonusTests : EngineTest, IDisposable
 		Application.LoadLevel("SlotGame01");
 		EngineLoop.Frame();
 		Make<ServerAddress>("ServerAddress").Address = server.Address;
+		server.DebugUsers.Add(SystemInfo.deviceUniqueIdentifier);
 		Make<EventManager>("EventManager");
 		Make<SQLiteReader>("SQLiteReader");
 		Make<BonusGameSound>("BonusGameSound");

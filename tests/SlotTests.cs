@@ -25,6 +25,7 @@ public class SlotTests : EngineTest, IDisposable
 		Application.LoadLevel("LoginScene");
 		EngineLoop.Frame();
 		Make<ServerAddress>("ServerAddress").Address = server.Address;
+		server.DebugUsers.Add(SystemInfo.deviceUniqueIdentifier);
 		Make<EventManager>("EventManager");
 		Make<SQLiteReader>("SQLiteReader");
 		NetWork network = Make<NetWork>("NetWork");
@@ -39,7 +40,6 @@ public class SlotTests : EngineTest, IDisposable
 		SlotGameController.autoSpinCheck = SlotGameController.freeSpining = false;
 		SlotGameController.freeSpinCount = 0;
 		SlotGameController.currentStageName = SlotStageName.Lasvegas;
-		GlobalVariables.loginPacket.debug = 1;
 
 		pay = Make<PayTableManager>("PayTable");
 		pay.m_PayTableButton = Button("PayTableButton");

@@ -57,7 +57,7 @@ public partial class GameServer
 			case "/slot/doubleup/enter":
 				return DoubleUp(account, null);
 			case "/slot/doubleup/play":
-				bool win = f.GetValueOrDefault("double_up") == "True" || random.Next(2) == 0;
+				bool win = account.debug && f.GetValueOrDefault("double_up") == "True" || random.Next(2) == 0;
 				int choice = int.Parse(f.GetValueOrDefault("choice", "1"));
 				account.doubleUpHistory.Add(win ? choice : 3 - choice);
 				account.balance += win ? account.doubleUpMoney : -account.doubleUpMoney;

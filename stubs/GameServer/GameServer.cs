@@ -18,6 +18,7 @@ public partial class GameServer : IDisposable
 	{
 		public string userid;
 		public string useruid;
+		public bool debug;
 		public double balance = 100000;
 		public int level = 1;
 		public double exp;
@@ -50,6 +51,8 @@ public partial class GameServer : IDisposable
 	public string ClientVersion = "1.0.0";
 	public double TimeBonusCoins = 1000;
 	public double ProductCoins = 100000;
+	/// <summary>The users whose login answers debug 1 (the slot's cheat panel) and whose cheat flags are honoured.</summary>
+	public readonly HashSet<string> DebugUsers = new HashSet<string>();
 
 	readonly HttpListener listener = new HttpListener();
 	readonly Random random;
@@ -201,13 +204,14 @@ public partial class GameServer : IDisposable
 	{
 		if (!accounts.TryGetValue(userid, out Account account))
 			accounts[userid] = account = new Account { userid = userid, useruid = random.Next(100000, 999999).ToString() };
+		account.debug = DebugUsers.Contains(userid);
 		string id = random.Next().ToString("x8") + random.Next().ToString("x8");
 		sessions[id] = account;
 		response.Headers.Add("Set-Cookie", "session=" + id);
 		return new Dictionary<string, object>
 		{
 			{ "result_code", 0 },
-			{ "debug", 1 },
+			{ "debug", account.debug ? 1 : 0 },
 			{ "tutorial", account.tutorial },
 			{ "server_time", DateTimeOffset.UtcNow.ToUnixTimeSeconds() },
 			{ "blackjack_ip", BlackjackAddress },

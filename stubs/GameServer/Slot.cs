@@ -1,5 +1,5 @@
 // Part of the game-server stand-in (GameServer.cs): the URIs of the slot machine (stage start, spin).
-// A spin draws 15 plain symbols and wins nothing, unless a cheat flag the client sends forces an
+// A spin draws 15 plain symbols and wins nothing, unless a cheat flag a debug account sends forces an
 // outcome: five in a row on line 1, a bonus, free spins, the grand jackpot or an ultimate win. Its line
 // bet is the stake of a bonus round, its win the stake of the double-up.
 using System.Collections.Generic;
@@ -32,7 +32,7 @@ public partial class GameServer
 				};
 				return start;
 			case "/slotgame/spin":
-				return Spin(account, int.Parse(f["bet_line"]), double.Parse(f["bet_money"]), k => f.GetValueOrDefault(k) == "True");
+				return Spin(account, int.Parse(f["bet_line"]), double.Parse(f["bet_money"]), k => account.debug && f.GetValueOrDefault(k) == "True");
 		}
 		return null;
 	}
