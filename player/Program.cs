@@ -26,6 +26,7 @@ public static class Program
 			EngineLoop.Frame();
 			if (args.Length > 0 && args[0] == "baccarat") { Baccarat(); return; }
 
+			if (args.Length > 1 && args[0] == "slot" && args[1] == "bonus") server.DebugUsers.Add(SystemInfo.deviceUniqueIdentifier);
 			network.SendLogin();
 			Run(() => GameInfoManager.Instance.UserInfo.userid != null);
 			network.SendGetAnnounceInfo();
@@ -150,8 +151,20 @@ public static class Program
 			for (int i = 1; i <= 5; i++) Part<Animation>(balls, i.ToString("D2"));
 		foreach (GameObject icon in boxGame.m_IconAni) Part<Animation>(icon, "Rocation");
 		GameObject camera = Child(new GameObject("02.Main"), "Camera");
-		DBManager.Instance.bBonusTest = bonusCheat;
+		var cheat = new GameObject("CheatManager").AddComponent<Slot_CheatManager>();
+		cheat.m_CheatPopup = new GameObject("CheatPopup");
+		cheat.m_CheatPopup.SetActive(false);
+		B("Button_Cheat").GetComponent<UIButton>().onClick.Add(new EventDelegate(cheat, "OpenCheatPopup"));
+		GameObject cheatBonus = B("Button_CheatBonus");
+		cheatBonus.transform.SetParent(cheat.m_CheatPopup.transform);
+		cheatBonus.GetComponent<UIButton>().onClick.Add(new EventDelegate(cheat, "TouchEvent_CheatBonusGame"));
 		EngineLoop.Frame();
+		if (bonusCheat)
+		{
+			UICamera.Notify(GameObject.Find("Button_Cheat"), "OnClick", null);
+			Console.WriteLine("cheat panel (debug " + GlobalVariables.loginPacket.debug + "): " + (cheat.m_CheatPopup.activeSelf ? "open" : "closed"));
+			UICamera.Notify(cheatBonus, "OnClick", null);
+		}
 		UIButton spin = under.m_Button[0].GetComponent<UIButton>();
 		spin.onClick.Add(new EventDelegate(under, "TouchEvent_Spin"));
 		Run(() => under.m_BetNum.GetComponent<UILabel>().text != "");

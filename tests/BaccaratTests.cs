@@ -77,28 +77,18 @@ public class BaccaratTests : EngineTest, System.IDisposable
 		ForecastMarker f = board.forecastMarker;
 		Assert.Equal("PW BN BS", f.BigEyeForecastMarkerP.spriteName + " " + f.SmallEyeForecastMarkerP.spriteName + " " + f.CockroachForecastMarkerP.spriteName);
 		Assert.Equal("BW PN PS", f.BigEyeForecastMarkerB.spriteName + " " + f.SmallEyeForecastMarkerB.spriteName + " " + f.CockroachForecastMarkerB.spriteName);
-	}
 
-	[Fact]
-	public void ALeadingTieSharesTheFirstCellAndAShortRoadForecastsNothing()
-	{
-		BigRoadMarker board = Board(S.tie, S.player);
-
+		// A leading tie shares the first cell, and a short road forecasts nothing.
+		board = Board(S.tie, S.player);
 		Assert.Equal("T@0,0 P@0,0", Marks(board));
 		Assert.Equal("BeadT@0,0 BeadP@0,-30", Marks(board.BeadPlateMarker));
 		Assert.Empty(board.BigEyeMarker.GetComponentsInChildren<UISprite>());
-		Assert.All(board.forecastMarker.GetType().GetFields().Where(f => f.FieldType == typeof(UISprite)),
-			f => Assert.Equal("BJackpot_Bg", ((UISprite)f.GetValue(board.forecastMarker)).spriteName));
-	}
+		Assert.All(board.forecastMarker.GetType().GetFields().Where(field => field.FieldType == typeof(UISprite)),
+			field => Assert.Equal("BJackpot_Bg", ((UISprite)field.GetValue(board.forecastMarker)).spriteName));
 
-	[Fact]
-	public void TheBigRoadTurnsRightAtTheBottomAndBeforeATakenCell()
-	{
-		var scores = Enumerable.Repeat(S.player, 7).Concat(Enumerable.Repeat(S.banker, 6)).ToArray();
-		BigRoadMarker board = Board(scores);
-
-		string marks = Marks(board);
-		Assert.StartsWith("P@0,0 P@0,-30 P@0,-60 P@0,-90 P@0,-120 P@0,-150 P@30,-150 B@30,0 B@30,-30 B@30,-60 B@30,-90 B@30,-120 B@60,-120", marks);
+		// The big road turns right at the bottom and before a taken cell.
+		board = Board(Enumerable.Repeat(S.player, 7).Concat(Enumerable.Repeat(S.banker, 6)).ToArray());
+		Assert.StartsWith("P@0,0 P@0,-30 P@0,-60 P@0,-90 P@0,-120 P@0,-150 P@30,-150 B@30,0 B@30,-30 B@30,-60 B@30,-90 B@30,-120 B@60,-120", Marks(board));
 	}
 
 	[Fact]

@@ -264,4 +264,19 @@ public class EventBusTests : EngineTest
 		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotGameResult, 9);
 		Assert.Equal(new[] { "first SlotGameResult 500", "second 500", "second 7" }, got);
 	}
+
+	[Fact]
+	public void ABezierFlightRunsInFixedStepsAndEndsAtItsPlayTime()
+	{
+		var flight = Make<BezierCurveCreate2>("Coin");
+		flight.mStartPos = new GameObject("Start");
+		flight.mEndPos = new GameObject("End");
+		flight.mEndPos.transform.localPosition = new Vector3(300, 0, 0);
+		flight.fPlayTime = 0.5f;
+		flight.mMove = true;
+		EngineLoop.Run(0.25f);
+		Assert.InRange(flight.mIndex, 40, 60);
+		EngineLoop.Run(0.27f);
+		Assert.True(flight.mIndex >= flight.nPointCreateCnt);
+	}
 }

@@ -420,10 +420,10 @@ public class LobbyTests : EngineTest, IDisposable
 	GameObject OfferForm(string name)
 	{
 		GameObject form = Inactive(anchor, name);
-		form.AddComponent<DynamicPopupForm>();
+		var deal = form.AddComponent<DynamicPopupForm>();
 		foreach (string label in new[] { "Label_price", "Label_gold", "Label_%", "Label_Timer/Timer_Seconds", "Label_Timer/Timer_Minutes", "Label_Timer/Timer_Hours" }) Label(form, "Camera/Deal/" + label);
 		Add<UITexture>(form, "Camera/Deal/Texture_bg");
-		Add<UIButton>(form, "Camera/Deal/Button_Buy");
+		Add<UIButton>(form, "Camera/Deal/Button_Buy").onClick.Add(new EventDelegate(deal, "purchase"));
 		return form;
 	}
 
@@ -468,7 +468,6 @@ public class LobbyTests : EngineTest, IDisposable
 		Assert.Equal("01:01:39", string.Join(":", new[] { "Hours", "Minutes", "Seconds" }.Select(u => Label(second, "Camera/Deal/Label_Timer/Timer_" + u).text)));
 
 		UIButton buy = Go(second, "Camera/Deal/Button_Buy").GetComponent<UIButton>();
-		buy.onClick.Add(new EventDelegate(second.GetComponent<DynamicPopupForm>(), "purchase"));
 		Click(buy.gameObject);
 		Answered("/store/payload");
 		Assert.True(CashStoreScripts.Instance.onRequest);

@@ -44,8 +44,18 @@ public class SampleTests : EngineTest
 		var from = new List<string>();
 		view.mediator.messageReceived += (message, sender) => from.Add(sender);
 		view.Send("hello");
-		// Each Receive skips a message whose sender is its own name.
 		Assert.Equal(new[] { view.name }, from);
+		// A button skips its own message: its Receive formats no log line for it.
+		Assert.Equal(0, Allocated(() => view.Receive("hello", view.name)));
+		Assert.NotEqual(0, Allocated(() => view.Receive("hello", book.name)));
+	}
+
+	static long Allocated(System.Action receive)
+	{
+		receive();
+		long before = System.GC.GetAllocatedBytesForCurrentThread();
+		receive();
+		return System.GC.GetAllocatedBytesForCurrentThread() - before;
 	}
 
 	[Fact]
@@ -87,5 +97,9 @@ public class SampleTests : EngineTest
 		test.enterTable = new EnterTableInfo();
 		test.gameResult = new BaccaratGameResult { payout = new PayOutData[0] };
 		EngineLoop.Frame();
+		Assert.Equal("[{\"ID\":1,\"Min_Bet\":100.0,\"Max_Bet\":10000.0,\"Min_Level\":0}]", LitJson.JsonMapper.ToJson(test.betGroups));
+		Assert.Equal("[{\"ID\":1,\"User_Chip\":100.0}]", LitJson.JsonMapper.ToJson(test.chipInfos));
+		Assert.Equal("{\"table\":{\"num\":0,\"scoreboard\":[]}}", LitJson.JsonMapper.ToJson(test.enterTable));
+		Assert.StartsWith("{\"win\":0,", LitJson.JsonMapper.ToJson(test.gameResult));
 	}
 }

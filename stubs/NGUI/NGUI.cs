@@ -82,6 +82,7 @@ public class UIGrid : MonoBehaviour
 	}
 }
 
+[System.Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
@@ -99,6 +100,7 @@ public class EventDelegate
 	}
 
 	/// <summary>The arguments of the target method, one a parameter; each is read when the delegate runs.</summary>
+	[System.Serializable]
 	public class Parameter
 	{
 		public Object obj;

@@ -105,11 +105,13 @@ namespace UnityEngine
 					MethodInfo start = Method(b.GetType(), "Start", false);
 					if (start != null && Run(start, b, null) is IEnumerator routine) b.StartCoroutine(routine);
 				}
+			Time.deltaTime = Time.fixedDeltaTime;
 			while (fixedTime + Time.fixedDeltaTime <= Time.time)
 			{
 				fixedTime += Time.fixedDeltaTime;
 				foreach (MonoBehaviour b in Behaviours()) if (b.started) Call(b, "FixedUpdate");
 			}
+			Time.deltaTime = deltaTime;
 			foreach (MonoBehaviour b in Behaviours()) if (b.started) Call(b, "Update");
 			foreach (Invocation i in invokes.ToArray())
 			{

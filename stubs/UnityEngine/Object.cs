@@ -123,16 +123,26 @@ namespace UnityEngine
 		static object Remap(object value, Dictionary<Object, Object> map)
 		{
 			if (value is Object o && !ReferenceEquals(o, null) && map.TryGetValue(o, out Object m)) return m;
-			if (value is Object[] arr)
+			if (value is Array arr && !arr.GetType().GetElementType().IsValueType)
 			{
-				var copy = (Object[])arr.Clone();
-				for (int i = 0; i < copy.Length; i++) copy[i] = (Object)Remap(copy[i], map);
+				var copy = (Array)arr.Clone();
+				for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
 				return copy;
 			}
 			if (value is IList list && value.GetType().IsGenericType && list.Count > 0)
 			{
 				var copy = (IList)Activator.CreateInstance(value.GetType());
 				foreach (object item in list) copy.Add(Remap(item, map));
+				return copy;
+			}
+			Type type = value?.GetType();
+			if (type != null && type.IsClass && !(value is Object) && type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly)
+			{
+				// A serialised plain object (an EventDelegate, a packet) is copied, its fields remapped as a component's are.
+				object copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+				for (Type t = type; t != typeof(object); t = t.BaseType)
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						f.SetValue(copy, Remap(f.GetValue(value), map));
 				return copy;
 			}
 			return value;
