@@ -139,6 +139,24 @@ public class BaccaratTests : EngineTest, System.IDisposable
 	}
 
 	[Fact]
+	public void NewHandsGoOnTheRoadsAfterTheReplayAndAfterAResetAndADragonGoesOnRight()
+	{
+		BigRoadMarker board = Board(Enumerable.Repeat(S.player, 7).Concat(Enumerable.Repeat(S.banker, 6)).ToArray());
+		List<S> scores = GameInfoManager.Instance.CurTableInfo.table.scoreboard;
+
+		scores.Add(S.banker);
+		board.UpdateScoreBoard();
+		Assert.EndsWith("B@30,-120 B@60,-120 B@90,-120", Marks(board));
+		Assert.EndsWith("BeadB@60,-30", Marks(board.BeadPlateMarker));
+		board.Reset();
+		EngineLoop.Frame();
+		scores.Add(S.player);
+		board.UpdateScoreBoard();
+		Assert.EndsWith("B@60,-120 B@90,-120 P@60,0", Marks(board));
+		Assert.EndsWith("BeadB@60,-30 BeadP@60,-60", Marks(board.BeadPlateMarker));
+	}
+
+	[Fact]
 	public void TheHelpButtonsOpenTheirPages()
 	{
 		LobbyPopupController popup = Make<LobbyPopupController>("LobbyPopup");
@@ -172,11 +190,12 @@ public class BaccaratTests : EngineTest, System.IDisposable
 		chips.transform.parent = chipRoot.transform;
 		chips.sitIndex = i;
 		chips.chipLabel = Make<UILabel>("ChipLabel"); chips.winEffect = new GameObject("ChipWin");
+		chips.winEffect.SetActive(false);
 		return seat;
 	}
 
-	[Fact]
-	public void SeatsTakeUsersBetsSqueezeMarksAndThePayout()
+	/// The table scene's seats, chip views, bet spots and controllers; "other" and then "me" enter.
+	UserModel Seats(out UserUIView[] seats)
 	{
 		GameInfoManager.Instance.UserInfo.useruid = "me";
 		GlobalVariables.CurMinBet = 100;
@@ -189,7 +208,7 @@ public class BaccaratTests : EngineTest, System.IDisposable
 		UserModel model = root.AddComponent<UserModel>();
 		UserController users = root.AddComponent<UserController>();
 		model.chipViewRoot = new GameObject("ChipViews");
-		UserUIView[] seats = Enumerable.Range(0, 5).Select(i => Seat(i, root, model.chipViewRoot)).ToArray();
+		seats = Enumerable.Range(0, 5).Select(i => Seat(i, root, model.chipViewRoot)).ToArray();
 		BetView player = Make<BetView>("PlayerBet"), banker = Make<BetView>("BankerBet");
 		player.transform.parent = banker.transform.parent = model.chipViewRoot.transform;
 		banker.location = Baccarat.Location.Banker;
@@ -199,6 +218,15 @@ public class BaccaratTests : EngineTest, System.IDisposable
 
 		users.EnterUser(new PririlinUserInfo { useruid = "other", name = "Other", level = 3, balance = 50000, profile_img_url = "http://" + server.Address + "/picture" });
 		users.EnterUser(new PririlinUserInfo { useruid = "me", name = "Me", level = 7, balance = 100000, profile_img_url = "http://" + server.Address + "/picture" });
+		return model;
+	}
+
+	[Fact]
+	public void SeatsTakeUsersBetsSqueezeMarksAndThePayout()
+	{
+		UserModel model = Seats(out UserUIView[] seats);
+		UserController users = UserController.Instance;
+		BetView player = model.betViewDic[Baccarat.Location.Player], banker = model.betViewDic[Baccarat.Location.Banker];
 		Assert.Equal("Me Lv.7 100,000", seats[0].nameLabel.text + " " + seats[0].levelLabel.text + " " + seats[0].moneyLabel.text);
 		Assert.Equal("Other", seats[1].nameLabel.text);
 
@@ -233,11 +261,46 @@ public class BaccaratTests : EngineTest, System.IDisposable
 		users.NaturalWinner();
 		users.Payout();
 		Assert.True(seats[0].winEffect.activeSelf);
-		Assert.True(ui.myWinImage.activeSelf);
-		Assert.Equal("101,000 Lv.8 8", seats[0].moneyLabel.text + " " + seats[0].levelLabel.text + " " + popup.levelUpLabel.text);
+		Assert.True(TableUIController.Instance.myWinImage.activeSelf);
+		Assert.Equal("101,000 Lv.8 8", seats[0].moneyLabel.text + " " + seats[0].levelLabel.text + " " + TablePopupUIController.Instance.levelUpLabel.text);
 		Assert.Equal(101000, GameInfoManager.Instance.UserInfo.balance);
 		Assert.Equal("0", model.totalBetView.label.text);
 		Assert.False(player.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void EachHandShowsOneSqueezeMarkAndALeaversBetsStopCounting()
+	{
+		Seats(out UserUIView[] seats);
+		UserController users = UserController.Instance;
+		users.Bet(new BetUser { userid = "me", betMoney = 1000, betType = Baccarat.Location.Banker });
+		users.Bet(new BetUser { userid = "me", betMoney = 2000, betType = Baccarat.Location.Player });
+		users.Bet(new BetUser { userid = "other", betMoney = 3000, betType = Baccarat.Location.Player });
+		Assert.False(seats[0].maxBettingUserMark.PlayerDefault.activeSelf);
+		Assert.True(seats[0].maxBettingUserMark.BankerDefault.activeSelf);
+		Assert.True(seats[1].maxBettingUserMark.PlayerDefault.activeSelf);
+
+		users.LeaveUser(new TableUserInfo { userid = "other" });
+		users.EnterUser(new PririlinUserInfo { useruid = "third", name = "Third", balance = 50000, profile_img_url = "http://" + server.Address + "/picture" });
+		users.Bet(new BetUser { userid = "third", betMoney = 2500, betType = Baccarat.Location.Player });
+		Assert.True(seats[1].maxBettingUserMark.PlayerDefault.activeSelf);
+		Assert.False(seats[0].maxBettingUserMark.PlayerDefault.activeSelf);
+	}
+
+	[Fact]
+	public void OnlyASeatThatWonTheRoundPlaysTheWinEffectAtThePayout()
+	{
+		UserModel model = Seats(out _);
+		UserController.Instance.Bet(new BetUser { userid = "other", betMoney = 5000, betType = Baccarat.Location.Banker });
+		GameInfoManager.Instance.GameResultInfo = new BaccaratGameResult
+		{
+			win = BetResult.Bet.player,
+			payout = new[] { new PayOutData { userid = "me", getPlay = 2000, getTotal = 2000, totalMoney = 101000 }, new PayOutData { userid = "other", totalMoney = 45000 } },
+		};
+		UserController.Instance.Payout();
+
+		UserChipView[] chips = model.chipViewRoot.GetComponentsInChildren<UserChipView>();
+		Assert.Equal("True False", chips[0].winEffect.activeSelf + " " + chips[1].winEffect.activeSelf);
 	}
 
 	/// A dealt card as the table scene holds it: the Piping and card view, the "Card" mesh with its bend, the touch areas.

@@ -58,6 +58,7 @@ public class BigRoadMarker : MonoBehaviour
         }
 
         posX = 0;
+        lastMarkerIdx = 0;
 
         // Grids are 1000 columns by 6 rows; maxRow is passed as the horizontal size.
         BigRoad.instance.createBigRoad(maxRow, maxCol);
@@ -74,15 +75,6 @@ public class BigRoadMarker : MonoBehaviour
         {
             AddAllMarker(score);
         }
-
-        // The roads are reset right after replay; UpdateScoreBoard then keeps adding to them
-        // without re-creating them.
-        BigRoad.instance.reset();
-        BeadPlate.instance.reset();
-        ForeCast.instance.reset(BigRoad.instance);
-        BigEyeRoad.instance.reset(BigRoad.instance);
-        SmallRoad.instance.reset(BigRoad.instance);
-        CockroachPig.instance.reset(BigRoad.instance);
 
         SetGridPosition();
     }
@@ -106,8 +98,7 @@ public class BigRoadMarker : MonoBehaviour
         BigEyeMarker.AddMarker(score);
         SmallBoardMarker.AddMarker(score);
         CockpoachPigMarker.AddMarker(score);
-        // Counts scores already drawn so UpdateScoreBoard adds only newer entries. SetMarker does
-        // not zero it.
+        // Counts scores already drawn so UpdateScoreBoard adds only newer entries.
         lastMarkerIdx++;
     }
 

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Draws the best table's big road once at start, one sprite per non-tie result, with repeated ties
-/// shown as a count sprite on the same cell.
+/// Draws the best table's big road each time the lobby sets it, one sprite per non-tie result, with
+/// repeated ties shown as a count sprite on the same cell.
 /// </summary>
 public class LobbyBestBigRoadMarker : MonoBehaviour
 {
@@ -16,7 +16,10 @@ public class LobbyBestBigRoadMarker : MonoBehaviour
 	int curRow;
 	float posX = 307;
 
-	void Start() {
+	public void SetMarker() {
+		foreach(Transform child in transform) Destroy(child.gameObject);
+		curRow = tieCount = 0;
+		posX = 307;
 		// The road must be created before any win() call, since every marker position is read from
 		// it.
 		bigman_baccarat_scoreboard.BigRoad.instance.createBigRoad(maxRow, maxCol);
@@ -59,7 +62,7 @@ public class LobbyBestBigRoadMarker : MonoBehaviour
 		}
 
 		// Past row 15 the grid slides 30 units left per new row, so the latest columns stay in
-		// view; the shift is applied only once, in Start.
+		// view; the shift is applied once, at the end of SetMarker.
 		if(result.row > 15 && curRow != result.row) {
 			curRow = result.row;
 			posX -= 30;

@@ -52,9 +52,9 @@ public class LobbyBigRoadMarker : MonoBehaviour
 
 		// A fresh array of structs, so every cell is explicitly set to none before results are
 		// placed.
-		TestBoard = new LobbyScoreData[SetTestBoardRow, SetTestBoardCol];
+		TestBoard = new LobbyScoreData[row, SetTestBoardCol];
 		
-		for(int i = 0; i < SetTestBoardRow; i++) {
+		for(int i = 0; i < row; i++) {
 			for(int j = 0; j < SetTestBoardCol; j++) {	
 				TestBoard[i,j].Score = Table.Score.none;
 				TestBoard[i,j].TieNum = 0;
@@ -130,9 +130,8 @@ public class LobbyBigRoadMarker : MonoBehaviour
 		row = result.row;
 		col = result.col;
 		
-		// TestBoard has 50 rows, so results landing at row 50 or beyond are not recorded and do
-		// not move CountMaxRow.
-		if(row < 50) {
+		// TestBoard is as wide as the road, so every result is recorded.
+		if(row < TestBoard.GetLength(0)) {
 			
 			if(winner == bigman_baccarat_scoreboard.BigRoad.Win.Tie) {
 				TestBoard[row,col].TieNum += 1;

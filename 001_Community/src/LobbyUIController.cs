@@ -77,6 +77,7 @@ public class LobbyUIController : MonoBehaviour
 			GameInfoManager.Instance.BestTableInfo.table = new Table { num = best.num, scoreboard = best.scoreboard };
 			bestTableLabel.text = "Table " + best.num;
 			bestTableMarker.gameObject.SetActive(true);
+			bestTableMarker.SetMarker();
 		}
 	}
 

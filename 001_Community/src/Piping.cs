@@ -307,7 +307,8 @@ public class Piping : MonoBehaviour
         if (isRotate)
         {
             // Repeats the offsets used in Rotation, keyed on the sender's mode and card order, so
-            // every client moves the card the same way.
+            // every client moves the card the same way, and bends it in the sender's mode.
+            pipingMode = GetPiping.mode;
             if (GetPiping.mode == PipingMode.horizontal)
             {
                 transform.rotation = Quaternion.Euler(0, 90, 0);

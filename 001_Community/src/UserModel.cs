@@ -365,8 +365,8 @@ public class UserModel : MonoBehaviour
                 userData.winning_reward = payOutData.winning_reward;
 
                 BriredorDebug.Log("7878978997977897789789798789798userData id : " + userData.userid + "userData beforeBoney : " + userData.realMoney + "userData NowMoney : " + userData.money);
-                // The win animation plays whenever the seat ends with a positive balance.
-                if (payOutData.totalMoney > 0)
+                // The win animation plays when the seat won something this round.
+                if (payOutData.getTotal > 0)
                 {
                     userChipViewDic[userData.sitIndex].UserWinAnimation();
                 }
@@ -548,7 +548,7 @@ public class UserModel : MonoBehaviour
                 userChipViewDic[userData.sitIndex].ClearChip(userData);
 
                 // The leaving seat's holder record is cleared before SetPipingUser searches again,
-                // so the marker can pass to another seat.
+                // so the marker can pass to another seat; the top bets are then those left.
                 if (playerPipingUserInfo.sitIndex == sitIndex)
                     playerPipingUserInfo.Clear();
 
@@ -556,6 +556,8 @@ public class UserModel : MonoBehaviour
                     bankerPipingUserInfo.Clear();
 
                 SetPipingUser();
+                playerMaxBet = System.Linq.Enumerable.Max(userDataDic.Values, u => u.player);
+                bankerMaxBet = System.Linq.Enumerable.Max(userDataDic.Values, u => u.banker);
                 break;
             }
         }
@@ -781,12 +783,11 @@ public class UserModel : MonoBehaviour
             playerMaxBet = userDataDic[sitIndex].player;
             playerMaxBetUserIndex = sitIndex;
 
-            // The seat that holds the other hand's maximum is skipped when markers are turned off.
             foreach (UserUIView userUI in userUIViewDic.Values)
             {
                 if (userUI.sitIndex == sitIndex)
                     userUI.SetPipingUser(hand, true);
-                else if (userUI.sitIndex != bankerMaxBetUserIndex)
+                else
                     userUI.SetPipingUser(hand, false);
             }
         }
@@ -799,7 +800,7 @@ public class UserModel : MonoBehaviour
             {
                 if (userUI.sitIndex == sitIndex)
                     userUI.SetPipingUser(hand, true);
-                else if (userUI.sitIndex != playerMaxBetUserIndex)
+                else
                     userUI.SetPipingUser(hand, false);
             }
         }

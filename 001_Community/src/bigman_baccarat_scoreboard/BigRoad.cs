@@ -3,8 +3,8 @@ using System.Collections.Generic;
 namespace bigman_baccarat_scoreboard
 {
 	/// <summary>
-	/// The big road: the same winner goes down, turning right at the bottom or onto a taken cell; a new
-	/// winner starts the next column; a tie stays on the last cell.
+	/// The big road: the same winner goes down, turning right at the bottom or onto a taken cell and then
+	/// going on right; a new winner starts the next column; a tie stays on the last cell.
 	/// </summary>
 	public class BigRoad
 	{
@@ -57,7 +57,7 @@ namespace bigman_baccarat_scoreboard
 				}
 				else
 				{
-					bool down = last.col + 1 < grid.GetLength(1) && grid[last.row, last.col + 1] == null;
+					bool down = last.row == columnStart && last.col + 1 < grid.GetLength(1) && grid[last.row, last.col + 1] == null;
 					last = down ? new BigRoadResult { row = last.row, col = last.col + 1 } : new BigRoadResult { row = last.row + 1, col = last.col };
 					columns[columns.Count - 1]++;
 				}
