@@ -85,10 +85,6 @@ public class BaccaratTests : EngineTest, System.IDisposable
 		Assert.Empty(board.BigEyeMarker.GetComponentsInChildren<UISprite>());
 		Assert.All(board.forecastMarker.GetType().GetFields().Where(field => field.FieldType == typeof(UISprite)),
 			field => Assert.Equal("BJackpot_Bg", ((UISprite)field.GetValue(board.forecastMarker)).spriteName));
-
-		// The big road turns right at the bottom and before a taken cell.
-		board = Board(Enumerable.Repeat(S.player, 7).Concat(Enumerable.Repeat(S.banker, 6)).ToArray());
-		Assert.StartsWith("P@0,0 P@0,-30 P@0,-60 P@0,-90 P@0,-120 P@0,-150 P@30,-150 B@30,0 B@30,-30 B@30,-60 B@30,-90 B@30,-120 B@60,-120", Marks(board));
 	}
 
 	[Fact]
@@ -133,6 +129,8 @@ public class BaccaratTests : EngineTest, System.IDisposable
 	{
 		BigRoadMarker board = Board(Enumerable.Repeat(S.player, 7).Concat(Enumerable.Repeat(S.banker, 6)).ToArray());
 		List<S> scores = GameInfoManager.Instance.CurTableInfo.table.scoreboard;
+		// The big road turns right at the bottom and before a taken cell.
+		Assert.StartsWith("P@0,0 P@0,-30 P@0,-60 P@0,-90 P@0,-120 P@0,-150 P@30,-150 B@30,0 B@30,-30 B@30,-60 B@30,-90 B@30,-120 B@60,-120", Marks(board));
 
 		scores.Add(S.banker);
 		board.UpdateScoreBoard();
