@@ -365,6 +365,29 @@ public class LobbyTests : EngineTest, IDisposable
 	}
 
 	[Fact]
+	public void TheRollingBannerRotatesTheServersBannersAndATouchOpensTheShownOnesScreen()
+	{
+		BuildLobby();
+		GameObject go = Inactive(anchor, "RollingBanner");
+		RollingBanner banner = go.AddComponent<RollingBanner>();
+		banner.Loading_Img = Go(go, "Loading_Img");
+		banner.bannerUItex = Enumerable.Range(1, 5).Select(i => Inactive(go, "Banner" + i)).ToArray();
+		foreach (GameObject tex in banner.bannerUItex) tex.AddComponent<UITexture>();
+		go.AddComponent<UIButton>().onClick.Add(new EventDelegate(banner, "link"));
+		go.SetActive(true);
+		UITexture starMall = banner.bannerUItex[2].GetComponent<UITexture>();
+		RunUntil(() => starMall.gameObject.activeSelf && starMall.transform.localPosition.z == 0 && starMall.alpha >= 1);
+		Assert.Equal(new[] { 2, 3, 4 }, banner.locList);
+		Assert.False(banner.Loading_Img.activeSelf);
+		Assert.Equal(600, starMall.mainTexture.width);
+
+		Click(go);
+		Assert.True(popupView.starMallView.activeSelf);
+		Assert.False(popupView.starClass.activeSelf);
+		Assert.False(popupView.coinShop.gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void TheLevelUpEventOpensTheLevelUpPopupAndClosesItAfterThreeSeconds()
 	{
 		GlobalVariables.gameType = GamePlayType.Slot;

@@ -51,6 +51,11 @@ public class DBManager : GameObjectSingleton<DBManager>
 		Send("/account/sharepost", callback, false, "type", type, "param", param);
 	}
 
+	public void GetRollingBanner(Action<JsonData> callback)
+	{
+		Send("/lobby/banner", callback, false);
+	}
+
 	public void GetPayload<T>(Action<T> callback, string productID)
 	{
 		Send("/store/payload", callback, false, "product_id", productID);

@@ -49,6 +49,15 @@ public class RollingBanner : MonoBehaviour
         texList.Clear();
         CoroutineFlag = false;
         Loading_Img.SetActive(true);
+        DBManager.Instance.GetRollingBanner(banners =>
+        {
+            for (int i = 0; i < banners.Count; i++)
+            {
+                urlList.Add((string)banners[i]["img_url"]);
+                locList.Add((int)banners[i]["img_loc"]);
+                StartCoroutine(loadBannerTexture(i));
+            }
+        });
     }
 
     void Update()
@@ -76,6 +85,9 @@ public class RollingBanner : MonoBehaviour
 
 		WWW www = new WWW(System.Uri.EscapeUriString(urlList[i]));
         yield return www;
+        // texList follows locList's order whichever download ends first.
+        while (texList.Count < i)
+            yield return null;
 
         // Slot numbers are 1-based, so location 1 maps to bannerUItex[0].
         bannerUItex[locList[i]-1].SetActive(true);

@@ -125,8 +125,8 @@ public partial class GameServer : IDisposable
 				Requests.Add(request);
 				reply = Answer(request, context.Response);
 			}
-			byte[] bytes = Encoding.UTF8.GetBytes(JsonSerializer.Serialize(reply));
-			context.Response.ContentType = "application/json";
+			byte[] bytes = reply as byte[] ?? Encoding.UTF8.GetBytes(JsonSerializer.Serialize(reply));
+			context.Response.ContentType = reply is byte[] ? "image/png" : "application/json";
 			context.Response.StatusCode = reply == null ? 404 : 200;
 			context.Response.OutputStream.Write(bytes, 0, bytes.Length);
 			context.Response.Close();
@@ -152,6 +152,8 @@ public partial class GameServer : IDisposable
 				return Login(f["userid"], response);
 			case "/slotgame/announce":
 				return new Dictionary<string, object> { { "announce_msg", announces.ToArray() } };
+			case string uri when BannerLocations.Any(loc => uri == "/banner/" + loc + ".png"):
+				return BannerImage;
 			case "/client/version":
 				return new Dictionary<string, object> { { "version", ClientVersion }, { "user_service_type_id", f.GetValueOrDefault("user_service_type_id") } };
 		}

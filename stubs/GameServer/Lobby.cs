@@ -1,5 +1,7 @@
-// Part of the game-server stand-in (GameServer.cs): the URIs of the lobby and common screens (offers, coin shop, star mall, bankrupt bonus).
+// Part of the game-server stand-in (GameServer.cs): the URIs of the lobby and common screens (offers, coin shop, star mall, bankrupt bonus, rolling banners).
 using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
 using System.Linq;
 
 public partial class GameServer
@@ -38,6 +40,43 @@ public partial class GameServer
 		Reward("3", "City tour", "Tour Desk", "800", 6, "", "checked"),
 	};
 
+	/// <summary>The lobby's rolling banners by the location each opens (2 star class, 3 star mall, 4 coin shop, 5 daily spin); each image is served at /banner/<location>.png.</summary>
+	public List<int> BannerLocations = new List<int> { 2, 3, 4 };
+
+	static readonly byte[] BannerImage = Png(600, 200);
+
+	/// <summary>A blank (black) PNG of the given size.</summary>
+	static byte[] Png(int width, int height)
+	{
+		var png = new MemoryStream();
+		png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
+		Chunk(png, "IHDR", BigEndian(width).Concat(BigEndian(height)).Concat(new byte[] { 8, 2, 0, 0, 0 }).ToArray());
+		var pixels = new MemoryStream();
+		using (var zlib = new ZLibStream(pixels, CompressionLevel.Optimal)) zlib.Write(new byte[height * (1 + width * 3)]);
+		Chunk(png, "IDAT", pixels.ToArray());
+		Chunk(png, "IEND", new byte[0]);
+		return png.ToArray();
+	}
+
+	static void Chunk(MemoryStream png, string type, byte[] data)
+	{
+		byte[] body = System.Text.Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
+		uint crc = 0xFFFFFFFF;
+		foreach (byte b in body)
+		{
+			crc ^= b;
+			for (int bit = 0; bit < 8; bit++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
+		}
+		png.Write(BigEndian(data.Length));
+		png.Write(body);
+		png.Write(BigEndian((int)~crc));
+	}
+
+	static byte[] BigEndian(int n)
+	{
+		return new[] { (byte)(n >> 24), (byte)(n >> 16), (byte)(n >> 8), (byte)n };
+	}
+
 	static Dictionary<string, object> Reward(string id, string name, string place, string price, int category, string featured, string soldout)
 	{
 		return new Dictionary<string, object>
@@ -61,6 +100,8 @@ public partial class GameServer
 		Dictionary<string, string> f = request.fields;
 		switch (request.uri)
 		{
+			case "/lobby/banner":
+				return BannerLocations.Select(loc => new Dictionary<string, object> { { "img_url", "http://" + Address + "/banner/" + loc + ".png" }, { "img_loc", loc } }).ToArray();
 			case "/popup/dynamic":
 				return new Dictionary<string, object> { { "result_code", 0 }, { "popups", Offers } };
 			case "/store/static-list":
