@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// The lobby's top bar, bottom bar and popup hub as the first scene holds them (the objects and the
-/// inspector fields their components read); their Start asks the status that fills them.
+/// inspector fields their components read); their Start asks the status that fills them. The default run
+/// adds the rolling banner.
 public static class LobbyScene
 {
 	static GameObject Node(GameObject root, string path, bool active = true)
@@ -80,5 +81,19 @@ public static class LobbyScene
 		manager.m_UnderView = underView;
 		manager.m_PopupView = popupView;
 		ui.SetActive(true);
+	}
+
+	/// The lobby's rolling banner under the same anchor: the loading image, a texture for each of the five
+	/// locations and the button whose touch calls link; its Start asks the server for the banners.
+	public static RollingBanner Banner()
+	{
+		GameObject go = Node(CommonManager.Instance.m_TopView.transform.parent.gameObject, "RollingBanner", false);
+		RollingBanner banner = go.AddComponent<RollingBanner>();
+		banner.Loading_Img = Node(go, "Loading_Img");
+		banner.bannerUItex = new GameObject[5];
+		for (int i = 0; i < 5; i++) banner.bannerUItex[i] = Add<UITexture>(go, "Banner" + (i + 1), false).gameObject;
+		go.AddComponent<UIButton>().onClick.Add(new EventDelegate(banner, "link"));
+		go.SetActive(true);
+		return banner;
 	}
 }

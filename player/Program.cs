@@ -36,6 +36,7 @@ public static class Program
 			DBManager.Instance.SendLogin<DataBase>(reply => lobbyLogin = true);
 			Run(() => lobbyLogin);
 			LobbyScene.Build();
+			RollingBanner banner = LobbyScene.Banner();
 			Run(() => false, 3);
 
 			PririlinUserInfo user = GameInfoManager.Instance.UserInfo;
@@ -43,6 +44,9 @@ public static class Program
 			Console.WriteLine("status: user " + user.userid + ", level " + user.level + ", exp " + user.exp + ", balance " + user.balance.ToString("N0") + ", points " + user.point);
 			foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
 				Console.WriteLine(label.name + ": " + label.text);
+			// The banner in front (nearest, then most opaque) is the one shown.
+			GameObject shown = banner.bannerUItex.Where(t => t.activeSelf).OrderByDescending(t => t.transform.localPosition.z).ThenByDescending(t => t.GetComponent<UITexture>().alpha).FirstOrDefault();
+			Console.WriteLine("banners: locations " + string.Join(", ", banner.locList) + ", shown " + (shown == null ? "none (loading)" : "location " + (Array.IndexOf(banner.bannerUItex, shown) + 1)));
 			if (args.Length > 0 && args[0] == "blackjack") Blackjack(server);
 			if (args.Length > 0 && args[0] == "slot") Slot(args.Length > 1 && args[1] == "bonus");
 		}
