@@ -279,9 +279,11 @@ public class SlotTests : EngineTest, IDisposable
 		Assert.Equal(0f, lines.mLines[2].mLineSprite.alpha);
 		under.TouchEvent_LineMinus();
 		Assert.Equal("20", Text(under.m_LineNum));
-		Assert.Equal(1f, lines.mLines[19].mLineSprite.alpha);
+		Assert.Equal(1f, lines.mLines[20].mLineSprite.alpha);
+		Assert.Equal(0f, lines.mLines[0].mLineSprite.alpha);
 		under.TouchEvent_BetMinus();
 		under.TouchEvent_LinePlus();
+		Assert.Equal(0f, lines.mLines[20].mLineSprite.alpha);
 		under.TouchEvent_MaxBet();
 		Assert.Equal("500", Text(under.m_BetNum));
 		Assert.Equal("20", Text(under.m_LineNum));
@@ -306,20 +308,56 @@ public class SlotTests : EngineTest, IDisposable
 	}
 
 	[Fact]
-	public void ASpinSendsLinesAndBetStopsOnTheReplyAndTakesTheBetFromTheBalanceButTooFewCoinsOpenTheCoinShop()
+	public void TheOlderBarsMaxBetTotalsTheTopBetOnAllLinesForTheMarkerAndTheCoinCheck()
+	{
+		EnterStage();
+		under.TouchEvent_LineMinus();
+		under.TouchEvent_LineMinus();
+		under.TouchEvent_MaxBet();
+		Assert.Equal("10,000", Text(under.m_TotalBet.gameObject));
+		Assert.True(under.m_MaxBetOn.activeSelf);
+
+		account.balance = 9500;
+		EventManager.InvokeEvent(EventManager.EVENTTYPE.CallDBStatusData);
+		RunUntil(() => topView.coin.text == "9,500");
+		under.TouchEvent_Spin();
+		Assert.True(popupView.coinShop.gameObject.activeSelf);
+		Assert.True(SpinEnabled());
+	}
+
+	[Fact]
+	public void ASpinTheServerRefusesStopsAutoGivesTheButtonsBackAndABalanceRefusalOpensTheCoinShop()
+	{
+		EnterStage();
+		account.balance = 1000;
+		ui.ClickEvent_Auto();
+		RunUntil(() => Spins() == 1 && SpinEnabled());
+		Assert.True(popupView.coinShop.gameObject.activeSelf);
+		Assert.False(SlotGameController.autoSpinCheck);
+		Assert.False(ui.autoStopButton.gameObject.activeSelf);
+		Assert.True(ui.spinButton.isEnabled);
+	}
+
+	[Fact]
+	public void ASpinSendsLinesAndBetStopsOnTheReplyPaysItsLinesAndTakesTheBetButTooFewCoinsOpenTheCoinShop()
 	{
 		EnterStage();
 		Spin();
-		Assert.Equal("98,000", topView.coin.text);
 		GameServer.Request request = server.Requests.Last(r => r.uri == "/slotgame/spin");
 		Assert.Equal("20", request.fields["bet_line"]);
 		Assert.Equal("100", request.fields["bet_money"]);
-		Assert.Equal(98000, account.balance);
-		Assert.Equal(98000, manager.mMyCoins);
-		Assert.Equal("0", Text(under.m_WinCountNum.gameObject));
 		for (int reel = 0; reel < 5; reel++)
 			Assert.Equal(SlotGameController.lastSpin.reel_stops[reel], Shown(reel));
-		Assert.All(box.m_objSlotBox, b => Assert.False(b.activeSelf));
+		SpinPacket.Normal line = Assert.Single(SlotGameController.lastSpin.normal_match);
+		Assert.Equal(3, line.count);
+		int[] boxed = Enumerable.Range(0, 15).Where(i => box.m_objSlotBox[i].activeSelf).ToArray();
+		Assert.Equal(new[] { 0, 1, 2 }, boxed.Select(i => i / 3));
+		Assert.All(boxed, i => Assert.Equal(line.symbol, Shown(i / 3)[i % 3]));
+		Assert.Equal("500", Text(under.m_WinCountNum.gameObject));
+		Assert.Equal(98500, account.balance);
+		Assert.Equal(98500, manager.mMyCoins);
+		RunUntil(() => topView.coin.text == "98,500" && ui.jackpotMoneyLabel.text == "1,000,020");
+		Assert.Equal("1,000,020", Text(under.m_JackpotCoin[0]));
 
 		account.balance = 1000;
 		EventManager.InvokeEvent(EventManager.EVENTTYPE.CallDBStatusData);
@@ -444,7 +482,7 @@ public class SlotTests : EngineTest, IDisposable
 		int spins = Spins();
 		EngineLoop.Run(3f);
 		Assert.Equal(spins, Spins());
-		Assert.Equal(100000 - spins * 2000, account.balance);
+		Assert.Equal(account.balance, manager.mMyCoins);
 	}
 
 	[Fact]
@@ -515,20 +553,21 @@ public class SlotTests : EngineTest, IDisposable
 		Assert.True(ui.freeSpinObject.gameObject.activeSelf);
 		RunUntil(() => under.m_FreeSpinNum.text == "7", 30);
 		Assert.Equal("7", ui.freeSpinObject.CurRemainSpin.text);
-		Assert.Equal("20,000", under.m_FreeSpinTotalNum.text);
-		Assert.Equal(118000, account.balance);
+		Assert.Equal("20,500", under.m_FreeSpinTotalNum.text);
+		Assert.Equal(118500, manager.mMyCoins);
 		RunUntil(() => freeSpin.mFreeSpinResultDlg.gameObject.activeSelf, 60);
 		Assert.Equal(11, Spins());
 		Assert.Equal("0", under.m_FreeSpinNum.text);
-		Assert.Equal("20,000", freeSpin.mFreeSpinResultDlg.ResultTotalFreeSpinMoneyLabel.text);
+		Assert.Equal((account.balance - 98000).ToString("N0"), freeSpin.mFreeSpinResultDlg.ResultTotalFreeSpinMoneyLabel.text);
 		Assert.False(ui.freeSpinObject.gameObject.activeSelf);
 		Assert.False(SpinEnabled());
 
 		freeSpin.mFreeSpinResultDlg.TouchEvent_Close();
 		Assert.False(under.m_FreeSpin.activeSelf);
 		Assert.True(SpinEnabled());
+		double balance = account.balance;
 		Spin();
-		Assert.Equal(116000, account.balance);
+		Assert.Equal(balance - 2000 + SlotGameController.lastSpin.win_money_sum, account.balance);
 	}
 
 	static GameObject Overlay(string name)

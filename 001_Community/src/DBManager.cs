@@ -78,7 +78,7 @@ public class DBManager : GameObjectSingleton<DBManager>
 
 	public void SendSpin(Action<SpinPacket> callback, int lines, double bet)
 	{
-		Send("/slotgame/spin", callback, false, "bet_line", lines, "bet_money", bet, "free_spin", bFreeSpin, "five_in_row", bFiveInRow,
+		Send("/slotgame/spin", callback, SlotGameController.SpinRefused, false, "bet_line", lines, "bet_money", bet, "free_spin", bFreeSpin, "five_in_row", bFiveInRow,
 			"bonus_game", bBonusTest, "free_jackpot", bCheatJackpot, "ultimate", bCheatUltimate);
 		bFreeSpin = bFiveInRow = bBonusTest = bCheatJackpot = bCheatUltimate = false;
 	}
@@ -208,11 +208,16 @@ public class DBManager : GameObjectSingleton<DBManager>
 		Send("/minigame/collect", callback, false, "game_id", gameID);
 	}
 
+	void Send<T>(string uri, Action<T> callback, bool setCookie, params object[] pars)
+	{
+		Send(uri, callback, null, setCookie, pars);
+	}
+
 	/// <summary>
 	/// Posts the name and value pairs to one URI of the server; a reply holding error_code is logged
-	/// and not handed on.
+	/// and not handed on, but to refused (its error_code, 0 when the server was not reached).
 	/// </summary>
-	void Send<T>(string uri, Action<T> callback, bool setCookie, params object[] pars)
+	void Send<T>(string uri, Action<T> callback, Action<int> refused, bool setCookie, params object[] pars)
 	{
 		CookieWeb web = new CookieWeb();
 		web.Host = ServerAddress.Instance.Address;
@@ -234,6 +239,8 @@ public class DBManager : GameObjectSingleton<DBManager>
 			else
 			{
 				BriredorDebug.LogError("DBManager " + uri + " : " + text);
+				if (refused != null)
+					refused(code == CookieWeb.ReturnCode.OK ? (int)JsonMapper.ToObject(text)["error_code"] : 0);
 			}
 		}, setCookie));
 	}

@@ -132,6 +132,8 @@ public static class SlotGameController
 			EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotBoxEffect, new object[] { (int)SlotBoxType.DrawBonusBox, Cells(packet.bonus_match.columns) });
 		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotGameResult, new object[] { (int)ResultType.LineGameMoney, packet.win_money_sum });
 		SlotGameManager.Instance.ShowWin(packet.win_money_sum);
+		SlotGameManager.Instance.ShowJackpot(packet.grand_jackpot_amount);
+		SlotUIController.SetJackPotLabel(packet.grand_jackpot_amount);
 		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotAddEarnMoneyOnTopUI, packet.balance, packet.win_money_sum);
 		SlotGameManager.Instance.mJackpotEffect = packet.jackpot_match != null && packet.jackpot_match.Length > 0;
 		if (SlotGameManager.Instance.mJackpotEffect)
@@ -187,6 +189,19 @@ public static class SlotGameController
 			SlotGameManager.Instance.OnClickSpinBtn();
 		else
 			SlotGameManager.Instance.SetSpinBtn(true);
+	}
+
+	/// <summary>
+	/// The server refused the spin: auto spin stops and the buttons come back; a balance refusal
+	/// opens the coin shop, as too few coins do before a spin.
+	/// </summary>
+	public static void SpinRefused(int errorCode)
+	{
+		if (errorCode == 3001)
+			CommonManager.Instance.m_TopView.TouchEvent_CoinShop();
+		if (autoSpinCheck)
+			SlotUIController.AutoStop();
+		SlotGameManager.Instance.SetSpinBtn(true);
 	}
 
 	static void OnSlotGameResult(EventManager.EVENTTYPE type, params object[] pars)

@@ -54,7 +54,7 @@ public class SlotGameManager : MonoBehaviour
 	public int m_MaxBetIndex { get { return SlotGameController.maxBetIndex; } }
 	public double[] m_Betting { get { return SlotGameData.bettingMoney; } }
 	public double m_BetPoint { get { return SlotGameController.curBetMoney; } set { SlotGameController.curBetMoney = value; } }
-	public int m_CurLine { get { return SlotGameController.curLineNum; } set { SlotGameController.curLineNum = value; } }
+	public int m_CurLine { get { return SlotGameController.curLineNum; } set { SlotGameController.curLineNum = value; SetBetPoint(); } }
 	public int m_MaxLine { get { return SlotGameData.stageMaxLine; } }
 	public bool mbAuto { get { return SlotGameController.autoSpinCheck; } set { SlotGameController.autoSpinCheck = value; } }
 	public bool bIsInFreeSpin { get { return SlotGameController.freeSpining; } }
@@ -87,10 +87,15 @@ public class SlotGameManager : MonoBehaviour
 		SetSpinBtn(true);
 		if (Slot_UnderUIManager.Instance == null)
 			return;
-		Slot_UnderUIManager.Instance.m_JackpotCoin[0].GetComponent<UILabel>().text = packet.grand_jackpot_amount.ToString("N0");
+		ShowJackpot(packet.grand_jackpot_amount);
 		Slot_UnderUIManager.Instance.SetBetInfo(m_BetPoint);
 		Slot_UnderUIManager.Instance.SetLineInfo(m_CurLine);
-		Slot_UnderUIManager.Instance.SetMaxBet(m_BetIndex, m_CurLine);
+	}
+
+	public void ShowJackpot(double money)
+	{
+		if (Slot_UnderUIManager.Instance != null)
+			Slot_UnderUIManager.Instance.m_JackpotCoin[0].GetComponent<UILabel>().text = money.ToString("N0");
 	}
 
 	public void ShowWin(double money)
@@ -109,11 +114,17 @@ public class SlotGameManager : MonoBehaviour
 		Slot_UnderUIManager.Instance.m_FreeSpinTotalNum.text = total.ToString("N0");
 	}
 
+	/// <summary>
+	/// The total bet (bet x lines, what a spin's coin check uses) and the max-bet marker, after every
+	/// bet or line change.
+	/// </summary>
 	public void SetBetPoint()
 	{
 		SlotGameController.curTotalBetMoney = m_BetPoint * m_CurLine;
-		if (Slot_UnderUIManager.Instance != null)
-			Slot_UnderUIManager.Instance.m_TotalBet.GetComponent<UILabel>().text = SlotGameController.curTotalBetMoney.ToString("N0");
+		if (Slot_UnderUIManager.Instance == null)
+			return;
+		Slot_UnderUIManager.Instance.m_TotalBet.GetComponent<UILabel>().text = SlotGameController.curTotalBetMoney.ToString("N0");
+		Slot_UnderUIManager.Instance.SetMaxBet(m_BetIndex, m_CurLine);
 	}
 
 	public void OnClickSpinBtn()

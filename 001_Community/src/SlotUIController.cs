@@ -263,11 +263,12 @@ public class SlotUIController : GameObjectSingleton<SlotUIController>
 				SetJackPotLabel(packet.grand_jackpot_amount);
 
 				// A free spin still in progress decides the bet shown; otherwise the last line bet
-				// is used, and in both cases every line counts, e.g. 100 x 20 lines = 2,000.
+				// as SlotGameController holds it (within the server's range), and in both cases every
+				// line counts, e.g. 100 x 20 lines = 2,000.
 				if (packet.free_spin_info == null)
 				{
-					SetBetMoneyLabel(packet.last_line_bet);
-					SetTotalBetLabel(packet.last_line_bet, SlotGameData.stageMaxLine);
+					SetBetMoneyLabel(SlotGameController.curBetMoney);
+					SetTotalBetLabel(SlotGameController.curBetMoney, SlotGameData.stageMaxLine);
 				}
 				else
 				{

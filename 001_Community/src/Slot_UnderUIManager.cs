@@ -175,7 +175,7 @@ public class Slot_UnderUIManager : MonoBehaviour
         if (SlotGameManager.Instance.m_CurLine > SlotGameManager.Instance.m_MaxLine)
         {
             SlotGameManager.Instance.m_CurLine = 1;
-            for (int i = 0; i < SlotGameManager.Instance.m_MaxLine; ++i)
+            for (int i = 1; i <= SlotGameManager.Instance.m_MaxLine; ++i)
                 SlotGameManager.Instance.mWinnerLine.HideLine(i);
         }
 
@@ -192,10 +192,10 @@ public class Slot_UnderUIManager : MonoBehaviour
     {
         SoundManager.PlayCappedSFX("Slot_Line_Down_Button", "Slot_Button", float.MaxValue, float.MaxValue, Vector3.zero);
 
-        // Before the count drops, the current line is hidden and lines 0 to m_CurLine-1 are
+        // Before the count drops, the current line is hidden and lines 1 to m_CurLine-1 are
         // redrawn.
         SlotGameManager.Instance.mWinnerLine.HideLine(SlotGameManager.Instance.m_CurLine);
-        for (int i = 0; i < SlotGameManager.Instance.m_CurLine; ++i)
+        for (int i = 1; i < SlotGameManager.Instance.m_CurLine; ++i)
             SlotGameManager.Instance.mWinnerLine.DrawLine(i, i);
    
         SlotGameManager.Instance.m_CurLine--;
@@ -203,7 +203,7 @@ public class Slot_UnderUIManager : MonoBehaviour
         if (SlotGameManager.Instance.m_CurLine < 1)
         {
             SlotGameManager.Instance.m_CurLine = SlotGameManager.Instance.m_MaxLine;
-            for (int i = 0; i < SlotGameManager.Instance.m_MaxLine; ++i)
+            for (int i = 1; i <= SlotGameManager.Instance.m_MaxLine; ++i)
                 SlotGameManager.Instance.mWinnerLine.DrawLine(i, i);
         }
 
@@ -227,8 +227,7 @@ public class Slot_UnderUIManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets the top bet and all lines. Unlike the plus and minus handlers, it does not call
-    /// SetBetPoint after the line change and draws no lines.
+    /// Sets the top bet and all lines (m_CurLine works the total out again) and draws no lines.
     /// </summary>
     public void TouchEvent_MaxBet()
     {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The pay lines shown over the reels, indexed by line number.
+/// The pay lines shown over the reels, indexed by line number from 1, as SlotLine colours them.
 /// </summary>
 public class WinnerLine : MonoBehaviour
 {

@@ -1,5 +1,6 @@
 // Part of the game-server stand-in (GameServer.cs): the URIs of the slot machine (stage start, spin).
-// A spin draws 15 plain symbols and wins nothing, unless a cheat flag a debug account sends forces an
+// A spin draws 15 plain symbols and pays its bet lines (3 or more equal symbols from the first reel
+// along a line of the client's line table), unless a cheat flag a debug account sends forces an
 // outcome: five in a row on line 1, a bonus, free spins, the grand jackpot or an ultimate win. Its line
 // bet is the stake of a bonus round, its win the stake of the double-up.
 using System.Collections.Generic;
@@ -18,6 +19,11 @@ public partial class GameServer
 	public double GrandJackpot = 1000000;
 	public int MinBet = 100;
 	public int MaxBet = 500;
+
+	// The client's pay lines (SlotBox's line table): each reel's row, line 1 first.
+	static readonly string[] PayLines = { "11111", "22222", "00000", "21012", "01210", "12221", "10001", "22100", "00122", "10121",
+		"12101", "21112", "01110", "21212", "01010", "11211", "11011", "22022", "00200", "20002", "02220", "10201", "12021", "20202", "02020" };
+	static readonly Dictionary<int, double> LineFactor = new Dictionary<int, double> { { 3, 5 }, { 4, 20 }, { 5, 100 } };
 
 	object AnswerSlot(Request request, Account account)
 	{
@@ -77,6 +83,12 @@ public partial class GameServer
 			else
 				reply["bonus_match"] = new Dictionary<string, object> { { "bonus_selected", new[] { -1 } }, { "columns", cells }, { "payline", 0 } };
 		}
+		else
+		{
+			List<Dictionary<string, object>> matches = Pay(reels, lines, bet);
+			win = matches.Sum(m => (double)m["winmoney"]);
+			reply["normal_match"] = matches;
+		}
 		if (!free && !cheat("free_jackpot")) GrandJackpot += totalBet / 100;
 		account.balance += win;
 		account.doubleUpMoney = win;
@@ -98,5 +110,20 @@ public partial class GameServer
 				{ "total_count", account.freeSpinTotal }, { "total_money", account.freeSpinMoney }, { "max_multiply", 1 },
 			};
 		return reply;
+	}
+
+	/// The bet lines whose symbols, from the first reel on, are equal 3 or more times: line bet x the count's factor.
+	static List<Dictionary<string, object>> Pay(int[][] reels, int lines, double bet)
+	{
+		var matches = new List<Dictionary<string, object>>();
+		for (int line = 1; line <= lines; line++)
+		{
+			int[] symbols = Enumerable.Range(0, 5).Select(r => reels[r][PayLines[line - 1][r] - '0']).ToArray();
+			int count = 1;
+			while (count < 5 && symbols[count] == symbols[0]) count++;
+			if (count >= 3)
+				matches.Add(new Dictionary<string, object> { { "payline", line }, { "symbol", symbols[0] }, { "count", count }, { "winmoney", bet * LineFactor[count] }, { "mArrBoxIndex", Enumerable.Range(0, count).ToArray() } });
+		}
+		return matches;
 	}
 }
