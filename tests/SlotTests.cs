@@ -250,7 +250,7 @@ public class SlotTests : EngineTest, IDisposable
 	}
 
 	[Fact]
-	public void EnteringAStageShowsTheStartRepliesBetLinesTotalBetAndJackpots()
+	public void EnteringAStageShowsTheStartRepliesBetWithinTheServersRangeLinesTotalBetAndJackpots()
 	{
 		EnterStage();
 		Assert.Equal("20", Text(under.m_LineNum));
@@ -258,6 +258,12 @@ public class SlotTests : EngineTest, IDisposable
 		Assert.Equal("1,000,000", Text(under.m_JackpotCoin[0]));
 		Assert.Equal("50,000", Text(under.m_JackpotCoin[1]));
 		Assert.True(SpinEnabled());
+
+		server.MinBet = 200;
+		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotWebCommunications, new object[] { SlotCallBackType.SendSlotStart });
+		RunUntil(() => Text(under.m_BetNum) == "200");
+		Assert.Equal("200", ui.betMoneyLabel.text);
+		Assert.Equal("4,000", ui.totalBetLabel.text);
 	}
 
 	[Fact]
