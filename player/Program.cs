@@ -162,6 +162,10 @@ public static class Program
 			Run(() => spin.isEnabled || !camera.activeSelf, 20);
 			string reels = string.Join(" | ", manager.m_RoulettePanel.mRollItem.Select(roll => string.Join(",", new[] { 0f, 136f, 272f }.Select(y => roll.mSlotItem.First(item => item.transform.localPosition.y == y).spriteName))));
 			Console.WriteLine("spin " + n + ": reels " + reels + "; win " + SlotGameController.lastSpin.win_money_sum.ToString("N0") + "; balance " + manager.mMyCoins.ToString("N0"));
+			foreach (SpinPacket.Normal line in SlotGameController.lastSpin.normal_match ?? new SpinPacket.Normal[0])
+				Console.WriteLine("  line " + line.payline + ": " + line.count + " x symbol " + line.symbol + ", " + line.winmoney.ToString("N0"));
+			int[] lit = Enumerable.Range(0, 15).Where(i => box.GetComponent<SlotBox>().m_objSlotBox[i].activeSelf).ToArray();
+			if (lit.Length > 0) Console.WriteLine("  boxes lit: " + string.Join(",", lit));
 			if (!camera.activeSelf)
 			{
 				BonusGameController round = BonusGameController.Instance;
