@@ -24,6 +24,7 @@ public static class SlotGameController
 	public static ArrayList LineInfo;
 	public static SpinPacket lastSpin;
 	static double freeSpinTotal;
+	const int NotEnoughBalance = 3001;
 
 	public static void Register()
 	{
@@ -197,7 +198,7 @@ public static class SlotGameController
 	/// </summary>
 	public static void SpinRefused(int errorCode)
 	{
-		if (errorCode == 3001)
+		if (errorCode == NotEnoughBalance)
 			CommonManager.Instance.m_TopView.TouchEvent_CoinShop();
 		if (autoSpinCheck)
 			SlotUIController.AutoStop();
