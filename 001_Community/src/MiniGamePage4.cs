@@ -244,7 +244,8 @@ public class MiniGamePage4 : MonoBehaviour
 		// 스테이지 이동하면서 플레이
 		StartMiniGame (100);
 		
-		
+		// Data is now parsed, so the rules screen's start button may be used.
+		mGameRule.transform.GetChild(0).GetComponent<UIButton>().isEnabled = true;
 	}
 	
 	// 중복 값 확인하는 큰 함수
@@ -555,6 +556,7 @@ public class MiniGamePage4 : MonoBehaviour
 	// ---------------------------------------------------- 
 	public void OnClickBackToGame()
 	{
+		gameObject.transform.parent.GetComponent<BonusGameController>().SetBackToGame();
 	}
 
 	private bool isClick = false;

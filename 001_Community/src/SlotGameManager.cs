@@ -45,6 +45,7 @@ public class SlotGameManager : MonoBehaviour
 	public WinnerLine mWinnerLine;
 	public GameObject m_MainFadeInOut;
 	public GameObject m_BonusGame;
+	public BonusGame1Manager m_BonusGameSelect;
 	public RoulettePanel m_RoulettePanel;
 	public NewWinEff m_NewWinEff;
 
@@ -188,10 +189,18 @@ public class SlotGameManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The bonus scene is made anew from m_BonusGame each time: the round destroys it on the way back.
+	/// A stage with the select screen opens it with the server's four values (bonus_selected, -1 while
+	/// none); otherwise the bonus scene is made anew from m_BonusGame: the round destroys it on the way back.
 	/// </summary>
 	public void ShowBonusGameScene()
 	{
+		int[] selected = SlotGameController.lastSpin.bonus_match.bonus_selected;
+		if (m_BonusGameSelect != null && selected[0] != -1)
+		{
+			m_BonusGameSelect.SetBonusSelectData(new ArrayList(selected));
+			m_BonusGameSelect.SetBonusGameSelect();
+			return;
+		}
 		Instantiate(m_BonusGame).SetActive(true);
 	}
 
@@ -200,7 +209,7 @@ public class SlotGameManager : MonoBehaviour
 	/// </summary>
 	void StartMainGame()
 	{
-		DBManager.Instance.GetBonusGameCommit<MiniGameCommitPacket>(p => EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotBonusGame, new object[] { BonusGameState.BonusGameEnd, p.earned_money, p.balance }), 0, 0);
+		DBManager.Instance.GetBonusGameCommit<MiniGameCommitPacket>(p => EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotBonusGame, new object[] { BonusGameState.BonusGameEnd, p.earned_money, p.balance }), BonusGameController.Instance.ibonusGameID, 0);
 	}
 
 	void ChangeDoubleUpGame()

@@ -1,4 +1,5 @@
-// Part of the game-server stand-in (GameServer.cs): the URIs of the slot's bonus rounds, mini games and double-up.
+// Part of the game-server stand-in (GameServer.cs): the URIs of the slot's bonus rounds, mini games (and their paid replay) and
+// double-up, and the values of the slot's bonus select screen.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -15,7 +16,12 @@ public partial class GameServer
 		public List<object> minigameContents = new List<object>();
 		public double doubleUpMoney;
 		public List<int> doubleUpHistory = new List<int>();
+		public int slotStage = 1;
+		public int selectedFreeSpins;
 	}
+
+	/// <summary>The slot stages whose bonus opens the select screen (four picks: 5 or 10 free spins, or the bonus game).</summary>
+	public HashSet<int> BonusSelectStages = new HashSet<int> { 3 };
 
 	public double DoubleUpJackpot = 5000000;
 	public const int SEQUENCE_NOT_MATCHED = 4001;
@@ -41,6 +47,8 @@ public partial class GameServer
 				return f.ContainsKey("seq") ? PlayMiniGame(account, game, int.Parse(f["seq"])) : PlayStages(account, game);
 			case "/minigame/info":
 				return MiniGameInfo(account, game);
+			case "/minigame/retry":
+				return Retry(account, game, f.GetValueOrDefault("receipt"));
 			case "/minigame/collect":
 				account.minigameStep = RollOrDieSteps;
 				return new Dictionary<string, object> { { "result_code", 0 }, { "earned_money", account.minigameMoney } };
@@ -69,20 +77,23 @@ public partial class GameServer
 
 	/// <summary>
 	/// A stage round: some picks that hit a standard score, then one that misses (score 0); the
-	/// first pick always hits. Each stage's first score is the one won, two others follow it. The
+	/// first pick always hits. After four hits the closing fifth stage (the dress-up hat's bonus)
+	/// hits at times. Each stage's first score is the one won, two others follow it. The
 	/// box game (game 1) plays one pick: one stage that hits.
 	/// </summary>
 	object PlayStages(Account account, int game)
 	{
 		var stages = new List<object>();
 		int hits = game == BoxGame ? 1 : random.Next(2, 5);
+		bool bonus = hits == 4 && random.Next(2) == 0;
 		double sum = 0;
 		for (int i = 0; i < hits + (game == BoxGame ? 0 : 1); i++)
 		{
-			int score = i < hits ? StandardScores[random.Next(StandardScores.Length)] : 0;
+			bool hit = i < hits || bonus;
+			int score = hit ? StandardScores[random.Next(StandardScores.Length)] : 0;
 			sum += score;
 			int[] shown = { score, StandardScores[random.Next(StandardScores.Length)], StandardScores[random.Next(StandardScores.Length)] };
-			stages.Add(new Dictionary<string, object> { { "win", i < hits }, { "score", shown }, { "hit", new[] { i < hits } } });
+			stages.Add(new Dictionary<string, object> { { "win", hit }, { "score", shown }, { "hit", new[] { hit } } });
 		}
 		account.minigameMoney = sum * account.minigameBet;
 		var minigame = new Dictionary<string, object>
@@ -95,7 +106,7 @@ public partial class GameServer
 
 	object MiniGameInfo(Account account, int game)
 	{
-		var board = Enumerable.Range(1, 20).Select(id => new Dictionary<string, int> { { "id", id }, { "score", BoardScore(game, id) } }).ToArray();
+		var board = Board(game);
 		object before = null;
 		if (account.minigameGame == game && account.minigameContents.Count > 0)
 		{
@@ -106,6 +117,53 @@ public partial class GameServer
 			};
 		}
 		return new Dictionary<string, object> { { "result_code", 0 }, { "max_step", game == RollOrDie ? RollOrDieSteps : 1 }, { "minigame_info", board }, { "before_minigame", before } };
+	}
+
+	static Dictionary<string, int>[] Board(int game)
+	{
+		return Enumerable.Range(1, 20).Select(id => new Dictionary<string, int> { { "id", id }, { "score", BoardScore(game, id) } }).ToArray();
+	}
+
+	/// <summary>
+	/// The paid replay (its store receipt given): the finished round's money goes to the balance, then a
+	/// new round of the same game starts on square 1 with its stake (the round's line bet) taken.
+	/// </summary>
+	object Retry(Account account, int game, string receipt)
+	{
+		if (string.IsNullOrEmpty(receipt)) return Error(PARAMETER_IS_MISSING, "PARAMETER_IS_MISSING");
+		account.balance += account.minigameMoney - account.minigameBet;
+		account.minigameMoney = 0;
+		account.minigameGame = game;
+		account.minigameStep = 0;
+		account.minigamePosition = 1;
+		account.minigameContents.Clear();
+		return new Dictionary<string, object>
+		{
+			{ "result_code", 0 }, { "class_point", account.bigman_class }, { "minigame_info", Board(game) },
+			{ "max_step", game == RollOrDie ? RollOrDieSteps : 1 }, { "game_id", game }, { "step", 0 },
+		};
+	}
+
+	/// <summary>
+	/// The bonus of a stage with the select screen: the four values (1: 5 free spins, 2: 10 free spins,
+	/// 3 and 4: the bonus game) shuffled; the first is the pick's, and its free spins start with the next
+	/// spin. Other stages answer -1 (nothing to select).
+	/// </summary>
+	int[] BonusSelected(Account account)
+	{
+		if (!BonusSelectStages.Contains(account.slotStage)) return new[] { -1 };
+		int[] values = new[] { 1, 2, 3, 4 }.OrderBy(_ => random.Next()).ToArray();
+		account.selectedFreeSpins = values[0] == 1 ? 5 : values[0] == 2 ? 10 : 0;
+		return values;
+	}
+
+	/// <summary>The free spins a select pick won start with this spin.</summary>
+	static void TakeSelectedFreeSpins(Account account)
+	{
+		if (account.selectedFreeSpins == 0) return;
+		account.freeSpins = account.freeSpinTotal = account.selectedFreeSpins;
+		account.freeSpinMoney = 0;
+		account.selectedFreeSpins = 0;
 	}
 
 	/// <summary>One draw of ShowMeTheMoney or one roll of Roll or Die; the client's seq must be the server's.</summary>

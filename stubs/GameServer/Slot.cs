@@ -25,6 +25,7 @@ public partial class GameServer
 		switch (request.uri)
 		{
 			case "/slotgame/start":
+				account.slotStage = int.Parse(f.GetValueOrDefault("game_id", "1"));
 				var start = new Dictionary<string, object>
 				{
 					{ "result_code", 0 }, { "grand_jackpot_amount", GrandJackpot }, { "last_line_bet", (int)account.lastLineBet },
@@ -39,6 +40,7 @@ public partial class GameServer
 
 	object Spin(Account account, int lines, double bet, System.Func<string, bool> cheat)
 	{
+		TakeSelectedFreeSpins(account);
 		bool free = account.freeSpins > 0;
 		double totalBet = lines * bet;
 		if (!free && account.balance < totalBet) return Error(3001, "NOT_ENOUGH_BALANCE");
@@ -75,7 +77,7 @@ public partial class GameServer
 				account.freeSpinMoney = 0;
 			}
 			else
-				reply["bonus_match"] = new Dictionary<string, object> { { "bonus_selected", new[] { -1 } }, { "columns", cells }, { "payline", 0 } };
+				reply["bonus_match"] = new Dictionary<string, object> { { "bonus_selected", BonusSelected(account) }, { "columns", cells }, { "payline", 0 } };
 		}
 		if (!free && !cheat("free_jackpot")) GrandJackpot += totalBet / 100;
 		account.balance += win;
