@@ -278,18 +278,10 @@ public class BonusTests : EngineTest, IDisposable
 		PlayStage(game, n => Touch(game, "TouchEvent_Button", 5, n));
 	}
 
-	/// The slot hands the selection over (the server's values, 1-based, the first being the pick's);
-	/// touching a button opens the bonus stage scene or hands the free spins to the slot's popup.
-	[Theory]
-	[InlineData(3, "Bonusgame", 0)]
-	[InlineData(2, "10Freespin", 10)]
-	public void BonusSelectPickOpensTheBonusStageOrTheFreeSpinPopup(int first, string shown, int freeSpins)
+	/// The bonus select screen as its scene holds it: four buttons, each with its man and its three texts.
+	static BonusGame1Manager SelectScreen(string name)
 	{
-		var loading = Make<LoadingUIController>("LoadingUI");
-		loading.LoadingUIRoot = Rig(Make<LobbyLoading>("LobbyLoading", false)).gameObject;
-		var popup = new List<object[]>();
-		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotGameFreeSpin, (type, pars) => popup.Add(pars));
-		BonusGame1Manager manager = Make<BonusGame1Manager>("BonusGame1Manager", false);
+		BonusGame1Manager manager = Make<BonusGame1Manager>(name, false);
 		manager.m_SelectButton = new GameObject[4];
 		Rig(manager);
 		var delay = manager.m_BonusGameSelect.AddComponent<Slot_DelayView>();
@@ -297,34 +289,80 @@ public class BonusTests : EngineTest, IDisposable
 		for (int i = 0; i < 4; i++)
 		{
 			Part(manager.m_SelectButton[i], "SelectBT").AddComponent<UISprite>().spriteName = "SelectBT";
-			foreach (string name in new[] { "ManDefault", "ManSelected", "NoselectBG" }) Part(manager.m_ScoreAni[i], name);
+			foreach (string part in new[] { "ManDefault", "ManSelected", "NoselectBG" }) Part(manager.m_ScoreAni[i], part);
 			Part(manager.m_ScoreAni[i].FindChildGameObject("ManDefault"), "Body");
-			foreach (string name in new[] { "5Freespin", "10Freespin", "Bonusgame" }) Part(manager.m_SelectText[i], name).SetActive(false);
+			foreach (string part in new[] { "5Freespin", "10Freespin", "Bonusgame" }) Part(manager.m_SelectText[i], part).SetActive(false);
 		}
+		manager.m_BonusGameSelect.SetActive(false);
 		manager.gameObject.SetActive(true);
-		manager.SetBonusSelectData(new System.Collections.ArrayList { first, 1, 4, 3 });
-		manager.SetBonusGameSelect();
-		EngineLoop.Run(1f);
-		Assert.True(manager.m_SelectButton.All(b => b.FindChildGameObject("SelectBT").GetComponent<BoxCollider>().enabled));
+		return manager;
+	}
 
-		manager.TouchEvent_Bonus2();
-		Assert.True(manager.m_SelectText[1].FindChildGameObject(shown).activeSelf);
-		Assert.True(manager.m_SelectText[0].FindChildGameObject("5Freespin").activeSelf);
-		Assert.Equal("SelectGrayBT", manager.m_SelectButton[0].FindChildGameObject("SelectBT").GetComponent<UISprite>().spriteName);
-		EngineLoop.Run(5.5f);
-		var load = loading.LoadingUIRoot.GetComponent<LobbyLoading>().async;
-		if (freeSpins == 0)
+	SpinPacket Spin(bool bonus)
+	{
+		SpinPacket spin = null;
+		DBManager.Instance.bBonusTest = bonus;
+		DBManager.Instance.SendSpin(p => spin = p, 20, 100);
+		RunUntil(() => spin != null);
+		return SlotGameController.lastSpin = spin;
+	}
+
+	/// A bonus spin of a stage with the select screen (3 on the stand-in) opens it with the server's four
+	/// values: the touched button shows the first, the others the rest in turn. Bonus spins go on until
+	/// both kinds were picked: a free-spin pick opens the slot's popup and the next spin is free; a bonus
+	/// pick loads SelectBonus, whose round (played by a BonusGame1Manager) takes the select scene's place.
+	[Fact]
+	public void ABonusSpinOpensTheSelectScreenWithTheServersValuesAndGoesOnAsPicked()
+	{
+		var loading = Make<LoadingUIController>("LoadingUI");
+		loading.LoadingUIRoot = Rig(Make<LobbyLoading>("LobbyLoading", false)).gameObject;
+		var popup = new List<object[]>();
+		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotGameFreeSpin, (type, pars) => popup.Add(pars));
+		slot.gameObject.AddComponent<BonusGameManager>();
+		BonusGame1Manager select = slot.m_BonusGameSelect = SelectScreen("BounusGameSelectScene");
+		SlotStartPacket start = null;
+		DBManager.Instance.GetSlotStart(p => start = p, 3);
+		RunUntil(() => start != null);
+		string[] texts = { "5Freespin", "10Freespin", "Bonusgame", "Bonusgame" };
+		bool free = false, bonus = false;
+		for (int n = 0; !(free && bonus); n++)
 		{
-			Assert.Equal("SelectBonus", typeof(AsyncOperation).GetField("level", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(load));
-			Assert.Empty(popup);
+			Assert.True(n < 12);
+			int[] values = Spin(true).bonus_match.bonus_selected;
+			slot.FinishRoulette();
+			EngineLoop.Run(2.5f);
+			RunUntil(() => select.m_BonusGameSelect.activeSelf && select.m_SelectButton.All(b => b.FindChildGameObject("SelectBT").GetComponent<BoxCollider>().enabled));
+			select.SendMessage("TouchEvent_Bonus" + (n % 4 + 1));
+			for (int i = 0, other = 1; i < 4; i++)
+				Assert.True(select.m_SelectText[i].FindChildGameObject(texts[values[i == n % 4 ? 0 : other++] - 1]).activeSelf);
+			EngineLoop.Run(5.5f);
+			if (values[0] <= 2)
+			{
+				free = true;
+				Assert.Equal(new object[] { FreeSpinType.StartFreeSpinPopupOpen, values[0] * 5 }, popup.Last());
+				double balance = Account.balance;
+				SpinPacket next = Spin(false);
+				Assert.True(next.current_is_free_spin);
+				Assert.Equal(balance, next.balance - next.win_money_sum);
+				Assert.Equal(values[0] * 5 - 1, next.freespin_count);
+			}
+			else
+			{
+				bonus = true;
+				Assert.Equal("SelectBonus", typeof(AsyncOperation).GetField("level", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(loading.LoadingUIRoot.GetComponent<LobbyLoading>().async));
+			}
 		}
-		else
-		{
-			Assert.Null(load);
-			Assert.False(manager.m_BonusGameSelect.activeSelf);
-			Assert.Equal(new object[] { FreeSpinType.StartFreeSpinPopupOpen, freeSpins }, popup.Single());
-			Assert.True(SlotGameController.freeSpining);
-		}
+
+		RunUntil(() => !loading.LoadingUIRoot.activeSelf);
+		BonusGame1Manager round = SelectScreen("BonusGame1Manager");
+		BonusGameController controller = Scene(round, BoxGame().gameObject);
+		EngineLoop.Frame();
+		RunUntil(() => controller.m_GameRule.transform.GetChild(0).GetComponent<UIButton>().isEnabled);
+		Assert.True(select == null);
+		Assert.True(controller.m_GameRule.activeSelf);
+		round.TouchEvent_Start();
+		Assert.True(controller.m_Stage1.activeSelf);
+		Assert.Equal(GameServer.BoxGame.ToString(), server.Requests.Last().fields["game_id"]);
 	}
 
 	/// A mini game of the stage's own (ShowMeTheMoney, Roll or Die) as its scene holds it.
@@ -444,14 +482,17 @@ public class BonusTests : EngineTest, IDisposable
 		Assert.Equal(new object[] { BonusGameState.BonusGameEnd, earned, balance + earned }, Collect(game));
 	}
 
+	/// Started from the rules screen's button once the round has come; collect goes back to the slot.
 	[Fact]
-	public void DressUpPicksDressShoesBagAndAfterAHitTheHatThenShowsTheSumAndRatio()
+	public void DressUpStartsFromItsRulesPicksDressShoesBagAndAfterAHitTheHatShowsTheSumAndRatioAndGoesBack()
 	{
 		var controller = Child(new GameObject("03.BonusGame"), "BonusGameController").AddComponent<BonusGameController>();
+		controller.ibonusGameID = GameServer.DressUp;
 		var page = Child(controller.gameObject, "MiniGamePage4").AddComponent<MiniGamePage4>();
 		controller.m_BonusGameScript = page.gameObject;
 		controller.m_GameRule = Child(controller.gameObject, "GameRule");
-		Part(controller.m_GameRule, "Start");
+		UIButton start = Part(controller.m_GameRule, "Start").GetComponent<UIButton>();
+		start.onClick.Add(new EventDelegate(page, "OnClickGameRule"));
 		var model = Rig(Child(controller.gameObject, "Model").AddComponent<MiniGame4Model>(), 2);
 		foreach (string piece in new[] { "Dress", "Shoes", "Bag", "Hat" })
 		{
@@ -477,9 +518,12 @@ public class BonusTests : EngineTest, IDisposable
 		controller.m_Stage4 = hat.gameObject;
 		controller.m_Result = result.gameObject;
 		Rig(controller);
-		RunUntil(() => controller.m_GameRule.activeSelf && !dress.gameObject.activeSelf && dress.mState == 1);
+		EngineLoop.Frame();
+		Assert.False(start.isEnabled);
+		RunUntil(() => start.isEnabled);
+		Assert.True(controller.m_GameRule.activeSelf && !dress.gameObject.activeSelf && dress.mState == 1);
 
-		page.OnClickGameRule();
+		UICamera.Notify(start.gameObject, "OnClick", null);
 		dress.SelectDress(2);
 		Assert.Equal(dress.mValue[0].ToString(), dress.mLabel[2].text);
 		RunUntil(() => shoes.mState == 3);
@@ -502,6 +546,14 @@ public class BonusTests : EngineTest, IDisposable
 		double earned = Account.minigameMoney;
 		Assert.Equal(earned.ToString(), result.mTotImageNum.GetComponent<UILabel>().text);
 		Assert.Equal(sum + " X " + earned / sum + " =  " + earned, result.mCalcText.text);
+
+		double balance = Account.balance + earned;
+		page.OnClickBackToGame();
+		EngineLoop.Frame();
+		Assert.True(mainCamera.activeSelf);
+		Assert.True(controller == null);
+		RunUntil(() => slot.mMyCoins == balance);
+		Assert.Equal("6", server.Requests.Last().fields["game_id"]);
 	}
 
 	[Fact]

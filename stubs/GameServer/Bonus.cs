@@ -29,6 +29,7 @@ public partial class GameServer
 	public const int ShowMeTheMoney = 2;
 	public const int RollOrDie = 3;
 	public const int RollOrDieSteps = 5;
+	public const int DressUp = 6;
 	static readonly int[] StandardScores = { 10, 20, 50, 100 };
 
 	/// <summary>The board of a dice or digit game: square id to its multiplier.</summary>
@@ -77,15 +78,15 @@ public partial class GameServer
 
 	/// <summary>
 	/// A stage round: some picks that hit a standard score, then one that misses (score 0); the
-	/// first pick always hits. After four hits the closing fifth stage (the dress-up hat's bonus)
-	/// hits at times. Each stage's first score is the one won, two others follow it. The
+	/// first pick always hits. In the dress-up game (6, MiniGamePage4's mID) the closing fifth stage
+	/// after four hits is the hat's bonus, which hits at times. Each stage's first score is the one won, two others follow it. The
 	/// box game (game 1) plays one pick: one stage that hits.
 	/// </summary>
 	object PlayStages(Account account, int game)
 	{
 		var stages = new List<object>();
 		int hits = game == BoxGame ? 1 : random.Next(2, 5);
-		bool bonus = hits == 4 && random.Next(2) == 0;
+		bool bonus = game == DressUp && hits == 4 && random.Next(2) == 0;
 		double sum = 0;
 		for (int i = 0; i < hits + (game == BoxGame ? 0 : 1); i++)
 		{
