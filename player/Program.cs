@@ -149,19 +149,21 @@ public static class Program
 		foreach (GameObject balls in boxGame.m_BallAni)
 			for (int i = 1; i <= 5; i++) Part<Animation>(balls, i.ToString("D2"));
 		foreach (GameObject icon in boxGame.m_IconAni) Part<Animation>(icon, "Rocation");
+		BonusGame1Manager select = bonusCheat ? SelectStage(manager) : null;
 		GameObject camera = Child(new GameObject("02.Main"), "Camera");
 		DBManager.Instance.bBonusTest = bonusCheat;
 		EngineLoop.Frame();
 		UIButton spin = under.m_Button[0].GetComponent<UIButton>();
 		spin.onClick.Add(new EventDelegate(under, "TouchEvent_Spin"));
 		Run(() => under.m_BetNum.GetComponent<UILabel>().text != "");
-		Console.WriteLine("stage 1: bet " + under.m_BetNum.GetComponent<UILabel>().text + ", lines " + under.m_LineNum.GetComponent<UILabel>().text);
+		Console.WriteLine("stage " + (int)SlotGameController.currentStageName + ": bet " + under.m_BetNum.GetComponent<UILabel>().text + ", lines " + under.m_LineNum.GetComponent<UILabel>().text);
 		for (int n = 1; n <= 3; n++)
 		{
 			UICamera.Notify(spin.gameObject, "OnClick", null);
-			Run(() => spin.isEnabled || !camera.activeSelf, 20);
+			Run(() => spin.isEnabled || !camera.activeSelf || select != null && select.m_BonusGameSelect.activeSelf, 20);
 			string reels = string.Join(" | ", manager.m_RoulettePanel.mRollItem.Select(roll => string.Join(",", new[] { 0f, 136f, 272f }.Select(y => roll.mSlotItem.First(item => item.transform.localPosition.y == y).spriteName))));
 			Console.WriteLine("spin " + n + ": reels " + reels + "; win " + SlotGameController.lastSpin.win_money_sum.ToString("N0") + "; balance " + manager.mMyCoins.ToString("N0"));
+			if (select != null && select.m_BonusGameSelect.activeSelf) Pick(manager, select);
 			if (!camera.activeSelf)
 			{
 				BonusGameController round = BonusGameController.Instance;
@@ -170,7 +172,7 @@ public static class Program
 				BonusGameResult result = round.m_Result.GetComponent<BonusGameResult>();
 				Run(() => start.isEnabled);
 				Console.WriteLine("bonus round opened: rules shown " + round.m_GameRule.activeSelf + ", start enabled " + start.isEnabled);
-				bonusGame.TouchEvent_Start();
+				round.m_BonusGameScript.SendMessage("TouchEvent_Start");
 				for (int picks = 0; !round.m_Result.activeSelf; EngineLoop.Run(1f))
 				{
 					int pick = Array.FindIndex(game.m_Button, b => b.GetComponent<BoxCollider>().enabled);
@@ -189,6 +191,78 @@ public static class Program
 				.Concat(new[] { controller.betMoneyLabel, controller.betLineLabel, controller.totalBetLabel, controller.winMoneyLabel, CommonManager.Instance.m_TopView.coin }))
 				Console.WriteLine("  " + label.name + ": " + label.text);
 		}
+	}
+
+	/// A stage with the bonus select screen (3 on the server stand-in): the select screen, the loading
+	/// screen that loads the bonus round's scene, the free-spin start and result popups and the bottom
+	/// bar's free-spin box.
+	static BonusGame1Manager SelectStage(SlotGameManager manager)
+	{
+		SlotGameController.currentStageName = SlotStageName.SweetLand;
+		Slot_UnderUIManager under = Slot_UnderUIManager.Instance;
+		under.m_FreeSpin = new GameObject("FreeSpin");
+		under.m_FreeSpinNum = Part<UILabel>(under.m_FreeSpin, "FreeSpinCount");
+		under.m_FreeSpinWinNum = Part<UILabel>(under.m_FreeSpin, "FreeSpinWin");
+		under.m_FreeSpinTotalNum = Part<UILabel>(under.m_FreeSpin, "FreeSpinTotal");
+		var loading = new GameObject("LoadingUI").AddComponent<LoadingUIController>();
+		LobbyLoading lobbyLoading = Part<LobbyLoading>(loading.gameObject, "Loading");
+		lobbyLoading.ProgressBar = Part<UISlider>(lobbyLoading.gameObject, "ProgressBar");
+		loading.LoadingUIRoot = lobbyLoading.gameObject;
+		loading.LoadingUIRoot.SetActive(false);
+		var freeSpin = new GameObject("FreeSpinManager").AddComponent<FreeSpinManager>();
+		freeSpin.mFreeSpinStartDlg = Part<FreeSpinStartDlg>(freeSpin.gameObject, "FreeSpinStart");
+		freeSpin.mFreeSpinStartDlg.mFreeSpinCount = Part<UILabel>(freeSpin.mFreeSpinStartDlg.gameObject, "Count");
+		freeSpin.mFreeSpinResultDlg = Part<FreeSpinDlg>(freeSpin.gameObject, "FreeSpinResult");
+		freeSpin.mFreeSpinResultDlg.ResultTotalFreeSpinMoneyLabel = Part<UILabel>(freeSpin.mFreeSpinResultDlg.gameObject, "Money");
+		Part<UIToggle>(freeSpin.mFreeSpinResultDlg.gameObject, "Toggle_share").gameObject.AddComponent<UIButton>();
+		freeSpin.mFreeSpinStartDlg.gameObject.SetActive(false);
+		freeSpin.mFreeSpinResultDlg.gameObject.SetActive(false);
+		return manager.m_BonusGameSelect = SelectScreen("BounusGameSelectScene");
+	}
+
+	/// The bonus select screen: four buttons, each with its man (idle, picked, not picked) and its texts.
+	static BonusGame1Manager SelectScreen(string name)
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		BonusGame1Manager select = go.AddComponent<BonusGame1Manager>();
+		Rig(select, 4);
+		select.m_BonusGameSelect.AddComponent<Slot_DelayView>().m_Object = select.m_SelectButton;
+		for (int i = 0; i < 4; i++)
+		{
+			Part<UISprite>(select.m_SelectButton[i], "SelectBT").gameObject.AddComponent<BoxCollider>();
+			foreach (string part in new[] { "ManDefault", "ManSelected", "NoselectBG" }) Child(select.m_ScoreAni[i], part);
+			Part<Animation>(select.m_ScoreAni[i].FindChildGameObject("ManDefault"), "Body").AddClip(new AnimationClip(), "Idle");
+			foreach (string part in new[] { "5Freespin", "10Freespin", "Bonusgame" }) Child(select.m_SelectText[i], part, false);
+		}
+		select.m_BonusGameSelect.SetActive(false);
+		go.SetActive(true);
+		return select;
+	}
+
+	/// Touches the first pick of the select screen and goes on as it says: the free spins (their popup
+	/// started, played to their result, collected) or the bonus round's scene, loaded and built anew.
+	static void Pick(SlotGameManager manager, BonusGame1Manager select)
+	{
+		Run(() => select.m_SelectButton.All(b => b.FindChildGameObject("SelectBT").GetComponent<BoxCollider>().enabled));
+		select.TouchEvent_Bonus1();
+		Console.WriteLine("bonus select: " + string.Join(", ", select.m_SelectText.Select((t, i) => "pick " + (i + 1) + " " + t.transform.Cast<Transform>().First(c => c.gameObject.activeSelf).name)) + "; picked 1");
+		FreeSpinManager freeSpin = FreeSpinManager.Instance;
+		Run(() => freeSpin.mFreeSpinStartDlg.gameObject.activeSelf || !LoadingUIController.Instance.LoadingUIRoot.activeSelf && LoadingUIController.Instance.LoadingUIRoot.GetComponent<LobbyLoading>().async != null);
+		if (freeSpin.mFreeSpinStartDlg.gameObject.activeSelf)
+		{
+			Console.WriteLine("free spins popup: " + freeSpin.mFreeSpinStartDlg.mFreeSpinCount.text + " free spins");
+			freeSpin.mFreeSpinStartDlg.TouchEvent_Start();
+			Run(() => freeSpin.mFreeSpinResultDlg.gameObject.activeSelf, 120);
+			Console.WriteLine("free spins result: " + freeSpin.mFreeSpinResultDlg.mFreeSpinCount + " spins, won " + freeSpin.mFreeSpinResultDlg.ResultTotalFreeSpinMoneyLabel.text + ", balance " + manager.mMyCoins.ToString("N0"));
+			freeSpin.mFreeSpinResultDlg.TouchEvent_Close();
+			return;
+		}
+		Console.WriteLine("the bonus round's scene (SelectBonus) loaded");
+		GameObject round = UnityEngine.Object.Instantiate(manager.m_BonusGame);
+		round.GetComponentsInChildren<BonusGameController>(true)[0].m_BonusGameScript = SelectScreen("BonusGame1Manager").gameObject;
+		round.SetActive(true);
+		Run(() => GameObject.Find("BounusGameSelectScene") == null);
 	}
 
 	/// The baccarat lobby scene: LobbyGameController logs in and fetches the bet groups, the tables and
