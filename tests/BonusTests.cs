@@ -668,8 +668,10 @@ public class BonusTests : EngineTest, IDisposable
 		Assert.DoesNotContain(server.Requests, r => r.uri == "/minigame/collect");
 	}
 
+	/// Locked while the store is asked; the purchase asks the retry, which starts a new round of the
+	/// game with its stake (the line bet) taken and unlocks retry and back.
 	[Fact]
-	public void PaidReplayStaysLockedWithoutAPurchase()
+	public void PaidReplayStaysLockedUntilThePurchaseThenPlaysANewRoundWithItsStakeTaken()
 	{
 		BonusGame_RollOrDie game = RollOrDie(out GameObject marker);
 		game.TouchEvent_CollectBtn();
@@ -682,5 +684,19 @@ public class BonusTests : EngineTest, IDisposable
 		Assert.False(F<UIButton>(game, "btnBack").isEnabled);
 		Assert.True(F<GameObject>(game, "ResultObj").activeSelf);
 		Assert.DoesNotContain(server.Requests, r => r.uri == "/minigame/retry" || r.uri == "/store/buy");
+
+		var top = Make<CommonTopView>("Comm_Top", false);
+		GameObject social = Child(top.gameObject, "Button_socialLevel");
+		for (int i = 0; i <= 6; i++) Child(social, "Sprite_vip_level0" + i);
+		Child(social, "effect_up");
+		Make<CommonManager>("CommonManager").m_TopView = top;
+		double balance = Account.balance;
+		Soomla.Store.StoreEvents.OnMarketPurchase(new Soomla.Store.PurchasableVirtualItem(), "token-1", new Dictionary<string, string> { { "originalJson", "{}" } }, "");
+		RunUntil(() => F<UIButton>(game, "btnRetry").isEnabled && F<UIButton>(game, "btnBack").isEnabled);
+		Assert.Equal("3", server.Requests.Single(r => r.uri == "/minigame/retry").fields["game_id"]);
+		Assert.Equal(balance - 100, Account.balance);
+		RunUntil(() => F<UIButton>(game, "rollBtn").isEnabled);
+		Assert.False(F<GameObject>(game, "ResultObj").activeSelf);
+		Assert.Equal("5", F<UILabel>(game, "curCountLabel").text);
 	}
 }
