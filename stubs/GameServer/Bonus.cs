@@ -1,5 +1,5 @@
-// Part of the game-server stand-in (GameServer.cs): the URIs of the slot's bonus rounds, mini games (and their paid replay) and
-// double-up, and the values of the slot's bonus select screen.
+// Part of the game-server stand-in (GameServer.cs): the URIs of the slot's bonus rounds, mini games
+// (and their paid replay) and double-up, and the values of the slot's bonus select screen.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -79,8 +79,8 @@ public partial class GameServer
 	/// <summary>
 	/// A stage round: some picks that hit a standard score, then one that misses (score 0); the
 	/// first pick always hits. In the dress-up game (6, MiniGamePage4's mID) the closing fifth stage
-	/// after four hits is the hat's bonus, which hits at times. Each stage's first score is the one won, two others follow it. The
-	/// box game (game 1) plays one pick: one stage that hits.
+	/// after four hits is the hat's bonus, which hits at times. Each stage's first score is the one
+	/// won, two others follow it. The box game (game 1) plays one pick: one stage that hits.
 	/// </summary>
 	object PlayStages(Account account, int game)
 	{
