@@ -30,7 +30,7 @@ public class TableTests : EngineTest
 		Make<PrefabManager>("PrefabManager").btdtabletext = Resources.Load("btdtabletext") as TextAsset;
 		TableManager.Instance.LoadTables();
 		Assert.Equal("Wrong password.", TableManager.Instance.PopupTextTable.Datas[14].Text_USA);
-		Assert.Equal("Not enough coins to sit at this table.", TableManager.Instance.TableMessage.Datas[3].Text_USA);
+		Assert.Equal("Your bet is over this table's maximum.", TableManager.Instance.TableMessage.Datas[3].Text_USA);
 		Assert.Equal(2, TableManager.Instance.HelpText.Datas.Count);
 	}
 }

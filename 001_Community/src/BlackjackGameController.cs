@@ -243,6 +243,7 @@ public class BlackjackGameController : GameObjectSingleton<BlackjackGameControll
 			case "split":
 				data.playerInfo.ShowUserStateUI(BlackjackPlayerInfo.UserStateUI.Split);
 				data.user.Split();
+				data.cardPlayer.Split();
 				break;
 			case "double":
 				data.playerInfo.ShowUserStateUI(BlackjackPlayerInfo.UserStateUI.Double);
@@ -263,7 +264,7 @@ public class BlackjackGameController : GameObjectSingleton<BlackjackGameControll
 
 	/// <summary>
 	/// Each seat's hands (one, or two after a split) are settled and its balance shown; the round
-	/// then ends.
+	/// then ends and the table's jackpot is asked again.
 	/// </summary>
 	void onResult(Socket_Result result)
 	{
@@ -296,5 +297,6 @@ public class BlackjackGameController : GameObjectSingleton<BlackjackGameControll
 		dealer.StartCoroutine(dealer.result_direction(true));
 		IsPlaying = false;
 		EventManager.InvokeEvent(EventManager.EVENTTYPE.BlackjackUserResult);
+		EventManager.InvokeEvent(EventManager.EVENTTYPE.BlackjackCallJackpotAmount);
 	}
 }

@@ -47,13 +47,13 @@ public class BlackjackTableButtonView_Normal : MonoBehaviour
 
     public void ClickAction()
     {
+        // Sets the selection; the action then joins that table.
+        GlobalVariables.SelectedTableID = tableNumber;
         if (buttonAction != null)
         {
             BriredorDebug.Log("##### ClickAction");
+            buttonAction.ClickAction();
         }
-        // Sets the selection; the action then joins that table.
-        GlobalVariables.SelectedTableID = tableNumber;
-        buttonAction.ClickAction();
     }
     public void SetActionForUIButtonMessage(string functionName, UIButtonMessage.Trigger trigger, GameObject targetObj)
     {

@@ -187,7 +187,7 @@ public class BlackjackUser : MonoBehaviour
     /// <summary>
     /// Waits 2 seconds so the result marker stays visible, then slides the active cards away in a
     /// staggered sequence, 0.1 s apart. Player seats also have their wager fields and card state
-    /// reset. The dealer seat only hides its info panel.
+    /// reset. The dealer seat clears its cards and hides its info panel.
     /// </summary>
     public IEnumerator result_direction(bool isDealer = false)
     {
@@ -215,6 +215,7 @@ public class BlackjackUser : MonoBehaviour
 					idx++;
 				}
             }
+            dealerData.cardPlayer.Init();
 
 
             foreach (Transform obj in dealerData.gameInfo.transform)

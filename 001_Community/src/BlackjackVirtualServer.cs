@@ -46,8 +46,7 @@ public class BlackjackVirtualServer : MonoBehaviour {
                 continue;
 
             BriredorDebug.Log(s.name);
-            // Names with no case, including userTurn, are still marked passed and still wait their
-            // delay.
+            // Names with no case are still marked passed and still wait their delay.
             switch (s.name)
             {
                 default:
@@ -81,7 +80,7 @@ public class BlackjackVirtualServer : MonoBehaviour {
                     result(s.data);
                     break;
                 case "userTurn":
-                    // 온라인에서만 필요
+                    userturn(s.data);
                     break;
             }
 

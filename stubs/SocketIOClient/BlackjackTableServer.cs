@@ -15,7 +15,8 @@ public class BlackjackTableServer : SocketServer
 	{
 		public Client client;
 		public int tablenum;
-		public double chips, jackpotChips, stake;
+		public double chips, jackpotChips, insurance;
+		public List<double> stakes = new List<double>();
 		public List<List<int[]>> hands = new List<List<int[]>>();
 		public int hand;
 		public int combo;
@@ -66,7 +67,8 @@ public class BlackjackTableServer : SocketServer
 			case "deal":
 				seat.chips = (int)data["chips"];
 				seat.jackpotChips = (int)data["jackpotChips"];
-				seat.stake = seat.chips;
+				seat.stakes = new List<double> { seat.chips };
+				seat.insurance = 0;
 				gameServer.BlackjackPay(userid, -seat.chips - seat.jackpotChips);
 				Send(seat, eventName, json);
 				Send(seat, "betStop", Payload(userid, seat));
@@ -78,7 +80,10 @@ public class BlackjackTableServer : SocketServer
 				break;
 			case "insurance":
 				if ((int)data["answer"] == 1)
-					gameServer.BlackjackPay(userid, -seat.chips / 2);
+				{
+					seat.insurance = seat.chips / 2;
+					gameServer.BlackjackPay(userid, -seat.insurance);
+				}
 				Send(seat, eventName, json);
 				break;
 			default:
@@ -125,13 +130,14 @@ public class BlackjackTableServer : SocketServer
 				break;
 			case "double":
 				gameServer.BlackjackPay(userid, -seat.chips);
-				seat.stake += seat.chips;
+				seat.stakes[seat.hand] += seat.chips;
 				Send(seat, "betdouble", Payload(userid, seat));
 				Card(userid, seat);
 				NextHand(userid, seat);
 				break;
 			case "split":
 				gameServer.BlackjackPay(userid, -seat.chips);
+				seat.stakes.Add(seat.chips);
 				seat.hands.Add(new List<int[]> { hand[1] });
 				hand.RemoveAt(1);
 				Card(userid, seat);
@@ -152,8 +158,8 @@ public class BlackjackTableServer : SocketServer
 	}
 
 	/// <summary>
-	/// The dealer shows the hidden card and draws to 17; each hand wins twice its stake (a
-	/// blackjack 2.5 times), a push gives the stake back.
+	/// The dealer shows the hidden card and draws to 17; each hand wins twice its own stake (a
+	/// blackjack 2.5 times), a push gives the stake back; insurance pays 2 to 1 on a dealer blackjack.
 	/// </summary>
 	void Finish(string userid, Seat seat)
 	{
@@ -165,10 +171,12 @@ public class BlackjackTableServer : SocketServer
 		}
 		int dealer = Total(dealerCards);
 		bool dealerBlackjack = dealer == 21 && dealerCards.Count == 2;
-		double stake = seat.stake / seat.hands.Count, paid = 0;
+		double paid = 0;
 		var results = new List<object>();
-		foreach (List<int[]> hand in seat.hands)
+		for (int i = 0; i < seat.hands.Count; i++)
 		{
+			List<int[]> hand = seat.hands[i];
+			double stake = seat.stakes[i];
 			int total = Total(hand);
 			bool blackjack = total == 21 && hand.Count == 2 && seat.hands.Count == 1;
 			int result = total > 21 || (dealer <= 21 && dealer > total) || (dealerBlackjack && !blackjack) ? 0
@@ -177,8 +185,8 @@ public class BlackjackTableServer : SocketServer
 			paid += reward;
 			results.Add(new Dictionary<string, object> { { "result", result }, { "reward", reward } });
 		}
-		seat.combo = paid > seat.stake ? seat.combo + 1 : 0;
-		double balance = gameServer.BlackjackPay(userid, paid);
+		seat.combo = paid > seat.stakes.Sum() ? seat.combo + 1 : 0;
+		double balance = gameServer.BlackjackPay(userid, paid + (dealerBlackjack ? seat.insurance * 3 : 0));
 		var user = new Dictionary<string, object> { { "userid", userid }, { "tablenum", seat.tablenum }, { "combo", seat.combo }, { "balance", balance }, { "result", results } };
 		Send(seat, "result", JsonMapper.ToJson(new Dictionary<string, object> { { "result", new List<object> { user } } }), 1f);
 		Send(seat, "betStart", Payload(userid, seat, "timeout", 15), 3f);
