@@ -367,6 +367,28 @@ public class BlackjackTests : EngineTest, IDisposable
 	}
 
 	[Fact]
+	public void EachRoundStartsWithAnEmptyDealerHandWhoseHiddenCardShowsItsBack()
+	{
+		Online(7);
+		foreach (Transform card in dealer.cardPlayer.transform) card.GetComponent<UISprite>().spriteName = "Card_back";
+		Sit();
+		for (int round = 0; round < 4; round++)
+		{
+			int before = Dealt("dealer").Count;
+			ui.SendBet();
+			ui.SendDeal();
+			RunUntil(() => Enabled("Button_Stand") && Sprite(dealer, "Card02") != null);
+			int[] up = Dealt("dealer")[before];
+			Assert.Equal(new[] { "Card_" + up[1] + "_" + up[0], "Card_back", null }, new[] { "Card01", "Card02", "Card03" }.Select(c => Sprite(dealer, c)));
+			ui.SendCardStand();
+			RunUntil(() => !BlackjackGameController.IsPlaying);
+			List<int[]> cards = Dealt("dealer").Skip(before).ToList();
+			Assert.Equal(cards.Select(c => "Card_" + c[1] + "_" + c[0]), cards.Select((c, i) => Sprite(dealer, "Card0" + (i + 1))));
+			EndRound();
+		}
+	}
+
+	[Fact]
 	public void PlayNowOpensTheServersBestTable()
 	{
 		Login();
