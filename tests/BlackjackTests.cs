@@ -281,6 +281,23 @@ public class BlackjackTests : EngineTest, IDisposable
 	}
 
 	[Fact]
+	public void OfflineTheListsUserTurnEnablesTheActionButtons()
+	{
+		string me = "{\"userid\":\"testtest11\",\"tablenum\":1009,";
+		Table(true,
+			new TestSocket { name = "sit", data = me + "\"pos\":1,\"balance\":100000,\"name\":\"tester\"}", stop = true },
+			new TestSocket { name = "betStop", data = "" },
+			new TestSocket { name = "card", data = me + "\"card\":{\"cardNum\":5,\"cardType\":2}}" },
+			new TestSocket { name = "card", data = me + "\"card\":{\"cardNum\":6,\"cardType\":3}}", delay = 0.5f },
+			new TestSocket { name = "userTurn", data = "", stop = true },
+			new TestSocket { name = "card", data = "{\"userid\":\"dealer\",\"card\":{\"cardNum\":9,\"cardType\":1}}" });
+		RunUntil(() => BlackjackVirtualServer.Instance.socket_list[4].passed);
+		Assert.Equal(new[] { true, true, true, false }, new[] { "Button_Stand", "Button_Hit", "Button_X2Double", "Button_Split" }.Select(Enabled));
+		ui.SendCardStand();
+		RunUntil(() => dealer.user.cards_front.Count == 1);
+	}
+
+	[Fact]
 	public void AnOnlineRoundGoesThroughTheSocketClientAndTheTableStandIn()
 	{
 		Online(1);
