@@ -326,7 +326,7 @@ public class BlackjackTests : EngineTest, IDisposable
 	[Fact]
 	public void TheTablesButtonsSitBetStandAndPlayTheHands()
 	{
-		Online(2);
+		Online(90);
 		Sit();
 		Assert.False(Get<GameObject>(ui, "sitButton").activeSelf);
 		BlackjackChip[] chips = Get<List<BlackjackChip>>(ui, "listChipSelect").ToArray();
@@ -354,6 +354,7 @@ public class BlackjackTests : EngineTest, IDisposable
 		Assert.True(Get<GameObject>(ui, "sitButton").activeSelf);
 		Sit();
 		ui.SendBet();
+		double before = server.Find(GlobalVariables.userLoginID).balance;
 		Deal(KeyCode.Q, ui.SendDeal);
 		RunUntil(() => seat.user.cards_front.Count == 2 && Enabled("Button_Stand"));
 		Assert.True(Enabled("Button_Split") && Enabled("Button_X2Double"));
@@ -364,12 +365,18 @@ public class BlackjackTests : EngineTest, IDisposable
 		RunUntil(() => seat.user.gameMode == BlackjackUser.GameMode.split && Enabled("Button_Stand"));
 		Assert.Equal(100, seat.userChip.beted_split);
 		Assert.Single(seat.user.cards_back);
+		List<string> faces = Dealt(GlobalVariables.userLoginID).Select(c => "Card_" + c[1] + "_" + c[0]).ToList();
+		Assert.Equal(new[] { null, null, faces[0], faces[2], faces[1] }, new[] { "normal/Card01", "normal/Card02", "split/split_front/Card01", "split/split_front/Card02", "split/split_back/Card01" }.Select(c => Sprite(seat, c)));
 		ui.SendCardStand();
 		RunUntil(() => seat.user.splitMode == BlackjackUser.SplitMode.back && seat.user.cards_back.Count == 2 && Enabled("Button_Stand"));
 		ui.SendCardDouble();
-		RunUntil(() => seat.userChip.beted_double == 100);
+		RunUntil(() => seat.userChip.beted_double == 100 && !BlackjackGameController.IsPlaying);
+		bool On(string state) => seat.gameInfo.gameObject.FindChildGameObject(state).activeSelf;
+		double Paid(string hand, int stake) => stake * (On(hand + "/state_Win") ? 2 : On(hand + "/state_Push") ? 1 : 0);
+		Assert.Equal((before - 300 + Paid("GameInfo_front", 100) + Paid("GameInfo_back", 200)).ToString("N0"), Text(seat.playerInfo.gameObject, "labelMoney"));
 		EndRound();
 
+		before = server.Find(GlobalVariables.userLoginID).balance;
 		Deal(KeyCode.W, ui.SendRebet);
 		GameObject popup = Get<GameObject>(ui, "insurancePopup");
 		RunUntil(() => popup.activeSelf);
@@ -378,9 +385,11 @@ public class BlackjackTests : EngineTest, IDisposable
 		Assert.False(popup.activeSelf);
 		RunUntil(() => seat.userChip.beted_insurance == 50 && Enabled("Button_Hit"));
 		ui.SendCardHit();
-		RunUntil(() => seat.user.cards_front.Count == 3);
+		RunUntil(() => seat.user.cards_front.Count == 3 && (Enabled("Button_Stand") || !BlackjackGameController.IsPlaying));
 		if (Enabled("Button_Stand")) ui.SendCardStand();
 		EndRound();
+		// The dealer's blackjack takes the hand and the jackpot bet; the insurance pays 2 to 1.
+		Assert.Equal((before - 100).ToString("N0"), Text(seat.playerInfo.gameObject, "labelMoney"));
 	}
 
 	[Fact]
@@ -523,8 +532,9 @@ public class BlackjackTests : EngineTest, IDisposable
 		new GoToSelectAction().ClickAction();
 		Assert.False(loading.activeSelf);
 		RunUntil(() => Enabled("Button_Stand"));
+		server.BlackjackJackpot = 2345678;
 		ui.SendCardStand();
-		RunUntil(() => game.CheckGotoLobby());
+		RunUntil(() => game.CheckGotoLobby() && game.labelJackpot.text == "2,345,678");
 		new GoToSelectAction().ClickAction();
 		Assert.StartsWith("enterRoom", table.Sent.Last());
 		Assert.Equal(0, (int)LitJson.JsonMapper.ToObject(table.Sent.Last().Substring(10))["tablenum"]);
