@@ -1,9 +1,9 @@
 // Plain stand-in for the blackjack table server behind the socket client, not a rebuild of it: it
 // answers each event with the same event name and payload back (as BlackjackVirtualServer's
 // loop-back does) and runs the round a table server would: bet start, the deal's cards from a seeded
-// System.Random, the user's turn, hit/stand/double/split, the dealer drawing to 17 and the result,
-// taking stakes from and paying into the game-server stand-in's account. The deal's cheat_type 1
-// gives the user a pair, 2 shows the dealer an ace.
+// System.Random, the user's turn, hit/stand/double/split (each hand with its own stake), insurance,
+// the dealer drawing to 17 and the result, taking stakes from and paying into the game-server
+// stand-in's account. The deal's cheat_type 1 gives the user a pair, 2 shows the dealer an ace.
 using System.Collections.Generic;
 using System.Linq;
 using LitJson;
