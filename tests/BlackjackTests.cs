@@ -281,6 +281,23 @@ public class BlackjackTests : EngineTest, IDisposable
 	}
 
 	[Fact]
+	public void OfflineTheListsUserTurnEnablesTheActionButtons()
+	{
+		string me = "{\"userid\":\"testtest11\",\"tablenum\":1009,";
+		Table(true,
+			new TestSocket { name = "sit", data = me + "\"pos\":1,\"balance\":100000,\"name\":\"tester\"}", stop = true },
+			new TestSocket { name = "betStop", data = "" },
+			new TestSocket { name = "card", data = me + "\"card\":{\"cardNum\":5,\"cardType\":2}}" },
+			new TestSocket { name = "card", data = me + "\"card\":{\"cardNum\":6,\"cardType\":3}}", delay = 0.5f },
+			new TestSocket { name = "userTurn", data = "", stop = true },
+			new TestSocket { name = "card", data = "{\"userid\":\"dealer\",\"card\":{\"cardNum\":9,\"cardType\":1}}" });
+		RunUntil(() => BlackjackVirtualServer.Instance.socket_list[4].passed);
+		Assert.Equal(new[] { true, true, true, false }, new[] { "Button_Stand", "Button_Hit", "Button_X2Double", "Button_Split" }.Select(Enabled));
+		ui.SendCardStand();
+		RunUntil(() => dealer.user.cards_front.Count == 1);
+	}
+
+	[Fact]
 	public void AnOnlineRoundGoesThroughTheSocketClientAndTheTableStandIn()
 	{
 		Online(1);
@@ -309,7 +326,7 @@ public class BlackjackTests : EngineTest, IDisposable
 	[Fact]
 	public void TheTablesButtonsSitBetStandAndPlayTheHands()
 	{
-		Online(2);
+		Online(90);
 		Sit();
 		Assert.False(Get<GameObject>(ui, "sitButton").activeSelf);
 		BlackjackChip[] chips = Get<List<BlackjackChip>>(ui, "listChipSelect").ToArray();
@@ -337,6 +354,7 @@ public class BlackjackTests : EngineTest, IDisposable
 		Assert.True(Get<GameObject>(ui, "sitButton").activeSelf);
 		Sit();
 		ui.SendBet();
+		double before = server.Find(GlobalVariables.userLoginID).balance;
 		Deal(KeyCode.Q, ui.SendDeal);
 		RunUntil(() => seat.user.cards_front.Count == 2 && Enabled("Button_Stand"));
 		Assert.True(Enabled("Button_Split") && Enabled("Button_X2Double"));
@@ -347,12 +365,18 @@ public class BlackjackTests : EngineTest, IDisposable
 		RunUntil(() => seat.user.gameMode == BlackjackUser.GameMode.split && Enabled("Button_Stand"));
 		Assert.Equal(100, seat.userChip.beted_split);
 		Assert.Single(seat.user.cards_back);
+		List<string> faces = Dealt(GlobalVariables.userLoginID).Select(c => "Card_" + c[1] + "_" + c[0]).ToList();
+		Assert.Equal(new[] { null, null, faces[0], faces[2], faces[1] }, new[] { "normal/Card01", "normal/Card02", "split/split_front/Card01", "split/split_front/Card02", "split/split_back/Card01" }.Select(c => Sprite(seat, c)));
 		ui.SendCardStand();
 		RunUntil(() => seat.user.splitMode == BlackjackUser.SplitMode.back && seat.user.cards_back.Count == 2 && Enabled("Button_Stand"));
 		ui.SendCardDouble();
-		RunUntil(() => seat.userChip.beted_double == 100);
+		RunUntil(() => seat.userChip.beted_double == 100 && !BlackjackGameController.IsPlaying);
+		bool On(string state) => seat.gameInfo.gameObject.FindChildGameObject(state).activeSelf;
+		double Paid(string hand, int stake) => stake * (On(hand + "/state_Win") ? 2 : On(hand + "/state_Push") ? 1 : 0);
+		Assert.Equal((before - 300 + Paid("GameInfo_front", 100) + Paid("GameInfo_back", 200)).ToString("N0"), Text(seat.playerInfo.gameObject, "labelMoney"));
 		EndRound();
 
+		before = server.Find(GlobalVariables.userLoginID).balance;
 		Deal(KeyCode.W, ui.SendRebet);
 		GameObject popup = Get<GameObject>(ui, "insurancePopup");
 		RunUntil(() => popup.activeSelf);
@@ -361,9 +385,33 @@ public class BlackjackTests : EngineTest, IDisposable
 		Assert.False(popup.activeSelf);
 		RunUntil(() => seat.userChip.beted_insurance == 50 && Enabled("Button_Hit"));
 		ui.SendCardHit();
-		RunUntil(() => seat.user.cards_front.Count == 3);
+		RunUntil(() => seat.user.cards_front.Count == 3 && (Enabled("Button_Stand") || !BlackjackGameController.IsPlaying));
 		if (Enabled("Button_Stand")) ui.SendCardStand();
 		EndRound();
+		// The dealer's blackjack takes the hand and the jackpot bet; the insurance pays 2 to 1.
+		Assert.Equal((before - 100).ToString("N0"), Text(seat.playerInfo.gameObject, "labelMoney"));
+	}
+
+	[Fact]
+	public void EachRoundStartsWithAnEmptyDealerHandWhoseHiddenCardShowsItsBack()
+	{
+		Online(7);
+		foreach (Transform card in dealer.cardPlayer.transform) card.GetComponent<UISprite>().spriteName = "Card_back";
+		Sit();
+		for (int round = 0; round < 4; round++)
+		{
+			int before = Dealt("dealer").Count;
+			ui.SendBet();
+			ui.SendDeal();
+			RunUntil(() => Enabled("Button_Stand") && Sprite(dealer, "Card02") != null);
+			int[] up = Dealt("dealer")[before];
+			Assert.Equal(new[] { "Card_" + up[1] + "_" + up[0], "Card_back", null }, new[] { "Card01", "Card02", "Card03" }.Select(c => Sprite(dealer, c)));
+			ui.SendCardStand();
+			RunUntil(() => !BlackjackGameController.IsPlaying);
+			List<int[]> cards = Dealt("dealer").Skip(before).ToList();
+			Assert.Equal(cards.Select(c => "Card_" + c[1] + "_" + c[0]), cards.Select((c, i) => Sprite(dealer, "Card0" + (i + 1))));
+			EndRound();
+		}
 	}
 
 	[Fact]
@@ -484,8 +532,9 @@ public class BlackjackTests : EngineTest, IDisposable
 		new GoToSelectAction().ClickAction();
 		Assert.False(loading.activeSelf);
 		RunUntil(() => Enabled("Button_Stand"));
+		server.BlackjackJackpot = 2345678;
 		ui.SendCardStand();
-		RunUntil(() => game.CheckGotoLobby());
+		RunUntil(() => game.CheckGotoLobby() && game.labelJackpot.text == "2,345,678");
 		new GoToSelectAction().ClickAction();
 		Assert.StartsWith("enterRoom", table.Sent.Last());
 		Assert.Equal(0, (int)LitJson.JsonMapper.ToObject(table.Sent.Last().Substring(10))["tablenum"]);
