@@ -158,6 +158,11 @@ public class DBManager : GameObjectSingleton<DBManager>
 		Send("/baccarat/table-score", callback, false, "tablenum", GlobalVariables.SelectedTableID);
 	}
 
+	public void TableJoin(Action<EnterTableInfo> callback, int tableNum)
+	{
+		Send("/baccarat/join", callback, false, "tablenum", tableNum);
+	}
+
 	public void blackjackLobbyTables(Action<BlackjackLobbyData> callback, int betGroup)
 	{
 		Send("/blackjack/lobby", callback, false, "bet_group", betGroup);

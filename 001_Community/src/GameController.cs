@@ -1,5 +1,17 @@
+using Baccarat;
+using LitJson;
+using UnityEngine;
+
+/// <summary>
+/// The baccarat table's controller: hands the table server's events (through SocketDBManager) on to
+/// the seats, the table's screen, the dealt cards (cards, in CardOrder), the shuffle and cut and the
+/// big road; the back button leaves the table.
+/// </summary>
 public class GameController : GameObjectSingleton<GameController>
 {
+	public Piping[] cards;
+	public BigRoadMarker bigRoadMarker;
+
 	protected override void Awake()
 	{
 		base.Awake();
@@ -11,5 +23,82 @@ public class GameController : GameObjectSingleton<GameController>
 	{
 		LoadingUIController.Instance.LoadingUIRoot.SetActive(true);
 		LoadingUIController.Instance.LoadingUIRoot.GetComponent<LobbyLoading>().BaccaratLobbyLoadingStart();
+	}
+
+	public void OnTableEvent(string name, string json)
+	{
+		JsonData data = JsonMapper.ToObject(json);
+		switch (name)
+		{
+			case "enter":
+				foreach (JsonData user in data["users"])
+					UserController.Instance.EnterUser(JsonMapper.ToObject<PririlinUserInfo>(user.ToJson()));
+				break;
+			case "shuffle":
+				GlobalVariables.cardCuttingUser = (string)data["userid"];
+				CardShuffle.Instance.cardCutting.gameObject.SetActive(true);
+				break;
+			case "burn":
+				CardShuffle.Instance.DrawCards((int)data["num"], (CardType)(int)data["type"]);
+				break;
+			case "betting_start":
+				foreach (JsonData user in data["users"])
+					UserController.Instance.RestoreUserInfo(JsonMapper.ToObject<PririlinUserInfo>(user.ToJson()));
+				UserController.Instance.UpdateEnterUser();
+				UserController.Instance.BettingStartAnimation();
+				TableUIController.Instance.bettingButtons.SetActive(true);
+				foreach (Piping card in cards)
+					card.gameObject.SetActive(false);
+				break;
+			case "bet":
+				UserController.Instance.Bet(JsonMapper.ToObject<BetUser>(json));
+				break;
+			case "betting_end":
+				TableUIController.Instance.BettingEnd();
+				break;
+			case "card":
+				Piping piping = cards[(int)data["order"]];
+				piping.card.cardNumber = (int)data["num"];
+				piping.card.cardTexture = new[] { CardShuffle.Instance.spadeTexture, CardShuffle.Instance.cloverTexture, CardShuffle.Instance.diamondTexture, CardShuffle.Instance.heartTexture }[(int)data["type"]];
+				piping.card.IsOpen = false;
+				piping.gameObject.SetActive(true);
+				piping.PipingOn(false);
+				piping.PipingCardOpenAction = () =>
+				{
+					piping.card.SetTexture();
+					TableUIController.Instance.CardOpen(piping.card.handType);
+				};
+				if ((bool)data["open"])
+					piping.PipinCardOpen();
+				break;
+			case "piping_start":
+			case "piping_end":
+				string userid = (string)data["userid"];
+				HandType hand = (HandType)(int)data["hand"];
+				if (name == "piping_start" && userid != "")
+				{
+					UserController.Instance.SetPipingUser(hand, userid);
+					UserController.Instance.PipingStart(userid);
+				}
+				else if (userid != "")
+					UserController.Instance.PipingEnd(userid);
+				foreach (Piping card in cards)
+					if (card.card.handType == hand && card.gameObject.activeSelf && !card.card.IsOpen)
+					{
+						if (name == "piping_end")
+							card.PipinCardOpen();
+						else if (userid == GameInfoManager.Instance.UserInfo.useruid)
+							card.PipingOn(true);
+					}
+				break;
+			case "result":
+				GameInfoManager.Instance.GameResultInfo = JsonMapper.ToObject<BaccaratGameResult>(json);
+				UserController.Instance.NaturalWinner();
+				UserController.Instance.RoyalWinner();
+				UserController.Instance.Payout();
+				GameInfoManager.Instance.CurTableInfo.table.scoreboard.Add((Table.Score)(int)data["score"]);
+				bigRoadMarker.UpdateScoreBoard();
+				break;
+		}
 	}
 }

@@ -36,6 +36,11 @@ public class LoadingUIController : MonoBehaviour
 		ShowLoadingUI().SlotSelectLoadingStart();
 	}
 
+	public void ShowTableLoadingUI()
+	{
+		ShowLoadingUI().LobbyLoadingStart();
+	}
+
 	public void ShowBlackjackTableLoadingUI()
 	{
 		ShowLoadingUI().BlackJackLoadingStart();

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The baccarat lobby's screen: the user's money and level, the bet groups, the table list with each
-/// table's big road, the best table and the jackpot.
+/// table's big road, the best table and the jackpot. A table item's touch joins its table.
 /// </summary>
 public class LobbyUIController : MonoBehaviour
 {
@@ -62,6 +62,8 @@ public class LobbyUIController : MonoBehaviour
 			item.SetActive(true);
 			item.GetComponentInChildren<UILabel>().text = "Table " + table.num;
 			item.GetComponent<LobbyBigRoadMarker>().ResetData(table.num);
+			item.AddComponent<UIButtonMessage>().target = gameObject;
+			item.GetComponent<UIButtonMessage>().functionName = "JoinTable";
 			tableItems.Add(item);
 
 			int run = LongestRun(table.scoreboard);
@@ -78,6 +80,22 @@ public class LobbyUIController : MonoBehaviour
 			bestTableLabel.text = "Table " + best.num;
 			bestTableMarker.gameObject.SetActive(true);
 		}
+	}
+
+	/// <summary>
+	/// Selects the touched item's table with the bet group's limits and joins it; the reply is the
+	/// table with its scores, then the table scene loads.
+	/// </summary>
+	void JoinTable(GameObject item)
+	{
+		GlobalVariables.SelectedTableID = item.GetComponent<LobbyBigRoadMarker>().tableNum;
+		GlobalVariables.CurMinBet = GameInfoManager.Instance.TableBetGroupInfos[(int)GlobalVariables.curBetGroup].Min_Bet;
+		GlobalVariables.CurMaxBet = GameInfoManager.Instance.TableBetGroupInfos[(int)GlobalVariables.curBetGroup].Max_Bet;
+		DBManager.Instance.TableJoin(info =>
+		{
+			GameInfoManager.Instance.CurTableInfo = info;
+			LoadingUIController.Instance.ShowTableLoadingUI();
+		}, GlobalVariables.SelectedTableID);
 	}
 
 	private static int LongestRun(List<Table.Score> scores)

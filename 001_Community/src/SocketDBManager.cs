@@ -1,14 +1,18 @@
+using System.Collections;
 using LitJson;
 using SocketIOClient;
 using UnityEngine;
 
 /// <summary>
 /// The baccarat table's socket: sends the user's table actions to the table server at
-/// ServerAddress.SocketAddress, and hands the server's squeeze steps and cut to the table.
+/// ServerAddress.SocketAddress, and hands the server's squeeze steps and cut to the table, its
+/// other events to the table's GameController. Entering the table is done when the enter reply is in.
 /// </summary>
-public class SocketDBManager : MonoBehaviour
+public class SocketDBManager : MonoBehaviour, IInitializer
 {
 	public static SocketDBManager Instance;
+
+	public bool Initialized { get; private set; }
 
 	private Client client;
 
@@ -27,7 +31,24 @@ public class SocketDBManager : MonoBehaviour
 
 	void OnDestroy()
 	{
+		SendExit();
 		client.Close();
+	}
+
+	public IEnumerator Initialize()
+	{
+		yield break;
+	}
+
+	public IEnumerator CheckInitialize()
+	{
+		while (!Initialized)
+			yield return null;
+	}
+
+	public void SendBet(Baccarat.Location location, double money)
+	{
+		Emit("bet", new BetUser { userid = GameInfoManager.Instance.UserInfo.useruid, tablenum = GlobalVariables.SelectedTableID.ToString(), betMoney = money, betType = location });
 	}
 
 	public void SendPipingLevel(PipingLevel pipingLevel)
@@ -74,6 +95,11 @@ public class SocketDBManager : MonoBehaviour
 		else if (e.Message.Event == "card_cut")
 		{
 			CardShuffle.Instance.PlayCardCutAnimation(JsonMapper.ToObject<CardCutInfo>((string)e.Message.Json.args[0]).pos);
+		}
+		else if (e.Message.Json.args.Length > 0)
+		{
+			GameController.Instance.OnTableEvent(e.Message.Event, (string)e.Message.Json.args[0]);
+			Initialized |= e.Message.Event == "enter";
 		}
 	}
 }

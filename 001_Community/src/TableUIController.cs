@@ -3,6 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The baccarat table's screen: the win image and number, the table info, betting and the open cards.
+/// The betting buttons bet the table's minimum on their spot.
 /// </summary>
 public class TableUIController : MonoBehaviour
 {
@@ -21,6 +22,16 @@ public class TableUIController : MonoBehaviour
 	void Awake()
 	{
 		Instance = this;
+	}
+
+	public void BetPlayer()
+	{
+		SocketDBManager.Instance.SendBet(Location.Player, GlobalVariables.CurMinBet);
+	}
+
+	public void BetBanker()
+	{
+		SocketDBManager.Instance.SendBet(Location.Banker, GlobalVariables.CurMinBet);
 	}
 
 	public void BettingEnd()

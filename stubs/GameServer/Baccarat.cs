@@ -1,6 +1,8 @@
 // Part of the game-server stand-in (GameServer.cs): the URIs of the baccarat lobby and tables.
-// Each bet group has six tables whose score history (Table.Score numbers) is drawn once per account.
+// Each bet group has six tables whose score history (Table.Score numbers) is drawn once per account;
+// the table server stand-in (BaccaratTableServer) finds the account of a table user and adds its hands.
 using System.Collections.Generic;
+using System.Linq;
 
 public partial class GameServer
 {
@@ -35,6 +37,9 @@ public partial class GameServer
 			case "/baccarat/table-score":
 				var scores = BaccaratTable(account, int.Parse(f.GetValueOrDefault("tablenum", "101")));
 				return new Dictionary<string, object> { { "cards", 416 - scores.Count * 5 } };
+			case "/baccarat/join":
+				int join = int.Parse(f.GetValueOrDefault("tablenum", "101"));
+				return new Dictionary<string, object> { { "table", new Dictionary<string, object> { { "num", join }, { "scoreboard", BaccaratTable(account, join) } } } };
 		}
 		return null;
 	}
@@ -42,6 +47,17 @@ public partial class GameServer
 	static Dictionary<string, object> BetGroup(int id, double min, double max, int level)
 	{
 		return new Dictionary<string, object> { { "ID", id }, { "Min_Bet", min }, { "Max_Bet", max }, { "Min_Level", level } };
+	}
+
+	/// <summary>The account of a table user (its useruid) and its scores of the table.</summary>
+	internal Account BaccaratUser(string useruid, int num, out List<int> scores)
+	{
+		lock (gate)
+		{
+			Account account = accounts.Values.FirstOrDefault(a => a.useruid == useruid);
+			scores = account == null ? null : BaccaratTable(account, num);
+			return account;
+		}
 	}
 
 	/// <summary>Player 44.6%, Banker 45.8%, Tie 9.6%; each pair about one hand in thirteen.</summary>
