@@ -24,7 +24,7 @@ public static class Program
 			NetWork network = new GameObject("NetWork").AddComponent<NetWork>();
 			var announce = new GameObject("Label_Announce").AddComponent<UILabel>();
 			EngineLoop.Frame();
-			if (args.Length > 0 && args[0] == "baccarat") { Baccarat(); return; }
+			if (args.Length > 0 && args[0] == "baccarat") { Baccarat(server); return; }
 
 			network.SendLogin();
 			Run(() => GameInfoManager.Instance.UserInfo.userid != null);
@@ -193,7 +193,7 @@ public static class Program
 
 	/// The baccarat lobby scene: LobbyGameController logs in and fetches the bet groups, the tables and
 	/// the jackpot; then the labels and each table's big road are printed.
-	static void Baccarat()
+	static void Baccarat(GameServer server)
 	{
 		LobbyUIController lobby = new GameObject("LobbyUI").AddComponent<LobbyUIController>();
 		lobby.moneyLabel = Label("Label_Money"); lobby.levelLabel = Label("Label_Level"); lobby.jackpotLabel = Label("Label_Jackpot");
@@ -218,8 +218,9 @@ public static class Program
 		EngineLoop.Frame();
 
 		LoadingUIController loading = new GameObject("LoadingUI").AddComponent<LoadingUIController>();
-		loading.LoadingUIRoot = new GameObject("LoadingUIRoot");
-		loading.LoadingUIRoot.AddComponent<LobbyLoading>();
+		LobbyLoading lobbyLoading = Part<LobbyLoading>(loading.gameObject, "LoadingUIRoot");
+		lobbyLoading.ProgressBar = Part<UISlider>(lobbyLoading.gameObject, "ProgressBar");
+		loading.LoadingUIRoot = lobbyLoading.gameObject;
 		new GameObject("LobbyGameController").AddComponent<LobbyGameController>();
 		Run(() => GlobalVariables.IsLogin);
 		LobbyScene.Build();
@@ -232,6 +233,120 @@ public static class Program
 		foreach (Transform table in lobby.tableGrid.Cast<Transform>().Append(best.transform))
 			Console.WriteLine(table.name + " big road: " + string.Join(" ", table.GetComponentsInChildren<UISprite>().Select(s =>
 				s.spriteName + "@" + s.transform.localPosition.x + "," + (s.transform.localPosition.y + 0f))));
+		using (var table = new BaccaratTableServer("http://127.0.0.1:5005", server, 2) { BetTime = 3f })
+			BaccaratTable(server, lobby, table);
+	}
+
+	/// The touch on the lobby's best table, the table scene's objects, and one round with a bet on
+	/// Player through the table's betting button.
+	static void BaccaratTable(GameServer server, LobbyUIController lobby, BaccaratTableServer table)
+	{
+		ServerAddress.Instance.SocketAddress = table.Address;
+		foreach (string kept in new[] { "ServerAddress", "EventManager", "SQLiteReader", "PrefabManager", "GameInfoManager", "DBManager", "NetWork" })
+			UnityEngine.Object.DontDestroyOnLoad(GameObject.Find(kept));
+		Console.WriteLine("touch: Table" + GameInfoManager.Instance.BestTableInfo.table.num);
+		UICamera.Notify(lobby.tableGrid.Find("Table" + GameInfoManager.Instance.BestTableInfo.table.num).gameObject, "OnClick", null);
+		Run(() => Application.loadedLevelName == "Table");
+		Console.WriteLine("scene: " + Application.loadedLevelName + ", table " + GlobalVariables.SelectedTableID + ", bets " + GlobalVariables.CurMinBet + " to " + GlobalVariables.CurMaxBet
+			+ ", scores " + GameInfoManager.Instance.CurTableInfo.table.scoreboard.Count);
+
+		GameObject root = new GameObject("Table");
+		root.SetActive(false);
+		Child(root, "SocketDBManager").AddComponent<SocketDBManager>();
+		GameController game = Inspect(Part<GameController>(root, "GameController"));
+		UserModel users = Inspect(Part<UserModel>(root, "Users"));
+		UserController seats = users.gameObject.AddComponent<UserController>();
+		users.chipViewRoot.SetActive(true);
+		for (int i = 0; i < 5; i++)
+		{
+			Inspect(Part<UserUIView>(users.gameObject, "Seat" + i)).sitIndex = i;
+			Inspect(Part<UserChipView>(users.chipViewRoot, "Chips" + i)).sitIndex = i;
+		}
+		for (int i = 0; i < 6; i++) Inspect(Part<BetView>(users.chipViewRoot, "Bet_" + (Baccarat.Location)i)).location = (Baccarat.Location)i;
+		TableUIController ui = Inspect(Part<TableUIController>(root, "TableUI"));
+		UIButton betPlayer = Part<UIButton>(ui.bettingButtons, "Button_Player");
+		betPlayer.onClick.Add(new EventDelegate(ui, "BetPlayer"));
+		CardShuffle shuffle = Inspect(Part<CardShuffle>(root, "CardShuffle"));
+		for (int i = 1; i <= 11; i++) Part<Renderer>(Child(shuffle.cards11, string.Format("CardPos{0:d2}", i)), "Card");
+		shuffle.spadeTexture = new Texture2D(4, 4) { name = "spade" }; shuffle.cloverTexture = new Texture2D(4, 4) { name = "clover" };
+		shuffle.diamondTexture = new Texture2D(4, 4) { name = "diamond" }; shuffle.heartTexture = new Texture2D(4, 4) { name = "heart" };
+		shuffle.cardCutting.gameObject.SetActive(false);
+		shuffle.cardCutting.anim.AddClip(new AnimationClip(), "Cut");
+		shuffle.cardCutting.coll = shuffle.cardCutting.gameObject.AddComponent<BoxCollider>();
+		shuffle.cardCutting.coll.bounds = new Bounds(new Vector3(0, 0, 0), new Vector3(10, 2, 1));
+		game.cards = new Piping[6];
+		for (int i = 0; i < 6; i++)
+		{
+			GameObject card = Child(root, ((Baccarat.CardOrder)i).ToString());
+			Part<MegaModifier>(card, "Card").gameObject.AddComponent<Renderer>();
+			card.AddComponent<TableCardView>().cardOrder = (Baccarat.CardOrder)i;
+			card.GetComponent<TableCardView>().handType = (Baccarat.HandType)(i % 2);
+			game.cards[i] = Inspect(card.AddComponent<Piping>());
+			PipingTouchArea area = game.cards[i].verticalArea.AddComponent<PipingTouchArea>();
+			area.piping = game.cards[i];
+			area.type = Piping.Type.BottomCenter;
+		}
+		BigRoadMarker board = game.bigRoadMarker;
+		foreach (Transform part in board.transform.Cast<Transform>().ToList()) part.parent = root.transform;
+		board.grid = Child(root, "Grid").transform;
+		board.BeadPlateMarker.grid = board.BigEyeMarker.grid = board.SmallBoardMarker.grid = board.CockpoachPigMarker.grid = board.grid;
+		TableLoading tableLoading = Inspect(Part<TableLoading>(root, "TableLoading"));
+		tableLoading.rootObject = root;
+		root.SetActive(true);
+
+		Run(() => ui.bettingButtons.activeSelf, 30);
+		Console.WriteLine("table loading: " + tableLoading.progressUISlider.sliderValue + (tableLoading.gameObject.activeSelf ? "" : ", done") + "; cut by " + GlobalVariables.cardCuttingUser
+			+ " at " + shuffle.cardCutting.pos.ToString("0.0") + ", cards left " + ui.tableInfoView.cardCountLabel.text);
+		string me = GameInfoManager.Instance.UserInfo.useruid;
+		UserUIView[] views = users.GetComponentsInChildren<UserUIView>().Where(v => v.userRoot.activeSelf).ToArray();
+		foreach (UserUIView v in views)
+			Console.WriteLine("seat " + v.sitIndex + ": " + v.nameLabel.text + (seats.GetUserID(v.sitIndex) == me ? " (you)" : "") + " " + v.levelLabel.text + " " + v.moneyLabel.text);
+		Console.WriteLine("bet: Player " + GlobalVariables.CurMinBet);
+		UICamera.Notify(betPlayer.gameObject, "OnClick", null);
+		Run(() => !ui.bettingButtons.activeSelf, 30);
+		foreach (UserUIView v in views)
+			Console.WriteLine("seat " + v.sitIndex + " bets " + users.chipViewRoot.transform.Find("Chips" + v.sitIndex).GetComponent<UserChipView>().chipLabel.text + ", money " + v.moneyLabel.text
+				+ (v.maxBettingUserMark.PlayerDefault.activeSelf ? ", top Player bet" : "") + (v.maxBettingUserMark.BankerDefault.activeSelf ? ", top Banker bet" : ""));
+		foreach (BetView spot in users.chipViewRoot.GetComponentsInChildren<BetView>().Where(b => b.gameObject.activeSelf))
+			Console.WriteLine("your bet on " + spot.location + ": " + spot.label.text + ", total " + users.totalBetView.label.text);
+		Run(() => GameInfoManager.Instance.GameResultInfo.payout != null || game.cards.Any(c => c.verticalArea.activeInHierarchy), 30);
+		foreach (Piping card in game.cards.Where(c => c.verticalArea.activeInHierarchy))
+		{
+			Console.WriteLine("your squeeze: " + card.card.cardOrder + ", dragged up");
+			Input.mousePosition = new Vector3(0, 0, 0);
+			card.verticalArea.SendMessage("OnMouseDown", null);
+			Input.mousePosition = new Vector3(0, 400, 0);
+			card.verticalArea.SendMessage("OnMouseDrag", null);
+			Console.WriteLine("  opened " + card.card.cardNumber + " " + card.card.cardTexture.name);
+		}
+		Run(() => GameInfoManager.Instance.GameResultInfo.payout != null, 30);
+		foreach (var hand in new[] { global::Baccarat.HandType.Player, global::Baccarat.HandType.Banker })
+		{
+			var cards = game.cards.Where(c => c.gameObject.activeSelf && c.card.handType == hand).Select(c => c.card).ToList();
+			Console.WriteLine(hand + ": " + string.Join(" ", cards.Select(c => c.cardNumber + " " + c.cardTexture.name + (c.IsOpen ? "" : " (closed)")))
+				+ " = " + cards.Sum(c => c.cardNumber >= 10 ? 0 : c.cardNumber) % 10 + ", opened " + (hand == global::Baccarat.HandType.Player ? ui.playerOpenLabel : ui.bankerOpenLabel).text);
+		}
+		BaccaratGameResult result = GameInfoManager.Instance.GameResultInfo;
+		Console.WriteLine("result: " + result.win + " (squeezed by Player " + result.player_pip_user + ", Banker " + result.banker_pip_user + ")");
+		foreach (PayOutData pay in result.payout)
+			Console.WriteLine("payout " + pay.userid + ": " + pay.getTotal.ToString("N0") + ", money " + pay.totalMoney.ToString("N0"));
+		foreach (UserUIView v in views)
+			Console.WriteLine("seat " + v.sitIndex + ": " + v.moneyLabel.text + (v.winEffect.activeSelf ? " (won)" : ""));
+		Console.WriteLine("balance: " + GameInfoManager.Instance.UserInfo.balance.ToString("N0") + " (server " + server.Find(SystemInfo.deviceUniqueIdentifier).balance.ToString("N0") + ")");
+		UISprite mark = board.GetComponentsInChildren<UISprite>().Last();
+		Console.WriteLine("big road: " + GameInfoManager.Instance.CurTableInfo.table.scoreboard.Count + " hands, new mark " + mark.spriteName + "@" + mark.transform.localPosition.x + "," + (mark.transform.localPosition.y + 0f));
+	}
+
+	/// The inspector's part for the baccarat table: each unset GameObject field gets an inactive child
+	/// named after it, each component field a child holding that component, filled the same way (a
+	/// field of a type being filled stays unset).
+	static T Inspect<T>(T c, params Type[] above) where T : Component
+	{
+		foreach (var f in c.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public))
+			if (f.GetValue(c) != null || above.Contains(f.FieldType)) continue;
+			else if (f.FieldType == typeof(GameObject)) f.SetValue(c, Child(c.gameObject, f.Name, false));
+			else if (f.FieldType.IsSubclassOf(typeof(Behaviour))) f.SetValue(c, Inspect(Child(c.gameObject, f.Name).AddComponent(f.FieldType), above.Append(c.GetType()).ToArray()));
+		return c;
 	}
 
 	static UILabel Label(string name)

@@ -125,5 +125,12 @@ public class BaccaratTableTests : EngineTest, System.IDisposable
 		Assert.Equal(mine.totalMoney, server.Find(SystemInfo.deviceUniqueIdentifier).balance);
 		Assert.Equal(marks + 1, GameInfoManager.Instance.CurTableInfo.table.scoreboard.Count);
 		Assert.Equal(ScoreBoardUtils.GetMarkSpriteName(GameInfoManager.Instance.CurTableInfo.table.scoreboard.Last()), game.bigRoadMarker.GetComponentsInChildren<UISprite>().Last().spriteName);
+		Assert.Equal(marks + 1, server.Find(SystemInfo.deviceUniqueIdentifier).baccaratTables[101].Count);
+
+		Part<TableResetPopupView>(root.transform, "ResetPopup").OnResetOk();
+		RunUntil(() => server.Find(SystemInfo.deviceUniqueIdentifier).baccaratTables[101].Count == 0);
+		game.GoToLobby();
+		RunUntil(() => Application.loadedLevelName == "Lobby");
+		Assert.Contains(table.Received, r => r.StartsWith("exit"));
 	}
 }
