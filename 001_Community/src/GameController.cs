@@ -19,8 +19,13 @@ public class GameController : GameObjectSingleton<GameController>
 		GlobalVariables.backButtonType = BackButtonType.BaccaratLobby;
 	}
 
+	/// <summary>
+	/// Leaves the table (when its socket is up) and loads the lobby.
+	/// </summary>
 	public void GoToLobby()
 	{
+		if (SocketDBManager.Instance != null)
+			SocketDBManager.Instance.SendExit();
 		LoadingUIController.Instance.LoadingUIRoot.SetActive(true);
 		LoadingUIController.Instance.LoadingUIRoot.GetComponent<LobbyLoading>().BaccaratLobbyLoadingStart();
 	}

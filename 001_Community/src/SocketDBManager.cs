@@ -31,7 +31,6 @@ public class SocketDBManager : MonoBehaviour, IInitializer
 
 	void OnDestroy()
 	{
-		SendExit();
 		client.Close();
 	}
 
