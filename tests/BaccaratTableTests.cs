@@ -113,13 +113,14 @@ public class BaccaratTableTests : EngineTest, System.IDisposable
 
 		RunUntil(() => !loading.gameObject.activeSelf && ui.bettingButtons.activeSelf, 30);
 		Assert.Equal(1f, loading.progressUISlider.sliderValue);
-		Assert.NotEqual("", GlobalVariables.cardCuttingUser);
+		UserController seats = users.GetComponent<UserController>();
+		Assert.Contains(GlobalVariables.cardCuttingUser, Enumerable.Range(0, 5).Select(seats.GetUserID));
 		UICamera.Notify(betPlayer.gameObject, "OnClick", null);
 		RunUntil(() => GameInfoManager.Instance.GameResultInfo.payout != null, 60);
 
 		string me = GameInfoManager.Instance.UserInfo.useruid;
 		foreach (PayOutData pay in GameInfoManager.Instance.GameResultInfo.payout)
-			Assert.Equal(ChipUtils.ChipToString(pay.totalMoney), users.GetComponentsInChildren<UserUIView>().Single(s => users.GetComponent<UserController>().GetUserID(s.sitIndex) == pay.userid).moneyLabel.text);
+			Assert.Equal(ChipUtils.ChipToString(pay.totalMoney), users.GetComponentsInChildren<UserUIView>().Single(s => seats.GetUserID(s.sitIndex) == pay.userid).moneyLabel.text);
 		PayOutData mine = GameInfoManager.Instance.GameResultInfo.GetPayoutData(me);
 		Assert.Equal(100000 - 100 + mine.getTotal, mine.totalMoney);
 		Assert.Equal(mine.totalMoney, server.Find(SystemInfo.deviceUniqueIdentifier).balance);

@@ -77,24 +77,19 @@ public class GameController : GameObjectSingleton<GameController>
 					piping.PipinCardOpen();
 				break;
 			case "piping_start":
-			case "piping_end":
-				string userid = (string)data["userid"];
-				HandType hand = (HandType)(int)data["hand"];
-				if (name == "piping_start" && userid != "")
+				string pip = (string)data["userid"];
+				if (pip != "")
 				{
-					UserController.Instance.SetPipingUser(hand, userid);
-					UserController.Instance.PipingStart(userid);
+					UserController.Instance.SetPipingUser((HandType)(int)data["hand"], pip);
+					UserController.Instance.PipingStart(pip);
 				}
-				else if (userid != "")
-					UserController.Instance.PipingEnd(userid);
-				foreach (Piping card in cards)
-					if (card.card.handType == hand && card.gameObject.activeSelf && !card.card.IsOpen)
-					{
-						if (name == "piping_end")
-							card.PipinCardOpen();
-						else if (userid == GameInfoManager.Instance.UserInfo.useruid)
-							card.PipingOn(true);
-					}
+				foreach (Piping card in ClosedCards((HandType)(int)data["hand"]))
+					card.PipingOn(pip == GameInfoManager.Instance.UserInfo.useruid);
+				break;
+			case "piping_end":
+				UserController.Instance.PipingEnd((string)data["userid"]);
+				foreach (Piping card in ClosedCards((HandType)(int)data["hand"]))
+					card.PipinCardOpen();
 				break;
 			case "result":
 				GameInfoManager.Instance.GameResultInfo = JsonMapper.ToObject<BaccaratGameResult>(json);
@@ -105,5 +100,10 @@ public class GameController : GameObjectSingleton<GameController>
 				bigRoadMarker.UpdateScoreBoard();
 				break;
 		}
+	}
+
+	Piping[] ClosedCards(HandType hand)
+	{
+		return System.Array.FindAll(cards, c => c.card.handType == hand && c.gameObject.activeSelf && !c.card.IsOpen);
 	}
 }
