@@ -139,6 +139,7 @@ public class BaccaratTableServer : SocketServer
 		{
 			if (game.shoe.Count < 16)
 			{
+				game.shoe.Clear();
 				for (int i = 0; i < 8 * 52; i++)
 					game.shoe.Insert(random.Next(game.shoe.Count + 1), new[] { i % 13 + 1, i / 13 % 4 });
 				Seat cutter = game.seats.OrderByDescending(s => s.money).First();
@@ -150,7 +151,7 @@ public class BaccaratTableServer : SocketServer
 					All(game.table, "card_cut", Payload(game, "userid", cutter.userid, "pos", random.Next(10, 90) / 10.0));
 					game.cut = true;
 				}
-				while (!game.cut)
+				while (!game.cut && game.seats.Any(s => s.client != null))
 					yield return null;
 				yield return new WaitForSeconds(2f);
 				int[] burn = Draw(game);
