@@ -134,7 +134,8 @@ public static class SlotGameController
 		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotGameResult, new object[] { (int)ResultType.LineGameMoney, packet.win_money_sum });
 		SlotGameManager.Instance.ShowWin(packet.win_money_sum);
 		SlotGameManager.Instance.ShowJackpot(packet.grand_jackpot_amount);
-		SlotUIController.SetJackPotLabel(packet.grand_jackpot_amount);
+		if (SlotUIController._inst != null)
+			SlotUIController.SetJackPotLabel(packet.grand_jackpot_amount);
 		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotAddEarnMoneyOnTopUI, packet.balance, packet.win_money_sum);
 		SlotGameManager.Instance.mJackpotEffect = packet.jackpot_match != null && packet.jackpot_match.Length > 0;
 		if (SlotGameManager.Instance.mJackpotEffect)
@@ -200,8 +201,9 @@ public static class SlotGameController
 	{
 		if (errorCode == NotEnoughBalance)
 			CommonManager.Instance.m_TopView.TouchEvent_CoinShop();
-		if (autoSpinCheck)
+		if (autoSpinCheck && SlotUIController._inst != null)
 			SlotUIController.AutoStop();
+		autoSpinCheck = false;
 		SlotGameManager.Instance.SetSpinBtn(true);
 	}
 
