@@ -11,7 +11,7 @@ public static class Program
 	public static void Main(string[] args)
 	{
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-		using (var server = new GameServer())
+		using (var server = new GameServer(11))
 		{
 			Application.LoadLevel("MainScene");
 			EngineLoop.Frame();
