@@ -51,21 +51,9 @@ public class BaccaratTableTests : EngineTest, System.IDisposable
 		GlobalVariables.curBetGroup = Baccarat.BetGroup.Green;
 		DBManager.Instance.SendLogin<DataBase>(none => DBManager.Instance.Status(user => GameInfoManager.Instance.UserInfo = user));
 		GameInfoManager.Instance.TableBetGroupInfos[1] = new TableBetGroupInfomation { ID = 1, Min_Bet = 100, Max_Bet = 10000 };
-		LobbyUIController lobby = Make<LobbyUIController>("LobbyUI");
-		lobby.tableItem = Make<LobbyBigRoadMarker>("TableItem", false);
-		Make<UILabel>("Name").transform.parent = lobby.tableItem.transform;
-		lobby.tableGrid = new GameObject("Tables").transform;
-		lobby.bestTableMarker = Make<LobbyBestBigRoadMarker>("Best", false);
-		lobby.bestTableMarker.grid = new GameObject("BestGrid").transform;
-		lobby.bestTableLabel = Make<UILabel>("BestName");
 		Make<LoadingUIController>("LoadingUI").LoadingUIRoot = Part<LobbyLoading>(LoadingUIController.Instance, "Loading").gameObject;
 		RunUntil(() => GameInfoManager.Instance.UserInfo.useruid != null);
-		DBManager.Instance.lobbyTables(data =>
-		{
-			foreach (LobbyTable t in data.data) GameInfoManager.Instance.LobbyTablesInfo.Datas[t.num] = t;
-			lobby.SetTableListView();
-		}, 0, 1);
-		RunUntil(() => lobby.tableGrid.childCount == 6);
+		LobbyUIController lobby = BaccaratTests.LobbyTables();
 		int marks = GameInfoManager.Instance.LobbyTablesInfo.Datas[101].scoreboard.Count;
 
 		UICamera.Notify(lobby.tableGrid.Find("Table101").gameObject, "OnClick", null);

@@ -87,11 +87,9 @@ public class BaccaratTests : EngineTest, System.IDisposable
 			field => Assert.Equal("BJackpot_Bg", ((UISprite)field.GetValue(board.forecastMarker)).spriteName));
 	}
 
-	[Fact]
-	public void TheLobbyThumbnailsTheBestTableAndTheTableInfoBoardDrawTheServersTables()
+	/// The lobby's table list and best table as the scene holds them, filled from the server's tables.
+	internal static LobbyUIController LobbyTables()
 	{
-		// 102 has fifteen columns, so its thumbnail shows the last eight.
-		Login(new[] { 1, 1, 5, 9, 5, 5, 5, 5 }, Enumerable.Range(0, 15).Select(i => i % 2 == 0 ? 1 : 5).ToArray());
 		LobbyUIController lobby = Make<LobbyUIController>("LobbyUI");
 		lobby.tableItem = Make<LobbyBigRoadMarker>("TableItem", false);
 		Make<UILabel>("Name").transform.parent = lobby.tableItem.transform;
@@ -99,15 +97,21 @@ public class BaccaratTests : EngineTest, System.IDisposable
 		lobby.bestTableMarker = Make<LobbyBestBigRoadMarker>("Best", false);
 		lobby.bestTableMarker.grid = new GameObject("BestGrid").transform;
 		lobby.bestTableLabel = Make<UILabel>("BestName");
-		bool done = false;
 		DBManager.Instance.lobbyTables(data =>
 		{
-			foreach (LobbyTable table in data.data)
-				GameInfoManager.Instance.LobbyTablesInfo.Datas.Add(table.num, table);
+			foreach (LobbyTable t in data.data) GameInfoManager.Instance.LobbyTablesInfo.Datas[t.num] = t;
 			lobby.SetTableListView();
-			done = true;
 		}, 0, 1);
-		RunUntil(() => done);
+		RunUntil(() => lobby.tableGrid.childCount == 6);
+		return lobby;
+	}
+
+	[Fact]
+	public void TheLobbyThumbnailsTheBestTableAndTheTableInfoBoardDrawTheServersTables()
+	{
+		// 102 has fifteen columns, so its thumbnail shows the last eight.
+		Login(new[] { 1, 1, 5, 9, 5, 5, 5, 5 }, Enumerable.Range(0, 15).Select(i => i % 2 == 0 ? 1 : 5).ToArray());
+		LobbyUIController lobby = LobbyTables();
 		EngineLoop.Frame();
 
 		Transform t101 = lobby.tableGrid.Find("Table101"), t102 = lobby.tableGrid.Find("Table102");
