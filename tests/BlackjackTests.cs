@@ -415,6 +415,30 @@ public class BlackjackTests : EngineTest, IDisposable
 	}
 
 	[Fact]
+	public void ASecondRoundDealsItsCardsAtTheFirstRoundsPlaces()
+	{
+		Online(7);
+		UISprite[] cards = dealer.cardPlayer.gameObject.GetComponentsInChildren<UISprite>(true).Concat(seat.cardPlayer.gameObject.GetComponentsInChildren<UISprite>(true)).ToArray();
+		foreach (UISprite card in cards)
+		{
+			card.spriteName = "Card_back";
+			card.transform.localPosition = new Vector3(40 * (card.name[5] - '1'), 0, 0);
+		}
+		Sit();
+		for (int round = 0; round < 2; round++)
+		{
+			ui.SendBet();
+			ui.SendDeal();
+			RunUntil(() => Enabled("Button_Stand") && Sprite(dealer, "Card02") != null);
+			Assert.Equal(4, cards.Count(c => c.gameObject.activeInHierarchy));
+			foreach (UISprite card in cards.Where(c => c.gameObject.activeInHierarchy))
+				Assert.Equal(new Vector3(40 * (card.name[5] - '1'), 0, 0), card.transform.localPosition);
+			ui.SendCardStand();
+			EndRound();
+		}
+	}
+
+	[Fact]
 	public void PlayNowOpensTheServersBestTable()
 	{
 		Login();

@@ -4,13 +4,14 @@ using UnityEngine;
 /// <summary>
 /// A seat's cards on the table: Card01, Card02 ... under "normal", "split/split_front" and
 /// "split/split_back" (the dealer's directly under this object), each a UISprite named by its card;
-/// a place cleared for a new round gets back the sprite the scene gave it (the card's back).
+/// a place cleared for a new round gets back the sprite and the place the scene gave it, and its slide stops.
 /// </summary>
 public class BlackjackCardPlayer : MonoBehaviour
 {
 	public List<GameObject> player_card_stack = new List<GameObject>();
 
 	Dictionary<GameObject, string> backs = new Dictionary<GameObject, string>();
+	Dictionary<GameObject, Vector3> places = new Dictionary<GameObject, Vector3>();
 
 	public void Init()
 	{
@@ -18,6 +19,8 @@ public class BlackjackCardPlayer : MonoBehaviour
 		{
 			card.SetActive(false);
 			card.GetComponent<UISprite>().spriteName = backs[card];
+			card.transform.localPosition = places[card];
+			iTween.Stop(card);
 		}
 		player_card_stack.Clear();
 	}
@@ -53,7 +56,10 @@ public class BlackjackCardPlayer : MonoBehaviour
 	{
 		UISprite sprite = obj.GetComponent<UISprite>();
 		if (!backs.ContainsKey(obj))
+		{
 			backs[obj] = sprite.spriteName;
+			places[obj] = obj.transform.localPosition;
+		}
 		sprite.spriteName = spriteName;
 		player_card_stack.Add(obj);
 	}

@@ -1,6 +1,6 @@
 // Small replacement for the iTween animation library: MoveTo/MoveBy/MoveFrom, RotateTo/RotateFrom and
 // ScaleFrom move the object over frames (linear, whatever the easetype), after the delay, and then
-// send oncomplete (with oncompleteparams) to oncompletetarget or to the moved object.
+// send oncomplete (with oncompleteparams) to oncompletetarget or to the moved object; Stop ends them.
 using System.Collections;
 using UnityEngine;
 
@@ -28,6 +28,8 @@ public class iTween : MonoBehaviour
 	public static void RotateTo(GameObject target, Vector3 rotation, float time) { RotateTo(target, Hash("rotation", rotation, "time", time)); }
 	public static void RotateFrom(GameObject target, Hashtable args) { Launch(target, Kind.Rotation, args, false, true); }
 	public static void ScaleFrom(GameObject target, Vector3 scale, float time) { Launch(target, Kind.Scale, Hash("scale", scale, "time", time), false, true); }
+
+	public static void Stop(GameObject target) { foreach (iTween tween in target.GetComponents<iTween>()) Destroy(tween); }
 
 	static void Launch(GameObject target, Kind kind, Hashtable args, bool by, bool reverse)
 	{
