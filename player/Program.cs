@@ -154,7 +154,7 @@ public static class Program
 		foreach (GameObject balls in boxGame.m_BallAni)
 			for (int i = 1; i <= 5; i++) Part<Animation>(balls, i.ToString("D2"));
 		foreach (GameObject icon in boxGame.m_IconAni) Part<Animation>(icon, "Rocation");
-		BonusGame1Manager select = bonusCheat ? SelectStage(manager) : null;
+		if (bonusCheat) SelectStage(manager);
 		GameObject camera = Child(new GameObject("02.Main"), "Camera");
 		var cheat = new GameObject("CheatManager").AddComponent<Slot_CheatManager>();
 		cheat.m_CheatPopup = new GameObject("CheatPopup");
@@ -177,14 +177,15 @@ public static class Program
 		for (int n = 1; n <= 3; n++)
 		{
 			UICamera.Notify(spin.gameObject, "OnClick", null);
-			Run(() => spin.isEnabled || !camera.activeSelf || select != null && select.m_BonusGameSelect.activeSelf, 20);
+			Run(() => spin.isEnabled || !camera.activeSelf || GameObject.Find("BounusGameSelectScene") != null, 20);
 			string reels = string.Join(" | ", manager.m_RoulettePanel.mRollItem.Select(roll => string.Join(",", new[] { 0f, 136f, 272f }.Select(y => roll.mSlotItem.First(item => item.transform.localPosition.y == y).spriteName))));
 			Console.WriteLine("spin " + n + ": reels " + reels + "; win " + SlotGameController.lastSpin.win_money_sum.ToString("N0") + "; balance " + manager.mMyCoins.ToString("N0"));
 			foreach (SpinPacket.Normal line in SlotGameController.lastSpin.normal_match ?? new SpinPacket.Normal[0])
 				Console.WriteLine("  line " + line.payline + ": " + line.count + " x symbol " + line.symbol + ", " + line.winmoney.ToString("N0"));
 			int[] lit = Enumerable.Range(0, 15).Where(i => box.GetComponent<SlotBox>().m_objSlotBox[i].activeSelf).ToArray();
 			if (lit.Length > 0) Console.WriteLine("  boxes lit: " + string.Join(",", lit));
-			if (select != null && select.m_BonusGameSelect.activeSelf) Pick(manager, select);
+			GameObject select = GameObject.Find("BounusGameSelectScene");
+			if (select != null) Pick(manager, select.GetComponent<BonusGame1Manager>());
 			if (!camera.activeSelf)
 			{
 				BonusGameController round = BonusGameController.Instance;
@@ -216,8 +217,8 @@ public static class Program
 
 	/// A stage with the bonus select screen (3 on the server stand-in): the select screen, the loading
 	/// screen that loads the bonus round's scene, the free-spin start and result popups and the bottom
-	/// bar's free-spin box.
-	static BonusGame1Manager SelectStage(SlotGameManager manager)
+	/// bar's free-spin box. The select screen is held inactive: each bonus spin opens a new one.
+	static void SelectStage(SlotGameManager manager)
 	{
 		SlotGameController.currentStageName = SlotStageName.SweetLand;
 		Slot_UnderUIManager under = Slot_UnderUIManager.Instance;
@@ -238,7 +239,8 @@ public static class Program
 		Part<UIToggle>(freeSpin.mFreeSpinResultDlg.gameObject, "Toggle_share").gameObject.AddComponent<UIButton>();
 		freeSpin.mFreeSpinStartDlg.gameObject.SetActive(false);
 		freeSpin.mFreeSpinResultDlg.gameObject.SetActive(false);
-		return manager.m_BonusGameSelect = SelectScreen("BounusGameSelectScene");
+		manager.m_BonusGameSelect = SelectScreen("BounusGameSelectScene");
+		manager.m_BonusGameSelect.gameObject.SetActive(false);
 	}
 
 	/// The bonus select screen: four buttons, each with its man (idle, picked, not picked) and its texts.

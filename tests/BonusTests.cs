@@ -307,10 +307,11 @@ public class BonusTests : EngineTest, IDisposable
 		return SlotGameController.lastSpin = spin;
 	}
 
-	/// A bonus spin of a stage with the select screen (3 on the stand-in) opens it with the server's four
-	/// values: the touched button shows the first, the others the rest in turn. Bonus spins go on until
-	/// both kinds were picked: a free-spin pick opens the slot's popup and the next spin is free; a bonus
-	/// pick loads SelectBonus, whose round (played by a BonusGame1Manager) takes the select scene's place.
+	/// A bonus spin of a stage with the select screen (3 on the stand-in) opens a new one with the server's
+	/// four values: the touched button shows the first, the others the rest in turn. Bonus spins go on until
+	/// both kinds were picked and a spin came after a bonus pick: a free-spin pick opens the slot's popup and
+	/// the next spin is free; a bonus pick loads SelectBonus, whose round (played by a BonusGame1Manager)
+	/// takes the select screen's place, and the next bonus spin opens the select screen again.
 	[Fact]
 	public void ABonusSpinOpensTheSelectScreenWithTheServersValuesAndGoesOnAsPicked()
 	{
@@ -319,19 +320,22 @@ public class BonusTests : EngineTest, IDisposable
 		var popup = new List<object[]>();
 		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotGameFreeSpin, (type, pars) => popup.Add(pars));
 		slot.gameObject.AddComponent<BonusGameManager>();
-		BonusGame1Manager select = slot.m_BonusGameSelect = SelectScreen("BounusGameSelectScene");
+		slot.m_BonusGameSelect = SelectScreen("BounusGameSelectScene");
+		slot.m_BonusGameSelect.gameObject.SetActive(false);
 		SlotStartPacket start = null;
 		DBManager.Instance.GetSlotStart(p => start = p, 3);
 		RunUntil(() => start != null);
 		string[] texts = { "5Freespin", "10Freespin", "Bonusgame", "Bonusgame" };
-		bool free = false, bonus = false;
-		for (int n = 0; !(free && bonus); n++)
+		bool free = false, bonus = false, afterBonus = false;
+		for (int n = 0; !(free && afterBonus); n++)
 		{
 			Assert.True(n < 12);
+			afterBonus = bonus;
 			int[] values = Spin(true).bonus_match.bonus_selected;
 			slot.FinishRoulette();
 			EngineLoop.Run(2.5f);
-			RunUntil(() => select.m_BonusGameSelect.activeSelf && select.m_SelectButton.All(b => b.FindChildGameObject("SelectBT").GetComponent<BoxCollider>().enabled));
+			BonusGame1Manager select = null;
+			RunUntil(() => (select = GameObject.Find("BounusGameSelectScene")?.GetComponent<BonusGame1Manager>()) != null && select.m_BonusGameSelect.activeSelf && select.m_SelectButton.All(b => b.FindChildGameObject("SelectBT").GetComponent<BoxCollider>().enabled));
 			select.SendMessage("TouchEvent_Bonus" + (n % 4 + 1));
 			for (int i = 0, other = 1; i < 4; i++)
 				Assert.True(select.m_SelectText[i].FindChildGameObject(texts[values[i == n % 4 ? 0 : other++] - 1]).activeSelf);
@@ -350,19 +354,18 @@ public class BonusTests : EngineTest, IDisposable
 			{
 				bonus = true;
 				Assert.Equal("SelectBonus", typeof(AsyncOperation).GetField("level", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(loading.LoadingUIRoot.GetComponent<LobbyLoading>().async));
+				RunUntil(() => !loading.LoadingUIRoot.activeSelf);
+				BonusGame1Manager round = SelectScreen("BonusGame1Manager");
+				BonusGameController controller = Scene(round, BoxGame().gameObject);
+				EngineLoop.Frame();
+				RunUntil(() => controller.m_GameRule.transform.GetChild(0).GetComponent<UIButton>().isEnabled);
+				Assert.True(select == null);
+				Assert.True(controller.m_GameRule.activeSelf);
+				round.TouchEvent_Start();
+				Assert.True(controller.m_Stage1.activeSelf);
+				Assert.Equal(GameServer.BoxGame.ToString(), server.Requests.Last().fields["game_id"]);
 			}
 		}
-
-		RunUntil(() => !loading.LoadingUIRoot.activeSelf);
-		BonusGame1Manager round = SelectScreen("BonusGame1Manager");
-		BonusGameController controller = Scene(round, BoxGame().gameObject);
-		EngineLoop.Frame();
-		RunUntil(() => controller.m_GameRule.transform.GetChild(0).GetComponent<UIButton>().isEnabled);
-		Assert.True(select == null);
-		Assert.True(controller.m_GameRule.activeSelf);
-		round.TouchEvent_Start();
-		Assert.True(controller.m_Stage1.activeSelf);
-		Assert.Equal(GameServer.BoxGame.ToString(), server.Requests.Last().fields["game_id"]);
 	}
 
 	/// A mini game of the stage's own (ShowMeTheMoney, Roll or Die) as its scene holds it.

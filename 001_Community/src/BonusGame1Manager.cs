@@ -263,6 +263,7 @@ public class BonusGame1Manager : MonoBehaviour
 		AppsFlyerScript.SendTrackingEvent (AppsFlyerEventCode.inslot_freespin_count, SlotGameController.freeSpinCount.ToString ());
 		SlotGameController.freeSpining = true;
 		EventManager.InvokeEvent(EventManager.EVENTTYPE.SlotGameFreeSpin, new object[] { FreeSpinType.StartFreeSpinPopupOpen, SlotGameController.freeSpinCount });
+		Destroy(gameObject);
 	}
 
 

@@ -203,6 +203,8 @@ public static class SlotGameController
 			CommonManager.Instance.m_TopView.TouchEvent_CoinShop();
 		if (autoSpinCheck && SlotUIController._inst != null)
 			SlotUIController.AutoStop();
+		if (autoSpinCheck && Slot_AutoSpin.Instance != null)
+			Slot_AutoSpin.Instance.m_AutoStop.SetActive(false);
 		autoSpinCheck = false;
 		SlotGameManager.Instance.SetSpinBtn(true);
 	}

@@ -200,16 +200,20 @@ public class SlotGameManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A stage with the select screen opens it with the server's four values (bonus_selected, -1 while
-	/// none); otherwise the bonus scene is made anew from m_BonusGame: the round destroys it on the way back.
+	/// A stage with the select screen opens a new one from m_BonusGameSelect with the server's four values
+	/// (bonus_selected, -1 while none), under the name the bonus round's start destroys it by; otherwise the
+	/// bonus scene is made anew from m_BonusGame: the round destroys it on the way back. Both are held inactive.
 	/// </summary>
 	public void ShowBonusGameScene()
 	{
 		int[] selected = SlotGameController.lastSpin.bonus_match.bonus_selected;
 		if (m_BonusGameSelect != null && selected[0] != -1)
 		{
-			m_BonusGameSelect.SetBonusSelectData(new ArrayList(selected));
-			m_BonusGameSelect.SetBonusGameSelect();
+			BonusGame1Manager select = Instantiate(m_BonusGameSelect);
+			select.name = m_BonusGameSelect.name;
+			select.gameObject.SetActive(true);
+			select.SetBonusSelectData(new ArrayList(selected));
+			select.SetBonusGameSelect();
 			return;
 		}
 		Instantiate(m_BonusGame).SetActive(true);
