@@ -364,8 +364,8 @@ public class LobbyTests : EngineTest, IDisposable
 		Assert.False(popupView.ErrorPopup.activeSelf);
 	}
 
-	[Fact]
-	public void TheRollingBannerRotatesTheServersBannersAndATouchOpensTheShownOnesScreen()
+	/// The lobby's rolling banner with its five banner textures; a touch calls link.
+	RollingBanner BuildBanner()
 	{
 		BuildLobby();
 		GameObject go = Inactive(anchor, "RollingBanner");
@@ -375,6 +375,14 @@ public class LobbyTests : EngineTest, IDisposable
 		foreach (GameObject tex in banner.bannerUItex) tex.AddComponent<UITexture>();
 		go.AddComponent<UIButton>().onClick.Add(new EventDelegate(banner, "link"));
 		go.SetActive(true);
+		return banner;
+	}
+
+	[Fact]
+	public void TheRollingBannerRotatesTheServersBannersAndATouchOpensTheShownOnesScreen()
+	{
+		RollingBanner banner = BuildBanner();
+		GameObject go = banner.gameObject;
 		UITexture starMall = banner.bannerUItex[2].GetComponent<UITexture>();
 		RunUntil(() => starMall.gameObject.activeSelf && starMall.transform.localPosition.z == 0 && starMall.alpha >= 1);
 		Assert.Equal(new[] { 2, 3, 4 }, banner.locList);
@@ -385,6 +393,22 @@ public class LobbyTests : EngineTest, IDisposable
 		Assert.True(popupView.starMallView.activeSelf);
 		Assert.False(popupView.starClass.activeSelf);
 		Assert.False(popupView.coinShop.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void TheRollingBannersFirstTurnShowsThemInTheServersOrder()
+	{
+		RollingBanner banner = BuildBanner();
+		UITexture[] tex = banner.bannerUItex.Select(b => b.GetComponent<UITexture>()).ToArray();
+		var seen = new List<int>();
+		RunUntil(() =>
+		{
+			UITexture front = tex.FirstOrDefault(t => t.gameObject.activeSelf && t.transform.localPosition.z == 0 && t.alpha >= 1);
+			int loc = Array.IndexOf(tex, front) + 1;
+			if (front != null && (seen.Count == 0 || seen[seen.Count - 1] != loc)) seen.Add(loc);
+			return seen.Count == 4;
+		});
+		Assert.Equal(new[] { 2, 3, 4, 2 }, seen);
 	}
 
 	[Fact]

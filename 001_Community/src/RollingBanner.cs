@@ -29,7 +29,7 @@ public class RollingBanner : MonoBehaviour
 
     private List<UITexture> texList = new List<UITexture>();
     private int curLoc = 1;
-    private int ListCurIndex = 1;
+    private int ListCurIndex = 0;
     private int ListPrevIndex = 0;
     private bool CoroutineFlag;
     private float alpha;
@@ -53,9 +53,12 @@ public class RollingBanner : MonoBehaviour
         {
             for (int i = 0; i < banners.Count; i++)
             {
+                // A banner without an address is left out, so locList keeps texList's order.
+                if (string.IsNullOrEmpty((string)banners[i]["img_url"]))
+                    continue;
                 urlList.Add((string)banners[i]["img_url"]);
                 locList.Add((int)banners[i]["img_loc"]);
-                StartCoroutine(loadBannerTexture(i));
+                StartCoroutine(loadBannerTexture(urlList.Count - 1));
             }
         });
     }
