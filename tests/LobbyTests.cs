@@ -702,6 +702,21 @@ public class LobbyTests : EngineTest, IDisposable
 	}
 
 	[Fact]
+	public void ATouchOnARewardTileAsksForItsOwnVoucherAlone()
+	{
+		BuildLobby();
+		StarMall mall = BuildStarMall();
+		popupView.ShowStarMall();
+		EngineLoop.Frame();
+		mall.GoToViewRewards();
+		Answered("/starmall/rewards");
+		Click(Go(mall.gameObject, "02.View Rewards/contents/menu_All/contents/List/Grid/reward_item1"));
+		Answered("/starmall/detail");
+		lock (server.Requests) Assert.Equal(new[] { "2" }, server.Requests.Where(r => r.uri == "/starmall/detail").Select(r => r.fields["voucher_id"]));
+		Assert.Equal("Dinner for two: about", Label(mall.popupDetail, "step1/Contents01/ScrollView/grid/Label_itemInfo").text);
+	}
+
+	[Fact]
 	public void TheWalletListsBoughtVouchersShowsOneAndCancelsIt()
 	{
 		account.point = 2000;
