@@ -24,6 +24,7 @@ public class UserChipView : MonoBehaviour
 	{
 		chips.Clear();
 		ShowChips();
+		winEffect.SetActive(false);
 	}
 
 	public void NaturalWinner(Location location, double money)

@@ -845,6 +845,8 @@ public class UserModel : MonoBehaviour
 
     public void BettingStartAnimation()
     {
+        ClearChip();
+        TableUIController.Instance.myWinImage.SetActive(false);
     }
 
     /// <summary>
