@@ -37,6 +37,7 @@ public class TableUIController : MonoBehaviour
 	public void BettingEnd()
 	{
 		bettingButtons.SetActive(false);
+		playerOpen = bankerOpen = 0;
 	}
 
 	public void CardOpen(HandType hand)
