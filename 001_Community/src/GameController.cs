@@ -41,7 +41,10 @@ public class GameController : GameObjectSingleton<GameController>
 				break;
 			case "shuffle":
 				GlobalVariables.cardCuttingUser = (string)data["userid"];
+				CardShuffle.Instance.cardShuffles.SetActive(true);
+				CardShuffle.Instance.cardShuffleBG.SetActive(true);
 				CardShuffle.Instance.cardCutting.gameObject.SetActive(true);
+				CardShuffle.Instance.cardCutting.Init(GlobalVariables.cardCuttingUser == GameInfoManager.Instance.UserInfo.useruid);
 				break;
 			case "burn":
 				CardShuffle.Instance.DrawCards((int)data["num"], (CardType)(int)data["type"]);
