@@ -16,6 +16,7 @@ public class TableResetPopupView : MonoBehaviour {
 	public void OnResetOk() {
 		SocketDBManager.Instance.SendTableReset();
 		GameInfoManager.Instance.CurTableInfo.table.scoreboard.Clear();
+		GameController.Instance.bigRoadMarker.Reset();
 		gameObject.SetActive(false);
 	}
 
