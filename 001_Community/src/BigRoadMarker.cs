@@ -58,6 +58,7 @@ public class BigRoadMarker : MonoBehaviour
         }
 
         posX = 0;
+        tieCount = curRow = 0;
         lastMarkerIdx = 0;
 
         // Grids are 1000 columns by 6 rows; maxRow is passed as the horizontal size.
@@ -115,7 +116,6 @@ public class BigRoadMarker : MonoBehaviour
     public void UpdateScoreBoard()
     {
         var table = GameInfoManager.Instance.CurTableInfo.table;
-        posX = 0;
 
         // Appends only the scores after lastMarkerIdx; an empty or unchanged scoreboard adds
         // nothing.
@@ -124,6 +124,7 @@ public class BigRoadMarker : MonoBehaviour
             var score = table.scoreboard[i];
             AddAllMarker(score);
         }
+        SetGridPosition();
     }
 
     /// <summary>
