@@ -39,8 +39,17 @@ public class BaccaratTableTests : EngineTest, System.IDisposable
 		return Rig(Child(parent, name).AddComponent<T>());
 	}
 
-	[Fact]
-	public void ALobbyTablesTouchJoinsItAndARoundPaysTheSeatsAndMarksTheBoard()
+	int marks;
+	GameObject root;
+	GameController game;
+	UserModel users;
+	TableUIController ui;
+	UIButton betPlayer;
+	CardShuffle shuffle;
+	TableLoading loading;
+
+	/// Logs in (the server's account then holds balance), touches Table101 in the lobby and builds the table scene.
+	void Join(double balance = 100000)
 	{
 		ServerAddress address = Make<ServerAddress>("ServerAddress");
 		address.Address = server.Address;
@@ -53,19 +62,19 @@ public class BaccaratTableTests : EngineTest, System.IDisposable
 		GameInfoManager.Instance.TableBetGroupInfos[1] = new TableBetGroupInfomation { ID = 1, Min_Bet = 100, Max_Bet = 10000 };
 		Make<LoadingUIController>("LoadingUI").LoadingUIRoot = Part<LobbyLoading>(LoadingUIController.Instance, "Loading").gameObject;
 		RunUntil(() => GameInfoManager.Instance.UserInfo.useruid != null);
+		server.Find(SystemInfo.deviceUniqueIdentifier).balance = balance;
 		LobbyUIController lobby = BaccaratTests.LobbyTables();
-		int marks = GameInfoManager.Instance.LobbyTablesInfo.Datas[101].scoreboard.Count;
+		marks = GameInfoManager.Instance.LobbyTablesInfo.Datas[101].scoreboard.Count;
 
 		UICamera.Notify(lobby.tableGrid.Find("Table101").gameObject, "OnClick", null);
 		RunUntil(() => Application.loadedLevelName == "Table");
-		Assert.Equal(marks, GameInfoManager.Instance.CurTableInfo.table.scoreboard.Count);
 
 		// The table scene: the socket and controller, five seats, the spots, the screen, the shuffle and cut, six cards, the big road and the loading bar.
-		GameObject root = new GameObject("Table");
+		root = new GameObject("Table");
 		root.SetActive(false);
 		Child(root.transform, "Socket").AddComponent<SocketDBManager>();
-		GameController game = Part<GameController>(root.transform, "GameController");
-		UserModel users = Part<UserModel>(root.transform, "Users");
+		game = Part<GameController>(root.transform, "GameController");
+		users = Part<UserModel>(root.transform, "Users");
 		users.gameObject.AddComponent<UserController>();
 		for (int i = 0; i < 5; i++)
 		{
@@ -73,11 +82,11 @@ public class BaccaratTableTests : EngineTest, System.IDisposable
 			Part<UserChipView>(users.chipViewRoot.transform, "Chips" + i).sitIndex = i;
 		}
 		for (int i = 0; i < 6; i++) Part<BetView>(users.chipViewRoot.transform, "Spot" + i).location = (Baccarat.Location)i;
-		TableUIController ui = Part<TableUIController>(root.transform, "TableUI");
-		UIButton betPlayer = Child(ui.bettingButtons.transform, "Player").AddComponent<UIButton>();
+		ui = Part<TableUIController>(root.transform, "TableUI");
+		betPlayer = Child(ui.bettingButtons.transform, "Player").AddComponent<UIButton>();
 		betPlayer.onClick.Add(new EventDelegate(ui, "BetPlayer"));
 		ui.bettingButtons.SetActive(false);
-		CardShuffle shuffle = Part<CardShuffle>(root.transform, "CardShuffle");
+		shuffle = Part<CardShuffle>(root.transform, "CardShuffle");
 		for (int i = 1; i <= 11; i++) Child(Child(shuffle.cards11.transform, string.Format("CardPos{0:d2}", i)).transform, "Card").AddComponent<Renderer>();
 		shuffle.cardCutting.gameObject.SetActive(false);
 		shuffle.cardCutting.anim.AddClip(new AnimationClip(), "Cut");
@@ -95,9 +104,16 @@ public class BaccaratTableTests : EngineTest, System.IDisposable
 		foreach (Transform t in game.bigRoadMarker.transform.Cast<Transform>().ToList()) t.parent = root.transform;
 		game.bigRoadMarker.grid = Child(root.transform, "Grid").transform;
 		game.bigRoadMarker.BeadPlateMarker.grid = game.bigRoadMarker.BigEyeMarker.grid = game.bigRoadMarker.SmallBoardMarker.grid = game.bigRoadMarker.CockpoachPigMarker.grid = game.bigRoadMarker.grid;
-		TableLoading loading = Part<TableLoading>(root.transform, "TableLoading");
+		loading = Part<TableLoading>(root.transform, "TableLoading");
 		loading.rootObject = root;
 		root.SetActive(true);
+	}
+
+	[Fact]
+	public void ALobbyTablesTouchJoinsItAndARoundPaysTheSeatsAndMarksTheBoard()
+	{
+		Join();
+		Assert.Equal(marks, GameInfoManager.Instance.CurTableInfo.table.scoreboard.Count);
 
 		RunUntil(() => !loading.gameObject.activeSelf && ui.bettingButtons.activeSelf, 30);
 		Assert.Equal(1f, loading.progressUISlider.sliderValue);
@@ -121,5 +137,60 @@ public class BaccaratTableTests : EngineTest, System.IDisposable
 		game.GoToLobby();
 		RunUntil(() => Application.loadedLevelName == "Lobby");
 		Assert.Contains(table.Received, r => r.StartsWith("exit"));
+	}
+
+	[Fact]
+	public void WhenBettingOpensTheLastRoundsWinEffectsAndWinImageGo()
+	{
+		Join();
+		UserChipView[] chips = users.chipViewRoot.GetComponentsInChildren<UserChipView>();
+		foreach (UserChipView c in chips) c.winEffect.SetActive(false);
+		ui.myWinImage.SetActive(false);
+		RunUntil(() => ui.bettingButtons.activeSelf, 30);
+		UICamera.Notify(betPlayer.gameObject, "OnClick", null);
+		RunUntil(() => GameInfoManager.Instance.GameResultInfo.payout != null, 60);
+		Assert.Contains(chips, c => c.winEffect.activeSelf);
+		Assert.True(ui.myWinImage.activeSelf);
+
+		RunUntil(() => ui.bettingButtons.activeSelf, 30);
+		Assert.DoesNotContain(chips, c => c.winEffect.activeSelf);
+		Assert.False(ui.myWinImage.activeSelf);
+	}
+
+	[Fact]
+	public void EachShoesShuffleShowsTheDeckAndLetsTheUserWhoCutsCutAgain()
+	{
+		table.Decks = 1;
+		Join(10000000);
+		System.Func<int> cuts = () => table.Received.Count(r => r.StartsWith("card_cut_end"));
+		RunUntil(() => shuffle.cardCutting.gameObject.activeSelf, 30);
+		Input.touches = new[] { new Touch { position = new Vector2(2, 0), phase = TouchPhase.Ended } };
+		RunUntil(() => cuts() == 1);
+		Input.touches = new Touch[0];
+		RunUntil(() => !shuffle.cardShuffles.activeSelf, 30);
+
+		RunUntil(() => shuffle.cardShuffles.activeSelf && shuffle.cardShuffleBG.activeSelf, 60);
+		Assert.Equal(GameInfoManager.Instance.UserInfo.useruid, GlobalVariables.cardCuttingUser);
+		Input.touches = new[] { new Touch { position = new Vector2(2, 0), phase = TouchPhase.Ended } };
+		RunUntil(() => cuts() == 2);
+		Input.touches = new Touch[0];
+		RunUntil(() => ui.bettingButtons.activeSelf, 30);
+	}
+
+	[Fact]
+	public void TheResetsOkEmptiesTheBoardAndTheNextHandGoesOnItsFirstCell()
+	{
+		Join();
+		RunUntil(() => ui.bettingButtons.activeSelf, 30);
+		Assert.NotEmpty(game.bigRoadMarker.GetComponentsInChildren<UISprite>());
+
+		Part<TableResetPopupView>(root.transform, "ResetPopup").OnResetOk();
+		EngineLoop.Frame();
+		Assert.Empty(game.bigRoadMarker.GetComponentsInChildren<UISprite>());
+		RunUntil(() => GameInfoManager.Instance.GameResultInfo.payout != null, 60);
+		UISprite mark = game.bigRoadMarker.GetComponentsInChildren<UISprite>().Single();
+		Assert.Equal(ScoreBoardUtils.GetMarkSpriteName(GameInfoManager.Instance.CurTableInfo.table.scoreboard.Single()), mark.spriteName);
+		Assert.Equal(0f, mark.transform.localPosition.x);
+		Assert.Equal(0f, mark.transform.localPosition.y);
 	}
 }

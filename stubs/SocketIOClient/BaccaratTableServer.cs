@@ -3,7 +3,7 @@
 // the table's other users, answers the cut with the cut for everyone at the table, and on a reset
 // clears the user's scores of the table (kept per account by the game-server stand-in).
 // With the game-server stand-in it also runs each table's rounds on the frame loop: a user who enters
-// is seated with a few stand-in users; a new shoe (eight decks shuffled by a seeded System.Random)
+// is seated with a few stand-in users; a new shoe (Decks decks shuffled by a seeded System.Random)
 // brings the shuffle, the cut by the richest seat (a stand-in user cuts at once) and the burn; then
 // betting (the stand-in users bet too), the deal by the drawing rules, the squeeze of each hand by its
 // top bettor (a stand-in user at once, the user until both cards are open or SqueezeTime is up), and
@@ -41,6 +41,7 @@ public class BaccaratTableServer : SocketServer
 	}
 
 	public float BetTime = 10f, SqueezeTime = 10f;
+	public int Decks = 8;
 
 	readonly Dictionary<Client, string> tables = new Dictionary<Client, string>();
 	readonly Dictionary<string, Game> games = new Dictionary<string, Game>();
@@ -140,7 +141,7 @@ public class BaccaratTableServer : SocketServer
 			if (game.shoe.Count < 16)
 			{
 				game.shoe.Clear();
-				for (int i = 0; i < 8 * 52; i++)
+				for (int i = 0; i < Decks * 52; i++)
 					game.shoe.Insert(random.Next(game.shoe.Count + 1), new[] { i % 13 + 1, i / 13 % 4 });
 				Seat cutter = game.seats.OrderByDescending(s => s.money).First();
 				game.cut = false;
