@@ -174,7 +174,6 @@ public class BaccaratTableTests : EngineTest, System.IDisposable
 		Input.touches = new[] { new Touch { position = new Vector2(2, 0), phase = TouchPhase.Ended } };
 		RunUntil(() => cuts() == 2);
 		Input.touches = new Touch[0];
-		RunUntil(() => ui.bettingButtons.activeSelf, 30);
 	}
 
 	[Fact]

@@ -460,7 +460,7 @@ public class BaccaratTests : EngineTest, System.IDisposable
 		popup.joinView = Make<UILabel>("JoinView", false).gameObject;
 		TableResetPopupView reset = Make<TableResetPopupView>("ResetPopup");
 		reset.chipLabel = Make<UILabel>("Chips");
-		GameInfoManager.Instance.CurTableInfo.table = new Table { num = 101, scoreboard = new List<S> { S.player, S.banker } };
+		Make<GameController>("GameController").bigRoadMarker = Board(S.player, S.banker);
 
 		reset.Init();
 		Assert.Equal("10000 chips", reset.chipLabel.text);
