@@ -342,6 +342,14 @@ public class SlotTests : EngineTest, IDisposable
 		Assert.False(SlotGameController.autoSpinCheck);
 		Assert.False(ui.autoStopButton.gameObject.activeSelf);
 		Assert.True(ui.spinButton.isEnabled);
+
+		popupView.coinShop.gameObject.SetActive(false);
+		var auto = Make<Slot_AutoSpin>("AutoSpin");
+		auto.m_AutoStop = new GameObject("AutoStop");
+		auto.TouchEvent_AutoSpin();
+		RunUntil(() => Spins() == 2 && SpinEnabled());
+		Assert.False(SlotGameController.autoSpinCheck);
+		Assert.False(auto.m_AutoStop.activeSelf);
 	}
 
 	[Fact]

@@ -201,10 +201,10 @@ public static class SlotGameController
 	{
 		if (errorCode == NotEnoughBalance)
 			CommonManager.Instance.m_TopView.TouchEvent_CoinShop();
-		if (autoSpinCheck && SlotUIController._inst != null)
-			SlotUIController.AutoStop();
 		if (autoSpinCheck && Slot_AutoSpin.Instance != null)
 			Slot_AutoSpin.Instance.m_AutoStop.SetActive(false);
+		if (autoSpinCheck && SlotUIController._inst != null)
+			SlotUIController.AutoStop();
 		autoSpinCheck = false;
 		SlotGameManager.Instance.SetSpinBtn(true);
 	}
