@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -48,8 +49,8 @@ public class BaccaratTableTests : EngineTest, System.IDisposable
 	CardShuffle shuffle;
 	TableLoading loading;
 
-	/// Logs in (the server's account then holds balance), touches Table101 in the lobby and builds the table scene.
-	void Join(double balance = 100000)
+	/// Logs in (the server's account then holds balance, and Table101's board at least hands scores), touches Table101 in the lobby and builds the table scene.
+	void Join(double balance = 100000, int hands = 0)
 	{
 		ServerAddress address = Make<ServerAddress>("ServerAddress");
 		address.Address = server.Address;
@@ -64,6 +65,8 @@ public class BaccaratTableTests : EngineTest, System.IDisposable
 		RunUntil(() => GameInfoManager.Instance.UserInfo.useruid != null);
 		server.Find(SystemInfo.deviceUniqueIdentifier).balance = balance;
 		LobbyUIController lobby = BaccaratTests.LobbyTables();
+		List<int> board = server.Find(SystemInfo.deviceUniqueIdentifier).baccaratTables[101];
+		while (board.Count < hands) board.AddRange(board.ToArray());
 		marks = GameInfoManager.Instance.LobbyTablesInfo.Datas[101].scoreboard.Count;
 
 		UICamera.Notify(lobby.tableGrid.Find("Table101").gameObject, "OnClick", null);
@@ -103,7 +106,8 @@ public class BaccaratTableTests : EngineTest, System.IDisposable
 		}
 		foreach (Transform t in game.bigRoadMarker.transform.Cast<Transform>().ToList()) t.parent = root.transform;
 		game.bigRoadMarker.grid = Child(root.transform, "Grid").transform;
-		game.bigRoadMarker.BeadPlateMarker.grid = game.bigRoadMarker.BigEyeMarker.grid = game.bigRoadMarker.SmallBoardMarker.grid = game.bigRoadMarker.CockpoachPigMarker.grid = game.bigRoadMarker.grid;
+		game.bigRoadMarker.BigEyeMarker.grid = Child(root.transform, "BigEyeGrid").transform;
+		game.bigRoadMarker.BeadPlateMarker.grid = game.bigRoadMarker.SmallBoardMarker.grid = game.bigRoadMarker.CockpoachPigMarker.grid = game.bigRoadMarker.grid;
 		loading = Part<TableLoading>(root.transform, "TableLoading");
 		loading.rootObject = root;
 		root.SetActive(true);
@@ -179,13 +183,16 @@ public class BaccaratTableTests : EngineTest, System.IDisposable
 	[Fact]
 	public void TheResetsOkEmptiesTheBoardAndTheNextHandGoesOnItsFirstCell()
 	{
-		Join();
+		Join(hands: 240);
+		Transform bigEye = game.bigRoadMarker.BigEyeMarker.grid;
 		RunUntil(() => ui.bettingButtons.activeSelf, 30);
 		Assert.NotEmpty(game.bigRoadMarker.GetComponentsInChildren<UISprite>());
+		Assert.True(bigEye.localPosition.x < 0);
 
 		Part<TableResetPopupView>(root.transform, "ResetPopup").OnResetOk();
 		EngineLoop.Frame();
 		Assert.Empty(game.bigRoadMarker.GetComponentsInChildren<UISprite>());
+		Assert.Equal(0f, bigEye.localPosition.x);
 		RunUntil(() => GameInfoManager.Instance.GameResultInfo.payout != null, 60);
 		UISprite mark = game.bigRoadMarker.GetComponentsInChildren<UISprite>().Single();
 		Assert.Equal(ScoreBoardUtils.GetMarkSpriteName(GameInfoManager.Instance.CurTableInfo.table.scoreboard.Single()), mark.spriteName);

@@ -17,6 +17,7 @@ public class BeadPlateMarker : MonoBehaviour
     public void Clear()
     {
         posX = 0;
+        curRow = 0;
 
         // 모든 자식 컴포넌트를 Destroy 한다.
         foreach (Transform child in gameObject.transform)

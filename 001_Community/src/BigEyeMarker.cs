@@ -18,6 +18,8 @@ public class BigEyeMarker : MonoBehaviour
     // 전체 초기화
     public void Clear()
     {
+        posX = 0;
+        curRow = 0;
         foreach (Transform child in gameObject.transform)
         {
             Destroy(child.gameObject);

@@ -10,6 +10,8 @@ public class SmallBoardMarker : MonoBehaviour
 	float posX;
 
 	public void Clear() {
+		posX = 0;
+		curRow = 0;
 		foreach(Transform child in gameObject.transform) {
 			Destroy(child.gameObject);
 		}
