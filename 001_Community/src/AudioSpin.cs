@@ -221,7 +221,7 @@ public class AudioSpin : MonoBehaviour
 				{
 					mCurrentSpinSound.volume += 0.01f;
 				}
-				else
+				else if(mSoundKind == 0)
 				{
 					bVolumeUpdate = false;
 				}
@@ -230,7 +230,7 @@ public class AudioSpin : MonoBehaviour
 				{
 					mCurrentSpinSound.volume += 0.01f;
 				}
-				else
+				else if(mSoundKind == 1)
 				{
 					bVolumeUpdate = false;
 				}
@@ -957,7 +957,7 @@ public class AudioSpin : MonoBehaviour
 				{
 					if(mFreespinType == eSlotFreeSpinSound.ePatternTrunWildFreeSpinSound)
 					{
-						if(mFreeSpinIndex >= mPatternFreespin.Length
+						if(mFreeSpinIndex < 0 || mFreeSpinIndex >= mPatternFreespin.Length
 							|| mPatternFreespin[mFreeSpinIndex] == null)
 						{
 							mFreeSpinIndex = 0;
