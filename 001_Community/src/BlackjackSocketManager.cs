@@ -109,11 +109,15 @@ public class BlackjackSocketManager : GameObjectSingleton<BlackjackSocketManager
 		}
     }
     /// <summary>
-    /// Maps Q, W, E, R, A, S, D and F to modes 1 to 8. If several keys are pressed in one frame,
-    /// the first in this order wins.
+    /// In development builds, maps Q, W, E, R, A, S, D and F to modes 1 to 8. If several keys are
+    /// pressed in one frame, the first in this order wins.
     /// </summary>
     private void Update()
     {
+        if (!Debug.isDebugBuild)
+        {
+            return;
+        }
         if(Input.GetKeyDown(KeyCode.Q))
         {
             mode = 1;

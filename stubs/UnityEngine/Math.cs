@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's value types and static helpers: Vector2/3 (fields x, y, z only),
-// Color, Rect, Mathf, a Random with a fixed seed, Time, Screen and Debug.
+// Color, Rect, Mathf, a Random with a fixed seed, Time, Screen and Debug (a development build, as in the editor).
 using System;
 
 namespace UnityEngine
@@ -95,6 +95,8 @@ namespace UnityEngine
 
 	public static class Debug
 	{
+		public static bool isDebugBuild = true;
+
 		public static void Log(object message) { Console.WriteLine(message); }
 		public static void LogError(object message) { Console.Error.WriteLine(message); }
 	}
