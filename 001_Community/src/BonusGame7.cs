@@ -178,7 +178,7 @@ public class BonusGame7 : MonoBehaviour
 		m_TotalWineNum.GetComponent<NewDigitalNumber>().InitNumber(m_Score);
 
 		// The last stage ends the round immediately even when it was a hit.
-		if(m_SelectCount == m_PickCount)
+		if(m_SelectCount == m_PickCount && m_BGameOver == false)
 		{
 			StartCoroutine(GameOver(0f));
 		}
