@@ -3,8 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Firecracker round: every release of a single touch fires the next server stage; one touch after
-/// the last stage plays the collect animation.
+/// Firecracker round: every button press, on release of a single touch, fires the next server stage;
+/// one press after the last stage plays the collect animation.
 /// </summary>
 public class BonusGame8 : MonoBehaviour 
 {
@@ -73,8 +73,8 @@ public class BonusGame8 : MonoBehaviour
 	{
 		if(m_bSelect == true)
 		{
-			// Only a single-finger touch counts; the release starts the animation and m_bSelect
-			// blocks repeats until it finishes.
+			// Only a single-finger touch counts; the release after a button press starts the
+			// animation and m_bSelect blocks repeats until it finishes.
 			if(Input.touchCount == 1)
 			{
 				Touch touch = Input.GetTouch(0);
@@ -82,6 +82,9 @@ public class BonusGame8 : MonoBehaviour
 				switch(touch.phase)
 				{
 					case TouchPhase.Ended:
+					if(m_State != 1)
+						break;
+					m_State = 0;
 					m_bSelect = false;
 					StartCoroutine(StartAni());
 					break;
@@ -137,9 +140,9 @@ public class BonusGame8 : MonoBehaviour
 	
 	private IEnumerator StartAni()
 	{
-		// Reached with m_SelectCount equal to m_PickCount, so the collect branch can follow only a
+		// Reached after the button has advanced m_SelectCount, so the collect branch can follow only a
 		// touch past the final stage.
-		if(m_SelectCount == m_PickCount)
+		if(m_SelectCount > m_PickCount)
 		{
 			// 모든 Count를 센 뒤 마지막 애니메이션을 보여줌.
 			m_bSelect = false;
