@@ -52,7 +52,11 @@ public abstract class BonusGameBase : MonoBehaviour
     {
         if (SlotGameController.currentStageName == SlotStageName.China)
         {
-            GameObject.Find("03.BonusGame/BonusGame11111/BonusGameStart").SetActive(false);
+            GameObject bonusGameStart = GameObject.Find("03.BonusGame/BonusGame11111/BonusGameStart");
+            if (bonusGameStart != null)
+            {
+                bonusGameStart.SetActive(false);
+            }
         }
         if (this.mCamera == null)
         {
@@ -251,7 +255,11 @@ public abstract class BonusGameBase : MonoBehaviour
 		}
         if (SlotGameController.currentStageName == SlotStageName.China)
         {
-            GameObject.Find("03.BonusGame/BonusGame11111/BonusGameStart").SetActive(false);
+            GameObject bonusGameStart = GameObject.Find("03.BonusGame/BonusGame11111/BonusGameStart");
+            if (bonusGameStart != null)
+            {
+                bonusGameStart.SetActive(false);
+            }
         }
         MainGameLoad(earnedMoney, balance);
         BriredorDebug.Log("### Bonus GameStart!!!! : " + earnedMoney);
