@@ -233,9 +233,14 @@ public class BonusGame_RollOrDie : BonusGameBase
 				// A response whose seq is not the current sequence number is dropped. The counter
 				// advances only for an accepted response.
 				if (GlobalVariables.sequenceNum != p.seq) {
+					if (isContinue)
+						CollectBtnEnabled ();
+					RollBtnEnabled ();
+					this.rollArrow.SetActive (true);
 					return;
 				}
 				GlobalVariables.sequenceNum++;
+				isContinue = true;
 
               this.diceImage.SetActive (false);		// 주사위굴리기 이미지(텍스트) 비활성화
               this.diceObject.SetActive (true);		// 주사위가 굴러갔을 때 실제로 빙글빙글 도는 이미지 활성화
@@ -344,6 +349,8 @@ public class BonusGame_RollOrDie : BonusGameBase
     public void TouchEvent_CollectBtn()
     {   
         SoundManager.PlayCappedSFX ("Slot_Bonus_Game_RollorDie_Button_Click");
+        CollectBtnDisabled ();
+        RollBtnDisabled ();
 
         // The result is shown only once the server confirms the collect.
         DBManager.Instance.CollectMiniGame<string> ((string packet) => 
