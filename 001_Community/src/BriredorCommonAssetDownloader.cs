@@ -13,6 +13,8 @@ public class BriredorCommonAssetDownloader : MonoBehaviour {
 	public string bundleURL;
 	public int version;
 
+	private static AssetBundle loadedBundle = null;
+
 	public void ChacheOrDownload (string URL) {
 		BriredorDebug.Log("Input URL is "+ URL);
 
@@ -52,14 +54,22 @@ public class BriredorCommonAssetDownloader : MonoBehaviour {
 
 			yield return www;
 
-			// A failure is only logged, and the code goes on to read the bundle.
+			// A failure is logged and the coroutine stops without reading the bundle.
 			if(www.error != null)
 			{
 				// Issue
                 BriredorDebug.Log("Download Fail : "+ www.error.ToString());
+				yield break;
+			}
+
+			if (loadedBundle != null)
+			{
+				loadedBundle.Unload (false);
+				loadedBundle = null;
 			}
 
 			AssetBundle bundle = www.assetBundle;
+			loadedBundle = bundle;
 
 			bundle.LoadAllAssets ();
 			EventManager.InvokeEvent(EventManager.EVENTTYPE.AssetBundleDownloadComplete);

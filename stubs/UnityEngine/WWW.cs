@@ -36,6 +36,8 @@ namespace UnityEngine
 		internal byte[] bytes;
 
 		public Object[] LoadAllAssets() { return new Object[0]; }
+
+		public void Unload(bool unloadAllLoadedObjects) { bytes = null; }
 	}
 
 	public class WWW : CustomYieldInstruction, IDisposable
