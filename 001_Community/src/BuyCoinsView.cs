@@ -23,9 +23,13 @@ public class BuyCoinsView : MonoBehaviour
 		gameObject.FindChildGameObject("my Class/Label_User level").GetComponent<UILabel>().text = "0";
 	}
 
-	void Start()
+	void OnEnable()
 	{
 		EventManager.RegisterListener(EventManager.EVENTTYPE.CallStaticBuyList, OnCallStaticBuyPacket);
+	}
+
+	void Start()
+	{
 		isEnable = true;
 	}
 
