@@ -97,7 +97,7 @@ public class ColorAlphaChange : MonoBehaviour
 
     public void AniEnd()
     {
-        if (mAniName != string.Empty)
+        if (mAniName != string.Empty && mAni != null)
         {
             mAni[mAniName].time = 0.0f;
         }
