@@ -165,6 +165,7 @@ public class CommonUnderView : MonoBehaviour
             
             bonusTimeButton.SetActive(false);
             GameInfoManager.Instance.UserInfo.time_bonus = bonusTime;
+            timeBonusReset = false;
         }
         
     }
