@@ -79,12 +79,12 @@ public class DoubleUpGameManager : MonoBehaviour
         SetMoney();
 
         // History is optional and must parse as an ArrayList of integers.
+        m_GameHistory.Clear();
         if (d.ContainsKey("double_up_last_history"))
         {
             foreach (var obj in (ArrayList)d["double_up_last_history"])
             {
-                // Entries are appended to whatever m_GameHistory already holds; Initionalize does
-                // not clear it.
+                // Entries are appended to m_GameHistory, which is cleared above on each entry.
                 m_GameHistory.Add(int.Parse(obj.ToString()));
             }
         }
