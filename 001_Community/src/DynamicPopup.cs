@@ -266,13 +266,18 @@ public class DynamicPopup : MonoBehaviour
 					popup.GetComponent<DynamicPopupForm>().formType = popPacketDetail.form_type;
 
                     // Form 11 starts no image load, so nothing in loadTexture activates it. It
-                    // becomes visible only when PopupClose promotes it.
+                    // becomes visible when PopupClose promotes it, or at once when it heads the queue.
                     popup.SetActive(false);
                     break;
 				default:
-					break;
+					continue;
 				}
 				popups.Add (popup);
+			}
+			if (popups.Count > 0 && popups[0].GetComponent<DynamicPopupForm>().formType == 11 && !popups[0].activeSelf) {
+				popups[0].SetActive (true);
+				popups[0].GetComponent<DynamicPopupForm>().StartTimer (popups[0].GetComponent<DynamicPopupForm>().dynamicTimer);
+				iTween.ScaleFrom (popups[0].FindChildGameObject("Camera/Deal"), Vector3.one * 0.2f, 0.5f);
 			}
 			// An empty or unrecognised packet leaves the queue empty, so listeners are told at
 			// once instead of after a close.
