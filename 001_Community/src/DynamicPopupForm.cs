@@ -65,6 +65,7 @@ public class DynamicPopupForm : MonoBehaviour {
 		Debug.Log ("ddddd active time : " + time);
 		yield return new WaitForSeconds(1.0f);
 		time--;
+		activeTime = time;
 		TimeSpan setTime = TimeSpan.FromSeconds (time);
 		int Seconds = setTime.Seconds;
 		int Minutes = setTime.Minutes;
