@@ -34,6 +34,10 @@ public class FadeInOut : MonoBehaviour
 		rtAlpha.a = mAlpha;
 		GUI.color = rtAlpha;
 		GUI.depth = mDrawDepth;
+		if (mFadeInTexture != null)
+		{
+			GUI.DrawTexture(mRtScreen, mFadeInTexture);
+		}
 	}
 
     void StopState()

@@ -201,6 +201,8 @@ namespace UnityEngine
 		public static int depth;
 
 		public static bool Button(Rect position, string text) { return false; }
+
+		public static void DrawTexture(Rect position, Texture image) { }
 	}
 
 	public class AndroidJavaObject
