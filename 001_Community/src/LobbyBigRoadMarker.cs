@@ -49,6 +49,8 @@ public class LobbyBigRoadMarker : MonoBehaviour
 			Destroy(sprite.gameObject);
 
 		tableNum = tableNumber;
+		tieCount = 0;
+		tieNumSprite = null;
 
 		// A fresh array of structs, so every cell is explicitly set to none before results are
 		// placed.
@@ -156,6 +158,7 @@ public class LobbyBigRoadMarker : MonoBehaviour
 	public void SetLobbyMarker(LobbyScoreData Data, int PositionRow, int PositionCol) {
 
 		if(Data.TieNum > 0) {
+			tieNumSprite = null;
 			CreateSprite(Data.Score);
 			SetTestPosition(sprite.transform, Data, PositionRow, PositionCol);
 			
