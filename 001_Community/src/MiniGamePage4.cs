@@ -253,9 +253,8 @@ public class MiniGamePage4 : MonoBehaviour
 	{
 		for (int nLoop = 0; nLoop < length; nLoop++)
 		{
-			// The inner start is offset by startindex, the hit count, so with startindex 0 a score
-			// is compared against itself and always counts as a duplicate.
-			for (int nLoop2 = nLoop + startindex; nLoop2 < length; nLoop2++)
+			// Each score is compared only against the scores after it.
+			for (int nLoop2 = nLoop + 1; nLoop2 < length; nLoop2++)
 			{
 				if (mCurrentResult1[index].mScore[nLoop] == mCurrentResult1[index].mScore[nLoop2])
 				{
