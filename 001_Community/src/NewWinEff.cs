@@ -46,6 +46,11 @@ public class NewWinEff : MonoBehaviour {
 		SlotGamePage = SlotGameManager.Instance.gameObject;
 	}
 
+	void OnDisable()
+	{
+		m_bCollectBtn = false;
+	}
+
 	#region Normal Win Effect(1 ~ 4 line)
 	public void RegularWinStart(double nMoney)
 	{
@@ -273,8 +278,7 @@ public class NewWinEff : MonoBehaviour {
 		gameObject.SetActive(true);
 		
 		// m_bCollectBtn stops a second coroutine from starting while one is waiting; it is cleared
-		// only when a tier is found active, so if none is active it stays true and later calls
-		// start nothing.
+		// when the coroutine finishes or the object is deactivated.
 		if(m_bCollectBtn == false)
 			StartCoroutine("SetCloseButton");
 	}
@@ -300,6 +304,7 @@ public class NewWinEff : MonoBehaviour {
 			m_bCollectBtn = false;
 		}
 
+		m_bCollectBtn = false;
 		SlotGamePage.SendMessage("AutoSpinChange");
 	}
 
