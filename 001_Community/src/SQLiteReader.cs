@@ -156,6 +156,8 @@ public class SQLiteReader : MonoBehaviour
             ReadMainTextTable();
             ReadStageNameText();
             ReadStageTextTable();
+            ReadGMissionNameTextTable();
+            ReadSharePostGiftsData();
             ReadSocialLevelInfo();
             ReadDIC_MINIGAME_PICK_DATA();
 
@@ -768,7 +770,7 @@ public class SQLiteReader : MonoBehaviour
     }
 
     /// <summary>
-    /// Awake never calls this, so SharePostGiftsData stays null unless it is called first.
+    /// Awake calls this on the first instance, so SharePostGiftsData is filled before the getters run.
     /// </summary>
     private void ReadSharePostGiftsData()
     {
@@ -819,6 +821,7 @@ public class SQLiteReader : MonoBehaviour
     /// <summary> Bonus Data </summary>
     public void ReadBonusScore(int minigameNum)
     {
+        ArrBonusScore.Clear();
         try
         {
             string stQuery = "SELECT * FROM MiniGame_Value_" + minigameNum.ToString();
@@ -827,6 +830,7 @@ public class SQLiteReader : MonoBehaviour
             for (int i = 3; i <= 5; i++)
             {
                 BonusScoreTable = new List<int>();
+                qr = new SQLiteQuery(MiniGamedb, stQuery);
 
                 while (qr.Step())
                 {
@@ -838,6 +842,7 @@ public class SQLiteReader : MonoBehaviour
 
 
             BonusScoreTable = new List<int>();
+            qr = new SQLiteQuery(MiniGamedb, stQuery);
 
             while (qr.Step())
             {
@@ -894,7 +899,7 @@ public class SQLiteReader : MonoBehaviour
             qr = new SQLiteQuery(MiniGamedb, stQuery);
 
             // Leaves pattern set to the ID of the last row, which is taken as the pattern count.
-            // This exhausts the cursor, so the pattern loops below read no rows.
+            // This exhausts the cursor, so each pattern loop below runs the query again.
             while (qr.Step())
             {
                 pattern = (int)qr.GetDouble("ID");
@@ -903,6 +908,7 @@ public class SQLiteReader : MonoBehaviour
             for (int j = 1; j < pattern + 1; j++) //Pattern
             {
                 ArrPickScoreTable = new List<int>();
+                qr = new SQLiteQuery(MiniGamedb, stQuery);
 
                 while (qr.Step())
                 {
@@ -937,6 +943,7 @@ public class SQLiteReader : MonoBehaviour
             for (int j = 1; j < pattern + 1; j++) //Pattern
             {
                 ArrPickScoreTable = new List<int>();
+                qr = new SQLiteQuery(MiniGamedb, stQuery);
 
                 while (qr.Step())
                 {
@@ -970,6 +977,7 @@ public class SQLiteReader : MonoBehaviour
             for (int j = 1; j < pattern + 1; j++) //Pattern
             {
                 ArrPickScoreTable = new List<int>();
+                qr = new SQLiteQuery(MiniGamedb, stQuery);
 
                 while (qr.Step())
                 {
