@@ -31,8 +31,7 @@ public class SlotUIController : GameObjectSingleton<SlotUIController>
 
 	void Start()
 	{
-		// Buttons stay disabled from the start; nothing shown here enables them after the start
-		// reply.
+		// Buttons stay disabled from the start; the start reply enables them.
 		AllButtonActive(false);
 		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotWebCommunications, OnSlotWebCommunication);
 		EventManager.RegisterListener(EventManager.EVENTTYPE.SlotGameResult, OnSlotResultWinMoney);
@@ -278,6 +277,7 @@ public class SlotUIController : GameObjectSingleton<SlotUIController>
 
 				SetBetLineLabel(SlotGameData.stageMaxLine);
 
+				AllButtonActive(true);
 				Debug.Log("##### All button active in OnSlotWebCommunication");
 				break;
 		}
