@@ -534,7 +534,7 @@ public class StarMall : MonoBehaviour {
 	{
 		// Return true if strIn is in valid e-mail format.
 		return System.Text.RegularExpressions.Regex.IsMatch(strIn,
-		                                                    @"^([\w-\.]+)@((\[[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.)|(([\w-]+\.)+))([a-zA-Z]{2,4}|[0-9]{1,3})(\]?)$");
+		                                                    @"^([\w-\.]+)@((\[[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.)|(([\w-]+\.)+))([a-zA-Z]{2,}|[0-9]{1,3})(\]?)$");
 	}
 	
 	public void viewMyWallet()
