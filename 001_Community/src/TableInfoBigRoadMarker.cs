@@ -62,6 +62,7 @@ public class TableInfoBigRoadMarker : MonoBehaviour
 		}
 		
 		OriginalList.Clear(); 
+		tieCount = 0;
 
 		Table table = GameInfoManager.Instance.CurTableInfo.table;
 
@@ -155,6 +156,7 @@ public class TableInfoBigRoadMarker : MonoBehaviour
 	public void SetLobbyMarker(LobbyScoreData Data, int PositionRow, int PositionCol) {
 		
 		if(Data.TieNum > 0) {
+			tieNumSprite = null;
 			CreateSprite(Data.Score);
 			SetTestPosition(sprite.transform, Data, PositionRow, PositionCol);
 			
