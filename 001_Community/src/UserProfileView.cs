@@ -35,6 +35,7 @@ public class UserProfileView : MonoBehaviour {
         if( null != userMoneyLabel )
         {
             userMoneyLabel.text = string.Empty;
+            userMoney = money;
             userMoneyLabel.text = ChipUtils.ChipToString(userMoney);
         }
     }
