@@ -111,9 +111,12 @@ public class BaccaratTests : EngineTest, System.IDisposable
 	{
 		// 102 has fifteen columns, so its thumbnail shows the last eight.
 		Login(new[] { 1, 1, 5, 9, 5, 5, 5, 5 }, Enumerable.Range(0, 15).Select(i => i % 2 == 0 ? 1 : 5).ToArray());
+		// 103's rows 4 and 5 each hold two ties, so each shows its own tie count.
+		server.Find(SystemInfo.deviceUniqueIdentifier).baccaratTables[103] = new List<int> { 1, 5, 1, 5, 1, 9, 9, 5, 9, 9, 1, 5, 1, 5 };
 		LobbyUIController lobby = LobbyTables();
 		EngineLoop.Frame();
 
+		Assert.Equal(new[] { "TS@51,0", "TS@69,0" }, Marks(lobby.tableGrid.Find("Table103")).Split(' ').Where(m => m.StartsWith("TS")));
 		Transform t101 = lobby.tableGrid.Find("Table101"), t102 = lobby.tableGrid.Find("Table102");
 		Assert.Equal("Table 101", t101.GetComponentInChildren<UILabel>().text);
 		Assert.Equal("P@15,0 P@15,-19 B@33,0 T@33,0 B@33,-19 B@33,-38 B@33,-57 B@33,-76", Marks(t101));

@@ -255,12 +255,18 @@ public class BonusTests : EngineTest, IDisposable
 		BonusGame8 game = Rig(Make<BonusGame8>("Stage1", false), 6);
 		Part(game.gameObject, "fireCracker");
 		MakeAnimation(game.gameObject, "Idle", "Up", "Down", "Effect", "Score", "Collect");
-		PlayStage(game, n =>
+		Action release = () =>
 		{
-			game.TouchEvent_Button();
 			Input.touches = new[] { new Touch { phase = TouchPhase.Ended } };
 			EngineLoop.Frame();
 			Input.touches = new Touch[0];
+		};
+		PlayStage(game, n =>
+		{
+			// A touch released away from the firecracker fires nothing.
+			if (n == 0) release();
+			game.TouchEvent_Button();
+			release();
 		});
 	}
 
@@ -676,7 +682,11 @@ public class BonusTests : EngineTest, IDisposable
 	[Fact]
 	public void PaidReplayStaysLockedUntilThePurchaseThenPlaysANewRoundWithItsStakeTaken()
 	{
+		// In the China stage the start hides the stage's own start object, which the replay's start finds hidden.
+		SlotGameController.currentStageName = SlotStageName.China;
+		GameObject chinaStart = Child(Child(new GameObject("03.BonusGame"), "BonusGame11111"), "BonusGameStart");
 		BonusGame_RollOrDie game = RollOrDie(out GameObject marker);
+		Assert.False(chinaStart.activeSelf);
 		game.TouchEvent_CollectBtn();
 		RunUntil(() => F<GameObject>(game, "ResultObj").activeSelf);
 		game.OnRestart(new BonusGamePrize());
@@ -701,5 +711,6 @@ public class BonusTests : EngineTest, IDisposable
 		RunUntil(() => F<UIButton>(game, "rollBtn").isEnabled);
 		Assert.False(F<GameObject>(game, "ResultObj").activeSelf);
 		Assert.Equal("5", F<UILabel>(game, "curCountLabel").text);
+		SlotGameController.currentStageName = SlotStageName.Lasvegas;
 	}
 }

@@ -526,6 +526,21 @@ public class LobbyTests : EngineTest, IDisposable
 	}
 
 	[Fact]
+	public void AFormElevenOfferAtTheHeadShowsAtOnceWithItsTimerAndAnUnknownFormIsSkipped()
+	{
+		BuildLobby();
+		Make<PrefabManager>("PrefabManager").dynamicBuyPopForm11 = OfferForm("Form11");
+		server.Offers.Add(Offer(10, "offer_unknown", 1000000, 4.99, 60));
+		server.Offers.Add(Offer(11, "offer_eleven", 3000000, 9.99, 90));
+
+		topView.TouchEvent_HotDeal();
+		RunUntil(() => GameObject.Find("Form11(Clone)") != null);
+		GameObject form = GameObject.Find("Form11(Clone)");
+		EngineLoop.Run(1.05f);
+		Assert.Equal("01:29", Label(form, "Camera/Deal/Label_Timer/Timer_Minutes").text + ":" + Label(form, "Camera/Deal/Label_Timer/Timer_Seconds").text);
+	}
+
+	[Fact]
 	public void TheCoinShopFillsItsSixSlotsFromTheServerAndBuyingStaysUnpaid()
 	{
 		server.HotDeal = true;

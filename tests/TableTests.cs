@@ -22,6 +22,7 @@ public class TableTests : EngineTest
 		Assert.Equal(25, reader.GetMaxLines(2));
 		Assert.Equal(new List<double> { 100, 200, 500 }, reader.GetAbleBetByLevel(4));
 		Assert.Equal(3, reader.GetPickPatternCnt(3, 10));
+		Assert.Equal(new List<int> { 20, 30, 10 }, reader.GetPickPatternValue(3, 10, 2));
 	}
 
 	[Fact]
