@@ -49,9 +49,9 @@ public class Table_HelpText
         result += "Database created! named stream: " + "memsystemStream";
 
 
-        string pqurspqry = "SELECT * FROM HelpText";
+        string stQuery = "SELECT * FROM HelpText";
 
-        SQLiteQuery qrsys = new SQLiteQuery(Systemdb, pqurspqry);
+        SQLiteQuery qrsys = new SQLiteQuery(Systemdb, stQuery);
 
 
 

@@ -46,9 +46,9 @@ public class Table_PopupMessage
 		result += "Database created! named stream: " + "memsystemStream";
 
 
-		string pqurspqry = "SELECT * FROM PopUpMessage";
+		string stQuery = "SELECT * FROM PopUpMessage";
 
-		SQLiteQuery qrsys = new SQLiteQuery(Systemdb, pqurspqry);
+		SQLiteQuery qrsys = new SQLiteQuery(Systemdb, stQuery);
 
 
 

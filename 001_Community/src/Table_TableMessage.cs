@@ -46,9 +46,9 @@ public class Table_TableMessage
 		result += "Database created! named stream: " + "memsystemStream";
 
 
-		string pqurspqry = "SELECT * FROM TableMessage";
+		string stQuery = "SELECT * FROM TableMessage";
 
-		SQLiteQuery qrsys = new SQLiteQuery(Systemdb, pqurspqry);
+		SQLiteQuery qrsys = new SQLiteQuery(Systemdb, stQuery);
 
 
 
