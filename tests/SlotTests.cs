@@ -112,7 +112,7 @@ public class SlotTests : EngineTest, IDisposable
 		clock.clockText = clock.gameObject.AddComponent<UILabel>();
 	}
 
-	/// The stage's top bar and the popup hub with the coin shop and the star mall (issue 7's screens).
+	/// The stage's top bar and the popup hub with the coin shop and the star mall.
 	void BuildCommon()
 	{
 		var root = new GameObject("UI Root (2D)");
