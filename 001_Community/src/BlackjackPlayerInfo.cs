@@ -245,7 +245,7 @@ public class BlackjackPlayerInfo : MonoBehaviour
 	{
 		increaseGoldObj.SetActive(true);
 
-		labelIncreaseGold.text = string.Format ("{0:#,##0}", gold).ToString();
+		labelIncreaseGold.text = string.Format ("{0:#,##0}", gold);
 	}
 
 	/// <summary>

@@ -486,7 +486,7 @@ public class BlackjackSocketManager : GameObjectSingleton<BlackjackSocketManager
         if (client == null)
             return;
 
-        BriredorDebug.Log(evt + " :: " + JsonMapper.ToJson(payload).ToString());
+        BriredorDebug.Log(evt + " :: " + JsonMapper.ToJson(payload));
         client.Emit(evt, JsonMapper.ToJson(payload), ns , cb);
 	}
 

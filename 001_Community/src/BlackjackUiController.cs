@@ -397,7 +397,7 @@ public class BlackjackUiController : GameObjectSingleton<BlackjackUiController>
                         currentUserData.btnJackpotBet.isEnabled = true;
                     }
                     
-                    tData.playerInfo.ShowPlayerInfo(tData.user.userName, (double)tData.user.balance, tData.user.level);
+                    tData.playerInfo.ShowPlayerInfo(tData.user.userName, tData.user.balance, tData.user.level);
                     tData.userChip.Init();
                 }
                 else

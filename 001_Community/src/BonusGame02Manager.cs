@@ -80,7 +80,7 @@ public class BonusGame02Manager : BonusGameBase
             }
         }
 
-        long maximumScore = long.Parse(scoreData[scoreData.Length - 1].ToString());
+        long maximumScore = scoreData[scoreData.Length - 1];
         totalscore = long.Parse(curBetMoney.ToString()) * maximumScore;
 
         long[] indexData = new long[11];

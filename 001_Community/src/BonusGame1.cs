@@ -129,7 +129,7 @@ public class BonusGame1 : MonoBehaviour
 
 		for (i = 0 ; i < Scores.Count ; i++)
 		{
-			double d = double.Parse (Scores[i].ToString ());
+			double d = Scores[i];
 			// m_ResultIndex becomes the 1-based position of the won score in the standard list; if
 			// no entry matches it stays -1 and the lookups below fail.
 			if (d == scores[0])
@@ -144,7 +144,7 @@ public class BonusGame1 : MonoBehaviour
 		for (i = 0 ; i < m_ScoreNum.Length ; i++)
 		{
 			// Scores must hold at least as many entries as there are score labels in m_ScoreNum.
-			double increase = double.Parse (Scores[i].ToString ());
+			double increase = Scores[i];
 			m_ScoreNum[i].GetComponent<NewDigitalNumber>().InitNumber (increase);
 		}
 

@@ -33,7 +33,7 @@ public class BonusGame5_1 : MonoBehaviour
 
 			for(int j = 0; j <m_PressResultNum[i].transform.childCount; j++)
 			{
-				GameObject temp = m_PressResultNum[i].transform.GetChild(j).transform.gameObject;
+				GameObject temp = m_PressResultNum[i].transform.GetChild(j).gameObject;
 				Destroy(temp);
 			}
 		}

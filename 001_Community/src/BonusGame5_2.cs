@@ -120,7 +120,7 @@ public class BonusGame5_2 : MonoBehaviour
 		// 점수표에 점수를 최입력한다.
 		for (i = 0; i < listStandardScore.Count; i++)
 		{
-			double score = double.Parse(listStandardScore[i].ToString());			// 표준 점수 (9개의 아이콘에 들어가는 점수..)
+			double score = listStandardScore[i];			// 표준 점수 (9개의 아이콘에 들어가는 점수..)
 			m_ScoreBoard[i].GetComponent<NewDigitalNumber>().InitNumber(score);
 		}
 
@@ -165,7 +165,7 @@ public class BonusGame5_2 : MonoBehaviour
 			// 나온 아이콘이 표준에서 몇번째에 있으면, 그 아이콘은 그 idx를 가지고 있는다.
 			for(int idxScore=0; idxScore < listStandardScore.Count; idxScore++)
 			{
-				double st_scr = double.Parse(listStandardScore[idxScore].ToString());
+				double st_scr = listStandardScore[idxScore];
 				BriredorDebug.Log("iii <<<>" + iconIdx);
 				if(m_EarnedScore[iconIdx] == st_scr)
 				{

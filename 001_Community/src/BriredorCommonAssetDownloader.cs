@@ -58,7 +58,7 @@ public class BriredorCommonAssetDownloader : MonoBehaviour {
 			if(www.error != null)
 			{
 				// Issue
-                BriredorDebug.Log("Download Fail : "+ www.error.ToString());
+                BriredorDebug.Log("Download Fail : "+ www.error);
 				yield break;
 			}
 

@@ -242,7 +242,7 @@ public class CommonTopView : MonoBehaviour
 
         // The label is parsed back, so the value passed on is the rounded, formatted number. With
         // max of zero, min / max is infinite or NaN.
-        starPointObject.GetComponent<Slot_StarPointInfo>().RecevStarPoint(1, min / max, double.Parse(starPoint.text.ToString()));
+        starPointObject.GetComponent<Slot_StarPointInfo>().RecevStarPoint(1, min / max, double.Parse(starPoint.text));
 
     }
 

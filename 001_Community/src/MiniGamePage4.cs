@@ -386,7 +386,7 @@ public class MiniGamePage4 : MonoBehaviour
 						}
 						else{
 							script4.mBonusHit = false;
-							script4.mBonusValue = (double)0;
+							script4.mBonusValue = 0;
 						}
 					
 				}
@@ -395,7 +395,7 @@ public class MiniGamePage4 : MonoBehaviour
 					script4.mBonusHit = false;
 					
 					// value
-					script4.mBonusValue = (double)0;
+					script4.mBonusValue = 0;
 					
 				}
 			}
@@ -404,7 +404,7 @@ public class MiniGamePage4 : MonoBehaviour
 				script4.mBonusHit = false;
 				
 				// value
-				script4.mBonusValue = (double)0;
+				script4.mBonusValue = 0;
 				
 			}
 		}
@@ -413,7 +413,7 @@ public class MiniGamePage4 : MonoBehaviour
 			script4.mBonusHit = false;
 			
 			// value
-			script4.mBonusValue = (double)0;
+			script4.mBonusValue = 0;
 			
 		}
 		
@@ -430,7 +430,7 @@ public class MiniGamePage4 : MonoBehaviour
 		// 10+20+30+40 = 100 and 500 earned gives "100 X 5 = 500".
 		double chkNumTemp = DressScore+ShoesScore+BagValue+HatScore;
 		// When every summed score is 0, the division yields infinity or NaN as text.
-		string BetCalc = ((double)mEarnedMoney/chkNumTemp).ToString();
+		string BetCalc = (mEarnedMoney/chkNumTemp).ToString();
 		
 		ResultScript.mCalcText.text = chkNumTemp+" X "+BetCalc+" =  "+BetDir;
 		

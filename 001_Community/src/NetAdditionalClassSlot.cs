@@ -296,8 +296,7 @@ public class ReelLine : MonoBehaviour
                         // composition, so the strip repeats while spinning.
                         if (compositionIndex >= reelComposition.Count - 1)
                             compositionIndex = 0;
-                        int changeItem = (int)reelComposition[compositionIndex];
-                        slotReelItem[a].ChangeImage(changeItem);
+                        slotReelItem[a].ChangeImage(reelComposition[compositionIndex]);
                         compositionIndex++;
 
                     }

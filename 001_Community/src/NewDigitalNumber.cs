@@ -337,7 +337,7 @@ public class NewDigitalNumber : MonoBehaviour
 						{
 							// nDigitalNumber is overwritten with the cent value, so GetDigitalNum
 							// afterwards returns cents rather than dollars.
-							nDigitalNumber = (double)(nValue*100);
+							nDigitalNumber = nValue*100;
 							_number = nDigitalNumber + "C";
 						}
 					}
@@ -349,7 +349,7 @@ public class NewDigitalNumber : MonoBehaviour
 						}
 						else
 						{
-							nDigitalNumber = (double)(nValue*100);
+							nDigitalNumber = nValue*100;
 							_number = nDigitalNumber + "C";
 						}
 					}
@@ -422,7 +422,7 @@ public class NewDigitalNumber : MonoBehaviour
 	/// </summary>
 	public void LeftArray(string strNumber)
 	{
-		int newCount = strNumber.ToString().Length;
+		int newCount = strNumber.Length;
 		int oldCount = transform.childCount;
 		
 		if(newCount == oldCount)
@@ -640,7 +640,7 @@ public class NewDigitalNumber : MonoBehaviour
 			
 			for(i=newCount; i<oldCount; ++i)
 			{
-				GameObject obTemp = transform.GetChild(i).transform.gameObject;
+				GameObject obTemp = transform.GetChild(i).gameObject;
 				// Destroy takes effect at the end of the frame, so childCount still counts these
 				// children until then.
 				Destroy(obTemp);
@@ -654,7 +654,7 @@ public class NewDigitalNumber : MonoBehaviour
 	/// </summary>
 	public void RightArray(string strNumber)
 	{
-		int newCount = strNumber.ToString().Length;
+		int newCount = strNumber.Length;
 		int oldCount = transform.childCount;
 		
 		if(newCount == oldCount)
@@ -706,7 +706,7 @@ public class NewDigitalNumber : MonoBehaviour
 					// layouts ignore fReSizeValue for width.
 					vTempScale.x = stSizeData.fReSizeValue;					
 					transform.GetChild(i).localScale = vTempScale;
-					fTemp = (float)stSizeData.fReSizeValue;
+					fTemp = stSizeData.fReSizeValue;
 				}
 				else
 				{
@@ -875,7 +875,7 @@ public class NewDigitalNumber : MonoBehaviour
 			
 			for(i=oldCount-1; i>=newCount; --i)
 			{
-				GameObject obTemp = transform.GetChild(i).transform.gameObject;
+				GameObject obTemp = transform.GetChild(i).gameObject;
 				Destroy(obTemp);
 			}
 		}
@@ -887,7 +887,7 @@ public class NewDigitalNumber : MonoBehaviour
 	/// </summary>
 	public void CenterArray(string strNumber)
 	{
-		int newCount = strNumber.ToString().Length;
+		int newCount = strNumber.Length;
 		int oldCount = transform.childCount;
 		
 		float fTotalNumSize = 0;
@@ -1093,7 +1093,7 @@ public class NewDigitalNumber : MonoBehaviour
 			
 			for(i=oldCount-1; i>=newCount; --i)
 			{
-				GameObject obTemp = transform.GetChild(i).transform.gameObject;
+				GameObject obTemp = transform.GetChild(i).gameObject;
 				Destroy(obTemp);
 			}
 		}

@@ -47,7 +47,7 @@ public class NumberFlow : MonoBehaviour
             // 지정한 숫자와 현재 UI숫자의 차이를 구한다.
             double result = goalnum - labelnum;
             // 차이를 지정한 초수로 나누어서 1초당 몇의 숫자를 보여줄지 계산.
-            double temp_unit = Convert.ToDouble(result / seperate);
+            double temp_unit = result / seperate;
 
             if (string.IsNullOrEmpty(label.text))
             {
@@ -125,7 +125,7 @@ public class NumberFlow : MonoBehaviour
             // 지정한 숫자와 현재 UI숫자의 차이를 구한다.
             double result = goalnum - labelnum;
             // 차이를 지정한 초수로 나누어서 1초당 몇의 숫자를 보여줄지 계산.
-            double temp_unit = Convert.ToDouble(result / seperate);
+            double temp_unit = result / seperate;
 
             if (string.IsNullOrEmpty(label.text))
             {

@@ -68,9 +68,9 @@ public class RollItem : MonoBehaviour {
         GameObject roulette4 = MethodExtension.FindChildGameObject(gameObject, "Roulette_4");
 
         mIcon1SizeY = 0;
-        mIcon2SizeY = MethodExtension.GetLocalPositionY(roulette2.GetComponent<Transform>().transform);
-        mIcon3SizeY = MethodExtension.GetLocalPositionY(roulette3.GetComponent<Transform>().transform);
-        mIcon4SizeY = MethodExtension.GetLocalPositionY(roulette4.GetComponent<Transform>().transform);
+        mIcon2SizeY = MethodExtension.GetLocalPositionY(roulette2.transform);
+        mIcon3SizeY = MethodExtension.GetLocalPositionY(roulette3.transform);
+        mIcon4SizeY = MethodExtension.GetLocalPositionY(roulette4.transform);
     }
 
     // Use this for initialization
@@ -196,7 +196,7 @@ public class RollItem : MonoBehaviour {
     {
         if (bNewIconUse)
         {
-            return mNewSlotIcon[1].gameObject;
+            return mNewSlotIcon[1];
         }
         else
         {
@@ -215,7 +215,7 @@ public class RollItem : MonoBehaviour {
 		{
 			if (i < nUseCount)
 			{
-				mCardRoll[i] = Convert.ToInt32(arCardKind[i].ToString());
+				mCardRoll[i] = arCardKind[i];
 
 				// With bTurnWildUse on, symbol 15 is replaced by nTurnWildIndex, but only when
 				// that index is positive.

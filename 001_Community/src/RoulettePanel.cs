@@ -228,8 +228,8 @@ public class RoulettePanel : MonoBehaviour
         for (int i = 0; i < mScatterCount; ++i)
         {
             // Both values are 1-based. Row 1, column 3 marks mScartterPos[0, 2].
-            int nTemp1 = System.Convert.ToInt32(arRow[0].ToString()) - 1;
-            int nTemp2 = System.Convert.ToInt32(arRow[1].ToString()) - 1;
+            int nTemp1 = arRow[0] - 1;
+            int nTemp2 = arRow[1] - 1;
             
             mScartterPos[nTemp1 , nTemp2] = mScatterIndex;
         }

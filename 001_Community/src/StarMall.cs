@@ -821,7 +821,7 @@ public class StarMall : MonoBehaviour {
 		WWW www = new WWW (url);
 		yield return www;
 		
-		t.mainTexture = www.texture as Texture;
+		t.mainTexture = www.texture;
 	
 	}
 }
