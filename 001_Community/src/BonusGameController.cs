@@ -173,7 +173,7 @@ public class BonusGameController : MonoBehaviour
             }, 3);
         }
         SoundManager.Stop();
-        SoundManager.PlayCappedSFX("Slot_Bonus_Game_Collect_Button", "BonusGame", 3.40282347E+38f, 3.40282347E+38f);
+        SoundManager.PlayCappedSFX("Slot_Bonus_Game_Collect_Button", "BonusGame", float.MaxValue, float.MaxValue);
         this.mCamera.SetActive(true);
         // Stage 6 has its own start object that must be hidden before the main camera's scene
         // resumes.

@@ -109,7 +109,7 @@ public class BonusGameManager : MonoBehaviour
         // Disabled at once so a second tap cannot start the stage twice.
         BonusGameController.Instance.m_GameRule.transform.GetChild(0).GetComponent<UIButton>().isEnabled = false;
         this.isClick = true;
-        SoundManager.PlayCappedSFX("Slot_Bonus_Game_Confirm_Button", "BonusGame", 3.40282347E+38f, 3.40282347E+38f);
+        SoundManager.PlayCappedSFX("Slot_Bonus_Game_Confirm_Button", "BonusGame", float.MaxValue, float.MaxValue);
         this.GamePlay();
     }
 }

@@ -90,23 +90,23 @@ public class BonusGameResult : MonoBehaviour
         // The sound is chosen by loaded scene name; there is no case for BonusGame10, so that
         // scene plays no collect sound here.
         if (Application.loadedLevelName == "BonusGame01")
-            SoundManager.PlayCappedSFX("Slot_Bouns_Game_Stage_1_Collect_Button", "BonusStage", 3.40282347E+38f, 3.40282347E+38f);
+            SoundManager.PlayCappedSFX("Slot_Bouns_Game_Stage_1_Collect_Button", "BonusStage", float.MaxValue, float.MaxValue);
         else if (Application.loadedLevelName == "BonusGame02")
-            SoundManager.PlayCappedSFX("Slot_Bouns_Game_Stage_2_Collect_Button", "BonusStage", 3.40282347E+38f, 3.40282347E+38f);
+            SoundManager.PlayCappedSFX("Slot_Bouns_Game_Stage_2_Collect_Button", "BonusStage", float.MaxValue, float.MaxValue);
         else if (Application.loadedLevelName == "BonusGame03")
-            SoundManager.PlayCappedSFX("Slot_Bouns_Game_Stage_3_Collect_Button", "BonusStage", 3.40282347E+38f, 3.40282347E+38f);
+            SoundManager.PlayCappedSFX("Slot_Bouns_Game_Stage_3_Collect_Button", "BonusStage", float.MaxValue, float.MaxValue);
         else if (Application.loadedLevelName == "BonusGame04")
-            SoundManager.PlayCappedSFX("Slot_Bouns_Game_Stage_4_Collect_Button", "BonusStage", 3.40282347E+38f, 3.40282347E+38f);
+            SoundManager.PlayCappedSFX("Slot_Bouns_Game_Stage_4_Collect_Button", "BonusStage", float.MaxValue, float.MaxValue);
         else if (Application.loadedLevelName == "BonusGame05")
-            SoundManager.PlayCappedSFX("Slot_Bouns_Game_Stage_5_Collect_Button", "BonusStage", 3.40282347E+38f, 3.40282347E+38f);
+            SoundManager.PlayCappedSFX("Slot_Bouns_Game_Stage_5_Collect_Button", "BonusStage", float.MaxValue, float.MaxValue);
         else if (Application.loadedLevelName == "BonusGame06")
-            SoundManager.PlayCappedSFX("Slot_Bouns_Game_Stage_6_Collect_Button", "BonusStage", 3.40282347E+38f, 3.40282347E+38f);
+            SoundManager.PlayCappedSFX("Slot_Bouns_Game_Stage_6_Collect_Button", "BonusStage", float.MaxValue, float.MaxValue);
         else if (Application.loadedLevelName == "BonusGame07")
-            SoundManager.PlayCappedSFX("Slot_Bouns_Game_Stage_7_Collect_Button", "BonusStage", 3.40282347E+38f, 3.40282347E+38f);
+            SoundManager.PlayCappedSFX("Slot_Bouns_Game_Stage_7_Collect_Button", "BonusStage", float.MaxValue, float.MaxValue);
         else if (Application.loadedLevelName == "BonusGame08")
-            SoundManager.PlayCappedSFX("Slot_Bouns_Game_Stage_8_Collect_Button", "BonusStage", 3.40282347E+38f, 3.40282347E+38f);
+            SoundManager.PlayCappedSFX("Slot_Bouns_Game_Stage_8_Collect_Button", "BonusStage", float.MaxValue, float.MaxValue);
         else if (Application.loadedLevelName == "BonusGame09")
-            SoundManager.PlayCappedSFX("Slot_Bouns_Game_Stage_9_Collect_Button", "BonusStage", 3.40282347E+38f, 3.40282347E+38f);
+            SoundManager.PlayCappedSFX("Slot_Bouns_Game_Stage_9_Collect_Button", "BonusStage", float.MaxValue, float.MaxValue);
         // Leaving the round also runs the controller's own share path, so a share can be posted
         // from both places.
         BonusGameController.Instance.SetBackToGame();
