@@ -219,8 +219,7 @@ public abstract class BonusGameBase : MonoBehaviour
                 this.mCamera.SetActive(true);
             }
             this.earnedMoney = p.earned_money;
-            double balance = p.balance;
-            MainGameLoad(earnedMoney, balance);
+            MainGameLoad(earnedMoney, p.balance);
             Destroy(this.gameObject);
         }, gameid, 0);
     }

@@ -189,7 +189,6 @@ public class BonusGameController : MonoBehaviour
 
     private void MainGameLoad()
     {
-        GameObject gameObject = SlotGameManager.Instance.gameObject;
-        gameObject.SendMessage("StartMainGame");
+        SlotGameManager.Instance.gameObject.SendMessage("StartMainGame");
     }
 }

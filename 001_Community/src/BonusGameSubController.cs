@@ -114,7 +114,6 @@ public class BonusGameSubController : MonoBehaviour
     {
         // Returning is left to MainFadeInOut, which reacts to mbTwoToOne; nothing here deactivates
         // or destroys the bonus objects.
-        MainFadeInOut component = SlotGameManager.Instance.m_MainFadeInOut.GetComponent<MainFadeInOut>();
-        component.mbTwoToOne = true;
+        SlotGameManager.Instance.m_MainFadeInOut.GetComponent<MainFadeInOut>().mbTwoToOne = true;
     }
 }

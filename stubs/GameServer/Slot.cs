@@ -32,12 +32,11 @@ public partial class GameServer
 		{
 			case "/slotgame/start":
 				account.slotStage = int.Parse(f.GetValueOrDefault("game_id", "1"));
-				var start = new Dictionary<string, object>
+				return new Dictionary<string, object>
 				{
 					{ "result_code", 0 }, { "grand_jackpot_amount", GrandJackpot }, { "last_line_bet", (int)account.lastLineBet },
 					{ "min_bet", MinBet }, { "max_bet", MaxBet }, { "slot_game_id", int.Parse(f.GetValueOrDefault("game_id", "1")) },
 				};
-				return start;
 			case "/slotgame/spin":
 				return Spin(account, int.Parse(f["bet_line"]), double.Parse(f["bet_money"]), k => account.debug && f.GetValueOrDefault(k) == "True");
 		}
