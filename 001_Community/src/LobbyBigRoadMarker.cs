@@ -99,7 +99,7 @@ public class LobbyBigRoadMarker : MonoBehaviour
 			
 			for(int i=TDataRow; i<=CountMaxRow; i++)
 			{	
-				for(int k=0; k<6; k++) {
+				for(int k=0; k<col; k++) {
 					if(TestBoard[i,k].Score == Table.Score.none)
 						continue;
 					

@@ -98,7 +98,7 @@ public class TableInfoBigRoadMarker : MonoBehaviour
 			
 			for(int i=TDataRow; i<=CountMaxRow; i++)
 			{	
-				for(int k=0; k<6; k++) {
+				for(int k=0; k<maxCol; k++) {
 					if(TestBoard[i,k].Score == Table.Score.none)
 						continue;
 					
