@@ -204,6 +204,35 @@ public class NumberDisplayTests : EngineTest
 		Assert.Equal("1,234", Shown(number));
 		Assert.Equal(new[] { 0f, 20f, 40f, 60f, 80f }, System.Array.ConvertAll(number.GetComponentsInChildren<UISprite>(), s => s.transform.localPosition.x));
 		Assert.Equal(new[] { "NewDigitalNumber" }, receiver.got);
+
+		number.InitNumber(16777217);
+		EngineLoop.Run(1.5f);
+		Assert.Equal("16,777,217", Shown(number));
+	}
+
+	[Fact]
+	public void NewDigitalNumberInRandomModeRollsOneDigitUntilItsDelayEnds()
+	{
+		NewDigitalNumber number = MakeNumber();
+		var receiver = Make<Receiver>("Receiver");
+		number.obReceiver = receiver.gameObject;
+		number.bRandomNumber = true;
+		number.fDelayTime = 0.2f;
+		number.InitNumber(7);
+		EngineLoop.Run(0.5f);
+		Assert.Single(Shown(number));
+		Assert.Equal(new[] { "NewDigitalNumber" }, receiver.got);
+	}
+
+	[Fact]
+	public void NewDigitalNumberKeepsACentredRowCentredWhenItShrinks()
+	{
+		NewDigitalNumber number = MakeNumber();
+		number.eNumberType = NewDigitalNumber.NumberType.eCenter;
+		number.InitNumber(12345);
+		number.InitNumber(123);
+		EngineLoop.Frame();
+		Assert.Equal(new[] { -10f, 10f, 30f }, System.Array.ConvertAll(number.GetComponentsInChildren<UISprite>(), s => s.transform.localPosition.x));
 	}
 
 	[Fact]
@@ -226,6 +255,11 @@ public class NumberDisplayTests : EngineTest
 		number.InitNumber(0.25);
 		EngineLoop.Frame();
 		Assert.Equal("25C", Shown(number));
+
+		number.bCutNumber = false;
+		number.InitNumber(12345);
+		EngineLoop.Frame();
+		Assert.Equal("$12,345", Shown(number));
 	}
 
 	[Fact]

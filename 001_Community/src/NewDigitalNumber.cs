@@ -137,8 +137,9 @@ public class NewDigitalNumber : MonoBehaviour
 				
 				int num = 0;
 				// The 0.02 margin stops the count once the lerped value is within 0.02 of the
-				// target, so float error cannot keep the loop running forever.
-				if(nDigitalNumber  - 0.02f >nBeforeNumber) 
+				// target, and the count also stops once fUpdateTime has passed, so float error
+				// cannot keep the loop running forever.
+				if(nDigitalNumber  - 0.02f >nBeforeNumber && fNowTime < fUpdateTime) 
 				{
 					// The lerp runs in float precision, so values much above about sixteen million
 					// are only approximated while counting; the exact target is drawn when
@@ -312,6 +313,7 @@ public class NewDigitalNumber : MonoBehaviour
 		if(bNumberCounting || bRandomNumber)
 		{
 			SetNumberCounting();
+			bCountingStart = bNumberCounting;
 		}		
 		else
 		{
@@ -345,7 +347,7 @@ public class NewDigitalNumber : MonoBehaviour
 					{
 						if(nDigitalNumber >= 1)
 						{
-							_number = "$" + CutNumber(nDigitalNumber);
+							_number = "$" + MakeCurrencySeparator(nDigitalNumber.ToString());
 						}
 						else
 						{
@@ -1057,8 +1059,8 @@ public class NewDigitalNumber : MonoBehaviour
 				fTotalNumSize += transform.GetChild(i).GetComponent<UISprite>().width;
 
 				vNewPos = transform.GetChild(i).localPosition;
-				// In this shrinking branch digits are placed left to right from zero without the
-				// half-width offset, unlike the other two branches.
+				// In this shrinking branch digits are placed left to right from zero; the row is
+				// moved onto the same centre as the other two branches once its width is known.
 				vNewPos.x = fPos;
 				BriredorDebug.Log("4895489490805840-549540980908590490849059802358 new Pos : " + vNewPos);
 
@@ -1089,6 +1091,13 @@ public class NewDigitalNumber : MonoBehaviour
 				// This overwrites both widths just computed, so the advance is always the
 				// pixel-perfect width.
 				fTemp = uiSprite_num.width;
+			}
+
+			for(i=0; i<newCount; ++i)
+			{
+				vNewPos = transform.GetChild(i).localPosition;
+				vNewPos.x += transform.GetChild(i).GetComponent<UISprite>().width - fTotalNumSize * 0.5f;
+				transform.GetChild(i).localPosition = vNewPos;
 			}
 			
 			for(i=oldCount-1; i>=newCount; --i)
