@@ -283,6 +283,29 @@ public class BaccaratTests : EngineTest, System.IDisposable
 	}
 
 	[Fact]
+	public void ClearingASeatsChipsPassesItsMarksOnAndAFullClearEmptiesTheLocalBets()
+	{
+		UserModel model = Seats(out UserUIView[] seats);
+		UserController users = UserController.Instance;
+		users.Bet(new BetUser { userid = "me", betMoney = 5000, betType = Baccarat.Location.Banker });
+		users.Bet(new BetUser { userid = "other", betMoney = 3000, betType = Baccarat.Location.Player });
+		users.Bet(new BetUser { userid = "other", betMoney = 4000, betType = Baccarat.Location.Banker });
+		users.ClearChip("me");
+		Assert.True(seats[1].maxBettingUserMark.PlayerDefault.activeSelf);
+		Assert.True(seats[1].maxBettingUserMark.BankerDefault.activeSelf);
+		Assert.False(seats[0].maxBettingUserMark.BankerDefault.activeSelf);
+
+		users.Bet(new BetUser { userid = "me", betMoney = 1000, betType = Baccarat.Location.Player });
+		users.ClearChip(null);
+		Assert.Equal("0", model.totalBetView.label.text);
+		Assert.False(model.betViewDic[Baccarat.Location.Player].gameObject.activeSelf);
+
+		double balance = GameInfoManager.Instance.UserInfo.balance;
+		users.SetRealMoney("other", 7777);
+		Assert.Equal(balance, GameInfoManager.Instance.UserInfo.balance);
+	}
+
+	[Fact]
 	public void OnlyASeatThatWonTheRoundPlaysTheWinEffectAtThePayout()
 	{
 		UserModel model = Seats(out _);

@@ -94,8 +94,8 @@ public class UserModel : MonoBehaviour
             userChipViewDic[userData.sitIndex].ClearChip(userData);
 
             // The local total and the per-spot bet views belong only to the local user. They are
-            // reset only when the id passed in is the local user's.
-            if (userid == GameInfoManager.Instance.UserInfo.useruid)
+            // reset only when the local user's seat is cleared.
+            if (userData.userid == GameInfoManager.Instance.UserInfo.useruid)
             {
                 totalBetView.ClearChip();
                 foreach (BetView betView in betViewDic.Values)
@@ -120,7 +120,7 @@ public class UserModel : MonoBehaviour
                 playerMaxBet = userData.player;
                 playerMaxBetUserIndex = userData.sitIndex;
             }
-            else if (userData.banker > bankerMaxBet)
+            if (userData.banker > bankerMaxBet)
             {
                 bankerMaxBet = userData.banker;
                 bankerMaxBetUserIndex = userData.sitIndex;
@@ -1034,7 +1034,7 @@ public class UserModel : MonoBehaviour
             if (userData.userid == name)
                 userDataDic[userData.sitIndex].realMoney = money;
 
-            if (userData.userid == GameInfoManager.Instance.UserInfo.useruid)
+            if (userData.userid == name && name == GameInfoManager.Instance.UserInfo.useruid)
                 GameInfoManager.Instance.UserInfo.balance = money;
         }
     }
