@@ -16,6 +16,7 @@ public class TableTests : EngineTest
 		Assert.Equal(300f, reader.GetLevelInfoTable_Exp(3));
 		Assert.Equal(300f, reader.GetLevelInfoTable_ExpInterval(3));
 		Assert.Equal(1000f, reader.GetLevelInfoTable_ExpInterval(99));
+		Assert.Equal(200f, reader.GetLevelInfoTable_LineMaxBet(3));
 		Assert.Equal("Welcome\nto the casino", reader.GetMainText(1));
 		Assert.Equal("{1} won {0} coins!", reader.GetMainText(73));
 		Assert.Equal(string.Empty, reader.GetMainText(0));

@@ -494,6 +494,7 @@ public class SQLiteReader : MonoBehaviour
 
                 data.Exp = qr.GetDouble("EXP");
                 data.ExpInterval = qr.GetDouble("EXP_Interval");
+                data.LineMaxBet = qr.GetDouble("MaxBet");
                 data.LevelBonusCoins = qr.GetDouble("Level_Bonus_Coins");
 
                 LevelInfoDataTable.Add(nID, data);
@@ -529,9 +530,6 @@ public class SQLiteReader : MonoBehaviour
         return (float)mLevelList.ExpInterval;
     }
 
-    /// <summary>
-    /// LineMaxBet is never filled by ReadLevelInfoTable, so this returns the struct default of 0.
-    /// </summary>
     public float GetLevelInfoTable_LineMaxBet(int nLevel)
     {
         if (nLevel > LevelInfoDataTable.Count) nLevel = LevelInfoDataTable.Count;
