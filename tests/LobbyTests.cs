@@ -395,10 +395,9 @@ public class LobbyTests : EngineTest, IDisposable
 		Assert.False(popupView.coinShop.gameObject.activeSelf);
 	}
 
-	[Fact]
-	public void TheRollingBannersFirstTurnShowsThemInTheServersOrder()
+	/// The locations of the banners that come to the front, in turn, until count have.
+	List<int> FrontBanners(RollingBanner banner, int count)
 	{
-		RollingBanner banner = BuildBanner();
 		UITexture[] tex = banner.bannerUItex.Select(b => b.GetComponent<UITexture>()).ToArray();
 		var seen = new List<int>();
 		RunUntil(() =>
@@ -406,9 +405,28 @@ public class LobbyTests : EngineTest, IDisposable
 			UITexture front = tex.FirstOrDefault(t => t.gameObject.activeSelf && t.transform.localPosition.z == 0 && t.alpha >= 1);
 			int loc = Array.IndexOf(tex, front) + 1;
 			if (front != null && (seen.Count == 0 || seen[seen.Count - 1] != loc)) seen.Add(loc);
-			return seen.Count == 4;
+			return seen.Count == count;
 		});
-		Assert.Equal(new[] { 2, 3, 4, 2 }, seen);
+		return seen;
+	}
+
+	[Fact]
+	public void TheRollingBannersFirstTurnShowsThemInTheServersOrder()
+	{
+		RollingBanner banner = BuildBanner();
+		Assert.Equal(new[] { 2, 3, 4, 2 }, FrontBanners(banner, 4));
+	}
+
+	[Fact]
+	public void ABannerThatFailsToDownloadIsLeftOutOfTheTurn()
+	{
+		RollingBanner banner = BuildBanner();
+		EngineLoop.Frame();
+		banner.urlList.Add("http://127.0.0.1:1/banner.png");
+		banner.locList.Add(5);
+		banner.StartCoroutine(banner.loadBannerTexture(0));
+		Assert.Equal(new[] { 2, 3, 4, 2 }, FrontBanners(banner, 4));
+		Assert.False(banner.bannerUItex[4].activeSelf);
 	}
 
 	[Fact]

@@ -31,6 +31,7 @@ public class RollingBanner : MonoBehaviour
     private int curLoc = 1;
     private int ListCurIndex = 0;
     private int ListPrevIndex = 0;
+    private int failedCount = 0;
     private bool CoroutineFlag;
     private float alpha;
     private float prevAlpha = 1.0f;
@@ -88,9 +89,17 @@ public class RollingBanner : MonoBehaviour
 
 		WWW www = new WWW(System.Uri.EscapeUriString(urlList[i]));
         yield return www;
-        // texList follows locList's order whichever download ends first.
-        while (texList.Count < i)
+        // texList follows locList's order whichever download ends first. A banner that failed
+        // to download gives up its place in locList at its turn, and the ones after it move up.
+        while (texList.Count + failedCount < i)
             yield return null;
+        i -= failedCount;
+        if (www.error != null)
+        {
+            locList.RemoveAt(i);
+            failedCount++;
+            yield break;
+        }
 
         // Slot numbers are 1-based, so location 1 maps to bannerUItex[0].
         bannerUItex[locList[i]-1].SetActive(true);
