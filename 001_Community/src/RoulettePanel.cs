@@ -236,7 +236,7 @@ public class RoulettePanel : MonoBehaviour
     }
     #endregion
 
-    public void SetBonusSetting(int[][] arBonus)
+    public void SetBonusSetting(int[] arBonus)
     {        
         // The count equals arBonus.Length. mBonusPos holds five entries.
         mBonusCount = 0;
