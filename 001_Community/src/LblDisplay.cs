@@ -6,7 +6,7 @@ using UnityEngine;
 public class LblDisplay : MonoBehaviour {
 
     public IMediator med;
-    public LblDisplay(IMediator m)
+    public void Register(IMediator m)
     {
         med = m;
         med.registerDisplay(this);
