@@ -280,6 +280,14 @@ public class BaccaratTests : EngineTest, System.IDisposable
 		users.Bet(new BetUser { userid = "third", betMoney = 2500, betType = Baccarat.Location.Player });
 		Assert.True(seats[1].maxBettingUserMark.PlayerDefault.activeSelf);
 		Assert.False(seats[0].maxBettingUserMark.PlayerDefault.activeSelf);
+
+		GameInfoManager.Instance.GameResultInfo = new BaccaratGameResult { payout = new PayOutData[0], betinfo = new Betinfo[0], levelup = new LevelUpData[0] };
+		users.Payout();
+		users.Bet(new BetUser { userid = "third", betMoney = 1000, betType = Baccarat.Location.Player });
+		users.EnterUser(new PririlinUserInfo { useruid = "fourth", name = "Fourth", balance = 50000, profile_img_url = "http://" + server.Address + "/picture" });
+		users.LeaveUser(new TableUserInfo { userid = "fourth" });
+		Assert.True(seats[1].maxBettingUserMark.PlayerDefault.activeSelf);
+		Assert.False(seats[0].maxBettingUserMark.PlayerDefault.activeSelf);
 	}
 
 	[Fact]

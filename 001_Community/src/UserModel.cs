@@ -344,6 +344,8 @@ public class UserModel : MonoBehaviour
         bankerMaxBet = 0;
         playerMaxBetUserIndex = -1;
         bankerMaxBetUserIndex = -1;
+        playerPipingUserInfo.Clear();
+        bankerPipingUserInfo.Clear();
 
         foreach (UserData userData in userDataDic.Values)
         {
