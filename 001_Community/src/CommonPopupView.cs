@@ -366,6 +366,7 @@ public class CommonPopupView : MonoBehaviour {
 			} else {
 				popuopLevelup.FindChildGameObject("Toggle_share").GetComponent<UIToggle>().value = true;
 				popuopLevelup.FindChildGameObject("Toggle_share").GetComponent<UIButton>().isEnabled = true;
+				isShareLevelUp = true;
 			}
 			if(isTimeOut) {
 				// Started by name so HideLevelUpPopup can stop it by the same name.
@@ -405,7 +406,8 @@ public class CommonPopupView : MonoBehaviour {
 	}
 	
 	public void ClickShareLevelUp() {
-		// Starts true. The value stays as last clicked and is not reset when the popup closes.
+		// Starts true, and is set true again with the toggle whenever the popup opens with
+		// publishing allowed.
 		isShareLevelUp = !isShareLevelUp;
 	}
 
